@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace tellalix.protocol
+{
+
+	/// <summary>
+	/// A player's clan mission history: an Int16-to-Int32 table, an Int16-to-string table, then a
+	/// 64-bit player number. playerNo comes last here, unlike the clan match records.
+	/// </summary>
+	public class player_clan_mission_history_info : SpringCat.NET.Wave.IObjectBase
+	{
+		public player_clan_mission_history_info()
+		{
+		}
+
+		public player_clan_mission_history_info(player_clan_mission_history_info from)
+		{
+			// The new instance starts empty, so merging copies everything.
+			this.MergeFrom(from);
+		}
+
+		// Typeinfo
+		private static SpringCat.NET.Wave.TypeInfo player_clan_mission_history_infoTypeInfo_ = new SpringCat.NET.Wave.TypeInfo(
+			250585743, 
+			1, 
+			"tellalix.protocol.player_clan_mission_history_info");
+
+		// CALLBACKS
+
+		public static SpringCat.NET.Wave.TypeInfo StaticTypeInfo()
+		{
+			return player_clan_mission_history_infoTypeInfo_;
+		}
+
+		public SpringCat.NET.Wave.TypeInfo RuntimeTypeInfo()
+		{
+			return StaticTypeInfo();
+		}
+
+		public SpringCat.NET.Wave.IObjectBase NewInstance()
+		{
+			return new player_clan_mission_history_info();
+		}
+
+		public SpringCat.NET.Wave.IObjectBase Clone()
+		{
+			return new player_clan_mission_history_info(this);
+		}
+
+		public void Clear()
+		{
+			propTable_.Clear();
+
+			textTable_.Clear();
+
+			this.playerNo_ = 0;
+
+		}
+
+		public bool Initialized()
+		{
+			return true;
+		}
+
+		public int Size()
+		{
+			int size = 0;
+
+			// propTable count
+			size += 4;
+			// key:
+			size += 2 * propTable_.Count;
+			// value:
+			size += 4 * propTable_.Count;
+
+			// textTable count
+			size += 4;
+			// key:
+			size += 2 * textTable_.Count;
+			// value:
+			foreach (KeyValuePair<Int16, String> kv in textTable_)
+			{
+				size += SpringCat.NET.Wave.Internal.SizeUnicodeString(
+					kv.Value);
+			}
+
+			// playerNo
+			size += SpringCat.NET.Wave.Internal.Size(this.playerNo_);
+			return size;
+		}
+
+		public void CopyFrom(SpringCat.NET.Wave.IObjectBase from)
+		{
+			this.CopyFrom((player_clan_mission_history_info)from);
+		}
+
+		public void CopyFrom(player_clan_mission_history_info from)
+		{
+			// Without this check, Clear would wipe the source before the merge.
+			if (object.ReferenceEquals(from, this))
+				return;
+
+			Clear();
+			MergeFrom(from);
+		}
+
+		public void MergeFrom(SpringCat.NET.Wave.IObjectBase from)
+		{
+			this.MergeFrom((player_clan_mission_history_info)from);
+		}
+
+		public void MergeFrom(player_clan_mission_history_info from)
+		{
+			if (object.ReferenceEquals(from, this))
+				return;
+
+			// Incoming keys overwrite matching keys; other keys are kept.
+			foreach (KeyValuePair<Int16, Int32> kv in from.GetPropTable())
+			{
+				SetPropTable(kv.Key, kv.Value);
+			}
+
+			foreach (KeyValuePair<Int16, String> kv in from.GetTextTable())
+			{
+				SetTextTable(kv.Key, kv.Value);
+			}
+
+			// The player number is always replaced, even by 0.
+			SetPlayerNo(from.GetPlayerNo());
+
+		}
+
+		public bool Serialize(Stream stream)
+		{
+			System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream);
+
+			// Write propTable count
+			uint propTableCount = (uint)propTable_.Count;
+			if (!SpringCat.NET.Wave.Internal.Serialize(writer, propTableCount)) 
+				return false;
+			// Write propTable elements
+			foreach (KeyValuePair<Int16, Int32> kv in propTable_)
+			{
+				if (!SpringCat.NET.Wave.Internal.Serialize(writer, kv.Key))
+					return false;
+				if (!SpringCat.NET.Wave.Internal.Serialize(writer, kv.Value))
+					return false;
+			}
+
+			// Write textTable count
+			uint textTableCount = (uint)textTable_.Count;
+			if (!SpringCat.NET.Wave.Internal.Serialize(writer, textTableCount)) 
+				return false;
+			// Write textTable elements
+			foreach (KeyValuePair<Int16, String> kv in textTable_)
+			{
+				if (!SpringCat.NET.Wave.Internal.Serialize(writer, kv.Key))
+					return false;
+				if (!SpringCat.NET.Wave.Internal.SerializeUnicodeString(writer, 
+					kv.Value))
+					return false;
+			}
+
+			// playerNo is written after both tables; Deserialize must read it in the same place.
+			if (!SpringCat.NET.Wave.Internal.Serialize(writer, playerNo_)) 
+				return false;
+
+			return true;
+		}
+
+		public bool Deserialize(Stream stream)
+		{
+			System.IO.BinaryReader reader = new System.IO.BinaryReader(stream);
+
+			// Read propTable count
+			uint propTableCount = 0;
+			if (!SpringCat.NET.Wave.Internal.Deserialize(reader, out propTableCount)) 
+				return false;
+			// Read propTable elements
+			for (uint i = 0; i < propTableCount; ++i)
+			{
+				Int16 key;
+				if(!SpringCat.NET.Wave.Internal.Deserialize(reader, out key))
+					return false;
+				Int32 value;
+				if(!SpringCat.NET.Wave.Internal.Deserialize(reader, out value))
+					return false;
+
+				// A repeated key in the stream keeps the last value.
+				SetPropTable(key, value);
+			}
+
+			// Read textTable count
+			uint textTableCount = 0;
+			if (!SpringCat.NET.Wave.Internal.Deserialize(reader, out textTableCount)) 
+				return false;
+			// Read textTable elements
+			for (uint i = 0; i < textTableCount; ++i)
+			{
+				Int16 key;
+				if(!SpringCat.NET.Wave.Internal.Deserialize(reader, out key))
+					return false;
+				String value;
+				if(!SpringCat.NET.Wave.Internal.DeserializeUnicodeString(reader, 
+					out value))
+					return false;
+
+				SetTextTable(key, value);
+			}
+			// Tables are not cleared first, so reading into a used instance merges into it.
+			if (!SpringCat.NET.Wave.Internal.Deserialize(reader, out playerNo_)) 
+				return false;
+
+			return true;
+		}
+
+		// Public Accessors
+
+		public System.Collections.Generic.Dictionary<Int16, Int32> GetPropTable()
+		{
+			return propTable_;
+		}
+
+		public bool GetPropTable(Int16 key, out Int32 value)
+		{
+			return propTable_.TryGetValue(key, out value);
+		}
+
+		/// <summary>
+		/// A missing key gives 0, the same as a stored 0.
+		/// </summary>
+		public Int32 GetPropTable(Int16 key)
+		{
+			Int32 ret = (Int32)0;
+			propTable_.TryGetValue(key, out ret);
+			return ret;
+		}
+
+		public void SetPropTable(Int16 key, Int32 value)
+		{
+			propTable_[key] = value;
+		}
+
+		public System.Collections.Generic.Dictionary<Int16, String> GetTextTable()
+		{
+			return textTable_;
+		}
+
+		public bool GetTextTable(Int16 key, out String value)
+		{
+			return textTable_.TryGetValue(key, out value);
+		}
+
+		/// <summary>
+		/// A missing key gives String.Empty.
+		/// </summary>
+		public String GetTextTable(Int16 key)
+		{
+			String ret = String.Empty;
+			textTable_.TryGetValue(key, out ret);
+			return ret;
+		}
+
+		public void SetTextTable(Int16 key, String value)
+		{
+			textTable_[key] = value;
+		}
+
+		public Int64 GetPlayerNo()
+		{
+			return playerNo_;
+		}
+
+		public void SetPlayerNo(Int64 value)
+		{
+			this.playerNo_ = value;
+		}
+
+		// Member variables
+		private System.Collections.Generic.Dictionary<Int16, Int32> propTable_ = new System.Collections.Generic.Dictionary<Int16, Int32>();
+		private System.Collections.Generic.Dictionary<Int16, String> textTable_ = new System.Collections.Generic.Dictionary<Int16, String>();
+		private Int64 playerNo_ = 0;
+	}
+
+} // namespace tellalix.protocol
