@@ -1,5 +1,4 @@
 using System.IO;
-using JsonFx.Json;
 using System.Collections.Generic;
 using SpringCat.NET.Wave;
 

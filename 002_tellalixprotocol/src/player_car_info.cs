@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using SpringCat.NET.Wave;
+namespace tellalix.protocol
+{
+/// <summary>
+/// Message holding a table of Int16 keys to Int32 values, written to and read from a binary stream
+/// for the game server.
+/// </summary>
+public class player_car_info : IObjectBase
+{
+	private Dictionary<Int16,Int32> propTable_ = new Dictionary<Int16,Int32>();
+	public player_car_info() {}
+	public player_car_info(player_car_info from)
+	{
+		MergeFrom(from);
+	}
+	private static TypeInfo player_car_infoTypeInfo_ =  new TypeInfo(179058543, 1,"tellalix.protocol.player_car_info");
+	public static TypeInfo StaticTypeInfo()
+	{
+		return player_car_infoTypeInfo_;
+	}
+	public TypeInfo RuntimeTypeInfo()
+	{
+		return StaticTypeInfo();
+	}
+	public IObjectBase NewInstance()
+	{
+		return new player_car_info();
+	}
+	public IObjectBase Clone()
+	{
+		return new player_car_info(this);
+	}
+	public void Clear()
+	{
+		this.propTable_.Clear();
+	}
+	public Boolean Initialized()
+	{
+		return true;
+	}
+	public int Size()
+	{
+		int size = 0;
+		// The 4 bytes are the UInt32 entry count; each entry then adds a 2-byte key and a 4-byte
+		// value, so 3 entries give 4 + 6 + 12 = 22 bytes.
+		size += 4;//序列化map a2 Int16 a3 Int32大小
+		size += 2 * this.propTable_.Count;
+		size += 4 * this.propTable_.Count;
+		return size;
+	}
+	public void CopyFrom(IObjectBase from)
+	{
+		CopyFrom((player_car_info)from);
+	}
+	public void CopyFrom(player_car_info from)
+	{
+		// Copying onto itself returns early, because Clear would otherwise empty the source before
+		// the merge reads it.
+		if (from == this) return;
+		Clear();
+		MergeFrom(from);
+	}
+	public void MergeFrom(IObjectBase from)
+	{
+		MergeFrom((player_car_info)from);
+	}
+	public void MergeFrom(player_car_info from)
+	{
+		// Merge overwrites keys already present and keeps keys the source lacks.
+		if (from == this) return;
+		// map
+		foreach (KeyValuePair<Int16,Int32> item in from.GetPropTable())
+		{
+			this.SetPropTable(item.Key, item.Value);		
+		}
+	}
+	public Boolean Serialize(Stream stream)
+	{
+		BinaryWriter bw = new BinaryWriter(stream);
+		UInt32 propTable_count = (UInt32)this.propTable_.Count;
+		if (!Internal.Serialize(bw, propTable_count)) return false;
+		foreach (KeyValuePair<Int16,Int32> item in this.propTable_)
+		{
+			if (!Internal.Serialize(bw, item.Key)) return false;
+			if (!Internal.Serialize(bw, item.Value)) return false;
+		}
+		return true;
+	}
+	public Boolean Deserialize(Stream stream)
+	{
+		BinaryReader br = new BinaryReader(stream);
+		UInt32 propTable_count = 0;
+		// Entries read here are merged into the current table without clearing it first; a false
+		// return can leave a partly filled table.
+		if (!Internal.Deserialize(br, out propTable_count)) return false;
+		for (UInt32 i = 0; i < propTable_count; ++ i)
+		{
+			Int16 key = 0;
+			if (!Internal.Deserialize(br, out key)) return false;
+			Int32 value = 0;
+			if (!Internal.Deserialize(br, out value)) return false;
+			this.SetPropTable(key, value);
+		}
+		return true;
+	}
+	public Dictionary<Int16,Int32> GetPropTable()
+	{
+		return this.propTable_;
+	}
+	public bool GetPropTable(Int16 key, out Int32 value)
+	{
+		return this.propTable_.TryGetValue(key, out value);
+	}
+	public Int32 GetPropTable(Int16 key)
+	{
+		// A missing key reads as 0, which cannot be told apart from a stored 0; use the out
+		// overload to tell them apart.
+		var result = 0;
+		this.propTable_.TryGetValue(key, out result);
+		return result;
+	}
+	public void SetPropTable(Int16 key, Int32 value)
+	{
+		this.propTable_[key] = value;
+	}
+}
+}
