@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SpringCat.NET.Wave;
+
+namespace tellalix.protocol
+{
+/// <summary>
+/// Request of player_league_race_finish (sent from GameUIHandler.cs). Fields go on the wire in the order declared.
+/// </summary>
+public class gc_ls_player_league_race_finish_req : IObjectBase
+{
+	private player_request_info requestInfo_ = new player_request_info();
+	private player_money_info moneyInfo_ = new player_money_info();
+	private player_ghost_play_table_info ghostTableInfo_ = new player_ghost_play_table_info();
+	public gc_ls_player_league_race_finish_req() {}
+	public gc_ls_player_league_race_finish_req(gc_ls_player_league_race_finish_req from)
+	{
+		MergeFrom(from);
+	}
+	private static TypeInfo gc_ls_player_league_race_finish_reqTypeInfo_ = new TypeInfo(207382353, 1, "tellalix.protocol.gc_ls_player_league_race_finish_req");
+	public static TypeInfo StaticTypeInfo()
+	{
+		return gc_ls_player_league_race_finish_reqTypeInfo_;
+	}
+	public TypeInfo RuntimeTypeInfo()
+	{
+		return StaticTypeInfo();
+	}
+	public IObjectBase NewInstance()
+	{
+		return new gc_ls_player_league_race_finish_req();
+	}
+	public IObjectBase Clone()
+	{
+		return new gc_ls_player_league_race_finish_req(this);
+	}
+	public void Clear()
+	{
+		requestInfo_.Clear();
+		moneyInfo_.Clear();
+		ghostTableInfo_.Clear();
+	}
+	public bool Initialized()
+	{
+		return true;
+	}
+	public int Size()
+	{
+		int size = 0;
+		size += Internal.Size(requestInfo_);
+		size += Internal.Size(moneyInfo_);
+		size += Internal.Size(ghostTableInfo_);
+		return size;
+	}
+	public void CopyFrom(IObjectBase from)
+	{
+		CopyFrom((gc_ls_player_league_race_finish_req)from);
+	}
+	public void CopyFrom(gc_ls_player_league_race_finish_req from)
+	{
+		if (from == this) return;
+		Clear();
+		MergeFrom(from);
+	}
+	public void MergeFrom(IObjectBase from)
+	{
+		MergeFrom((gc_ls_player_league_race_finish_req)from);
+	}
+	public void MergeFrom(gc_ls_player_league_race_finish_req from)
+	{
+		if (from == this) return;
+		SetRequestInfo(from.GetRequestInfo());
+		SetMoneyInfo(from.GetMoneyInfo());
+		SetGhostTableInfo(from.GetGhostTableInfo());
+	}
+	public bool Serialize(Stream stream)
+	{
+		BinaryWriter writer = new BinaryWriter(stream);
+		if (!Internal.Serialize(writer, requestInfo_)) return false;
+		if (!Internal.Serialize(writer, moneyInfo_)) return false;
+		if (!Internal.Serialize(writer, ghostTableInfo_)) return false;
+		return true;
+	}
+	public bool Deserialize(Stream stream)
+	{
+		BinaryReader reader = new BinaryReader(stream);
+		if (!Internal.Deserialize(reader, requestInfo_)) return false;
+		if (!Internal.Deserialize(reader, moneyInfo_)) return false;
+		if (!Internal.Deserialize(reader, ghostTableInfo_)) return false;
+		return true;
+	}
+	public player_request_info GetRequestInfo()
+	{
+		return requestInfo_;
+	}
+	public void SetRequestInfo(player_request_info value)
+	{
+		requestInfo_ = value;
+	}
+	public player_money_info GetMoneyInfo()
+	{
+		return moneyInfo_;
+	}
+	public void SetMoneyInfo(player_money_info value)
+	{
+		moneyInfo_ = value;
+	}
+	public player_ghost_play_table_info GetGhostTableInfo()
+	{
+		return ghostTableInfo_;
+	}
+	public void SetGhostTableInfo(player_ghost_play_table_info value)
+	{
+		ghostTableInfo_ = value;
+	}
+}
+/// <summary>
+/// Answer to gc_ls_player_league_race_finish_req (read in GameUIHandler.cs). Fields go on the wire in the order declared.
+/// </summary>
+public class gc_ls_player_league_race_finish_ans : IObjectBase
+{
+	private short result_;
+	private player_answer_info answerInfo_ = new player_answer_info();
+	private player_level_info levelInfo_ = new player_level_info();
+	private player_money_info moneyInfo_ = new player_money_info();
+	private player_car_table_info carTableInfo_ = new player_car_table_info();
+	private player_league_race_rank_table_info raceRankTableInfo_ = new player_league_race_rank_table_info();
+	private player_league_rank_table_info rankTableInfo_ = new player_league_rank_table_info();
+	public gc_ls_player_league_race_finish_ans() {}
+	public gc_ls_player_league_race_finish_ans(gc_ls_player_league_race_finish_ans from)
+	{
+		MergeFrom(from);
+	}
+	private static TypeInfo gc_ls_player_league_race_finish_ansTypeInfo_ = new TypeInfo(264684179, 1, "tellalix.protocol.gc_ls_player_league_race_finish_ans");
+	public static TypeInfo StaticTypeInfo()
+	{
+		return gc_ls_player_league_race_finish_ansTypeInfo_;
+	}
+	public TypeInfo RuntimeTypeInfo()
+	{
+		return StaticTypeInfo();
+	}
+	public IObjectBase NewInstance()
+	{
+		return new gc_ls_player_league_race_finish_ans();
+	}
+	public IObjectBase Clone()
+	{
+		return new gc_ls_player_league_race_finish_ans(this);
+	}
+	public void Clear()
+	{
+		result_ = 0;
+		answerInfo_.Clear();
+		levelInfo_.Clear();
+		moneyInfo_.Clear();
+		carTableInfo_.Clear();
+		raceRankTableInfo_.Clear();
+		rankTableInfo_.Clear();
+	}
+	public bool Initialized()
+	{
+		return true;
+	}
+	public int Size()
+	{
+		int size = 0;
+		size += Internal.Size(result_);
+		size += Internal.Size(answerInfo_);
+		size += Internal.Size(levelInfo_);
+		size += Internal.Size(moneyInfo_);
+		size += Internal.Size(carTableInfo_);
+		size += Internal.Size(raceRankTableInfo_);
+		size += Internal.Size(rankTableInfo_);
+		return size;
+	}
+	public void CopyFrom(IObjectBase from)
+	{
+		CopyFrom((gc_ls_player_league_race_finish_ans)from);
+	}
+	public void CopyFrom(gc_ls_player_league_race_finish_ans from)
+	{
+		if (from == this) return;
+		Clear();
+		MergeFrom(from);
+	}
+	public void MergeFrom(IObjectBase from)
+	{
+		MergeFrom((gc_ls_player_league_race_finish_ans)from);
+	}
+	public void MergeFrom(gc_ls_player_league_race_finish_ans from)
+	{
+		if (from == this) return;
+		SetResult(from.GetResult());
+		SetAnswerInfo(from.GetAnswerInfo());
+		SetLevelInfo(from.GetLevelInfo());
+		SetMoneyInfo(from.GetMoneyInfo());
+		SetCarTableInfo(from.GetCarTableInfo());
+		SetRaceRankTableInfo(from.GetRaceRankTableInfo());
+		SetRankTableInfo(from.GetRankTableInfo());
+	}
+	public bool Serialize(Stream stream)
+	{
+		BinaryWriter writer = new BinaryWriter(stream);
+		if (!Internal.Serialize(writer, result_)) return false;
+		if (!Internal.Serialize(writer, answerInfo_)) return false;
+		if (!Internal.Serialize(writer, levelInfo_)) return false;
+		if (!Internal.Serialize(writer, moneyInfo_)) return false;
+		if (!Internal.Serialize(writer, carTableInfo_)) return false;
+		if (!Internal.Serialize(writer, raceRankTableInfo_)) return false;
+		if (!Internal.Serialize(writer, rankTableInfo_)) return false;
+		return true;
+	}
+	public bool Deserialize(Stream stream)
+	{
+		BinaryReader reader = new BinaryReader(stream);
+		if (!Internal.Deserialize(reader, out result_)) return false;
+		if (!Internal.Deserialize(reader, answerInfo_)) return false;
+		if (!Internal.Deserialize(reader, levelInfo_)) return false;
+		if (!Internal.Deserialize(reader, moneyInfo_)) return false;
+		if (!Internal.Deserialize(reader, carTableInfo_)) return false;
+		if (!Internal.Deserialize(reader, raceRankTableInfo_)) return false;
+		if (!Internal.Deserialize(reader, rankTableInfo_)) return false;
+		return true;
+	}
+	public short GetResult()
+	{
+		return result_;
+	}
+	public void SetResult(short value)
+	{
+		result_ = value;
+	}
+	public player_answer_info GetAnswerInfo()
+	{
+		return answerInfo_;
+	}
+	public void SetAnswerInfo(player_answer_info value)
+	{
+		answerInfo_ = value;
+	}
+	public player_level_info GetLevelInfo()
+	{
+		return levelInfo_;
+	}
+	public void SetLevelInfo(player_level_info value)
+	{
+		levelInfo_ = value;
+	}
+	public player_money_info GetMoneyInfo()
+	{
+		return moneyInfo_;
+	}
+	public void SetMoneyInfo(player_money_info value)
+	{
+		moneyInfo_ = value;
+	}
+	public player_car_table_info GetCarTableInfo()
+	{
+		return carTableInfo_;
+	}
+	public void SetCarTableInfo(player_car_table_info value)
+	{
+		carTableInfo_ = value;
+	}
+	public player_league_race_rank_table_info GetRaceRankTableInfo()
+	{
+		return raceRankTableInfo_;
+	}
+	public void SetRaceRankTableInfo(player_league_race_rank_table_info value)
+	{
+		raceRankTableInfo_ = value;
+	}
+	public player_league_rank_table_info GetRankTableInfo()
+	{
+		return rankTableInfo_;
+	}
+	public void SetRankTableInfo(player_league_rank_table_info value)
+	{
+		rankTableInfo_ = value;
+	}
+}
+}
