@@ -713,8 +713,8 @@ public partial class GarageUIManager : MonoBehaviour
 
                 // The rank and position tables are copied into new dictionaries, so the race
                 // coroutine keeps its own copy apart from the answer object.
-                Dictionary<short, game_cup_rank_table_info> rankTable = new Dictionary<short, game_cup_rank_table_info>(Answer.GetRankTableInfo().GetRankTable());
-                Dictionary<short, cup_position_car_info> posCarTable = new Dictionary<short, cup_position_car_info>(Answer.GetPositionCarTableInfo().GetPositionTable());
+                player_cup_class_rank_table_info rankTable = new player_cup_class_rank_table_info(Answer.GetRankTableInfo());
+                Dictionary<short, player_cup_position_car_info> posCarTable = new Dictionary<short, player_cup_position_car_info>(Answer.GetPositionCarTableInfo().GetPositionTable());
 
                 player_ghost_play_table_info lastGhostInfo = new player_ghost_play_table_info(Answer.GetGhostTableInfo());
                 // Unlike the practice path, GetGhostInfo is not checked for null here before
@@ -734,7 +734,7 @@ public partial class GarageUIManager : MonoBehaviour
 
                 game_car_level_stat_info carLevelStatInfo = new game_car_level_stat_info(Answer.GetCarLevelStatInfo());
 
-                StartCoroutine(new WaitForCorutineList().SetDoFunc(InitCupRace(rankTable, posCarTable, lastGhostInfo,
+                StartCoroutine(new WaitForCorutineList().SetDoFunc(InitCupRace(posCarTable, rankTable, lastGhostInfo,
                     factorCentryTeamSkillLevel, factorCentryTeamSkillEffect, factorCentryTeamSkillSuccess, items, carLevelStatInfo),
                     () =>
                     {
@@ -822,8 +822,8 @@ public partial class GarageUIManager : MonoBehaviour
 
                 DataManager.instance.UpdatePlayerCarInfoDic(Answer.GetCarTableInfo().GetCarTable());
 
-                Dictionary<short, game_cup_rank_table_info> rankTable = new Dictionary<short, game_cup_rank_table_info>(Answer.GetRankTableInfo().GetRankTable());
-                Dictionary<short, cup_position_car_info> posCarTable = new Dictionary<short, cup_position_car_info>(Answer.GetPositionCarTableInfo().GetPositionTable());
+                player_expert_cup_class_rank_table_info rankTable = new player_expert_cup_class_rank_table_info(Answer.GetRankTableInfo());
+                Dictionary<short, player_expert_cup_position_car_info> posCarTable = new Dictionary<short, player_expert_cup_position_car_info>(Answer.GetPositionCarTableInfo().GetPositionTable());
 
                 player_ghost_play_table_info lastGhostInfo = new player_ghost_play_table_info(Answer.GetGhostTableInfo());
                 if (lastGhostInfo.GetGhostInfo().Length > 0)
@@ -841,7 +841,7 @@ public partial class GarageUIManager : MonoBehaviour
 
                 game_car_level_stat_info carLevelStatInfo = new game_car_level_stat_info(Answer.GetCarLevelStatInfo());
 
-                StartCoroutine(new WaitForCorutineList().SetDoFunc(InitExpertCupRace(rankTable, posCarTable, lastGhostInfo,
+                StartCoroutine(new WaitForCorutineList().SetDoFunc(InitExpertCupRace(posCarTable, rankTable, lastGhostInfo,
                     factorCentryTeamSkillLevel, factorCentryTeamSkillEffect, factorCentryTeamSkillSuccess, items, carLevelStatInfo),
                     () =>
                     {
