@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Common;
 using tellalix.protocol;
+using SpringCat.NET.Logging;
 
 /// <summary>
 /// One leaderboard row. Each Set*RankInfo coroutine fills the row from one server rank entry, waits
