@@ -1,0 +1,117 @@
+// Stand-in for UnityEngine's physics: a Rigidbody moves by its velocity and the forces put on it, once per
+// fixed step; there is no built-in gravity and nothing collides (a raycast hits nothing).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+
+	public sealed class Rigidbody : Component
+	{
+		static readonly List<Rigidbody> all = new List<Rigidbody>();
+		Vector3 force, torque;
+
+		public Vector3 velocity { get; set; }
+		public Vector3 angularVelocity { get; set; }
+		public float mass { get; set; } = 1f;
+		public float drag { get; set; }
+		public float angularDrag { get; set; } = 0.05f;
+		public bool isKinematic { get; set; }
+		public Vector3 centerOfMass { get; set; }
+		public RigidbodyInterpolation interpolation { get; set; }
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+
+		public Rigidbody() { all.Add(this); }
+
+		public void AddForce(Vector3 f) { force += f; }
+		public void AddRelativeForce(Vector3 f) { force += transform.rotation * f; }
+
+		internal static void StepAll(float dt)
+		{
+			all.RemoveAll(b => !b);
+			foreach (Rigidbody b in all.ToArray())
+				if (!b.isKinematic && b.gameObject.activeInHierarchy) b.Step(dt);
+		}
+
+		void Step(float dt)
+		{
+			velocity = (velocity + force / mass * dt) * Mathf.Clamp01(1f - drag * dt);
+			angularVelocity = (angularVelocity + torque / mass * dt) * Mathf.Clamp01(1f - angularDrag * dt);
+			force = torque = Vector3.zero;
+			transform.position += velocity * dt;
+			Vector3 w = angularVelocity * dt;
+			if (w != Vector3.zero) transform.rotation = Quaternion.AngleAxis(w.magnitude * Mathf.Rad2Deg, w) * transform.rotation;
+		}
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public PhysicMaterial material { get; set; }
+	}
+	public sealed class BoxCollider : Collider
+	{
+		public Vector3 size { get; set; } = Vector3.one;
+	}
+	public sealed class MeshCollider : Collider
+	{
+		public Mesh sharedMesh { get; set; }
+	}
+
+	public enum PhysicMaterialCombine { Average, Multiply, Minimum, Maximum }
+	public sealed class PhysicMaterial : Object
+	{
+		public float dynamicFriction { get; set; } = 0.6f;
+		public float staticFriction { get; set; } = 0.6f;
+		public float dynamicFriction2 { get; set; }
+		public float staticFriction2 { get; set; }
+		public float bounciness { get; set; }
+		public PhysicMaterialCombine frictionCombine { get; set; }
+		public PhysicMaterialCombine bounceCombine { get; set; }
+	}
+
+	public sealed class Collision
+	{
+		public GameObject gameObject { get; internal set; }
+		public Vector3 relativeVelocity { get; internal set; }
+		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
+	}
+	public struct ContactPoint
+	{
+		public Vector3 point { get; internal set; }
+		public Vector3 normal { get; internal set; }
+	}
+	public struct RaycastHit
+	{
+		public Vector3 point { get; internal set; }
+		public Vector3 normal { get; internal set; }
+		public float distance { get; internal set; }
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
+		{
+			hit = new RaycastHit();
+			return false;
+		}
+	}
+
+	public struct LayerMask
+	{
+		public int value;
+		public static implicit operator int(LayerMask m) { return m.value; }
+		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+		// the project's layer names are not known: each name gets the next user layer (8..31)
+		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+		public static int NameToLayer(string layerName)
+		{
+			int i = names.IndexOf(layerName);
+			if (i < 0 && names.Count < 32) { names.Add(layerName); i = names.Count - 1; }
+			return i;
+		}
+	}
+}
