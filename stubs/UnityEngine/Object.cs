@@ -98,6 +98,7 @@ namespace UnityEngine
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
 		public AudioSource audio { get { return go.audio; } }
 		public Animation animation { get { return go.animation; } }
+		public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
 	}
 
 	public class Behaviour : Component
