@@ -29,7 +29,7 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			double now = clock.Elapsed.TotalSeconds;
-			delta = (float)(now - last) * timeScale;
+			delta = (frameCount == 0 ? fixedDeltaTime : (float)(now - last)) * timeScale;
 			last = now;
 			time += delta;
 			frameCount++;
@@ -52,6 +52,8 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; }
 		public static int targetFrameRate { get; set; } = -1;
+		static Application() { EngineHost.OnReset += () => { loadedLevelName = ""; loadedLevel = 0; }; }
+
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
 		public static void LoadLevel(string name) { EngineHost.RequestLoad(name, false, null); }

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public sealed class GameObject : Object
+	public sealed partial class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool self = true, keepOnLoad, isPrefab;
@@ -100,7 +100,7 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return InChildren<T>(includeInactive).ToArray(); }
 		IEnumerable<T> InChildren<T>(bool includeInactive)
 		{
-			if (!includeInactive && !activeInHierarchy && !isPrefab) yield break;
+			if (!includeInactive) for (Transform t = tr; t != null; t = t.parent) if (!t.go.self) yield break;
 			foreach (T c in components.OfType<T>()) yield return c;
 			foreach (Transform ch in tr.children.ToArray())
 				if (includeInactive || ch.go.self)
@@ -114,7 +114,6 @@ namespace UnityEngine
 		public Light light { get { return GetComponent<Light>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -122,12 +121,6 @@ namespace UnityEngine
 		{
 			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool got = false;
-			foreach (MonoBehaviour m in GetComponentsInChildren<MonoBehaviour>()) got |= m.Receive(methodName, value);
-			if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 		bool Deliver(string methodName, object value)
 		{
@@ -145,15 +138,18 @@ namespace UnityEngine
 			bool rooted = name.StartsWith("/");
 			string[] parts = name.Trim('/').Split('/');
 			Transform first = null;
-			foreach (GameObject g in EngineHost.objects)
+			bool there = false;
+			foreach (GameObject g in EngineHost.objects.ToArray())
 			{
 				if (g.name != parts[0] || g.destroyed || !g.InScene || (rooted && g.tr.parent != null)) continue;
-				Transform t = g.tr.Existing(parts, 1);
-				if (t == null) { if (first == null) first = g.tr; continue; }
-				if (t.go.activeInHierarchy) return t.go;
-				return null;
+				foreach (Transform t in g.tr.Matches(parts, 1))
+				{
+					if (t.go.activeInHierarchy) return t.go;
+					there = true;
+				}
+				if (first == null) first = g.tr;
 			}
-			if (parts.Any(p => p.EndsWith("(Clone)"))) return null;
+			if (there || parts.Any(p => p.EndsWith("(Clone)"))) return null;
 			return (first ?? new GameObject(parts[0]).tr).Make(parts, 1).go;
 		}
 

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class MonoBehaviour : Behaviour
+	public partial class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, isOn, started;
 
@@ -56,12 +56,22 @@ namespace UnityEngine
 
 		void CallMethod(MethodInfo m, object value)
 		{
-			ParameterInfo[] ps = m.GetParameters();
-			object[] args = ps.Length == 0 ? null : new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 			object r;
-			try { r = m.Invoke(this, args); }
+			try { r = m.Invoke(this, Args(m, value)); }
 			catch (TargetInvocationException e) { EngineHost.Report(e.InnerException); return; }
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException) { EngineHost.Report(e); return; }
 			if (r is IEnumerator routine) StartCoroutine(routine);
+		}
+
+		// the message's value, converted to the parameter's type if it is text or a number of another type
+		static object[] Args(MethodInfo m, object value)
+		{
+			ParameterInfo[] ps = m.GetParameters();
+			if (ps.Length == 0) return null;
+			Type pt = ps[0].ParameterType;
+			if (value == null) return new[] { pt.IsValueType ? Activator.CreateInstance(pt) : null };
+			if (pt.IsInstanceOfType(value)) return new[] { value };
+			return new[] { pt.IsEnum ? Enum.Parse(pt, value.ToString()) : Convert.ChangeType(value, pt, System.Globalization.CultureInfo.InvariantCulture) };
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
@@ -70,9 +80,8 @@ namespace UnityEngine
 		{
 			MethodInfo m = Messages.Find(GetType(), methodName, value != null);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			ParameterInfo[] ps = m.GetParameters();
 			object r;
-			try { r = m.Invoke(this, ps.Length == 0 ? null : new[] { value }); }
+			try { r = m.Invoke(this, Args(m, value)); }
 			catch (TargetInvocationException e) { EngineHost.Report(e.InnerException); return null; }
 			return Begin(r as IEnumerator, methodName);
 		}
@@ -101,7 +110,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return EngineHost.invokes.Any(i => i.owner == (object)this && i.method == methodName); }
 	}
 
 	// engine messages by name: the most derived declaration, public or not; with a value, one taking

@@ -8,10 +8,10 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class Object
+	public partial class Object
 	{
 		static int lastId;
-		readonly int id = ++lastId;
+		int id = ++lastId;
 		string objName;
 		internal bool destroyed;
 
@@ -29,13 +29,19 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
+		public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object copy = Cloner.Clone(original);
-			Transform t = copy is GameObject g ? g.transform : copy is Component c ? c.transform : null;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return copy;
+			return Cloner.Clone(original, t => { t.position = position; t.rotation = rotation; });
+		}
+
+		// a copy of an asset (not of a scene object)
+		internal virtual Object Copy()
+		{
+			Object o = (Object)MemberwiseClone();
+			o.id = ++lastId;
+			o.name = name + "(Clone)";
+			return o;
 		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -58,7 +64,7 @@ namespace UnityEngine
 				if (!go.activeInHierarchy) continue;
 				if (type.IsAssignableFrom(typeof(GameObject))) found.Add(go);
 				foreach (Component c in go.components)
-					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
 			Array arr = Array.CreateInstance(type, found.Count);
 			for (int i = 0; i < found.Count; i++) arr.SetValue(found[i], i);
@@ -66,7 +72,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Component : Object
+	public partial class Component : Object
 	{
 		internal GameObject go;
 		// set when the stand-in itself made this component (for scene/prefab content): its fields get filled
@@ -88,7 +94,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
 
 		public Renderer renderer { get { return go.renderer; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
@@ -97,7 +102,6 @@ namespace UnityEngine
 		public Light light { get { return go.light; } }
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
 		public AudioSource audio { get { return go.audio; } }
-		public Animation animation { get { return go.animation; } }
 	}
 
 	public class Behaviour : Component
@@ -116,23 +120,18 @@ namespace UnityEngine
 	// to objects inside the copied tree are pointed at the copies.
 	static class Cloner
 	{
-		public static Object Clone(Object original)
+		public static Object Clone(Object original, Action<Transform> place)
 		{
 			if (original is Component oc)
 			{
-				GameObject copy = (GameObject)Clone(oc.gameObject);
-				int i = oc.gameObject.components.IndexOf(oc);
-				return copy.components[i];
+				GameObject copy = (GameObject)Clone(oc.gameObject, place);
+				return copy.components[oc.gameObject.components.IndexOf(oc)];
 			}
-			if (!(original is GameObject src))
-			{
-				Object asset = (Object)CopyFields(original, Activator.CreateInstance(original.GetType(), true), null, true);
-				asset.name = original.name + "(Clone)";
-				return asset;
-			}
+			if (!(original is GameObject src)) return original.Copy();
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject root = CopyTree(src, null, map);
 			root.name = src.name + "(Clone)";
+			place?.Invoke(root.transform);
 			foreach (KeyValuePair<Object, Object> p in map)
 				if (p.Key is Component c && !(c is Transform))
 					CopyFields(c, p.Value, map, c.GetType().Assembly == typeof(Object).Assembly);
@@ -161,7 +160,7 @@ namespace UnityEngine
 		}
 
 		// engine: every field of the stand-in's own types; game code: Unity's serialized fields only
-		static object CopyFields(object from, object to, Dictionary<Object, Object> map, bool allFields)
+		static void CopyFields(object from, object to, Dictionary<Object, Object> map, bool allFields)
 		{
 			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -170,7 +169,6 @@ namespace UnityEngine
 					if (!allFields && !(Serialized(f) && Serializable(f.FieldType))) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map, allFields, 0));
 				}
-			return to;
 		}
 
 		internal static bool Serialized(FieldInfo f)

@@ -22,6 +22,7 @@ namespace UnityEngine
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
+		static Rigidbody() { EngineHost.OnReset += all.Clear; }
 		public Rigidbody() { all.Add(this); }
 
 		public void AddForce(Vector3 f) { force += f; }

@@ -27,8 +27,14 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, object> props = new Dictionary<string, object>();
+		Dictionary<string, object> props = new Dictionary<string, object>();
 		public Material(Shader shader) { this.shader = shader; }
+		internal override Object Copy()
+		{
+			Material m = (Material)base.Copy();
+			m.props = new Dictionary<string, object>(props);
+			return m;
+		}
 		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -48,16 +54,18 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-		// lays the textures out side by side in this one; returns each one's place (0..1)
-		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
+		// lays the textures side by side in this one (scaled down to the maximum size); returns each one's place (0..1)
+		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize, bool makeNoLongerReadable)
 		{
-			width = Math.Min(maximumAtlasSize, Math.Max(1, textures.Sum(t => t.width + padding)));
-			height = Math.Min(maximumAtlasSize, Math.Max(1, textures.Select(t => t.height).DefaultIfEmpty(1).Max()));
+			float w = Math.Max(1, textures.Sum(t => t == null ? 0 : t.width + padding)), h = Math.Max(1, textures.Select(t => t == null ? 0 : t.height).DefaultIfEmpty(0).Max());
+			width = (int)Math.Min(maximumAtlasSize, w);
+			height = (int)Math.Min(maximumAtlasSize, h);
 			Rect[] places = new Rect[textures.Length];
 			float x = 0f;
 			for (int i = 0; i < textures.Length; i++)
 			{
-				places[i] = new Rect(x / width, 0f, (float)textures[i].width / width, (float)textures[i].height / height);
+				if (textures[i] == null) continue;
+				places[i] = new Rect(x / w, 0f, textures[i].width / w, textures[i].height / h);
 				x += textures[i].width + padding;
 			}
 			return places;
@@ -125,6 +133,7 @@ namespace UnityEngine
 	public sealed class ParticleEmitter : Component
 	{
 		public bool emit { get; set; } = true;
+		public void Emit() { }
 		public void Emit(int count) { }
 	}
 
@@ -167,7 +176,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 	}
 
 	public struct Keyframe

@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public sealed class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
@@ -49,21 +47,15 @@ namespace UnityEngine
 		public Transform Find(string name)
 		{
 			string[] parts = name.Split('/');
-			Transform t = Existing(parts, 0);
+			Transform t = Matches(parts, 0).FirstOrDefault();
 			return t != null || parts.Any(p => p.EndsWith("(Clone)")) ? t : Make(parts, 0);
 		}
 		public Transform FindChild(string name) { return Find(name); }
 
-		internal Transform Existing(string[] parts, int i)
+		internal IEnumerable<Transform> Matches(string[] parts, int i)
 		{
-			if (i == parts.Length) return this;
-			foreach (Transform c in children)
-				if (c.name == parts[i] && !c.go.destroyed)
-				{
-					Transform t = c.Existing(parts, i + 1);
-					if (t != null) return t;
-				}
-			return null;
+			if (i == parts.Length) return new[] { this };
+			return children.ToArray().Where(c => c.name == parts[i] && !c.go.destroyed).SelectMany(c => c.Matches(parts, i + 1));
 		}
 
 		internal Transform Make(string[] parts, int i)
@@ -83,7 +75,7 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Vector3 lossyScale { get { return up_ != null ? Vector3.Scale(up_.lossyScale, localScale) : localScale; } }
+		internal Vector3 lossyScale { get { return up_ != null ? Vector3.Scale(up_.lossyScale, localScale) : localScale; } }
 		public Vector3 position
 		{
 			get { return up_ != null ? up_.TransformPoint(localPosition) : localPosition; }
@@ -98,31 +90,21 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 s = lossyScale, q = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(Div(q.x, s.x), Div(q.y, s.y), Div(q.z, s.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
+		// about the object's own axes
+		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		public void LookAt(Transform target)
 		{
-			Vector3 d = worldPosition - position;
-			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
+			Vector3 d = target.position - position;
+			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
 		}
 	}
 }
