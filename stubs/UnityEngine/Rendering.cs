@@ -28,26 +28,22 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Dictionary<string, object> props = new Dictionary<string, object>();
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) { name = shader != null ? shader.name : ""; }
 		internal override Object Copy()
 		{
 			Material m = (Material)base.Copy();
 			m.props = new Dictionary<string, object>(props);
 			return m;
 		}
-		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string propertyName, Color value) { props[propertyName] = value; }
 		public Color GetColor(string propertyName) { return props.TryGetValue(propertyName, out object v) ? (Color)v : Color.white; }
 		public void SetFloat(string propertyName, float value) { props[propertyName] = value; }
-		public float GetFloat(string propertyName) { return props.TryGetValue(propertyName, out object v) ? (float)v : 0f; }
 	}
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		internal int width, height;
 	}
 
 	public sealed class Texture2D : Texture
