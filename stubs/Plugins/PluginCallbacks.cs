@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class PluginCallbacks : MonoBehaviour
+internal class PluginCallbacks : MonoBehaviour
 {
 	static readonly Queue<KeyValuePair<int, Action>> pending = new Queue<KeyValuePair<int, Action>>();
 	static PluginCallbacks pump;
@@ -15,7 +15,7 @@ public class PluginCallbacks : MonoBehaviour
 		EngineHost.OnReset += () => { lock (pending) pending.Clear(); };
 	}
 
-	public static void Post(Action callback)
+	internal static void Post(Action callback)
 	{
 		lock (pending)
 		{

@@ -6,8 +6,8 @@ using MiniJSON;
 
 public class CylarixAPICallbackMgr
 {
-	public const long StatusOk = 1000;
-	public const long StatusFailed = -1;
+	internal const long StatusOk = 1000;
+	internal const long StatusFailed = -1;
 
 	static readonly CylarixAPICallbackMgr instance = new CylarixAPICallbackMgr();
 	readonly List<CylarixAPIInterface> listeners = new List<CylarixAPIInterface>();
