@@ -7,7 +7,6 @@ using UnityEngine;
 
 using tellalix.Network;
 using tellalix.protocol;
-using dlib;
 
 using ICSharpCode.SharpZipLib.BZip2;
 using System.Linq;

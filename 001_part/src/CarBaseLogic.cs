@@ -1529,7 +1529,7 @@ public class CarBaseLogic : MonoBehaviour
             float tmpMinSteer = GameSettings.instance.topWheelSensitivityMin;
             float tmpUserConfigSteer = 0.5f;
 
-            if (GameSettings.instance.viewMode == GameSettings.ViewMode.TOP)
+            if (GameSettings.instance.viewMode == GameSettings.ViewMode.TOP_VIEW)
             {
                 if (GameSettings.instance.controlMode == GameSettings.ControlMode.WHEEL)
                 {

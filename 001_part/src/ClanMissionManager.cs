@@ -1,7 +1,6 @@
 using UnityEngine;
 using tellalix.protocol;
 
-using C = Constant.DB;
 using Util = Common.Util;
 
 /// <summary>

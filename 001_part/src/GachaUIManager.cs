@@ -1042,7 +1042,7 @@ public class GachaUIManager : MonoBehaviour {
 			{
 				return;
 			}
-			PrinerelSoundEffect.UISoundEffectPlayer.PlayClip(PrinerelSoundEffect.EffectName.PAY);
+			WrtSoundEffect.UISoundEffectPlayer.PlayClip(WrtSoundEffect.EffectName.PAY);
 			mIsTutorialEnableKey = false;
 			labelTrophyCount.text = string.Format("{0:n0}", playerDataManager.GetPlayerStar());
 			NGUITools.SetActive(panelTutorial.gameObject, false);
@@ -1501,7 +1501,7 @@ public class GachaUIManager : MonoBehaviour {
 		shineParticleObj[0].gameObject.SetActive(true);
     	shineParticleObj[1].gameObject.SetActive(true);
 
-		PrinerelSoundEffect.UISoundEffectPlayer.PlayClip(PrinerelSoundEffect.EffectName.GET_CREW_LIGHT);
+		WrtSoundEffect.UISoundEffectPlayer.PlayClip(WrtSoundEffect.EffectName.GET_CREW_LIGHT);
 
 		if (gachaShineHandler == null)
 		{
@@ -1575,7 +1575,7 @@ public class GachaUIManager : MonoBehaviour {
 	/// </summary>
 	public void GachaShineAnimationFinish()
 	{
-		PrinerelSoundEffect.UISoundEffectPlayer.StopClip(PrinerelSoundEffect.EffectName.GET_CREW_LIGHT);
+		WrtSoundEffect.UISoundEffectPlayer.StopClip(WrtSoundEffect.EffectName.GET_CREW_LIGHT);
 		NGUITools.SetActive(uiEffectObj[(int)Common.Def.UIEffectType.UI_GACHA_LIGHT_EFFECT], false);
 		if (mIsSequenceGacha)
 		{
@@ -1661,7 +1661,7 @@ public class GachaUIManager : MonoBehaviour {
 			{
 				ShowSequenceGachaResult();
 				NGUITools.SetActive(uiEffectObj[(int)Common.Def.UIEffectType.UI_GACHA_DUST], true);
-				PrinerelSoundEffect.UISoundEffectPlayer.PlayClip(PrinerelSoundEffect.EffectName.STAR_DUST);
+				WrtSoundEffect.UISoundEffectPlayer.PlayClip(WrtSoundEffect.EffectName.STAR_DUST);
 				foreach (ParticleSystem starParticle in starParticleObj)
 				{
 					starParticle.Play();
@@ -1683,13 +1683,13 @@ public class GachaUIManager : MonoBehaviour {
 					gachaHighCardHandler.stopAnimation += GachaHighAnimationFinish;
 					effectCarmera[1].depth = 1;
 					NGUITools.SetActive(uiEffectObj[(int)Common.Def.UIEffectType.UI_GACHA_HIGH_CARD], true);
-					PrinerelSoundEffect.UISoundEffectPlayer.PlayClip(PrinerelSoundEffect.EffectName.CAR_BUY_LAYSPR);
+					WrtSoundEffect.UISoundEffectPlayer.PlayClip(WrtSoundEffect.EffectName.CAR_BUY_LAYSPR);
 					isRunGachaShineAni = true;
 				}
 				else
 				{
 					NGUITools.SetActive(uiEffectObj[(int)Common.Def.UIEffectType.UI_GACHA_DUST], true);
-					PrinerelSoundEffect.UISoundEffectPlayer.PlayClip(PrinerelSoundEffect.EffectName.STAR_DUST);
+					WrtSoundEffect.UISoundEffectPlayer.PlayClip(WrtSoundEffect.EffectName.STAR_DUST);
 					foreach (ParticleSystem starParticle in starParticleObj)
 					{
 						starParticle.Play();
@@ -2229,7 +2229,7 @@ public class GachaUIManager : MonoBehaviour {
 
 		NGUITools.SetActive(buildEffect[0].gameObject, true);
 		buildEffect[0].gameObject.GetComponent<TweenAlpha>().Play(true);
-		PrinerelSoundEffect.UISoundEffectPlayer.PlayClip(PrinerelSoundEffect.EffectName.CAR_BUY_LAYACC);
+		WrtSoundEffect.UISoundEffectPlayer.PlayClip(WrtSoundEffect.EffectName.CAR_BUY_LAYACC);
 	}
 
 	public void ReverseWhiteEffect()
@@ -2291,7 +2291,7 @@ public class GachaUIManager : MonoBehaviour {
 		isRunEtcAni = true;
 		effectCarmera[1].depth = 1;
 		NGUITools.SetActive(uiEffectObj[(int)Common.Def.UIEffectType.UI_GACHA_HIGH_CARD], true);
-		PrinerelSoundEffect.UISoundEffectPlayer.PlayClip(PrinerelSoundEffect.EffectName.CAR_BUY_LAYSPR);
+		WrtSoundEffect.UISoundEffectPlayer.PlayClip(WrtSoundEffect.EffectName.CAR_BUY_LAYSPR);
 	}
 
 	private void ShineCarAnimationFinish()

@@ -1,9 +1,6 @@
-using com.shephertz.app42.gaming.multiplayer.client;
-using JsonFx.Json;
 using tellalix.nsmsg;
 using tellalix.nsproto;
 using tellalix.protocol;
-using DataType;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 using tellalix.protocol;
 
-using JsonFx.Json;
 using Party;
 
 using System;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using JsonFx.Json;
 using System.Collections;
 using System.Collections.Generic;
 using Tellalix.Deploy;

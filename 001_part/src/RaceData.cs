@@ -119,7 +119,7 @@ public class RaceData {
 		numOfLap.SetCryptErrorHandler(MemoryCorruptionDetected);
 		numOfLap.SetCryptKey((uint)Random.Range(int.MinValue, int.MaxValue));
 
-		weather = (int) RaceConditionValue.Rainy;
+		weather = (int) WeatherMode.Rainy;
 	}
 
 	/// <summary>

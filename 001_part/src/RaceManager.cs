@@ -762,8 +762,8 @@ public class RaceManager : MonoBehaviour {
 			long userId = ((long)userIdH << 32) + userIdL;
 			
 			string userName = carPos.Value.GetTextTable(Player.PLAYER_POSITION_CAR_INFO_USER_NAME_EQUAL_INDEX);
-			int driverNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
-			int mechanicNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
+			int driverNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
+			int mechanicNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
 			
 			// Grid order follows the enumeration order of positionTableDic, so the first row gets
 			// grid slot 0.
@@ -1330,8 +1330,8 @@ public class RaceManager : MonoBehaviour {
 			string userName = carPos.Value.GetTextTable(Player.PLAYER_POSITION_CAR_INFO_USER_NAME_EQUAL_INDEX);
 			int pursuitCarNo = carPos.Value.GetPropTable(Car.PLAYER_CAR_INFO_CAR_NO_ATTR_EQUAL_INDEX);
 			int pursuitCarLv = carPos.Value.GetPropTable(Car.PLAYER_CAR_INFO_CAR_LV_ATTR_EQUAL_INDEX);
-			int driverNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
-			int mechanicNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
+			int driverNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
+			int mechanicNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
 			
 			if(userNo == userId.ToString())
 			{
@@ -1473,8 +1473,8 @@ public class RaceManager : MonoBehaviour {
 			string userName = carPos.Value.GetTextTable(Player.PLAYER_POSITION_CAR_INFO_USER_NAME_EQUAL_INDEX);
 			int pursuitCarNo = carPos.Value.GetPropTable(Car.PLAYER_CAR_INFO_CAR_NO_ATTR_EQUAL_INDEX);
 			int pursuitCarLv = carPos.Value.GetPropTable(Car.PLAYER_CAR_INFO_CAR_LV_ATTR_EQUAL_INDEX);
-			int driverNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
-			int mechanicNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
+			int driverNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
+			int mechanicNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
 			
 			if(userNo == userId.ToString())
 			{

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ObscuredTypes;
 
 /// <summary>
 /// Persistent singleton that drives every scene change and owns the asset bundles backing the main

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 
 using tellalix.protocol;	
-using JsonFx.Json;
 
 
 /// <summary>

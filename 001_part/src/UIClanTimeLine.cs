@@ -48,7 +48,7 @@ public class UIClanTimeLine : MonoBehaviour, ITimeline {
 			popupUIManager =panel.GetComponent<PopupUIManager>();
 		}	
 		
-		PRINERELCylarixHubListener.instance.RegisterTimeline( this );
+		WRTCylarixHubListener.instance.RegisterTimeline( this );
 		
 		// The initializing flag stops a second session init while one is pending; if the session
 		// is already set up, only the list is fetched again.
@@ -78,7 +78,7 @@ public class UIClanTimeLine : MonoBehaviour, ITimeline {
 	public void DestroyTimeLine()
 	{
 		CylarixHubPlugin.CloseRefreshTimeline();
-		PRINERELCylarixHubListener.instance.UnregisterTimeline();
+		WRTCylarixHubListener.instance.UnregisterTimeline();
 		RemovePopupDelegate();
 	}
 	

@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 
 using tellalix.protocol;
-using Global;
-using Mastermind.FSM;
-using DOSInformation;
 using Common;
 using System.Collections.Generic;
 

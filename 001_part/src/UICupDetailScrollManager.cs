@@ -1,9 +1,6 @@
 using UnityEngine;
 
 using tellalix.protocol;
-using Global;
-using Mastermind.FSM;
-using DOSInformation;
 using Common;
 using System.Collections.Generic;
 

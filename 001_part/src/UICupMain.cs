@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using JsonFx.Json;
 using tellalix.protocol;
 using System;
 using System.Text;

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Common;
 using WrtSoundEffect;
-using JsonFx.Json;
 
 public partial class UILeague : MonoBehaviour 
 {

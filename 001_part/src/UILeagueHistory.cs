@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using tellalix.protocol;
-using UniLinq;
 
 /// <summary>
 /// Cars Leaue 기록 관련창 전체 관리자

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using tellalix.protocol;
-using UniLinq;
 
 public class UILeagueHistoryDetail : MonoBehaviour
 {
