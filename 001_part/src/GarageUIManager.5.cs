@@ -6,11 +6,21 @@ using WrtSoundEffect;
 
 public partial class GarageUIManager : MonoBehaviour {
 
-	private enum GarageState {
-        STATE_GARAGE_CARD_LIST = 0,
-        STATE_GARAGE_TUNING_DETAIL = 1,
-        STATE_GARAGE_COMPOUND_DETAIL = 2,
-    }
+	private enum GarageState
+	{
+		/// <summary>
+		/// The explicit values keep STATE_GARAGE_MAIN at 1 and number the later states upward from
+		/// it in this order, so inserting a state in the middle renumbers every state after it.
+		/// </summary>
+		STATE_NONE = 0,
+		STATE_GARAGE_MAIN = 1,
+		STATE_GARAGE_RACE,
+		STATE_GARAGE_TUNING,
+		STATE_GARAGE_TUNING_DETAIL,
+		STATE_GARAGE_CARD_LIST,
+		STATE_GARAGE_COMPOUND,
+		STATE_GARAGE_COMPOUND_DETAIL
+	}
 
 #region 툴바 버튼용 함수
 
