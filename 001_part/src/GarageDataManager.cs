@@ -11,6 +11,12 @@ using System.Collections.Generic;
 /// </summary>
 public class GarageDataManager
 {
+	/// <summary>
+	/// Car brands, the hundreds digit of a car number (GetCarBrand); 1-3 are also the collection's
+	/// brand tabs.
+	/// </summary>
+	public enum CARBRAND { BRAND_CYLARIX = 1, BRAND_KIA = 2, BRAND_CHOROQ = 3, BRAND_CYNOS = 4 }
+
 	private static GarageDataManager m_instance;
 	// Variable Declaration
 	private DataManager dataMan;

@@ -1,0 +1,10 @@
+namespace tellalix.util
+{
+	/// <summary>
+	/// Key of a clan rent car info. The numbers are tellalix.prop's.
+	/// </summary>
+	public enum PlayerClanRentCarInfoCode
+	{
+		CAR_NO = 303,
+	}
+}
