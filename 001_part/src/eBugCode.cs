@@ -1,0 +1,14 @@
+/// <summary>
+/// Popup ids of the main screen. Popup ids from 1000 up keep clear of the plain numbers (0-65)
+/// that other screens pass and that PopupUIManager treats specially (2, 21, 34, 43, 52 hide the
+/// close button).
+/// </summary>
+public enum eBugCode
+{
+	DISCONNECT_GAME = 1901,
+	SINGLE_UPDATE = 1902,
+	REQUEST_FAIL = 1903,
+	LOG_OUT = 1904,
+	LEAGUE_ENTRY = 1905,
+	QUIT_GAME = 1906,
+}
