@@ -8,6 +8,11 @@ using DataDic;
 
 public class LeagueManager
 {
+    /// <summary>
+    /// The bronze class, the first of the league classes 1-7.
+    /// </summary>
+    public enum LeagueClassNo { LEAGUE_CLASSNO_BRONZE = 1 }
+
     private tellalix.protocol.player_world_rank_table_info m_seasonTopTable;
     private tellalix.protocol.player_world_rank_table_info m_seasonLocalTable;
 
