@@ -8,6 +8,18 @@ using tellalix.protocol;
 
 public class DataManager : MonoBehaviour
 {
+    /// <summary>
+    /// Tutorial states of tutorial, as the server sends them (0 none; 10 the first mission race,
+    /// 11 its result read and the tutorial skip pending, 12 the bonus and challenge mission after
+    /// it); the same numbers as GameManager.TUTORIAL and Define.FirstTutorialPlay.
+    /// </summary>
+    public enum TUTORIAL_ENABLE { DISABLE = 0, BEGIN = 10, DONE = 12 }
+    public enum TUTORIAL_STATUS_T { TUTORIAL_RACE_RESULT_READY = 11 }
+    /// <summary>
+    /// The first mission race is the one whose race opens the in-race tutorial.
+    /// </summary>
+    public enum TutorialState { FINISH = 10 }
+
     private static DataManager m_instance;
 
     private Dictionary<short, List<short>> m_stageRaceTrackTable;

@@ -57,6 +57,42 @@ public class GameManager : MonoBehaviour, IInitialDialogController
 		RACE_BLUETOOTH		= 500
 	}
 
+	/// <summary>
+	/// Tutorial states of DataManager.tutorial (0 none, 10 the first mission race, 12 the challenge
+	/// mission after it); the same numbers as DataManager.TUTORIAL_ENABLE and Define.FirstTutorialPlay.
+	/// </summary>
+	public enum TUTORIAL { NONE = 0, MISSION_FIRST_RACE = 10, CHALLENGE_MISSION = 12 }
+
+	/// <summary>
+	/// Tutorial lines of the mission stage screen (tutorialIndex, shown as "TUTODIAL_n"): mission
+	/// tutorial m, step s is m * 100 + s, so a step plus one is the next line.
+	/// </summary>
+	public enum TUTORIAL_MISSION_01 { STEP01 = 101, STEP10 = 110 }
+	public enum TUTORIAL_MISSION_02 { STEP00 = 200, STEP02 = 202 }
+	public enum TUTORIAL_MISSION_03 { STEP00 = 300, STEP11 = 311, STEP12 = 312 }
+
+	/// <summary>
+	/// Index of the tutorial characters of the mission stage screen.
+	/// </summary>
+	public enum TUTORIAL_TARGET { NPC, MAINCHAR }
+
+	/// <summary>
+	/// Popup ids of the mission stage screen; from 1000 up they keep clear of the plain numbers
+	/// (0-65) other screens pass and PopupUIManager treats specially.
+	/// </summary>
+	public enum POPUP { CLAN_MISSION_FAIL = 1001, MUI_RESET_RACE, MUI_CAR_REWARD, COMMON_ERROR, BACK_TO_MAIN }
+
+	/// <summary>
+	/// The first race number of a stage (races are numbered from 1).
+	/// </summary>
+	public enum RACE { FIRST = 1 }
+
+	/// <summary>
+	/// Gacha table number of the card purchase at the end of a mission (gacha tables are numbered
+	/// from 1).
+	/// </summary>
+	public enum LocalGachaTable { PURCHASE_CARD = 1 }
+
 	public enum PurchasePath
 	{
 		PATH_NONE = 0,	// 구입 화면 진입경로만 관리.

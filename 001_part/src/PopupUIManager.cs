@@ -8,6 +8,25 @@ using System.Collections.Generic;
 /// </summary>
 public class PopupUIManager : MonoBehaviour
 {
+    /// <summary>
+    /// Popup ids that the screens open popups with and compare in their button handlers. From
+    /// 1000 up they keep clear of the plain numbers (0-65) other screens pass, which this class
+    /// treats specially (2, 21, 34, 43, 52 hide the close button). PopupType and PopupID are
+    /// passed without a cast, so they are int constants; NONE is the plain popup.
+    /// </summary>
+    public static class PopupType
+    {
+        public const int NONE = 0, NORMAL = 1101, FIRST_NORMAL = 1102, INVALID_CUP_DATA = 1103, UNLOCK_CLASS = 1104,
+            JOIN_COUP_CLASS = 1105, RETRY_COUP_CLASS = 1106, RESET_RETRY = 1107, LACK_GEM = 1108, LACK_COIN = 1109,
+            YES_NO_POPUP_TYPE = 1110, NO_BUTTON_POPUP_TYPE = 1111, backConfirm_popup = 1112, CLOSED_BASIC_CUP_T1 = 1113;
+    }
+    public static class PopupID
+    {
+        public const int CommandError = 1201, OverLimit = 1202, EndMission = 1203, Break = 1204;
+    }
+    public enum POPUP_ID { BONUS_CLAN_MISSION = 1301 }
+    public enum Type { ERROR = 1401, ERROR_ON_BACK_TO_MAIN, GO_NON_CLANNER, GO_CHALLENGECUP, GO_ALL_TRACK_DOWNLOAD, REQUEST_STAGE_OPEN }
+
     public GameObject singlePopup;
     public GameObject choosePopup;
 

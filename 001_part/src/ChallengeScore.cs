@@ -1,0 +1,7 @@
+/// <summary>
+/// The last stage number of the stage-to-track table (DataManager.SetStageRaceTrackTable).
+/// </summary>
+public enum ChallengeScore
+{
+	Hakone = 40,
+}
