@@ -6,11 +6,11 @@ namespace tellalix.util
 	/// </summary>
 	public enum AnswerInfoCode
 	{
-		ACHIEVE_TYPE = 16039,
+		ACHIEVE_TYPE = 16033,
 		CARD_NO = 302,
 		TUTORIAL = 761,
 		TUTORIAL_EX = 762,
 		ONLINE_COUNT = 15116,
-		SEND_VALUE = 16040,
+		SEND_VALUE = 16034,
 	}
 }

@@ -27,6 +27,6 @@ public static class GameDbDefine
 	public static class GamePropPlayerStageCurrentInfo
 	{
 		public const short STAGE = 605;
-		public const short RACE_COUNT = 16026;
+		public const short RACE_COUNT = 16023;
 	}
 }

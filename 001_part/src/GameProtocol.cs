@@ -12,7 +12,7 @@ public static class GameProtocol
 	public const short EXPERT_CUP_NO = 531;
 	public const short EXPERT_CUP_NEED_CUP_KEY = 539;
 	public const short EXPERT_CUP_LIMIT_CAR_GRADE = 543;
-	public const short EXTRA_TYPE = 16027;
-	public const short TOTAL_COUNT = 16028;
+	public const short EXTRA_TYPE = 16024;
+	public const short TOTAL_COUNT = 16025;
 	public const short EXPERT_CUP_REMAIN = 533;
 }

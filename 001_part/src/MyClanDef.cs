@@ -11,8 +11,8 @@ public static class MyClanDef
 	public const short eTotalWin = 15111;
 	public const short eTotalContWin = 15120;
 	public const short eTotalLose = 15113;
-	public const short ePrevRank = 16019;
-	public const short eKillCount = 16020;
-	public const short eBattlePoint = 16021;
+	public const short ePrevRank = 16016;
+	public const short eKillCount = 16017;
+	public const short eBattlePoint = 16018;
 	public const short eName = 15107;
 }

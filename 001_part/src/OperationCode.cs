@@ -1,7 +1,8 @@
 namespace tellalix.core
 {
 	/// <summary>
-	/// Operation of a friend request, sent under request key 5.
+	/// Operation of a friend request, sent under request key 5 where other requests send 1, so it
+	/// stays non-zero.
 	/// </summary>
 	public enum OperationCode
 	{

@@ -1,10 +1,11 @@
 namespace tellalix.util
 {
 	/// <summary>
-	/// Key of a clan rent car info. The numbers are tellalix.prop's.
+	/// Key of a clan rent car info: the member's title car (GarageScrollList reads it as 555). The
+	/// numbers are tellalix.prop's.
 	/// </summary>
 	public enum PlayerClanRentCarInfoCode
 	{
-		CAR_NO = 303,
+		CAR_NO = 555,
 	}
 }

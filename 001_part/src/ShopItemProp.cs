@@ -1,7 +1,8 @@
 /// <summary>
-/// Key of a race item's shop info: its price. The numbers are tellalix.prop's.
+/// Key of a race item's shop info: its price (the key GarageUIManager.7 reads as 513). The numbers
+/// are tellalix.prop's.
 /// </summary>
 public enum ShopItemProp
 {
-	PURCHASE_PRICE = 366,
+	PURCHASE_PRICE = 513,
 }

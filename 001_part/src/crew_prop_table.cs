@@ -4,9 +4,9 @@
 /// </summary>
 public enum crew_prop_table
 {
-	SKIND = 16022,
+	SKIND = 16019,
 	LEVEL = 685,
-	ICON = 16023,
-	FAME = 16024,
-	STATE = 16025,
+	ICON = 16020,
+	FAME = 16021,
+	STATE = 16022,
 }

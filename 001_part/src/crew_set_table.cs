@@ -5,5 +5,5 @@
 public enum crew_set_table
 {
 	CREW_LEVEL = 685,
-	WIN_COUNT = 16006,
+	WIN_COUNT = 16003,
 }

@@ -5,5 +5,5 @@
 public static class load_missionbook
 {
 	public const short ID = 305;
-	public const short REFRESH_TIME = 16031;
+	public const short REFRESH_TIME = 16028;
 }

@@ -1,8 +1,8 @@
 /// <summary>
-/// Request key that DataManager's requests set to 1. The numbers are this game's own keys, from
-/// 16001 up.
+/// Request key that DataManager's requests set to 1: key 5, which the other managers write as a
+/// plain number. The numbers are tellalix.prop's.
 /// </summary>
 public enum request
 {
-	opt = 16037,
+	opt = 5,
 }
