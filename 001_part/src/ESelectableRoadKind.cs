@@ -1,10 +1,10 @@
 /// <summary>
-/// Which directions a race may be driven in (TrackProp.ROAD_KIND). ERECT is 1 because RaceManager
-/// takes a reverse flag of 1 as the forward direction.
+/// The road of a race or practice track (TrackProp.ROAD_KIND): 1 on-road, 2 off-road, 3 both, as
+/// UIPracticeMain and the cup list read it.
 /// </summary>
 public enum ESelectableRoadKind
 {
-	EREKT_EITHER = 0,
 	ERECT = 1,
 	EREVERCE = 2,
+	EREKT_EITHER = 3,
 }

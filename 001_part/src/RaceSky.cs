@@ -1,8 +1,8 @@
 /// <summary>
-/// The weather value (TrackProp.WEATHER) of a race whose track types are the night ones; 0 is the
-/// sunny sky, as WeatherMode numbers it.
+/// The rainy weather (WeatherMode.Rainy) of a race or practice track, for which the garage lists
+/// the rain track types.
 /// </summary>
 public enum RaceSky
 {
-	Night = 1,
+	Night = 2,
 }

@@ -4,7 +4,7 @@
 /// </summary>
 public enum TrackProp
 {
-	ROAD_KIND = 191,
+	ROAD_KIND = 476,
 	WEATHER = 182,
 	CUP_CAR_CLASS = 543,
 }

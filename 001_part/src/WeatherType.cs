@@ -1,9 +1,9 @@
 /// <summary>
-/// Weather of a league track as UILeague reads it; the same numbers as WeatherMode (0 day, 1
+/// Weather of a league track as UILeague reads it; the same numbers as WeatherMode (1 day, 2
 /// rain).
 /// </summary>
 public enum WeatherType
 {
-	DAY = 0,
-	RAIN = 1,
+	DAY = 1,
+	RAIN = 2,
 }
