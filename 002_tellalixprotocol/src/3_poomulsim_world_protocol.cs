@@ -1,12 +1,13 @@
 namespace tellalix.protocol
 {
 	/// <summary>
-	/// A table of short keys to int property values, written as a counted list of pairs.
+	/// A table of short keys to int property values, written as a counted list of pairs, then the music.
 	/// </summary>
 	public class game_mission_race_info : SpringCat.NET.Wave.IObjectBase
 	{
 		System.Collections.Generic.
 		Dictionary<short, int> propTable_ = new System.Collections.Generic.Dictionary<short, int>();
+		int music_ = 0;
 
 		public game_mission_race_info() { }
 
@@ -29,6 +30,7 @@ namespace tellalix.protocol
 		public void Clear()
 		{
 			propTable_.Clear();
+			music_ = 0;
 		}
 
 	    public bool Initialized() {
@@ -37,7 +39,7 @@ namespace tellalix.protocol
 
 		/// <summary>
 		/// Matches the bytes Serialize writes: a 4-byte count, then 2 bytes per key and 4 per
-		/// value. For 3 entries the size is 4 + 3*2 + 3*4 = 22.
+		/// value, then the 4-byte music. For 3 entries the size is 4 + 3*2 + 3*4 + 4 = 26.
 		/// </summary>
 		public int Size()
 		{
@@ -45,6 +47,7 @@ namespace tellalix.protocol
 			size += System.Runtime.InteropServices.Marshal.SizeOf( typeof( uint ) );
 			size += System.Runtime.InteropServices.Marshal.SizeOf( typeof( short ) ) * propTable_.Count;
 			size += System.Runtime.InteropServices.Marshal.SizeOf( typeof( int ) ) * propTable_.Count;
+			size += System.Runtime.InteropServices.Marshal.SizeOf( typeof( int ) );
 
 			return size;
 		}
@@ -73,6 +76,7 @@ namespace tellalix.protocol
 			// are kept.
 			foreach( System.Collections.Generic.KeyValuePair<short, int> pair in from.GetPropTable() )
 				this.SetPropTable( pair.Key, pair.Value );
+			this.SetMusic( from.GetMusic() );
 		}
 
 		public bool Serialize( System.IO.Stream stream )
@@ -93,6 +97,8 @@ namespace tellalix.protocol
 					return false;
 
 			}
+			if( SpringCat.NET.Wave.Internal.Serialize( writer, music_ ) == false )
+				return false;
 
 			return true;
 		}
@@ -118,6 +124,8 @@ namespace tellalix.protocol
 
 				this.SetPropTable( propTableKey, propTableValue );
 			}
+			if( SpringCat.NET.Wave.Internal.Deserialize( reader, out music_ ) == false )
+				return false;
 
 			return true;
 		}
@@ -137,6 +145,12 @@ namespace tellalix.protocol
         {
             propTable_[key] = value;
         }
+
+		/// <summary>
+		/// The race's music: the song number of GameManager's song table.
+		/// </summary>
+		public int GetMusic() { return music_; }
+		public void SetMusic( int value ) { music_ = value; }
 	}
 
 	/// <summary>
@@ -274,6 +288,11 @@ namespace tellalix.protocol
 	/// </summary>
 	public class game_mission_info : SpringCat.NET.Wave.IObjectBase
 	{
+		public enum KEYS
+		{
+			MISSION_SPECIAL_REWARD_TROPHY_KEY = 25034,
+			SPECIAL_TRACK_COUNT_KEY = 25035,
+		}
 		System.Collections.Generic.
 		Dictionary<short, int> propTable_ = new System.Collections.Generic.Dictionary<short, int>();
 		game_mission_race_table_info raceTableInfo_ = new game_mission_race_table_info();
@@ -575,6 +594,16 @@ namespace tellalix.protocol
 	/// </summary>
 	public class game_clan_mission_summary_info : SpringCat.NET.Wave.IObjectBase
 	{
+		// creator is a text key.
+		public enum table
+		{
+			creator = prop.nickname,
+			level = prop.clan_mission_level,
+			prize_badge = prop.reward_badge,
+			racer = 25037,
+			target = prop.clan_mission_no,
+			win = 25038,
+		}
 		System.Collections.Generic.
 		Dictionary<short, int> propTable_ = new System.Collections.Generic.Dictionary<short, int>();
 		long playerNo_;

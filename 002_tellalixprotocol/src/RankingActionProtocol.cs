@@ -698,6 +698,10 @@ public class game_cup_season_point_class_rank_info : IObjectBase {
 
 // ----------------------game_cup_season_reward_info-----------------------------
 public class game_cup_season_reward_info : IObjectBase {
+	public static class game_cup_season_reward_info_field {
+		public const short PT = prop.point;
+		public const short RT = prop.reward_type_no;
+	}
 	
 	private Dictionary<short, int> propTable_ = new Dictionary<short, int>();
 	

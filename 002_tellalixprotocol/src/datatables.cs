@@ -188,6 +188,12 @@ namespace tellalix.protocol
   /// </summary>
   public class game_notice_info : IObjectBase
   {
+    public static class ETellalixProp
+    {
+      public const short ERP_CLOSETIME = prop.notice_message_expire_at;
+      public const short ERP_NOTICENO = prop.notice_message_no;
+      public const short ERP_PRIORITY = prop.notice_message_priority;
+    }
     public Dictionary<Int16, Int32> GetPropTable()
     {
       return this.propTable_;

@@ -9,6 +9,17 @@ namespace tellalix.protocol {
 /// key/value pairs.
 /// </summary>
 public class game_car_level_stat_info :IObjectBase {
+    // Speed, nitro gauge, cornering (grip 1-3) and acceleration (accel 1-3) on road, road in rain and off road.
+    public enum PropType {
+        ACC_MAX_OFFROAD = prop.grip3,
+        ACC_MAX_ONROAD = prop.grip1,
+        ACC_MAX_ONROAD_RAIN = prop.grip2,
+        ACC_MIN_OFFROAD = prop.accel3,
+        ACC_MIN_ONROAD = prop.accel1,
+        ACC_MIN_ONROAD_RAIN = prop.accel2,
+        RPM_MAX = prop.nitro,
+        SPEED_MAX = prop.speed1,
+    }
 
     public game_car_level_stat_info() {
     }

@@ -11,6 +11,17 @@ namespace tellalix.protocol
 	/// </summary>
 	public class game_clan_mission_race_info : IObjectBase
 	{
+		// hyper_speed is the weather, mc_mode the hurdle and time_attack the road.
+		public enum table
+		{
+			hyper_speed = prop.weather,
+			limit_lap = prop.lap,
+			mc_mode = prop.hurdle,
+			race_time = prop.race_time,
+			sl_stage = prop.track_no,
+			stage_lv = prop.difficulty_no,
+			time_attack = prop.road,
+		}
 		// 생성자.
 		public game_clan_mission_race_info() {}
 	

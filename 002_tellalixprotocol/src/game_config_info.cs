@@ -9,6 +9,15 @@ namespace tellalix.protocol
 /// </summary>
 public class game_config_info : IObjectBase
 {
+	// Trophies of the stage achievement ranks S, A, B and experience of ranks C and D.
+	public enum KEYS
+	{
+		STAGE_ACHIEVE_PERFECT = prop.stage_s_rank_trophy,
+		STAGE_ACHIEVE_GOOD = prop.stage_a_rank_trophy,
+		STAGE_ACHIEVE_NEXT_TIME = prop.stage_b_rank_trophy,
+		STAGE_ACHIEVE_BAD = prop.stage_c_rank_exp,
+		STAGE_ACHIEVE_TRY_AGAIN = prop.stage_d_rank_exp,
+	}
 	private Dictionary<Int16,Int32> propTable_ = new Dictionary<Int16,Int32>();
 	private Dictionary<Int16,String> textTable_ = new Dictionary<Int16,String>();
 	public game_config_info() {}

@@ -6,7 +6,7 @@ namespace  tellalix.protocol
 {
     /// <summary>
     /// Wire form is a uint count followed by, per entry, a short key and then the encoding of a
-    /// game_expert_cup_info.
+    /// game_expert_cup_info; then the class's own props as a uint count of short key, int value pairs.
     /// </summary>
     public  class game_expert_cup_class_info : IObjectBase
     {
@@ -46,6 +46,7 @@ namespace  tellalix.protocol
         public void Clear()
         {
             expertCupTable_.Clear();
+            propTable_.Clear();
         }
         
         public bool Initialized()
@@ -54,7 +55,7 @@ namespace  tellalix.protocol
         }
         
         /// <summary>
-        /// Example: one cup with two props is 4 + 2 + (4 + 12) = 22 bytes.
+        /// Example: one cup with two props and no class props is 4 + 2 + (4 + 12) + 4 = 26 bytes.
         /// </summary>
         public int Size()
         {
@@ -65,6 +66,9 @@ namespace  tellalix.protocol
             {
                 size += Internal.Size(key_pair.Value as IObjectBase);
             }
+            // The class's own props follow the cups: a count, then a short key and an int value each.
+            size += sizeof(uint);
+            size += (sizeof(short) + sizeof(int)) * propTable_.Count;
             return size;
         }
         
@@ -103,6 +107,10 @@ namespace  tellalix.protocol
             {
                 SetExpertCupTable(key_value.Key, key_value.Value);
             }
+            foreach (KeyValuePair<short, int> key_value in from.GetPropTable())
+            {
+                SetPropTable(key_value.Key, key_value.Value);
+            }
         }
         
         public bool Serialize(Stream stream)
@@ -120,6 +128,17 @@ namespace  tellalix.protocol
                     return false;
                 }
                 if (!Internal.Serialize(writer, key_value.Value as IObjectBase))
+                {
+                    return false;
+                }
+            }
+            if (!Internal.Serialize(writer, (uint)propTable_.Count))
+            {
+                return false;
+            }
+            foreach (KeyValuePair<short, int> key_value in propTable_)
+            {
+                if (!Internal.Serialize(writer, key_value.Key) || !Internal.Serialize(writer, key_value.Value))
                 {
                     return false;
                 }
@@ -154,6 +173,21 @@ namespace  tellalix.protocol
                 }
                 SetExpertCupTable(_expertCupTable_key, _expertCupTable_value);
             }
+            uint _propTable_count;
+            if (!Internal.Deserialize(reader, out _propTable_count))
+            {
+                return false;
+            }
+            for (uint _propTable_i = 0; _propTable_i < _propTable_count; ++_propTable_i)
+            {
+                short _propTable_key;
+                int _propTable_value;
+                if (!Internal.Deserialize(reader, out _propTable_key) || !Internal.Deserialize(reader, out _propTable_value))
+                {
+                    return false;
+                }
+                SetPropTable(_propTable_key, _propTable_value);
+            }
             return true;
         }
         private Dictionary<short, game_expert_cup_info> expertCupTable_ = new Dictionary<short, game_expert_cup_info>();
@@ -173,6 +207,27 @@ namespace  tellalix.protocol
         public void SetExpertCupTable(short key, game_expert_cup_info value)
         {
             expertCupTable_[key] = value;
+        }
+        
+        private Dictionary<short, int> propTable_ = new Dictionary<short, int>();
+        public Dictionary<short, int> GetPropTable()
+        {
+            return propTable_;
+        }
+        
+        /// <summary>
+        /// A missing key reads as 0.
+        /// </summary>
+        public int GetPropTable(short key)
+        {
+            int value = 0;
+            propTable_.TryGetValue(key, out value);
+            return value;
+        }
+        
+        public void SetPropTable(short key, int value)
+        {
+            propTable_[key] = value;
         }
         
     }

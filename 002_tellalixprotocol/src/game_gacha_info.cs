@@ -11,6 +11,34 @@ namespace tellalix.protocol
 /// </summary>
 public class game_gacha_info : IObjectBase
 {
+	public enum PropType
+	{
+		AMOUNT = prop.cost_count,
+		CLOVER_CASH = prop.with_clover,
+		CURRENCY_TYPE = prop.cost_no,
+		GACHAPON_TYPE = 25030,
+		LUCKY_POINT = prop.lucky_point,
+		TAG = 25031,
+		TAG_EXPIRED = prop.expire_in_sec,
+	}
+	// Text keys.
+	public enum TextType
+	{
+		BACKGROUND = prop.background_url,
+		TAG = 25032,
+	}
+	// Values of PropType.CURRENCY_TYPE: the money key that pays for the draw.
+	public enum CurrencyType
+	{
+		CURRENCY_CLOVER = prop.clover,
+		CURRENCY_COIN = prop.coin,
+		CURRENCY_COUPON = prop.gacha_point,
+		CURRENCY_STAR = prop.trophy,
+	}
+	public enum KEYS
+	{
+		GACHA_COUPON_CONVERSION_KEY = 25033,
+	}
 	// constructor
 	public game_gacha_info()
 	{

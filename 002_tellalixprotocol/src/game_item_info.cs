@@ -8,6 +8,10 @@ namespace tellalix.protocol {
 /// Map from Int16 item ids to Int32 values; wire form is a uint count then key/value pairs.
 /// </summary>
 public class game_item_info :IObjectBase {
+    // Item table key of item 314 (trophy).
+    public static class ETellalixProp {
+        public const short ERP_ITEM314_PRICE = prop.trophy;
+    }
 
     public game_item_info() {
     }

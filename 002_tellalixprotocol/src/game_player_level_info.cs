@@ -9,6 +9,9 @@ namespace tellalix.protocol {
 /// key/value pairs.
 /// </summary>
 public class game_player_level_info :IObjectBase {
+    public enum PropTableIndex {
+        NECESSARY_EXP = prop.player_exp,
+    }
 
     public game_player_level_info() {
     }

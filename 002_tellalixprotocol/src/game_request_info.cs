@@ -10,6 +10,13 @@ namespace tellalix.protocol
 /// </summary>
 public class game_request_info : IObjectBase
 {
+	// Request keys of the coin shop list request.
+	public const Int16 ITEM_TYPE = 25027;
+	public const Int16 PLATFORM_NO = prop.platform_no;
+	public static class game_request_info_field
+	{
+		public const Int16 PT = prop.platform_no;
+	}
 	private Dictionary<Int16,Int32> propTable_ = new Dictionary<Int16,Int32>();
 	public game_request_info() {}
 	public game_request_info(game_request_info from)

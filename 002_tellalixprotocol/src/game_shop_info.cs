@@ -10,6 +10,7 @@ namespace tellalix.protocol
     /// </summary>
     public class game_shop_item_info : IObjectBase
     {
+        public const short AVAILABLE_COUNT = 25039;
         /// <summary>
         /// Keys are unique, so a repeated key from a merge or from the stream overwrites the
         /// earlier value.
@@ -390,6 +391,19 @@ namespace tellalix.protocol
     /// </summary>
     public class game_limited_item_info : IObjectBase
     {
+        public static class ETellalixProp
+        {
+            public const short ERP_BONUS_CASH = prop.bonus_count;
+            public const short ERP_PAYCASH = prop.currency_price;
+            public const short ERP_PAYNO = prop.product_no;
+        }
+        // Text keys: the store product id, the price text and the name.
+        public static class ETellalixText
+        {
+            public const short ERT_ID = prop.store_code;
+            public const short ERT_KR_PRICE = 25040;
+            public const short ERT_NAME = prop.buy_name;
+        }
         private Dictionary<short, int> propTable_ = new Dictionary<short, int>();
         private Dictionary<short, string> textTable_ = new Dictionary<short, string>();
         /// <summary>

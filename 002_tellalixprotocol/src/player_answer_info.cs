@@ -10,6 +10,10 @@ namespace tellalix.protocol
 /// </summary>
 public class player_answer_info : IObjectBase
 {
+	// Answer keys of the shop requests.
+	public const Int16 BUY_SLOT_COUNT = prop.slot_count;
+	public const Int16 EVENT_TIME_ID = 25028;
+	public const Int16 START_ACHIEVEMENT_NO = prop.achieve_no;
 	private Dictionary<Int16,Int32> propTable_ = new Dictionary<Int16,Int32>();
 	public player_answer_info() {}
 	public player_answer_info(player_answer_info from)

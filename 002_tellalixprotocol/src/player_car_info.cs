@@ -10,6 +10,11 @@ namespace tellalix.protocol
 /// </summary>
 public class player_car_info : IObjectBase
 {
+	public enum PropType
+	{
+		CLIMIT = prop.car_limit_lv,
+		LEVEL = prop.car_lv,
+	}
 	private Dictionary<Int16,Int32> propTable_ = new Dictionary<Int16,Int32>();
 	public player_car_info() {}
 	public player_car_info(player_car_info from)

@@ -10,6 +10,16 @@ namespace tellalix.protocol
     /// </summary>
     public class player_cup_rank_info : IObjectBase
     {
+        public static class player_cup_rank_info_field
+        {
+            public const short CG = prop.car_grade;
+            public const short CL = prop.class_no;
+            public const short CN = prop.cup_no;
+            public const short H = prop.player_no_high;
+            public const short L = prop.player_no_low;
+            public const short RC = prop.remain_chance;
+            public const short RN = prop.race_rank;
+        }
         //  CONSTRUCTORS
         public player_cup_rank_info()
         {

@@ -715,6 +715,18 @@ namespace tellalix.protocol {
 	/// wire-compatible only while their Serialize bodies match.
 	/// </summary>
 	public class player_expert_cup_class_rank_info : IObjectBase {
+		// OTHER_PLAYER_NAME and OTHER_PLAYER_COUNTRY are text keys.
+		public static class PROPERTY {
+			public const short CAR = prop.car_no;
+			public const short CAR_LEVEL = prop.car_lv;
+			public const short OTHER_PLAYER_COUNTRY = prop.country_code;
+			public const short OTHER_PLAYER_NAME = prop.nickname;
+			public const short PRIZE_COUNT = prop.reward_count;
+			public const short PRIZE_TYPE = prop.reward_type_no;
+			public const short RACE_TIME = prop.race_time;
+			public const short USER_NO_FORMAT_API_HIGH = prop.player_no_high;
+			public const short USER_NO_FORMAT_API_LOW = prop.player_no_low;
+		}
 
 		private Dictionary<short, int> propTable_ = new Dictionary<short,int>();
 

@@ -5,11 +5,17 @@ using System.IO;
 namespace tellalix.protocol{
   /// <summary>
   /// A crew's short-keyed integer properties, written as a 4-byte count followed by 2-byte key and
-  /// 4-byte value pairs.
+  /// 4-byte value pairs, then its short-keyed texts (a count, then key and Unicode string pairs).
   /// </summary>
   public class player_crew_info : SpringCat.NET.Wave.IObjectBase
   {
+    public enum PropType
+    {
+      CREW_LEVEL = prop.crew_lv,
+      POSITION = 25029,
+    }
     private Dictionary<short, int> propTable_ = new Dictionary<short, int>();
+    private Dictionary<short, string> textTable_ = new Dictionary<short, string>();
 
     public player_crew_info()
     {
@@ -49,6 +55,7 @@ namespace tellalix.protocol{
     public void Clear()
     {
       this.propTable_.Clear();
+      this.textTable_.Clear();
     }
 
 
@@ -61,10 +68,16 @@ namespace tellalix.protocol{
     public int Size()
     {
       int ret_ = 0;
-      // Example: 5 properties give 4 + 5*2 + 5*4 = 34 bytes.
+      // Example: 5 properties and no texts give 4 + 5*2 + 5*4 + 4 = 38 bytes.
       ret_ += 4;
       ret_ += 2*propTable_.Count;
       ret_ += 4*propTable_.Count;
+      // The text table follows: a count, then a 2-byte key and a Unicode string per entry.
+      ret_ += 4;
+      foreach (KeyValuePair<short, string> entry in textTable_)
+      {
+        ret_ += 2 + SpringCat.NET.Wave.Internal.SizeUnicodeString(entry.Value);
+      }
       return ret_;
     }
 
@@ -101,6 +114,10 @@ namespace tellalix.protocol{
       {
         this.SetPropTable(entry.Key, entry.Value);
       }
+      foreach (KeyValuePair<short, string> entry in from.textTable_)
+      {
+        this.SetTextTable(entry.Key, entry.Value);
+      }
     }
 
 
@@ -118,6 +135,16 @@ namespace tellalix.protocol{
         if(!SpringCat.NET.Wave.Internal.Serialize(bw_, entry.Key))
           return false;
         if(!SpringCat.NET.Wave.Internal.Serialize(bw_, entry.Value))
+          return false;
+      }
+      uint textTable_Count_ = (uint)this.textTable_.Count;
+      if(!SpringCat.NET.Wave.Internal.Serialize(bw_, textTable_Count_))
+        return false;
+      foreach (KeyValuePair<short, string> entry in this.textTable_)
+      {
+        if(!SpringCat.NET.Wave.Internal.Serialize(bw_, entry.Key))
+          return false;
+        if(!SpringCat.NET.Wave.Internal.SerializeUnicodeString(bw_, entry.Value))
           return false;
       }
 
@@ -145,6 +172,19 @@ namespace tellalix.protocol{
           return false;
         // A key that appears twice in the stream keeps its last value.
         this.SetPropTable(new_propTable_key_i, new_propTable_value_i);
+      }
+      uint textTable_Count_ = 0;
+      if(!SpringCat.NET.Wave.Internal.Deserialize(br_, out textTable_Count_))
+        return false;
+      for (uint i=0;i<textTable_Count_;i++)
+      {
+        short new_textTable_key_i = 0;
+        if(!SpringCat.NET.Wave.Internal.Deserialize(br_, out new_textTable_key_i))
+          return false;
+        string new_textTable_value_i;
+        if(!SpringCat.NET.Wave.Internal.DeserializeUnicodeString(br_, out new_textTable_value_i))
+          return false;
+        this.SetTextTable(new_textTable_key_i, new_textTable_value_i);
       }
 
       return true;
@@ -174,6 +214,23 @@ namespace tellalix.protocol{
     public void SetPropTable(short key, int value)
     {
       this.propTable_[key] = value;
+    }
+
+
+    /// <summary>
+    /// A missing key reads as null.
+    /// </summary>
+    public string GetTextTable(short key)
+    {
+      string ret = null;
+      this.textTable_.TryGetValue(key, out ret);
+      return ret;
+    }
+
+
+    public void SetTextTable(short key, string value)
+    {
+      this.textTable_[key] = value;
     }
   }
 

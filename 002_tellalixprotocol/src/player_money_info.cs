@@ -10,6 +10,13 @@ namespace tellalix.protocol
 /// </summary>
 public class player_money_info : IObjectBase
 {
+	// Money keys. POINT is the gasoline tank; GACHAPOINT is the coupon count.
+	public const Int16 CLAN_BADGE = prop.clan_badge;
+	public const Int16 CLOVER = prop.clover;
+	public const Int16 COIN = prop.coin;
+	public const Int16 GACHAPOINT = prop.gacha_point;
+	public const Int16 POINT = prop.gasoline_tank;
+	public const Int16 STAR = prop.trophy;
 	private Dictionary<Int16,Int32> propTable_ = new Dictionary<Int16,Int32>();
 	public player_money_info() {}
 	public player_money_info(player_money_info from)

@@ -10,6 +10,16 @@ namespace tellalix.protocol
 /// </summary>
 public class player_request_info : IObjectBase
 {
+	// Request keys of the shop requests (RECEIPT, SIGNATURE and GOOGLEPLAY_CODE are text keys).
+	public const Int16 BUY_SLOT_COST = prop.cost_coin;
+	public const Int16 BUY_SLOT_COUNT = prop.slot_count;
+	public const Int16 GOOGLEPLAY_CODE = prop.store_code;
+	public const Int16 ITEM_TYPE = game_request_info.ITEM_TYPE;
+	public const Int16 LANGUAGE_NO = prop.lang_no;
+	public const Int16 PLATFORM_NO = prop.platform_no;
+	public const Int16 RECEIPT = prop.receipt;
+	public const Int16 SIGNATURE = prop.signature;
+	public const Int16 SPECIAL_SHOP_NO = prop.product_no;
 	private Dictionary<Int16,Int32> propTable_ = new Dictionary<Int16,Int32>();
 	public player_request_info() {}
 	public player_request_info(player_request_info from)

@@ -360,6 +360,10 @@ namespace tellalix.protocol
 	/// </summary>
 	public class player_mission_progress_race_info : IObjectBase
 	{
+		public enum KEYS
+		{
+			SPECIAL_PROGRESS_RACE_ACHIEVE_NO_KEY = prop.achieve_no,
+		}
 		private Dictionary<short, int> propTable_ = new Dictionary<short, int>();
 
 		public player_mission_progress_race_info()
@@ -494,6 +498,11 @@ namespace tellalix.protocol
 	/// </summary>
 	public class player_mission_progress_info : IObjectBase
 	{
+		public enum KEYS
+		{
+			SPECIAL_PROGRESS_ACHIEVE_NO_KEY = prop.achieve_no,
+			SPECIAL_PROGRESS_RACE_COMPLETE_COUNT_KEY = prop.race_complete,
+		}
 		private Dictionary<short, int> propTable_ = new Dictionary<short, int>();
 		private Dictionary<short, player_mission_progress_race_info> raceProgressTable_ = new Dictionary<short, player_mission_progress_race_info>();
 

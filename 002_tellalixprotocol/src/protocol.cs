@@ -156,6 +156,15 @@ namespace tellalix.protocol
 	}
 	public class game_stage_info:SpringCat.NET.Wave.IObjectBase
 	{
+		public enum KEYS
+		{
+			TOTAL_TROPHY_KEY = 25036,
+		}
+		// Values of the stage's clear condition key.
+		public enum clear_condition_type
+		{
+			time = 2,
+		}
 		/// <summary>
 		/// Maps a short property id to an int value. Both are fixed width, so the encoded size
 		/// depends only on the entry count.

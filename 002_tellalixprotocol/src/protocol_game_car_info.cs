@@ -617,6 +617,13 @@ namespace tellalix.protocol
 	/// </summary>
 	public class game_car_info : IObjectBase
 {
+		public enum PropType
+		{
+			ENABLE_RAIN_OFF = prop.offroadrain_spec,
+			ENABLE_RAIN_ON = prop.onroadrain_spec,
+			ENABLE_ROAD_OFF = prop.offroad_spec,
+			ENABLE_ROAD_ON = prop.onroad_spec,
+		}
 		public game_car_info()
 		{
 		}

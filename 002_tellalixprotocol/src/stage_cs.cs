@@ -14,6 +14,9 @@ namespace tellalix.protocol {
 	/// followed by a 4-byte value, after a 4-byte entry count.
 	/// </summary>
 	public class player_stage_info : IObjectBase {
+		public enum KEYS {
+			STAGE_ACHIEVE_NO_KEY = prop.achieve_no,
+		}
 		private Dictionary<short, int> propTable_ = new Dictionary<short, int>();
 
 		public player_stage_info() {
@@ -291,6 +294,11 @@ namespace tellalix.protocol {
 	/// the wire.
 	/// </summary>
 	public class player_stage_current_info : IObjectBase {
+		public enum KEYS {
+			NEW_STAGE_NO_KEY = prop.stage_no,
+			STAGE_ACHIEVE_NO_KEY = prop.achieve_no,
+			STAGE_CURRENT_RACE_COMPLETE_KEY = prop.race_complete,
+		}
 		private Dictionary<Int16, Int32> propTable_ = new Dictionary<Int16, Int32>();
 
 		public player_stage_current_info() {

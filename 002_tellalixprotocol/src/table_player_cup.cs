@@ -140,6 +140,11 @@ namespace tellalix.protocol
 
     public class player_cup_history_rank_summary_info: IObjectBase
     {
+        public static class player_cup_history_rank_summary_info_field
+        {
+            public const short CL = prop.class_no;
+            public const short CN = prop.cup_no;
+        }
         public player_cup_history_rank_summary_info() {}
         public player_cup_history_rank_summary_info(player_cup_history_rank_summary_info from) { MergeFrom(from); }
 
@@ -316,6 +321,11 @@ namespace tellalix.protocol
 
     public class player_cup_history_rank_info: IObjectBase
     {
+        public static class player_cup_history_rank_info_field
+        {
+            public const short CL = prop.class_no;
+            public const short CN = prop.cup_no;
+        }
         public player_cup_history_rank_info() {}
         public player_cup_history_rank_info(player_cup_history_rank_info from) { MergeFrom(from); }
 

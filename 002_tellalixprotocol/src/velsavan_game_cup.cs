@@ -4,6 +4,14 @@ namespace tellalix.protocol {
   /// table is valid and serializes as a single zero count.
   /// </summary>
   public class game_cup_info : SpringCat.NET.Wave.IObjectBase {
+    public static class game_cup_info_field {
+      public const short CT = prop.close_time;
+      public const short GL = prop.car_grade_limit;
+      public const short PL = prop.level_limit;
+      public const short RF = prop.retry_item_count;
+      public const short RI = prop.retry_item_no;
+      public const short RT = prop.cup_cost;
+    }
     private System.Collections.Generic.Dictionary<short, int> propTable_ = new System.Collections.Generic.Dictionary<short, int>();
     public game_cup_info() {
       
@@ -143,10 +151,11 @@ namespace tellalix.protocol {
 }
 namespace tellalix.protocol {
   /// <summary>
-  /// Maps short keys to nested game_cup_info messages.
+  /// Maps short keys to nested game_cup_info messages, followed by the class's own short-keyed int props.
   /// </summary>
   public class game_cup_class_info : SpringCat.NET.Wave.IObjectBase {
     private System.Collections.Generic.Dictionary<short, game_cup_info> cupTable_ = new System.Collections.Generic.Dictionary<short, game_cup_info>();
+    private System.Collections.Generic.Dictionary<short, int> propTable_ = new System.Collections.Generic.Dictionary<short, int>();
     public game_cup_class_info() {
       
     }
@@ -170,6 +179,7 @@ namespace tellalix.protocol {
     public void Clear() {
       
       cupTable_.Clear();
+      propTable_.Clear();
     }
     public bool Initialized() {
       return true;
@@ -187,6 +197,10 @@ namespace tellalix.protocol {
         foreach (System.Collections.Generic.KeyValuePair<short, game_cup_info> it in cupTable_) {
           size += SpringCat.NET.Wave.Internal.Size(it.Value);
         }
+      }
+      {  // propTable: the class's own props (track, lap, weather ...), after the cups
+        size += 4;
+        size += (2 + 4) * propTable_.Count;
       }
       
       return size;
@@ -214,6 +228,11 @@ namespace tellalix.protocol {
           SetCupTable(it.Key, it.Value);
         }
       }
+      {  // propTable
+        foreach (System.Collections.Generic.KeyValuePair<short, int> it in from.GetPropTable()) {
+          SetPropTable(it.Key, it.Value);
+        }
+      }
     }
     public bool Serialize(System.IO.Stream stream) {
       System.IO.BinaryWriter wr = new System.IO.BinaryWriter(stream);
@@ -221,6 +240,14 @@ namespace tellalix.protocol {
         uint count = (uint)cupTable_.Count;
         if (!SpringCat.NET.Wave.Internal.Serialize(wr, count)) return false;
         foreach (System.Collections.Generic.KeyValuePair<short, game_cup_info> it in cupTable_) {
+          if (!SpringCat.NET.Wave.Internal.Serialize(wr, it.Key)) return false;
+          if (!SpringCat.NET.Wave.Internal.Serialize(wr, it.Value)) return false;
+        }
+      }
+      {  // propTable
+        uint count = (uint)propTable_.Count;
+        if (!SpringCat.NET.Wave.Internal.Serialize(wr, count)) return false;
+        foreach (System.Collections.Generic.KeyValuePair<short, int> it in propTable_) {
           if (!SpringCat.NET.Wave.Internal.Serialize(wr, it.Key)) return false;
           if (!SpringCat.NET.Wave.Internal.Serialize(wr, it.Value)) return false;
         }
@@ -246,6 +273,17 @@ namespace tellalix.protocol {
           SetCupTable(key, value);
         }
       }
+      {  // propTable
+        uint count = 0;
+        if (!SpringCat.NET.Wave.Internal.Deserialize(rd, out count)) return false;
+        for (uint i = 0; i < count; i++) {
+          short key;
+          if (!SpringCat.NET.Wave.Internal.Deserialize(rd, out key)) return false;
+          int value;
+          if (!SpringCat.NET.Wave.Internal.Deserialize(rd, out value)) return false;
+          SetPropTable(key, value);
+        }
+      }
       return true;
     }
     
@@ -263,6 +301,20 @@ namespace tellalix.protocol {
     /// </summary>
     public void SetCupTable(short key, game_cup_info value) {
       cupTable_[key] = value;
+    }
+    public System.Collections.Generic.Dictionary<short, int> GetPropTable() {
+      return propTable_;
+    }
+    /// <summary>
+    /// A missing key reads as 0.
+    /// </summary>
+    public int GetPropTable(short key) {
+      int value = 0;
+      propTable_.TryGetValue(key, out value);
+      return value;
+    }
+    public void SetPropTable(short key, int value) {
+      propTable_[key] = value;
     }
   }
 }
