@@ -462,7 +462,7 @@ public class DataManager : MonoBehaviour
         _sender.Send((gc_ls_player_tutorial_skip_ans ans) =>
         {
             int _result = ans.GetResult();
-            if (_result == result.success)
+            if (_result == Common.ErrorCode.SUCCESS)
             {
 
                 tutorial = ans.GetAnswerInfo().GetPropTable((short)p_tbl.tutorial_flag);
@@ -494,7 +494,7 @@ public class DataManager : MonoBehaviour
         _sender.Send((gc_ls_game_config_ans answer) =>
         {
             int _result = answer.GetResult();
-            if (_result == result.success)
+            if (_result == Common.ErrorCode.SUCCESS)
             {
                 m_gameConfigInfo = new game_config_info(answer.GetConfigInfo());
             }
@@ -515,7 +515,7 @@ public class DataManager : MonoBehaviour
         // VerifyGameConstData is used as it is.
         if (VerifyGameConstData())
         {
-            OnComplete(result.success);
+            OnComplete(Common.ErrorCode.SUCCESS);
             return;
         }
 
@@ -527,7 +527,7 @@ public class DataManager : MonoBehaviour
         {
             int _result = answer.GetResult();
             //ファイル保存
-            if (_result == result.success)
+            if (_result == Common.ErrorCode.SUCCESS)
             {
                 try
                 {
@@ -575,7 +575,7 @@ public class DataManager : MonoBehaviour
         _sender.Send((gc_ls_game_track_pool_ans ret) =>
         {
             int _result = ret.GetResult();
-            if (_result == result.success)
+            if (_result == Common.ErrorCode.SUCCESS)
             {
                 m_trackPoolTable = new game_track_pool_table_info(ret.GetTrackPoolTableInfo());
 
@@ -599,7 +599,7 @@ public class DataManager : MonoBehaviour
         SetStageRaceTrackTable();
         ReStoreMissionIsNewTrackTable();
 
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
 
     private void SetStageRaceTrackTable()
@@ -703,7 +703,7 @@ public class DataManager : MonoBehaviour
     public void RequestGasolineTableData(System.Action<int> OnComplete)
     {
         m_gasolineTableInfo = mGameConstTable.GetCarGasolineTableInfo().GetGasolineTable();
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
 
     /// <summary>
@@ -713,7 +713,7 @@ public class DataManager : MonoBehaviour
     public void RequestGamePlayerLevelData(System.Action<int> OnComplete)
     {
         m_gamePlayerLevelInfo = mGameConstTable.GetPlayerLevelTableInfo().GetLevelTable();
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
     /// <summary>
     /// カードテーブル通信
@@ -740,7 +740,7 @@ public class DataManager : MonoBehaviour
         // Must run after m_cardInfoDic and m_AllCarList are filled above.
         InitMakeCarTable();
 
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
 
     /// <summary>
@@ -752,7 +752,7 @@ public class DataManager : MonoBehaviour
 
         m_carTableDic = mGameConstTable.GetCarTableInfo().GetCarTable();
         m_carCommonInfo = mGameConstTable.GetCarCommonInfo();
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
 
     /// <summary>
@@ -762,7 +762,7 @@ public class DataManager : MonoBehaviour
     public void RequestCarLevelTableData(System.Action<int> OnComplete)
     {
         m_carLevelTableDic = mGameConstTable.GetCarLevelTableInfo().GetLevelTable();
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
 
     /// <summary>
@@ -782,7 +782,7 @@ public class DataManager : MonoBehaviour
             var ev_ans = answer;
 
             int _result = ev_ans.GetResult();
-            if (_result == result.success)
+            if (_result == Common.ErrorCode.SUCCESS)
             {
                 // The server table is copied into a new dictionary, so later changes through
                 // UpdateGachaList do not touch the answer object.
@@ -816,7 +816,7 @@ public class DataManager : MonoBehaviour
     public void RequestGameMissionData(System.Action<int> OnComplete)
     {
         // Completes with success right away, without doing any work.
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
 
     /// <summary>
@@ -826,7 +826,7 @@ public class DataManager : MonoBehaviour
     public void RequestMissionTableData(System.Action<int> OnComplete)
     {
         // Always reports system_error to the caller.
-        OnComplete(result.system_error);
+        OnComplete(Common.ErrorCode.SYSTEM_ERROR);
     }
     #endregion
 
@@ -998,7 +998,7 @@ public class DataManager : MonoBehaviour
     public void RequestGameCrewTable(System.Action<int> OnComplete)
     {
         m_gameCrewInfo = mGameConstTable.GetCrewTableInfo().GetCrewTable();
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
 
     /// <summary>
@@ -1016,7 +1016,7 @@ public class DataManager : MonoBehaviour
         // Index 0 is always 0, so the first crew slot has no level requirement. Indexes 1 to 3
         // come from the constant table.
         m_gameCrewOpenLv = new int[] { _level1, _level2, _level3, _level4 };
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
 
     /// <summary>
@@ -1047,7 +1047,7 @@ public class DataManager : MonoBehaviour
             var ans = answer;
 
             int _result = ans.GetResult();
-            if (_result == result.success)
+            if (_result == Common.ErrorCode.SUCCESS)
             {
                 // Local set info changes only when the server reports success.
                 ChangePlayerCrewSetInfo(ans.GetCrewSetInfo());
@@ -1064,7 +1064,7 @@ public class DataManager : MonoBehaviour
     public void RequestGameScoutTableInfo(System.Action<int> OnComplete)
     {
         m_gameScoutTableInfo = mGameConstTable.GetScoutTableInfo();
-        OnComplete(result.success);
+        OnComplete(Common.ErrorCode.SUCCESS);
     }
     #endregion
 

@@ -551,7 +551,7 @@ public partial class GarageUIManager : MonoBehaviour
     /// </summary>
     public void OnReloadLeagueData(int result)
     {
-        if (result == (int)Result.NOT_ERROR)
+        if (result == (int)Common.ErrorCode.SUCCESS)
         {
             TransitionManager.instance.TransitionRaceToMain();
             return;
@@ -565,7 +565,7 @@ public partial class GarageUIManager : MonoBehaviour
     /// </summary>
     public void OnReloadCupDataForRemainChance(int result)
     {
-        if (result == (int)Result.NOT_ERROR)
+        if (result == (int)Common.ErrorCode.SUCCESS)
         {
    
             return;

@@ -809,7 +809,7 @@ public class LeagueManager
         req.Send( (gc_ls_player_league_all_race_rank_ans ans) =>
             {
                 int result = ans.GetResult();
-                if (result == (int)eERROR_CODE.WEB_CODE_SUCCESS)
+                if (result == (int)ErrorCode.SUCCESS)
                 {
 
                     // Only the table itself is kept. The per-race values read below are not
@@ -891,7 +891,7 @@ public class LeagueManager
         req.Send( (gc_ls_player_league_race_rank_summary_v2_ans ans) =>
             {
                 int result = ans.GetResult();
-                if (result == (int)eERROR_CODE.WEB_CODE_SUCCESS)
+                if (result == (int)ErrorCode.SUCCESS)
                 {
                     int serviceType = ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_service_type);
                     if (serviceType == eLeagueType.ELEAGUE_SERVICE_TYPE_LEAGUE)
@@ -1075,7 +1075,7 @@ public class LeagueManager
         req.Send((gc_ls_player_league_race_rank_summary_v2_ans ans) =>
         {
             int result = ans.GetResult();
-            if (result == (int)eERROR_CODE.WEB_CODE_SUCCESS)
+            if (result == (int)ErrorCode.SUCCESS)
             {
 
                 int serviceType = ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_service_type);
@@ -1209,7 +1209,7 @@ public class LeagueManager
         {
             gc_ls_game_league_ans ans = answer;
             int result = ans.GetResult();
-            if (result == (int)eERROR_CODE.WEB_CODE_SUCCESS)
+            if (result == (int)ErrorCode.SUCCESS)
             {
                 //메인 리그
                 if (m_leagueProgress == 1)
@@ -1258,7 +1258,7 @@ public class LeagueManager
         {
             gc_ls_player_league_history_summary_ans ans = answer;
             int result = ans.GetResult();
-            if (result == (int)eERROR_CODE.WEB_CODE_SUCCESS)
+            if (result == (int)ErrorCode.SUCCESS)
             {
                 // The whole history dictionary is replaced. On failure the previous one is kept.
                 m_HistorySummaryDic = new Dictionary<short, player_league_history_summary_info>(ans.GetHistorySummaryTable().GetHistorySummaryTable());
@@ -1286,7 +1286,7 @@ public class LeagueManager
         req.Send( (gc_ls_game_league_reward_table_ans answer) =>
         {
             int result = answer.GetResult();
-            if (result == (int)eERROR_CODE.WEB_CODE_SUCCESS)
+            if (result == (int)ErrorCode.SUCCESS)
             {
                 
                 m_ClassRewardTable = new tellalix.protocol.game_league_class_reward(answer.GetLeagueClassReward());
@@ -1321,7 +1321,7 @@ public class LeagueManager
         {
             gc_ls_player_league_history_rank_ans ans = answer;
             int result = ans.GetResult();
-            if (result == (int)eERROR_CODE.WEB_CODE_SUCCESS)
+            if (result == (int)ErrorCode.SUCCESS)
             {
                 // Replaces the detail data for the last requested league and class only.
                 m_HistoryRankInfoDic = new Dictionary<short, player_league_history_rank_info>(ans.GetHistoryRankTable().GetHistoryRankTable());
@@ -1340,7 +1340,7 @@ public class LeagueManager
 	{
 		int numOfRequest = 2;
 		bool pendingReq = false;
-		int result = (int)eERROR_CODE.WEB_CODE_SUCCESS;
+		int result = (int)ErrorCode.SUCCESS;
 
 		// Requests run in array order. The summary depends on the progress that the first request
 		// keeps, so the order matters.
@@ -1372,7 +1372,7 @@ public class LeagueManager
 			}
 
 			// A skipped request reports 1, which also stops the loop.
-			if( result != (int)eERROR_CODE.WEB_CODE_SUCCESS )
+			if( result != (int)ErrorCode.SUCCESS )
 			{
 				break;
 			}
@@ -1389,7 +1389,7 @@ public class LeagueManager
     {
         int numOfRequest = 1;
         bool pendingReq = false;
-        int result = (int)eERROR_CODE.WEB_CODE_SUCCESS;
+        int result = (int)ErrorCode.SUCCESS;
 
         System.Action<System.Action<int>>[] requestAction = new System.Action<System.Action<int>>[numOfRequest];
         requestAction[0] = RequestGameLeagueData;
@@ -1413,7 +1413,7 @@ public class LeagueManager
                 yield return new WaitForSeconds(0.1f);
             }
 
-            if (result != (int)eERROR_CODE.WEB_CODE_SUCCESS)
+            if (result != (int)ErrorCode.SUCCESS)
             {
                 break;
             }

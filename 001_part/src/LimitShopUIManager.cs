@@ -267,14 +267,14 @@ public class LimitShopUIManager : MonoBehaviour {
 	{
 		// Status 0, or any status at or above PAY_ERROR_ITEM_NO, is shown as an error code. A
 		// status of 10000 would lead to the re-login popup.
-		if (buyStatus >= (int)tellalix.ErrorCode.PAY_ERROR_ITEM_NO || buyStatus == 0)
+		if (buyStatus >= (int)Common.ErrorCode.PAY_ERROR_ITEM_NO || buyStatus == 0)
 		{
 			ShowProductItemFail(buyStatus.ToString());
 			return;
 		}
 
 		// A trial purchase is marked unpaid and not reported as a payment.
-		if (buyStatus == (int)tellalix.ErrorCode.PAY_ERROR_IS_TRIAL)
+		if (buyStatus == (int)Common.ErrorCode.PAY_ERROR_IS_TRIAL)
 		{
 			mIsPaidItem = false;
 		}

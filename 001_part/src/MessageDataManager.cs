@@ -82,7 +82,7 @@ public class MessageDataManager
 		sender.Send ((answer) => {
 			gc_ls_player_message_box_ans ans = answer;
 			Int32 result = ans.GetResult ();
-			if (result == (Int32)game_result.SUCCESS) {
+			if (result == (Int32)Common.ErrorCode.SUCCESS) {
 				// Copied into a new dictionary, replacing the whole local mailbox rather than
 				// merging.
 				mMessageInfoDic = new Dictionary<int, player_message_box_info> (ans.GetMessageBoxTable ().GetMsgTable ());
@@ -117,7 +117,7 @@ public class MessageDataManager
 		sender.Send ((answer) => {
 			gc_ls_player_message_box_read_ans ans = answer;
 			Int32 result = ans.GetResult ();
-			if (result == (Int32)game_result.SUCCESS) {
+			if (result == (Int32)Common.ErrorCode.SUCCESS) {
                 // An action id of zero or less means no achievement is tied to this reward.
                 Int32 actionID = (Int32)ans.GetAnswerInfo().GetPropTable((short)player_answer_info_value_table.e_action_id);
                 if (actionID > 0)
@@ -157,7 +157,7 @@ public class MessageDataManager
 		sender.Send ((answer) => {
 			gc_ls_player_message_box_all_read_ans ans = answer;
 			Int32 result = ans.GetResult ();
-			if (result == (Int32)game_result.SUCCESS) {
+			if (result == (Int32)Common.ErrorCode.SUCCESS) {
                 // Same result handling as a single read, applied once for the whole batch.
                 Int32 actionID = (Int32)ans.GetAnswerInfo().GetPropTable((short)player_answer_info_value_table.e_action_id);
                 if (actionID > 0)

@@ -83,7 +83,7 @@ public class ShopDataManager {
         sender.Send((gc_ls_player_special_shop_ans ans) =>
         {
             var result = ans.GetResult();
-            if (result == ResultType.RESULT_OK)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 productNo = ans.GetAnswerInfo().GetPropTable(player_request_info.SPECIAL_SHOP_NO);
                 storeCode = ans.GetTextTable(player_request_info.GOOGLEPLAY_CODE);
@@ -123,7 +123,7 @@ public class ShopDataManager {
     {
         var result = ans.GetResult();
 
-        if (result == ResultType.RESULT_OK)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             mProductList = new List<short>();
             // Copies the server's table into a new dictionary. productList follows that
@@ -172,7 +172,7 @@ public class ShopDataManager {
          {
              int eventTimeId = 0;
              var result = ans.GetResult();
-             if (result == ResultType.RESULT_OK)
+             if (result == Common.ErrorCode.SUCCESS)
              {
                  int startAchievementNo = ans.GetAnswerInfo().GetPropTable((short)player_answer_info.START_ACHIEVEMENT_NO);
 
@@ -228,7 +228,7 @@ public class ShopDataManager {
 	{
 		int result = ans.GetResult();	
 		
-		if(result == ResultType.RESULT_OK) {
+		if(result == Common.ErrorCode.SUCCESS) {
             int slotCount = ans.GetAnswerInfo().GetPropTable(player_answer_info.BUY_SLOT_COUNT);				
 
 			// The old list and dictionary are replaced only after an OK result. On error the
@@ -302,7 +302,7 @@ public class ShopDataManager {
     {
         int result = ans.GetResult();
 
-        if (result == ResultType.RESULT_OK)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             int buyCount = ans.GetAnswerInfo().GetPropTable(player_answer_info.BUY_SLOT_COUNT);
             // The server's money answer overwrites the local balances before listeners are told of

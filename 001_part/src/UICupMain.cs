@@ -609,7 +609,7 @@ public class UICupMain : MonoBehaviour {
     /// class with no limit entry defaults to level 0 and always qualifies.
     /// </summary>
     private void OnCupData(int result) {
-        if (result == CommonReturnCode.RESULT_OK) {
+        if (result == Common.ErrorCode.SUCCESS) {
             foreach (var classPair in CupManager.instance.CupClassInfo.GetClassTable()) {
                 int classKey = classPair.Key;
 
@@ -626,7 +626,7 @@ public class UICupMain : MonoBehaviour {
             }
 
             CupManager.instance.RequestCupRankSummary(OnCupRankSummay);
-        } else if (result == errorcode.INVALID_CUP_NO) {
+        } else if (result == Common.ErrorCode.INVALID_CUP_NO) {
             enableClick = false;
             ClassSelectedDeEffect();
             string title = string.Empty;
@@ -646,7 +646,7 @@ public class UICupMain : MonoBehaviour {
     /// added on every call, so each repeated load adds another subscription.
     /// </summary>
     private void OnCupRankSummay(int result) {
-        if (result == CommonReturnCode.RESULT_OK) {
+        if (result == Common.ErrorCode.SUCCESS) {
             InitPointGroup();
             transform.Find("Panel_mid").gameObject.SetActive(true);
 
@@ -664,7 +664,7 @@ public class UICupMain : MonoBehaviour {
             } else {
                 csm.ShowCupClass();
             }
-        } else if (result == errorcode.INVALID_CUP_NO) {
+        } else if (result == Common.ErrorCode.INVALID_CUP_NO) {
             enableClick = false;
             ClassSelectedDeEffect();
             string title = string.Empty;
@@ -1007,7 +1007,7 @@ public class UICupMain : MonoBehaviour {
     /// requested to open the detail view.
     /// </summary>
     public void OnJoin(int result) {
-        if (result == CommonReturnCode.RESULT_OK) {
+        if (result == Common.ErrorCode.SUCCESS) {
             UISoundEffectPlayer.PlayClip(EffectName.PAY);
             RefreshPlayerInfo();
             CupClassScrollItemTriger triger = m_goDummyClassTarget.GetComponent<CupClassScrollItemTriger>();
@@ -1022,7 +1022,7 @@ public class UICupMain : MonoBehaviour {
             } else {
                 CupManager.instance.RequestCupClassRank(ShowCupDetail);
             }
-        } else if (result == errorcode.INVALID_CUP_NO) {
+        } else if (result == Common.ErrorCode.INVALID_CUP_NO) {
             enableClick = false;
             ClassSelectedDeEffect();
             string title = string.Empty;
@@ -1154,7 +1154,7 @@ public class UICupMain : MonoBehaviour {
     }
 
     private void ShowCupDetail(int result, player_cup_class_rank_table_info rankTable) {
-        if (result == CommonReturnCode.RESULT_OK) {
+        if (result == Common.ErrorCode.SUCCESS) {
             m_goCupClassScrollView.SetActive(false);
             m_goCupClassScrollView.GetComponent<UIPanel>().depth = -10;
             // The detail header is a clone of the selected list item under the dummy parent. It is
@@ -1200,7 +1200,7 @@ public class UICupMain : MonoBehaviour {
             m_goLastResultButton.SetActive(false);
 
             PartytrackPlugIn.SendEvent(Party.PartytrackData.Activity.FIRST_CUP_JOIN);
-        } else if(result == errorcode.INVALID_CUP_NO) {
+        } else if(result == Common.ErrorCode.INVALID_CUP_NO) {
             enableClick = false;
             ClassSelectedDeEffect();
             popupUIManager.OpenSinglePopup(Localization.Localize("TITLE_CHALLENGE_CUP"), Localization.Localize("CUI_POPUP_INVALID_CUP_NO"), Localization.Localize("OK"), PopupUIManager.PopupType.INVALID_CUP_DATA);
@@ -1211,7 +1211,7 @@ public class UICupMain : MonoBehaviour {
     }
 
     private void ShowExpertCupDetail(int result, player_expert_cup_class_rank_table_info rankTable) {
-        if (result == CommonReturnCode.RESULT_OK) {
+        if (result == Common.ErrorCode.SUCCESS) {
             m_goCupClassScrollView.SetActive(false);
             m_goCupClassScrollView.GetComponent<UIPanel>().depth = -10;
             m_goDummyClassClone = NGUITools.AddChild(m_goDummyParent, m_goDummyClassTarget);
@@ -1252,7 +1252,7 @@ public class UICupMain : MonoBehaviour {
             m_goLastResultButton.SetActive(false);
 
             PartytrackPlugIn.SendEvent(Party.PartytrackData.Activity.FIRST_CUP_JOIN);
-        } else if (result == errorcode.INVALID_CUP_NO) {
+        } else if (result == Common.ErrorCode.INVALID_CUP_NO) {
             enableClick = false;
             ClassSelectedDeEffect();
             popupUIManager.OpenSinglePopup(Localization.Localize("CUI_TYPE_EXPERT"), Localization.Localize("CUI_POPUP_INVALID_CUP_NO"), Localization.Localize("OK"), PopupUIManager.PopupType.INVALID_CUP_DATA);
@@ -1392,14 +1392,14 @@ public class UICupMain : MonoBehaviour {
     /// after returning to the list.
     /// </summary>
     private void UpdateChanceInfo(int result, int remainChance) {
-        if (result == CommonReturnCode.RESULT_OK) {
+        if (result == Common.ErrorCode.SUCCESS) {
             CupClassScrollItemManager manager = m_goDummyClassClone.GetComponent<CupClassScrollItemManager>();
             manager.SetRemainChance(remainChance);
             CupClassScrollItemManager targetManager = m_goDummyClassTarget.GetComponent<CupClassScrollItemManager>();
             targetManager.SetRemainChance(remainChance);
             RefreshPlayerInfo();
             enableClick = true;
-        } else if (result == errorcode.INVALID_CUP_NO) {
+        } else if (result == Common.ErrorCode.INVALID_CUP_NO) {
             enableClick = false;
             popupUIManager.OpenSinglePopup(Localization.Localize("CUI_TYPE_EXPERT"), Localization.Localize("CUI_POPUP_INVALID_CUP_NO"), Localization.Localize("OK"), PopupUIManager.PopupType.INVALID_CUP_DATA);
         } else {

@@ -115,7 +115,7 @@ public class UIUserInfoPopupManager : MonoBehaviour
             // Only SUCCESS fills the fields and opens the popup. Any other result does nothing.
             Result result = (Result)ans.GetResult();
 
-            if (result == Result.SUCCESS)
+            if (result == ErrorCode.SUCCESS)
             {
                 playerLv = ans.GetInfo().GetPropTable((short)PlayerPropType.LEVEL__VALUE);
                 playerNick = ans.GetInfo().GetTextTable((short)PlayerTextType.NICK_NAME);
