@@ -5,7 +5,6 @@ using System.IO;
 using System.IO.Compression;
 using UnityEngine;
 
-using tellalix.Network;
 using tellalix.protocol;
 using dlib;
 
@@ -1703,7 +1702,7 @@ public class BaseGameLogic : MonoBehaviour
                     tellalix.protocol.game_mission_info loadedMissionTableInfo = null;
                     tellalix.protocol.game_each_race_condition_table_info eachRaceCondInfo = null;
 
-                    if (StageManager.instance.specialMissionTable.GetMissionTable((short)StageManager.instance.selectedSpecialMissionNo, ref loadedMissionTableInfo))
+                    if (StageManager.instance.specialMissionTable.GetMissionTable((short)StageManager.instance.selectedSpecialMissionNo, out loadedMissionTableInfo))
                     {
                         eachRaceCondInfo = loadedMissionTableInfo.GetRaceConditionTable();
 
@@ -1728,7 +1727,7 @@ public class BaseGameLogic : MonoBehaviour
         }
         else if (GameManager.isPlayLeague)
         {
-            tellalix.protocol.league_race_rank_table leagueRaceRankTable = raceData.leagueRaceRankTable;
+            tellalix.protocol.player_league_race_rank_table_info leagueRaceRankTable = raceData.leagueRaceRankTable;
             foreach (KeyValuePair<short, player_league_race_rank_info> item in leagueRaceRankTable.GetLeagueRaceRankTable())
             {
                 int timeInGame = item.Value.GetPropTable((short)361);
@@ -1755,7 +1754,7 @@ public class BaseGameLogic : MonoBehaviour
         {
             if (ExpertCupManager.instance.isExpertCup)
             {
-                tellalix.protocol.expert_cup_race_rank_table expertCupRaceRankTable = raceData.expertCupRaceRankTable;
+                tellalix.protocol.player_expert_cup_class_rank_table_info expertCupRaceRankTable = raceData.expertCupRaceRankTable;
                 foreach (KeyValuePair<short, player_expert_cup_class_rank_info> item in expertCupRaceRankTable.GetRankTable())
                 {
                     uint uiserNoH = (uint)item.Value.GetPropTable((short)213);
@@ -1771,7 +1770,7 @@ public class BaseGameLogic : MonoBehaviour
             }
             else
             {
-                tellalix.protocol.cup_race_rank_table cupRaceRankTable = raceData.cupRaceRankTable;
+                tellalix.protocol.player_cup_class_rank_table_info cupRaceRankTable = raceData.cupRaceRankTable;
                 foreach (KeyValuePair<short, player_cup_class_rank_info> item in cupRaceRankTable.GetRankTable())
                 {
                     uint uiserNoH = (uint)item.Value.GetPropTable((short)213);

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using tellalix.protocol;
-using tellalix.Driving;
 
 /// <summary>
 /// Collection screen. mIsEnableKey is false while the list is built or the sort menu is being set

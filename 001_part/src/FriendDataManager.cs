@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 
 using tellalix.protocol;
-using tellalix.core;
 
 
 /// <summary>

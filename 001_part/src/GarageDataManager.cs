@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using tellalix.util;
 using tellalix.protocol;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using tellalix.proto;
 using tellalix.protocol;
 
 public partial class GarageUIManager : MonoBehaviour

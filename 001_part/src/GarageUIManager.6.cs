@@ -1,7 +1,5 @@
 using com.shephertz.app42.gaming.multiplayer.client;
 using JsonFx.Json;
-using tellalix.nsmsg;
-using tellalix.nsproto;
 using tellalix.protocol;
 using DataType;
 using System.Collections;

@@ -3,7 +3,6 @@ using UnityEngine;
 using JsonFx.Json;
 using System.Collections;
 using System.Collections.Generic;
-using Tellalix.Deploy;
 using tellalix.protocol;
 
 /// <summary>

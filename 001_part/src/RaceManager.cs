@@ -1378,7 +1378,7 @@ public class RaceManager : MonoBehaviour {
 		
 		// If the class is not found, the track, laps, weather and obstacles keep the defaults
 		// RaceData gives them.
-		if(cupMan.CupClassInfo.GetClassTable((short)classNo, ref classInfo))
+		if(cupMan.CupClassInfo.GetClassTable((short)classNo, out classInfo))
 		{
 			Dictionary<short, tellalix.protocol.game_cup_info> cupTable = classInfo.GetCupTable();
 			
@@ -1521,7 +1521,7 @@ public class RaceManager : MonoBehaviour {
 		
 		// The class comes from the expert cup manager. If the lookup fails, the track fields are
 		// left as RaceData sets them.
-		if(ExpertCupManager.instance.CupClassInfo.GetExpertClassTable((short)classNo, ref classInfo))
+		if(ExpertCupManager.instance.CupClassInfo.GetExpertClassTable((short)classNo, out classInfo))
 		{
 			Dictionary<short, tellalix.protocol.game_expert_cup_info> cupTable = classInfo.GetExpertCupTable();
 			

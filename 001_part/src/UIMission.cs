@@ -269,7 +269,7 @@ public class UIMission : MonoBehaviour {
 				if ( playerStageInfo.Key > 500 ) // 공동미션 받은 슬롯은 제외
 					continue;
 				game_stage_info stageInfo = null;
-				StageManager.instance.stage_table.GetStageTable( playerStageInfo.Key, ref stageInfo );
+				StageManager.instance.stage_table.GetStageTable( playerStageInfo.Key, out stageInfo );
 				int state = stageInfo.GetPropTable(GameDbDefine.GamePropGameStageUnlockInfo.STAGE_STATE);
 				// Outside DISABLE, the loop tracks the highest stage whose table state is 2. In
 				// DISABLE it tracks the highest stage with any other state, so the tutorial stages
@@ -348,7 +348,7 @@ public class UIMission : MonoBehaviour {
 		if (nowCompleteCount > 0)
 		{
 		}
-		else if( StageManager.instance.player_stage_table.GetStageTable( (short)nextAvailableStage , ref stageState ) )
+		else if( StageManager.instance.player_stage_table.GetStageTable( (short)nextAvailableStage , out stageState ) )
 		{
 			if( stageState.GetPropTable( GameDbDefine.GamePropPlayerStageInfo.COUNT ) == 0 )
 			{
@@ -411,7 +411,7 @@ public class UIMission : MonoBehaviour {
 		{
 			int newStageNo = StageManager.instance.newStageNo;
 			player_stage_info playerStageInfo = null;
-			if( StageManager.instance.player_stage_table.GetStageTable( (short)newStageNo, ref playerStageInfo ) )
+			if( StageManager.instance.player_stage_table.GetStageTable( (short)newStageNo, out playerStageInfo ) )
 			{
 				StageManager.instance.newStageNo = 0;
 			} else
@@ -739,7 +739,7 @@ public class UIMission : MonoBehaviour {
 			// A stage is CURRENT only if it equals the unlock limit and the player has not
 			// completed it yet. Stages below the limit are CLEARED and stages above it are
 			// DISABLED.
-			StageManager.instance.player_stage_table.GetStageTable ( (short)enablePlayerMaxStageNo, ref stageStateInfo );
+			StageManager.instance.player_stage_table.GetStageTable ( (short)enablePlayerMaxStageNo, out stageStateInfo );
 			int playerMaxStageCompleteCount = 0;
 			if (stageStateInfo != null) {
 				playerMaxStageCompleteCount = stageStateInfo.GetPropTable (GameDbDefine.GamePropPlayerStageInfo.COUNT);
@@ -842,7 +842,7 @@ public class UIMission : MonoBehaviour {
 		}
 
 		player_stage_info playerStageInfo = null;
-		StageManager.instance.player_stage_table.GetStageTable((short)stage_no, ref playerStageInfo);
+		StageManager.instance.player_stage_table.GetStageTable((short)stage_no, out playerStageInfo);
 		
 		if (playerStageInfo != null)
 		{
@@ -858,7 +858,7 @@ public class UIMission : MonoBehaviour {
 		
 		// 차량 보상 표시
 		game_item_info rewardItemInfo = null;
-		StageManager.instance.stage_reward_table.GetStageRewardTable( (short)stage_no, ref rewardItemInfo );
+		StageManager.instance.stage_reward_table.GetStageRewardTable( (short)stage_no, out rewardItemInfo );
 		// The car reward marker is shown only for stages not yet cleared. It sits 106 units below
 		// the stage marker and stays hidden until its car texture has loaded.
 		if ( rewardItemInfo != null && state != stageState.CLEARED )

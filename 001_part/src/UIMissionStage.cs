@@ -349,7 +349,7 @@ public class UIMissionStage : MonoBehaviour {
 		int recentRaceNo = StageManager.instance.raceNo;
 		
 		player_mission_progress_info lastMission = new player_mission_progress_info();	
-		StageManager.instance.specialMissionProgressTable.GetProgressTable((short)StageManager.instance.selectedSpecialMissionNo, ref lastMission);
+		StageManager.instance.specialMissionProgressTable.GetProgressTable((short)StageManager.instance.selectedSpecialMissionNo, out lastMission);
 		
 		foreach (KeyValuePair<short, game_mission_race_info> race_stage in StageManager.instance.specialMissionTable.GetMissionTable()[StageManager.instance.selectedSpecialMissionNo].GetRaceTableInfo().GetMissionRaceTable()) {
 			int raceNo = race_stage.Key;
@@ -1399,7 +1399,7 @@ public class UIMissionStage : MonoBehaviour {
 			int trackSPMCnt = gameMissionInfo.GetPropTable((int)game_mission_info.KEYS.SPECIAL_TRACK_COUNT_KEY);
 			
 			player_mission_progress_info missionProgress = new player_mission_progress_info();
-			StageManager.instance.specialMissionProgressTable.GetProgressTable((short)missionNo, ref missionProgress);
+			StageManager.instance.specialMissionProgressTable.GetProgressTable((short)missionNo, out missionProgress);
 			
 			int completedTrack = 0;
 			if (missionProgress != null) {
