@@ -355,8 +355,8 @@ namespace tellalix.protocol
 	}
 
 	/// <summary>
-	/// This maps short keys to int values for a single race. Like the other tables, it is written
-	/// as a count followed by key/value pairs.
+	/// This maps short keys to int values for a single race, then holds the race's score entries. The
+	/// props are written as a count followed by key/value pairs, and the score table after them.
 	/// </summary>
 	public class player_mission_progress_race_info : IObjectBase
 	{
@@ -365,6 +365,7 @@ namespace tellalix.protocol
 			SPECIAL_PROGRESS_RACE_ACHIEVE_NO_KEY = prop.achieve_no,
 		}
 		private Dictionary<short, int> propTable_ = new Dictionary<short, int>();
+		private player_mission_progress_score_table_info scoreInfonMap_ = new player_mission_progress_score_table_info();
 
 		public player_mission_progress_race_info()
 		{
@@ -399,6 +400,7 @@ namespace tellalix.protocol
 		public void Clear()
 		{
 			propTable_.Clear();
+			scoreInfonMap_.Clear();
 		}
 
 		public bool Initialized()
@@ -411,8 +413,9 @@ namespace tellalix.protocol
 			int size = 0;
 			size += 4;
 			// Each entry is a 2-byte short key plus a 4-byte int value, after a 4-byte count. For
-			// example, 3 entries give 4 + 6 * 3 = 22 bytes.
+			// example, 3 entries and no scores give 4 + 6 * 3 + 4 = 26 bytes.
 			size += (2 + 4) * propTable_.Count;
+			size += Internal.Size(scoreInfonMap_);
 			return size;
 		}
 
@@ -444,6 +447,7 @@ namespace tellalix.protocol
 				return;
 			foreach (var p in from.GetPropTable())
 				SetPropTable(p.Key, p.Value);
+			scoreInfonMap_.MergeFrom(from.GetScoreInfonMap());
 		}
 
 		public bool Serialize(System.IO.Stream stream)
@@ -458,6 +462,7 @@ namespace tellalix.protocol
 					if (!Internal.Serialize(_s, _ki.Value)) return false;
 				}
 			}
+			if (!Internal.Serialize(_s, scoreInfonMap_)) return false;
 			return true;
 		}
 
@@ -480,6 +485,7 @@ namespace tellalix.protocol
 					SetPropTable(_key, _value);
 				}
 			}
+			if (!Internal.Deserialize(_s, scoreInfonMap_)) return false;
 			return true;
 		}
 
@@ -491,6 +497,10 @@ namespace tellalix.protocol
 		/// </summary>
 		public int GetPropTable(short key) { int value = 0; propTable_.TryGetValue(key, out value); return value; }
 		public void SetPropTable(short key, int value) { propTable_[key] = value; }
+		/// <summary>
+		/// The race's score entries, written after the props.
+		/// </summary>
+		public player_mission_progress_score_table_info GetScoreInfonMap() { return scoreInfonMap_; }
 	}
 
 	/// <summary>
