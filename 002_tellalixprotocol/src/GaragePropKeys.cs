@@ -15,7 +15,7 @@ namespace tellalix.protocol
 		ENEMY_CAR_NO = 25019,
 		LEAGUE_MODE_CC = (int)player_league_table.LEAGUE_MODE_CC,
 		RACE_MODE = prop.mode_no,
-		SELECT_TRACKCODE = prop.track_uniq_no,
+		SELECT_TRACKCODE = prop.uniq_no,
 		TRACK_CODE = prop.track_no,
 		USE_CAR_LEVEL = prop.car_lv,
 		USE_SLOT_LV = 25020,
@@ -61,7 +61,7 @@ namespace tellalix.protocol
 		GAME_CAR_SPLIT_EXP = prop.split_bonus,
 		PLAYER_CAR_FULL_POWERGAGE = prop.nitro,
 		PLAYER_CAR_LIMIT_LEVEL = prop.car_limit_lv,
-		PLAYER_CAR_MAX_MOVE_SPEED = prop.speed1,
+		PLAYER_CAR_MAX_MOVE_SPEED = prop.speed3,
 		PLAYER_CAR_MAX_POWERGAGE = prop.car_max_gasoline,
 		PLAYER_CAR_POWERGAGE = prop.car_gasoline,
 		PLAYER_CAR_STYLE_ACCELERATION = prop.accel1,
@@ -84,7 +84,7 @@ namespace tellalix.protocol
 		CAR_PROP_TABLE_CORNERING_LOW = prop.grip1,
 		CAR_PROP_TABLE_CORNERING_MID = prop.grip2,
 		CAR_PROP_TABLE_HANDLING = prop.nitro,
-		CAR_PROP_TABLE_MAX_SPEED = prop.speed1,
+		CAR_PROP_TABLE_MAX_SPEED = prop.speed3,
 	}
 
 	/// <summary>

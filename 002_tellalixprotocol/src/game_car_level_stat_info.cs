@@ -18,7 +18,7 @@ public class game_car_level_stat_info :IObjectBase {
         ACC_MIN_ONROAD = prop.accel1,
         ACC_MIN_ONROAD_RAIN = prop.accel2,
         RPM_MAX = prop.nitro,
-        SPEED_MAX = prop.speed1,
+        SPEED_MAX = prop.speed3,
     }
 
     public game_car_level_stat_info() {

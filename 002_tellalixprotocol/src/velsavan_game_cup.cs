@@ -5,7 +5,7 @@ namespace tellalix.protocol {
   /// </summary>
   public class game_cup_info : SpringCat.NET.Wave.IObjectBase {
     public static class game_cup_info_field {
-      public const short CT = prop.close_time;
+      public const short CT = prop.server_side_time;
       public const short GL = prop.car_grade_limit;
       public const short PL = prop.level_limit;
       public const short RF = prop.retry_item_count;
