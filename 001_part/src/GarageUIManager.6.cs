@@ -1,5 +1,3 @@
-using tellalix.nsmsg;
-using tellalix.nsproto;
 using tellalix.protocol;
 using System.Collections;
 using System.Collections.Generic;
