@@ -98,25 +98,25 @@ public class UIToggle : MonoBehaviour
 	public int group;
 	public bool startsActive;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	bool on, started;
+	bool on, begun;
 
 	// before Start the value is the starting state; in a group, one that is on can't be switched off
 	public bool value
 	{
-		get { return started ? on : startsActive; }
-		set { if (!started) startsActive = value; else if (group == 0 || value) Set(value); }
+		get { return begun ? on : startsActive; }
+		set { if (!begun) startsActive = value; else if (group == 0 || value) Set(value); }
 	}
 
 	void OnEnable() { list.Add(this); }
 	void OnDisable() { list.Remove(this); }
-	void Start() { on = !startsActive; started = true; Set(startsActive); }
+	void Start() { on = !startsActive; begun = true; Set(startsActive); }
 	void OnClick() { if (enabled) value = !value; }
 
 	// switching one on switches the others of its group off; onChange runs with current set, unless
 	// another toggle's onChange is running
 	void Set(bool state)
 	{
-		if (!started) { on = startsActive = state; return; }
+		if (!begun) { on = startsActive = state; return; }
 		if (on == state) return;
 		if (group != 0 && state)
 		{

@@ -21,7 +21,7 @@ public abstract class UITweener : MonoBehaviour
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	bool started;
+	bool begun;
 	float startAt, last, factor, dir = 1f;
 
 	void OnEnable() { last = RealTime.time; }
@@ -32,7 +32,7 @@ public abstract class UITweener : MonoBehaviour
 	void Update()
 	{
 		float now = RealTime.time;
-		if (!started) { started = true; startAt = now + delay; last = now; }
+		if (!begun) { begun = true; startAt = now + delay; last = now; }
 		if (now < startAt) { last = now; return; }
 		float delta = now - Mathf.Max(last, startAt);
 		last = now;
@@ -77,7 +77,7 @@ public abstract class UITweener : MonoBehaviour
 	// back to the start of the current direction, shown at once
 	public void ResetToBeginning()
 	{
-		started = false;
+		begun = false;
 		factor = dir < 0f ? 1f : 0f;
 		Sample(factor);
 	}
@@ -85,7 +85,7 @@ public abstract class UITweener : MonoBehaviour
 	protected static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
 		T t = NGUITools.AddMissingComponent<T>(go);
-		t.started = false;
+		t.begun = false;
 		t.duration = duration;
 		t.factor = 0f;
 		t.dir = 1f;
