@@ -68,6 +68,7 @@ public abstract class UITweener : MonoBehaviour
 	public void Play(bool forward)
 	{
 		dir = forward ? 1f : -1f;
+		if (!enabled || !gameObject.activeInHierarchy) last = RealTime.time;
 		enabled = true;
 		Update();
 	}
