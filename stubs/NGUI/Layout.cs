@@ -96,8 +96,8 @@ public class UIScrollView : MonoBehaviour
 	public void ResetPosition()
 	{
 		UIPanel p = panel;
-		transform.localPosition += new Vector3(p.clipOffset.x, p.clipOffset.y, 0f);
-		p.clipOffset = Vector2.zero;
+		transform.localPosition += p.clipOffset;
+		p.clipOffset = Vector3.zero;
 	}
 }
 
@@ -115,7 +115,7 @@ public class UICenterOnChild : MonoBehaviour
 		offset.y -= p.baseClipRegion.y + p.clipOffset.y;
 		offset.z = 0f;
 		pt.localPosition -= offset;
-		p.clipOffset += new Vector2(offset.x, offset.y);
+		p.clipOffset += offset;
 	}
 }
 

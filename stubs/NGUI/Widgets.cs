@@ -64,7 +64,7 @@ public class UITexture : UIWidget
 public class UIPanel : UIRect
 {
 	// how far the content has been scrolled (UIScrollView, UICenterOnChild); the clip region stays in place
-	internal Vector2 clipOffset;
+	internal Vector3 clipOffset;
 
 	public override float alpha { get; set; } = 1f;
 	public int depth { get; set; }
