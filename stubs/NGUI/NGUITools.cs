@@ -16,8 +16,8 @@ public static class NGUITools
 	static void Activate(Transform t)
 	{
 		t.gameObject.SetActive(true);
-		for (int i = 0; i < t.childCount; i++) if (t.GetChild(i).gameObject.activeSelf) return;
-		for (int i = 0; i < t.childCount; i++) Activate(t.GetChild(i));
+		foreach (Transform c in t) if (c.gameObject.activeSelf) return;
+		foreach (Transform c in t) Activate(c);
 	}
 
 	// a new blank object under parent, at its origin and on its layer

@@ -149,7 +149,7 @@ public class TweenRotation : UITweener
 {
 	public Vector3 from, to;
 
-	protected override void Apply(float f) { transform.localRotation = Quaternion.Euler(from * (1f - f) + to * f); }
+	protected override void Apply(float f) { transform.localEulerAngles = from * (1f - f) + to * f; }
 }
 
 namespace AnimationOrTween
