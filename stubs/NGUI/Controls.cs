@@ -23,13 +23,14 @@ public class UICamera : MonoBehaviour
 	/// <summary>
 	/// Not called by the game: a touch as NGUI's ray would deliver it (the start program's tap). It reaches an
 	/// active object whose collider is enabled while the touch handler (if any) takes touches, and sends it funcName.
+	/// Returns whether it reached the object.
 	/// </summary>
-	public static void Notify(GameObject go, string funcName, object obj)
+	public static bool Notify(GameObject go, string funcName, object obj)
 	{
-		if (go == null || !go.activeInHierarchy || !NGUITools.Hit(go).enabled) return;
 		UICamera h = handler;
-		if (h != null && !h.useTouch) return;
+		if (go == null || !go.activeInHierarchy || !NGUITools.Hit(go).enabled || (h != null && !h.useTouch)) return false;
 		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		return true;
 	}
 }
 
