@@ -42,8 +42,6 @@ public class UIButton : MonoBehaviour
 	public GameObject tweenTarget;
 	public Color hover, pressed;
 
-	void Awake() { if (tweenTarget == null) tweenTarget = gameObject; }
-
 	// a button takes touches while it and its collider are enabled
 	public bool isEnabled
 	{
