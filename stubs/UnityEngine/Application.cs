@@ -52,7 +52,11 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; }
 		public static int targetFrameRate { get; set; } = -1;
-		static Application() { EngineHost.OnReset += () => { loadedLevelName = ""; loadedLevel = 0; }; }
+		internal static LogCallback logCallback;
+		static Application() { EngineHost.OnReset += () => { loadedLevelName = ""; loadedLevel = 0; logCallback = null; }; }
+
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+		public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
 
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 

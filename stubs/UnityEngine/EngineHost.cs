@@ -91,7 +91,7 @@ namespace UnityEngine
 		internal static void Report(Exception e)
 		{
 			exceptions.Add(e);
-			Debug.LogError(e);
+			Debug.LogException(e);
 		}
 
 		static void StartPending()
