@@ -139,7 +139,7 @@ namespace UnityEngine
 			string[] parts = name.Trim('/').Split('/');
 			Transform first = null;
 			bool there = false;
-			foreach (GameObject g in EngineHost.objects.ToArray())
+			foreach (GameObject g in EngineHost.objects)
 			{
 				if (g.name != parts[0] || g.destroyed || !g.InScene || (rooted && g.tr.parent != null)) continue;
 				foreach (Transform t in g.tr.Matches(parts, 1))

@@ -108,7 +108,6 @@ namespace UnityEngine
 		{
 			EngineHost.invokes.Add(new Invocation { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
 	}
 

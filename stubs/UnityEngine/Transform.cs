@@ -31,7 +31,8 @@ namespace UnityEngine
 
 		internal void SetParentRaw(Transform p)
 		{
-			for (Transform t = p; t != null; t = t.up_) if (t == this) return;
+			if (ReferenceEquals(p, up_)) return;
+			for (Transform t = p; t != null; t = t.up_) if (ReferenceEquals(t, this)) return;
 			if (up_ != null) up_.children.Remove(this);
 			up_ = p;
 			if (p != null) p.children.Add(this);
