@@ -37,8 +37,6 @@ namespace UnityEngine
 			Call("Start");
 		}
 
-		internal bool Has(string message) { return Messages.Find(GetType(), message, false) != null; }
-
 		// calls an engine message; a method that returns IEnumerator runs as a coroutine
 		internal void Call(string message, params object[] args)
 		{

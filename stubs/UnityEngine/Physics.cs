@@ -9,7 +9,7 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		static readonly List<Rigidbody> all = new List<Rigidbody>();
-		Vector3 force, torque;
+		Vector3 force;
 
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
@@ -38,8 +38,8 @@ namespace UnityEngine
 		void Step(float dt)
 		{
 			velocity = (velocity + force / mass * dt) * Mathf.Clamp01(1f - drag * dt);
-			angularVelocity = (angularVelocity + torque / mass * dt) * Mathf.Clamp01(1f - angularDrag * dt);
-			force = torque = Vector3.zero;
+			angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
+			force = Vector3.zero;
 			transform.position += velocity * dt;
 			Vector3 w = angularVelocity * dt;
 			if (w != Vector3.zero) transform.rotation = Quaternion.AngleAxis(w.magnitude * Mathf.Rad2Deg, w) * transform.rotation;
