@@ -75,8 +75,6 @@ namespace UnityEngine
 	public partial class Component : Object
 	{
 		internal GameObject go;
-		// set when the stand-in itself made this component (for scene/prefab content): its fields get filled
-		internal int fillDepth;
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go != null ? go.transform : null; } }
@@ -165,8 +163,8 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					if (!allFields && !(Serialized(f) && Serializable(f.FieldType))) continue;
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (!allFields && (f.IsInitOnly || !Serialized(f) || !Serializable(f.FieldType))) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map, allFields, 0));
 				}
 		}
@@ -200,6 +198,12 @@ namespace UnityEngine
 				IList nl = (IList)Activator.CreateInstance(t);
 				foreach (object e in (IList)v) nl.Add(CopyValue(e, map, allFields, depth + 1));
 				return nl;
+			}
+			if (v is IDictionary d && t.IsGenericType)
+			{
+				IDictionary nd = (IDictionary)Activator.CreateInstance(t);
+				foreach (DictionaryEntry e in d) nd[e.Key] = CopyValue(e.Value, map, allFields, depth + 1);
+				return nd;
 			}
 			if (depth > 6 || t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false)) return v;
 			object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
