@@ -302,6 +302,16 @@ public class CupManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The icon of a retry reward kind (tellalix.ITEM_TYPE); no reward has no icon.
+    /// </summary>
+    public string GetPrizeIconName(int itemType)
+    {
+        if (itemType == (int)tellalix.ITEM_TYPE.GEM) return "league_macha_ruby";
+        if (itemType == (int)tellalix.ITEM_TYPE.COIN) return "league_macha_penny";
+        return string.Empty;
+    }
+
     public Color GetClassBgColor(int classNo)
     {
         // Expert cups ignore classNo and always use this colour.

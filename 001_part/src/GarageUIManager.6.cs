@@ -806,7 +806,7 @@ public partial class GarageUIManager : MonoBehaviour
         game_cup_class_info cupClassInfo = null;
         // When the class lookup fails, mCupInfo and mTrackTypeList keep their previous values,
         // because SetTrackInfo is not called.
-        if(cupMgrInstance.CupClassInfo.GetClassTable(cupMgrInstance.SelectClassNo, out cupClassInfo) == false)
+        if(cupMgrInstance.CupClassInfo.GetClassTable((short)cupMgrInstance.SelectClassNo, out cupClassInfo) == false)
         {
             return;
         }
@@ -825,7 +825,7 @@ public partial class GarageUIManager : MonoBehaviour
     void InitExpertChallengeStage()
     {
         game_expert_cup_class_info expertCupClassInfo = null;
-        if (expertCupMgrInstance.CupClassInfo.GetExpertClassTable(expertCupMgrInstance.SelectClassNo, out expertCupClassInfo) == false)
+        if (expertCupMgrInstance.CupClassInfo.GetExpertClassTable((short)expertCupMgrInstance.SelectClassNo, out expertCupClassInfo) == false)
         {
             return;
         }

@@ -550,6 +550,8 @@ public class MessageUIManager : MonoBehaviour
     /// An error popup uses POPUP_ERROR, so its OK button only unlocks input and does not remove a
     /// message.
     /// </summary>
+    public void ShowErrorResult(int resultCode) { ShowErrorResult(resultCode, null, null); }	// the data manager's ErrorResult handler
+
     public void ShowErrorResult(int resultCode, string popUpTitle = null, string popUpMessage = null)
     {
 		

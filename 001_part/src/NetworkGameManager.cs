@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using LostPolygon.AndroidBluetoothMultiplayer;
+using tellalix.protocol;
 
 public class NetworkGameManager : MonoBehaviour {
 
@@ -117,6 +118,12 @@ public class NetworkGameManager : MonoBehaviour {
 		readyToCount = false;
 		readyToCount_cnt = 0;
 		readyToLoadTrack = false;
+	}
+
+	// called when this device has loaded the race from car selection: the last race's peer data is
+	// dropped so the next race's start times and records can be added.
+	public void OnServerRaceLoaded() {
+		RemoveLastRaceDatas ();
 	}
 
 	// Host, Guest both

@@ -21,6 +21,8 @@ public class RaceManager : MonoBehaviour {
 	/// レース初期情報
 	/// </summary>
 	public static int raceServerKey;
+	// the course difficulty the cup race start answers with
+	public static int courseDifficulty;
 	
 	/// <summary>
 	/// レースに登場するAIのユーザネーム

@@ -214,7 +214,7 @@ public class UIClanDetail : MonoBehaviour {
 		
 		int clanMemberLimit = -1;
 		// If the clan has no total-member value, the limit shows as -1.
-		if(clanSimpleInfo.GetPropTable((short)enum_prop.CLAN_TOTAL_MEMBER, ref clanMemberLimit)){}
+		if(!clanSimpleInfo.GetPropTable((short)enum_prop.CLAN_TOTAL_MEMBER, out clanMemberLimit)){clanMemberLimit = -1;}
 		
 		// Past seasons hide the member count; the current season shows "count/limit".
 		if(clanMatchSeason < clanMgr.mClanMatchSeason) trPanel.Find("Member").gameObject.SetActive(false);
@@ -306,7 +306,7 @@ public class UIClanDetail : MonoBehaviour {
 		string welcomeText = null;
 		// A clan with no welcome value is treated as unknown: its name, points and grade are
 		// hidden and a message is shown instead.
-		if( clanSimpleInfo.GetTextTable((short)enum_prop.CLAN_WELCOME, ref welcomeText ))
+		if( clanSimpleInfo.GetTextTable((short)enum_prop.CLAN_WELCOME, out welcomeText ))
 		{
 			trClanInfo.Find("Name").GetComponent<UILabel>().text = clanSimpleInfo.GetTextTable((short)enum_prop.CLAN_WELCOME);
 			trClanInfo.Find("Point/Value").GetComponent<UILabel>().text = totalClanPoint.ToString();

@@ -351,7 +351,7 @@ public class UIMissionStage : MonoBehaviour {
 		player_mission_progress_info lastMission = new player_mission_progress_info();	
 		StageManager.instance.specialMissionProgressTable.GetProgressTable((short)StageManager.instance.selectedSpecialMissionNo, out lastMission);
 		
-		foreach (KeyValuePair<short, game_mission_race_info> race_stage in StageManager.instance.specialMissionTable.GetMissionTable()[StageManager.instance.selectedSpecialMissionNo].GetRaceTableInfo().GetMissionRaceTable()) {
+		foreach (KeyValuePair<short, game_mission_race_info> race_stage in StageManager.instance.specialMissionTable.GetMissionTable()[(short)StageManager.instance.selectedSpecialMissionNo].GetRaceTableInfo().GetMissionRaceTable()) {
 			int raceNo = race_stage.Key;
 			
 			const int START_POSITION = 210;

@@ -36,6 +36,7 @@ namespace UnityEngine
 			return m;
 		}
 		public Texture mainTexture { get; set; }
+		public int renderQueue { get; set; }
 		public void SetColor(string propertyName, Color value) { props[propertyName] = value; }
 		public Color GetColor(string propertyName) { return props.TryGetValue(propertyName, out object v) ? (Color)v : Color.white; }
 		public void SetFloat(string propertyName, float value) { props[propertyName] = value; }
