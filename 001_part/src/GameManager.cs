@@ -118,6 +118,7 @@ public class GameManager : MonoBehaviour, IInitialDialogController
 
 	public Int32 prioty_1_last_no = 0;
 	public Int32 prioty_2_last_no = 0;
+	public Song.Table songTable = new Song.Table();	// the selected special mission's races by music number
 	public static int selectCar;
 	public static bool isShowEventPopup = false;
 	public static bool isGarageMode = false;
