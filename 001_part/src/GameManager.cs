@@ -152,6 +152,7 @@ public class GameManager : MonoBehaviour, IInitialDialogController
 	public static bool isAutoDrive = false;
 
 	public bool isPrioty_1 = true;
+	public SongTable songTable = new SongTable();
 
 	// 타이틀 로고 이미지.
 	private GameObject m_goTitleLogoCN;
