@@ -319,7 +319,7 @@ public class CupClassScrollItemManager : MonoBehaviour {
 		int prevRaceTime = 0;
 		// Passes in the current rank and time and gets back the ones stored before, filling
 		// prevRank and prevRaceTime by ref.
-		RankData.instance.CupClassRankData(cupNo, classNo, AuthConnector.playerID, myRank, raceTime, ref prevRank, ref prevRaceTime);
+		RankData.instance.CupClassRankData(cupNo, classNo, AuthConnector.playerID, myRank, raceTime, out prevRank, out prevRaceTime);
 		
 		int rankDiff = 0;
 		// With no earlier time, the diff counts the ranked entries below the player. For example,
@@ -500,7 +500,7 @@ public class CupClassScrollItemManager : MonoBehaviour {
 		
 		int prevRank = 0;
 		int prevRaceTime = 0;
-		RankData.instance.ExpertCupClassRankData(cupNo, classNo, AuthConnector.playerID, myRank, raceTime, ref prevRank, ref prevRaceTime);
+		RankData.instance.ExpertCupClassRankData(cupNo, classNo, AuthConnector.playerID, myRank, raceTime, out prevRank, out prevRaceTime);
 		
 		int rankDiff = 0;
 		if (Common.Util.IsEmptyRaceTime(prevRaceTime) == true)

@@ -398,7 +398,7 @@ public class CupResultHandler : MonoBehaviour
 			ShowLevelUpPopup();
 			bool isShow = false;
 			bool isHideAni = false;
-			RankData.instance.GetIsEvaluatedValue(ref isShow, ref isHideAni);
+			RankData.instance.GetIsEvaluatedValue(out isShow, out isHideAni);
 			if (!isHideAni)
 			{
 				if (isShow)
