@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -14,7 +15,7 @@ public static class Utils
 	{
 		float side = direction.x * right.x + direction.z * right.z;
 		float ahead = direction.z * right.x - direction.x * right.z;
-		return Mathf.Atan2(side, ahead) * Mathf.Rad2Deg;
+		return (float)Math.Atan2(side, ahead) * Mathf.Rad2Deg;
 	}
 
 	/// <summary>
