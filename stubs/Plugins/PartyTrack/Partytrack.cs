@@ -20,4 +20,9 @@ public static class Partytrack
 	{
 		Debug.Log("Partytrack.sendPayment " + itemName + " x" + itemNum + " " + price + " " + currency);
 	}
+
+	public static void sendEvent(string eventName)
+	{
+		Debug.Log("Partytrack.sendEvent " + eventName);
+	}
 }
