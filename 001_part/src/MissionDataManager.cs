@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Network;
 using tellalix.protocol;
 using Common;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using tellalix.protocol;
-using Common.Network;
 using System;
 
 public class ShopDataManager {

@@ -130,7 +130,7 @@ public class UISpecialMissionMain : MonoBehaviour {
 		int remainMin = 0;
 		// Hour and minute labels show the time until the next daily reset; the sand clock animates
 		// over the full remaining seconds.
-		int remainSec = Common.Util.RemainTimeToNextDay(curTime, ref remainHour, ref remainMin);
+		int remainSec = Common.Util.RemainTimeToNextDay(curTime, out remainHour, out remainMin);
 		
 		m_lbTrophyRemainHour.text = remainHour.ToString() + "h";
 		m_lbTrophyRemainMin.text = remainMin.ToString() + "m";

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Common;
 
 /// <summary>
 /// Builds the world ranking and player ranking rows. Rows are scaled by the "Panel-Popup" scale.
