@@ -1,0 +1,114 @@
+// Stand-in for the game server's login server (see GameServer.cs): login, nickname check and
+// registration of a new player.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using SpringCat.NET.Wave;
+using tellalix.protocol;
+using Common;
+
+namespace LocalServer
+{
+	public partial class GameServer
+	{
+		/// <summary>
+		/// Login result for a player number with no account: the client then asks for a nickname.
+		/// </summary>
+		public const short REASON_NEW_LOGIN = 30001;
+
+		/// <summary>
+		/// Result for a nickname that breaks the rules or is taken, and for a registration with no
+		/// accepted nickname or of a player who already has an account.
+		/// </summary>
+		public const short NICKNAME_REFUSED = 30002;
+
+		// The characters the nickname input lets through (InitialPlayerInfo).
+		static readonly Regex nicknameChars = new Regex(@"^[0-9a-zA-Zᄀ-ᇸㄱ-ㆍ가-힣一-龥Ａ-Ｚａ-ｚｦ-ﾝぁ-ゔァ-ヴー々〆〤ÁÉÍÓÚ-áéíóu-ñÑàâçéèêëîïôûùüÿñæœ]*$");
+
+		readonly Dictionary<long, Player> players = new Dictionary<long, Player>();
+		readonly Dictionary<int, Player> loginSessions = new Dictionary<int, Player>();
+		readonly Dictionary<long, string> acceptedNicknames = new Dictionary<long, string>();
+
+		void AddAuthHandlers()
+		{
+			On<gc_as_player_login_req>(authHandlers, Login);
+			On<gc_as_player_verify_nickname_req>(authHandlers, VerifyNickname);
+			On<gc_as_player_register_req>(authHandlers, Register);
+		}
+
+		IObjectBase Login(Session session, gc_as_player_login_req req)
+		{
+			gc_as_player_login_ans ans = new gc_as_player_login_ans();
+			ans.SetLobbyIp(Host);
+			ans.GetAnswerInfo().SetPropTable(PropColumn.tcp_port, LobbyPort);
+			Player player;
+			if (req.GetRequestInfo().GetPropTable(PropColumn.version) < data.ClientVersion)
+			{
+				ans.SetResult(ErrorCode.VERSION_NOT_MATCH);
+			}
+			else if (!players.TryGetValue(req.GetPlayerNo(), out player))
+			{
+				ans.SetResult(REASON_NEW_LOGIN);
+			}
+			else
+			{
+				loginSessions.Remove(player.SessionId);
+				player.SessionId = NewId();
+				player.ChatSessionId = NewId();
+				player.SessionKey = NewId();
+				loginSessions[player.SessionId] = player;
+				player_answer_info info = ans.GetAnswerInfo();
+				info.SetPropTable(PropColumn.language_code, player.LanguageCode);
+				info.SetPropTable(PropColumn.session_id, player.SessionId);
+				info.SetPropTable(PropColumn.chat_session_id, player.ChatSessionId);
+				info.SetPropTable(PropColumn.session_key_new, player.SessionKey);
+				ans.SetResult(ErrorCode.SUCCESS);
+			}
+			return ans;
+		}
+
+		/// <summary>
+		/// A nickname has 2 to 9 characters of the input's set, no space, and is not held by
+		/// another player; an accepted one is kept for this player number until it registers.
+		/// </summary>
+		IObjectBase VerifyNickname(Session session, gc_as_player_verify_nickname_req req)
+		{
+			gc_as_player_verify_nickname_ans ans = new gc_as_player_verify_nickname_ans();
+			string nickname = req.GetTextTable(TextColumn.nickname) ?? string.Empty;
+			bool taken = players.Values.Any(p => string.Equals(p.Nickname, nickname, StringComparison.OrdinalIgnoreCase))
+				|| acceptedNicknames.Any(a => a.Key != req.GetPlayerNo() && string.Equals(a.Value, nickname, StringComparison.OrdinalIgnoreCase));
+			if (nickname.Length < 2 || nickname.Length > 9 || !nicknameChars.IsMatch(nickname) || taken)
+			{
+				ans.SetResult(NICKNAME_REFUSED);
+			}
+			else
+			{
+				acceptedNicknames[req.GetPlayerNo()] = nickname;
+				ans.SetResult(ErrorCode.SUCCESS);
+			}
+			return ans;
+		}
+
+		IObjectBase Register(Session session, gc_as_player_register_req req)
+		{
+			gc_as_player_register_ans ans = new gc_as_player_register_ans();
+			long playerNo = req.GetPlayerNo();
+			string nickname;
+			if (players.ContainsKey(playerNo) || !acceptedNicknames.TryGetValue(playerNo, out nickname))
+			{
+				ans.SetResult(NICKNAME_REFUSED);
+				return ans;
+			}
+			acceptedNicknames.Remove(playerNo);
+			Player player = data.NewPlayer(playerNo, nickname);
+			player.CountryCode = req.GetTextTable(TextColumn.country_code);
+			player.LanguageCode = req.GetRequestInfo().GetPropTable(PropColumn.language_code);
+			player.SessionKey = NewId();
+			players[playerNo] = player;
+			ans.GetAnswerInfo().SetPropTable(PropColumn.session_key_new, player.SessionKey);
+			ans.SetResult(ErrorCode.SUCCESS);
+			return ans;
+		}
+	}
+}
