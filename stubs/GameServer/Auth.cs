@@ -12,16 +12,11 @@ namespace LocalServer
 {
 	public partial class GameServer
 	{
-		/// <summary>
-		/// Login result for a player number with no account: the client then asks for a nickname.
-		/// </summary>
-		public const short REASON_NEW_LOGIN = 30001;
-
-		/// <summary>
-		/// Result for a nickname that breaks the rules or is taken, and for a registration with no
-		/// accepted nickname or of a player who already has an account.
-		/// </summary>
-		public const short NICKNAME_REFUSED = 30002;
+		// Until the protocol's constant holders land: tellalix.shared.NetConst.ReasonCode.REASON_NEW_LOGIN
+		// (a player number with no account) and ErrorCode.NICKNAME_ALREADY_USED / NICKNAME_FILTER_ERROR.
+		public const short REASON_NEW_LOGIN = 21007;
+		const short NICKNAME_ALREADY_USED = 23003;
+		const short NICKNAME_FILTER_ERROR = 23004;
 
 		// The characters the nickname input lets through (InitialPlayerInfo).
 		static readonly Regex nicknameChars = new Regex(@"^[0-9a-zA-Zᄀ-ᇸㄱ-ㆍ가-힣一-龥Ａ-Ｚａ-ｚｦ-ﾝぁ-ゔァ-ヴー々〆〤ÁÉÍÓÚ-áéíóu-ñÑàâçéèêëîïôûùüÿñæœ]*$");
@@ -78,9 +73,13 @@ namespace LocalServer
 			string nickname = req.GetTextTable(TextColumn.nickname) ?? string.Empty;
 			bool taken = players.Values.Any(p => string.Equals(p.Nickname, nickname, StringComparison.OrdinalIgnoreCase))
 				|| acceptedNicknames.Any(a => a.Key != req.GetPlayerNo() && string.Equals(a.Value, nickname, StringComparison.OrdinalIgnoreCase));
-			if (nickname.Length < 2 || nickname.Length > 9 || !nicknameChars.IsMatch(nickname) || taken)
+			if (nickname.Length < 2 || nickname.Length > 9 || !nicknameChars.IsMatch(nickname))
 			{
-				ans.SetResult(NICKNAME_REFUSED);
+				ans.SetResult(NICKNAME_FILTER_ERROR);
+			}
+			else if (taken)
+			{
+				ans.SetResult(NICKNAME_ALREADY_USED);
 			}
 			else
 			{
@@ -95,9 +94,10 @@ namespace LocalServer
 			gc_as_player_register_ans ans = new gc_as_player_register_ans();
 			long playerNo = req.GetPlayerNo();
 			string nickname;
+			// A player with an account, or without an accepted nickname, cannot register.
 			if (players.ContainsKey(playerNo) || !acceptedNicknames.TryGetValue(playerNo, out nickname))
 			{
-				ans.SetResult(NICKNAME_REFUSED);
+				ans.SetResult(NICKNAME_FILTER_ERROR);
 				return ans;
 			}
 			acceptedNicknames.Remove(playerNo);

@@ -22,9 +22,10 @@ namespace LocalServer
 		public const string Host = "127.0.0.1";
 
 		/// <summary>
-		/// Result of a request the server does not serve, or that does not decode.
+		/// Result of a request the server does not serve, or that does not decode (the protocol's
+		/// ErrorCode.SYSTEM_ERROR).
 		/// </summary>
-		public const short UNKNOWN_REQUEST = -1;
+		public const short UNKNOWN_REQUEST = 20000;
 
 		delegate IObjectBase Handler(Session session, IObjectBase request);
 
