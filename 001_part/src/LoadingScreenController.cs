@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
-using JsonFx.Json;
 using System.Collections;
 using System.Collections.Generic;
-using Tellalix.Deploy;
 using tellalix.protocol;
 
 /// <summary>

@@ -762,8 +762,8 @@ public class RaceManager : MonoBehaviour {
 			long userId = ((long)userIdH << 32) + userIdL;
 			
 			string userName = carPos.Value.GetTextTable(Player.PLAYER_POSITION_CAR_INFO_USER_NAME_EQUAL_INDEX);
-			int driverNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
-			int mechanicNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
+			int driverNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
+			int mechanicNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
 			
 			// Grid order follows the enumeration order of positionTableDic, so the first row gets
 			// grid slot 0.
@@ -1330,8 +1330,8 @@ public class RaceManager : MonoBehaviour {
 			string userName = carPos.Value.GetTextTable(Player.PLAYER_POSITION_CAR_INFO_USER_NAME_EQUAL_INDEX);
 			int pursuitCarNo = carPos.Value.GetPropTable(Car.PLAYER_CAR_INFO_CAR_NO_ATTR_EQUAL_INDEX);
 			int pursuitCarLv = carPos.Value.GetPropTable(Car.PLAYER_CAR_INFO_CAR_LV_ATTR_EQUAL_INDEX);
-			int driverNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
-			int mechanicNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
+			int driverNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
+			int mechanicNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
 			
 			if(userNo == userId.ToString())
 			{
@@ -1378,7 +1378,7 @@ public class RaceManager : MonoBehaviour {
 		
 		// If the class is not found, the track, laps, weather and obstacles keep the defaults
 		// RaceData gives them.
-		if(cupMan.CupClassInfo.GetClassTable((short)classNo, ref classInfo))
+		if(cupMan.CupClassInfo.GetClassTable((short)classNo, out classInfo))
 		{
 			Dictionary<short, tellalix.protocol.game_cup_info> cupTable = classInfo.GetCupTable();
 			
@@ -1473,8 +1473,8 @@ public class RaceManager : MonoBehaviour {
 			string userName = carPos.Value.GetTextTable(Player.PLAYER_POSITION_CAR_INFO_USER_NAME_EQUAL_INDEX);
 			int pursuitCarNo = carPos.Value.GetPropTable(Car.PLAYER_CAR_INFO_CAR_NO_ATTR_EQUAL_INDEX);
 			int pursuitCarLv = carPos.Value.GetPropTable(Car.PLAYER_CAR_INFO_CAR_LV_ATTR_EQUAL_INDEX);
-			int driverNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
-			int mechanicNo = carPos.Value.GetPropTable(Common.CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
+			int driverNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX);
+			int mechanicNo = carPos.Value.GetPropTable(Player.PLAYER_CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX);
 			
 			if(userNo == userId.ToString())
 			{
@@ -1521,7 +1521,7 @@ public class RaceManager : MonoBehaviour {
 		
 		// The class comes from the expert cup manager. If the lookup fails, the track fields are
 		// left as RaceData sets them.
-		if(ExpertCupManager.instance.CupClassInfo.GetExpertClassTable((short)classNo, ref classInfo))
+		if(ExpertCupManager.instance.CupClassInfo.GetExpertClassTable((short)classNo, out classInfo))
 		{
 			Dictionary<short, tellalix.protocol.game_expert_cup_info> cupTable = classInfo.GetExpertCupTable();
 			
