@@ -12,12 +12,6 @@ namespace LocalServer
 {
 	public partial class GameServer
 	{
-		// Until the protocol's constant holders land: tellalix.shared.NetConst.ReasonCode.REASON_NEW_LOGIN
-		// (a player number with no account) and ErrorCode.NICKNAME_ALREADY_USED / NICKNAME_FILTER_ERROR.
-		public const short REASON_NEW_LOGIN = 21007;
-		const short NICKNAME_ALREADY_USED = 23003;
-		const short NICKNAME_FILTER_ERROR = 23004;
-
 		// The characters the nickname input lets through (InitialPlayerInfo).
 		static readonly Regex nicknameChars = new Regex(@"^[0-9a-zA-Zᄀ-ᇸㄱ-ㆍ가-힣一-龥Ａ-Ｚａ-ｚｦ-ﾝぁ-ゔァ-ヴー々〆〤ÁÉÍÓÚ-áéíóu-ñÑàâçéèêëîïôûùüÿñæœ]*$");
 
@@ -44,7 +38,7 @@ namespace LocalServer
 			}
 			else if (!players.TryGetValue(req.GetPlayerNo(), out player))
 			{
-				ans.SetResult(REASON_NEW_LOGIN);
+				ans.SetResult(tellalix.shared.NetConst.ReasonCode.REASON_NEW_LOGIN);
 			}
 			else
 			{
@@ -75,11 +69,11 @@ namespace LocalServer
 				|| acceptedNicknames.Any(a => a.Key != req.GetPlayerNo() && string.Equals(a.Value, nickname, StringComparison.OrdinalIgnoreCase));
 			if (nickname.Length < 2 || nickname.Length > 9 || !nicknameChars.IsMatch(nickname))
 			{
-				ans.SetResult(NICKNAME_FILTER_ERROR);
+				ans.SetResult(ErrorCode.NICKNAME_FILTER_ERROR);
 			}
 			else if (taken)
 			{
-				ans.SetResult(NICKNAME_ALREADY_USED);
+				ans.SetResult(ErrorCode.NICKNAME_ALREADY_USED);
 			}
 			else
 			{
@@ -97,7 +91,7 @@ namespace LocalServer
 			// A player with an account, or without an accepted nickname, cannot register.
 			if (players.ContainsKey(playerNo) || !acceptedNicknames.TryGetValue(playerNo, out nickname))
 			{
-				ans.SetResult(NICKNAME_FILTER_ERROR);
+				ans.SetResult(ErrorCode.NICKNAME_FILTER_ERROR);
 				return ans;
 			}
 			acceptedNicknames.Remove(playerNo);

@@ -21,12 +21,6 @@ namespace LocalServer
 	{
 		public const string Host = "127.0.0.1";
 
-		/// <summary>
-		/// Result of a request the server does not serve, or that does not decode (the protocol's
-		/// ErrorCode.SYSTEM_ERROR).
-		/// </summary>
-		public const short UNKNOWN_REQUEST = 20000;
-
 		delegate IObjectBase Handler(Session session, IObjectBase request);
 
 		readonly object sync = new object();
@@ -141,12 +135,13 @@ namespace LocalServer
 			if (!messageTypes.TryGetValue(typeId, out type)) return null;
 			IObjectBase request = (IObjectBase)Activator.CreateInstance(type);
 			Handler handler;
-			if (!request.Deserialize(new MemoryStream(body)) || !handlers.TryGetValue(typeId, out handler)) return Refuse(type, UNKNOWN_REQUEST);
+			if (!request.Deserialize(new MemoryStream(body)) || !handlers.TryGetValue(typeId, out handler)) return Refuse(type, ErrorCode.SYSTEM_ERROR);
 			return handler(session, request);
 		}
 
 		/// <summary>
-		/// The request's answer (its name with _ans for _req) carrying only a result code.
+		/// The request's answer (its name with _ans for _req) carrying only a result code; a request
+		/// the server does not serve, or that does not decode, gets SYSTEM_ERROR.
 		/// </summary>
 		static IObjectBase Refuse(Type requestType, short result)
 		{
@@ -168,7 +163,7 @@ namespace LocalServer
 		{
 			MemoryStream plain = new MemoryStream();
 			if (answer != null) answer.Serialize(plain);
-			else new BinaryWriter(plain).Write(UNKNOWN_REQUEST);
+			else new BinaryWriter(plain).Write(ErrorCode.SYSTEM_ERROR);
 			MemoryStream packed = new MemoryStream();
 			packed.Write(BitConverter.GetBytes((int)plain.Length), 0, 4);
 			using (BZip2OutputStream bzip = new BZip2OutputStream(packed) { IsStreamOwner = false })

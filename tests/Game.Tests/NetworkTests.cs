@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using Common;
+using LocalServer;
+using tellalix.protocol;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The connectors and NetSender on the frame loop against the game server stand-in.
+	/// </summary>
+	[Collection("Engine")]
+	public class NetworkTests : IDisposable
+	{
+		readonly GameServer server = new GameServer();
+		readonly GameObject managers;
+
+		public NetworkTests()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+			EngineHost.Reset();
+			server.Start();
+			managers = new GameObject("Managers");
+			managers.AddComponent<RankData>();
+			managers.AddComponent<AuthConnector>();
+			managers.AddComponent<LobbyConnector>();
+			managers.AddComponent<LobbySender>();
+			LobbySender.instance.isDisabled += () => false;
+			AuthConnector.instance.AuthIP = GameServer.Host;
+			AuthConnector.instance.AuthPort = server.AuthPort;
+			AuthConnector.playerID = 777001;
+			EngineHost.RunFrame();
+		}
+
+		public void Dispose()
+		{
+			UnityEngine.Object.Destroy(managers);
+			EngineHost.RunFrame();
+			EngineHost.Reset();
+			server.Stop();
+			Def.SetTimeOut(10000);
+		}
+
+		static short Run(Func<Action<bool, short>, System.Collections.IEnumerator> start, MonoBehaviour owner)
+		{
+			short code = 0;
+			bool done = false;
+			owner.StartCoroutine(start((ret, c) => { code = c; done = true; }));
+			Assert.True(EngineHost.RunUntil(() => done, 15));
+			return code;
+		}
+
+		static short Register(string nickname)
+		{
+			AuthConnector auth = AuthConnector.instance;
+			short code = Run(LobbyConnector.instance.Connect, LobbyConnector.instance);
+			if (code != tellalix.shared.NetConst.ReasonCode.REASON_NEW_LOGIN) return code;
+			bool done = false;
+			auth.SetRegisterNickName(nickname, (ret, c) => { code = c; done = true; });
+			Assert.True(EngineHost.RunUntil(() => done, 15));
+			if (code != ErrorCode.SUCCESS) return code;
+			done = false;
+			auth.SetRegisterPlayer((ret, c) => { code = c; done = true; });
+			Assert.True(EngineHost.RunUntil(() => done, 15));
+			return code;
+		}
+
+		static TAns Request<TReq, TAns>(Action<TReq> fill = null) where TReq : SpringCat.NET.Wave.IObjectBase, new() where TAns : SpringCat.NET.Wave.IObjectBase, new()
+		{
+			NetSender<TReq, TAns> sender = new NetSender<TReq, TAns>();
+			if (fill != null) fill(sender.GetReq());
+			TAns answer = default(TAns);
+			sender.Send(a => answer = a);
+			Assert.True(EngineHost.RunUntil(() => answer != null, 15));
+			return answer;
+		}
+
+		[Fact]
+		public void NewPlayerRegistersANicknameAndLogsIn()
+		{
+			Assert.Equal(ErrorCode.SUCCESS, Register("RACER7"));
+			Assert.Equal((short)NetError.NONE, Run(LobbyConnector.instance.Connect, LobbyConnector.instance));
+			Assert.True(LobbyConnector.instance.IsConnected());
+		}
+
+		[Fact]
+		public void AnUnansweredRequestTimesOut()
+		{
+			Register("SLOW1");
+			Run(LobbyConnector.instance.Connect, LobbyConnector.instance);
+			server.Answering = false;
+			Def.SetTimeOut(1000);
+			Assert.Equal(ErrorCode.LOBBY_TIMEOUT, Request<gc_ls_player_logout_req, gc_ls_player_logout_ans>().GetResult());
+			Assert.False(LobbyConnector.instance.IsConnected());
+		}
+
+		[Fact]
+		public void AnAnswerThatDoesNotDecodeIsADeserializeError()
+		{
+			Register("ODD1");
+			// The unregister answer is shorter than a lobby login answer, so it cannot be read as one.
+			Assert.Equal(ErrorCode.LOBBY_DESERIALIZE_ERROR, Request<gc_ls_player_unregister_req, gc_ls_player_login_ans>().GetResult());
+		}
+	}
+}
