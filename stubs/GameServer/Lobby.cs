@@ -14,6 +14,7 @@ namespace LocalServer
 			On<gc_ls_player_login_req>(lobbyHandlers, LobbyLogin);
 			OnPlayer<gc_ls_player_logout_req>(Logout);
 			OnPlayer<gc_ls_player_unregister_req>(Unregister);
+			AddBootHandlers();
 		}
 
 		/// <summary>

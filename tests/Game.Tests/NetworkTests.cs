@@ -86,6 +86,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARequestComesBackWithTheServersValues()
+		{
+			Register("ACE9");
+			gc_ls_player_info_ans info = Request<gc_ls_player_info_req, gc_ls_player_info_ans>();
+			Assert.Equal(ErrorCode.SUCCESS, info.GetResult());
+			Assert.Equal("ACE9", info.GetTextTable((short)PROPERTYTABLE.PLAYER_NICKNAME));
+			Assert.Equal(3000, info.GetMoneyInfo().GetPropTable((short)pl.coin));
+		}
+
+		[Fact]
 		public void AnUnansweredRequestTimesOut()
 		{
 			Register("SLOW1");
