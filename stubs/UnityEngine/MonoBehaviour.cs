@@ -37,8 +37,6 @@ namespace UnityEngine
 			Call("Start");
 		}
 
-		internal bool Has(string message) { return Messages.Find(GetType(), message, false) != null; }
-
 		// calls an engine message; a method that returns IEnumerator runs as a coroutine
 		internal void Call(string message, params object[] args)
 		{
@@ -108,7 +106,6 @@ namespace UnityEngine
 		{
 			EngineHost.invokes.Add(new Invocation { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
 	}
 
