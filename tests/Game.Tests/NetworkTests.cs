@@ -16,10 +16,12 @@ namespace Game.Tests
 	{
 		readonly GameServer server = new GameServer();
 		readonly GameObject managers;
+		readonly string dataDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		readonly int timeOut = Def.TIME_OUT;
 
 		public NetworkTests()
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 			EngineHost.Reset();
 			server.Start();
 			managers = new GameObject("Managers");
@@ -40,31 +42,32 @@ namespace Game.Tests
 			EngineHost.RunFrame();
 			EngineHost.Reset();
 			server.Stop();
-			Def.SetTimeOut(10000);
+			Def.SetTimeOut(timeOut);
+			if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
 		}
 
-		static short Run(Func<Action<bool, short>, System.Collections.IEnumerator> start, MonoBehaviour owner)
+		// Runs frames until the step reports its result code.
+		static short Await(Action<Action<bool, short>> step)
 		{
 			short code = 0;
 			bool done = false;
-			owner.StartCoroutine(start((ret, c) => { code = c; done = true; }));
+			step((ret, c) => { code = c; done = true; });
 			Assert.True(EngineHost.RunUntil(() => done, 15));
 			return code;
 		}
 
+		static short ConnectLobby()
+		{
+			return Await(done => LobbyConnector.instance.StartCoroutine(LobbyConnector.instance.Connect(done)));
+		}
+
+		// A new player's login, then its nickname and registration, as the nickname panel runs them.
 		static short Register(string nickname)
 		{
-			AuthConnector auth = AuthConnector.instance;
-			short code = Run(LobbyConnector.instance.Connect, LobbyConnector.instance);
+			short code = ConnectLobby();
 			if (code != tellalix.shared.NetConst.ReasonCode.REASON_NEW_LOGIN) return code;
-			bool done = false;
-			auth.SetRegisterNickName(nickname, (ret, c) => { code = c; done = true; });
-			Assert.True(EngineHost.RunUntil(() => done, 15));
-			if (code != ErrorCode.SUCCESS) return code;
-			done = false;
-			auth.SetRegisterPlayer((ret, c) => { code = c; done = true; });
-			Assert.True(EngineHost.RunUntil(() => done, 15));
-			return code;
+			code = Await(done => AuthConnector.instance.SetRegisterNickName(nickname, done));
+			return code != ErrorCode.SUCCESS ? code : Await(done => AuthConnector.instance.SetRegisterPlayer(done));
 		}
 
 		static TAns Request<TReq, TAns>(Action<TReq> fill = null) where TReq : SpringCat.NET.Wave.IObjectBase, new() where TAns : SpringCat.NET.Wave.IObjectBase, new()
@@ -81,7 +84,7 @@ namespace Game.Tests
 		public void NewPlayerRegistersANicknameAndLogsIn()
 		{
 			Assert.Equal(ErrorCode.SUCCESS, Register("RACER7"));
-			Assert.Equal((short)NetError.NONE, Run(LobbyConnector.instance.Connect, LobbyConnector.instance));
+			Assert.Equal((short)NetError.NONE, ConnectLobby());
 			Assert.True(LobbyConnector.instance.IsConnected());
 		}
 
@@ -99,7 +102,7 @@ namespace Game.Tests
 		public void AnUnansweredRequestTimesOut()
 		{
 			Register("SLOW1");
-			Run(LobbyConnector.instance.Connect, LobbyConnector.instance);
+			ConnectLobby();
 			server.Answering = false;
 			Def.SetTimeOut(1000);
 			Assert.Equal(ErrorCode.LOBBY_TIMEOUT, Request<gc_ls_player_logout_req, gc_ls_player_logout_ans>().GetResult());
