@@ -112,7 +112,7 @@ public class UIUserInfoPopupManager : MonoBehaviour
         sender.Send((ans) =>
         {
             // Only SUCCESS fills the fields and opens the popup. Any other result does nothing.
-            Result result = (Result)ans.GetResult();
+            short result = ans.GetResult();
 
             if (result == ErrorCode.SUCCESS)
             {
