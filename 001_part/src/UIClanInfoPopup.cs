@@ -9,6 +9,8 @@ using tellalix.protocol;
 /// </summary>
 public class UIClanInfoPopup : MonoBehaviour
 {
+	// Set by the mailbox when it opens the popup (not a part of the prefab).
+	[System.NonSerialized]
 	public MessageUIManager uiMessageManager;
 	public clan_info clanInfo;
 	public int messageNo;

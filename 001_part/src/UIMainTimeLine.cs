@@ -9,6 +9,8 @@ using UnityEngine;
 /// </summary>
 public class UIMainTimeLine : MonoBehaviour, ITimeline
 {
+	// Set by the main screen when it adds the panel (not a part of the prefab).
+	[System.NonSerialized]
 	public UIMain owner;
 	public int clanNo;
 
