@@ -164,8 +164,10 @@ namespace UnityEngine
 	}
 
 	// Fills the object fields of a component that the stand-in made (a scene or prefab part nobody wrote):
-	// each null public or [SerializeField] field of a GameObject or component type gets a blank child
-	// named after the field, down to three levels; arrays of them become empty arrays.
+	// each null public or [SerializeField] field of a component type that an ancestor already has points
+	// at that ancestor's component (a prefab's back-reference to its owner); any other null field of a
+	// GameObject or component type gets a blank child named after the field, down to three levels;
+	// arrays of them become empty arrays.
 	static class Filler
 	{
 		const int MaxDepth = 3;
@@ -185,6 +187,10 @@ namespace UnityEngine
 						continue;
 					}
 					if (!Fillable(ft) || (f.GetValue(c) as Object)) continue;
+					Component owner = null;
+					for (Transform p = c.transform.parent; p != null && owner == null && ft != typeof(Transform); p = p.parent)
+						owner = p.go.Existing(ft);
+					if (owner != null) { f.SetValue(c, owner); continue; }
 					Transform child = c.transform.Make(new[] { f.Name }, 0);
 					f.SetValue(c, ft == typeof(GameObject) ? child.go : ft == typeof(Transform) ? child
 						: child.go.Existing(ft) ?? child.go.AddComponent(ft, depth + 1));
