@@ -2265,7 +2265,7 @@ public class GameUIHandler : MonoBehaviour
 				int bonusPercent = ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_BONUS_COIN_PERCENTAGE);
 				PlayerDataManager.instance.bonusCoinPercentage = bonusPercent;
 				
-				ShowMissionRaceResult(needStageClearAnimation, oldLv, newLv, oldExp, newExp, oldCoin, newCoin, itemTypeSet, itemCountSet, expCardValue);
+				ShowMissionRaceResult(needStageClearAnimation, oldLv, newLv, oldExp, newExp, oldCoin, newCoin, itemTypeSet, expCardValue);
 			}
 			else if(ansResult == (int)ErrorCode.RESULT_SPE_INVALID_MISSION_STATUS)
 			{

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using LostPolygon.AndroidBluetoothMultiplayer;
+using tellalix.protocol;
 
 public class NetworkGameManager : MonoBehaviour {
 

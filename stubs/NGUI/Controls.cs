@@ -1,5 +1,5 @@
 // Stand-in for NGUI's touch handling and controls: UICamera, UIButton, UIImageButton, UIButtonMessage,
-// UIEventTrigger, UIToggle (+ UIToggledObjects), UIProgressBar/UISlider, UIInput, UIPopupList, UILocalize.
+// UIEventTrigger, UIEventListener, UIToggle (+ UIToggledObjects), UIProgressBar/UISlider, UIInput, UIPopupList, UILocalize.
 // A tap is the OnClick message that NGUI sends to the touched object; each component reacts to it as NGUI's does.
 using System.Collections.Generic;
 using UnityEngine;
@@ -87,6 +87,17 @@ public class UIEventTrigger : MonoBehaviour
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	void OnClick() { EventDelegate.Execute(onClick); }
+}
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void BoolDelegate(GameObject go, bool state);
+	public BoolDelegate onPress;
+
+	// a touch going down (true) or up (false) on this object
+	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+
+	public static UIEventListener Get(GameObject go) { return go.AddMissingComponent<UIEventListener>(); }
 }
 
 public class UIToggle : MonoBehaviour

@@ -35,10 +35,12 @@ namespace UnityEngine
 		public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
 	}
 
-	public enum KeyCode { Escape = 27, B = 98, P = 112, S = 115 }
+	public enum KeyCode { Space = 32, Escape = 27, B = 98, P = 112, S = 115, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
 
+	// there is no keyboard here: no key is ever down
 	public static class Input
 	{
+		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 	}

@@ -94,7 +94,7 @@ namespace UnityEngine
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-		internal Vector3 InverseTransformPoint(Vector3 p)
+		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 s = lossyScale, q = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(Div(q.x, s.x), Div(q.y, s.y), Div(q.z, s.z));
