@@ -133,24 +133,27 @@ namespace UnityEngine
 
 		// GameObject.Find: '/' starts at a root; without it the first name may be anywhere. Only active
 		// objects are returned; a path with nothing at all there is made (unless a part names a clone).
+		// An object's own name may hold '/' (the race renames its HUD "Hud/HUD_UI"): it takes that many parts.
 		public static GameObject Find(string name)
 		{
 			bool rooted = name.StartsWith("/");
 			string[] parts = name.Trim('/').Split('/');
 			Transform first = null;
+			int firstParts = 1;
 			bool there = false;
 			foreach (GameObject g in EngineHost.objects)
 			{
-				if (g.name != parts[0] || g.destroyed || !g.InScene || (rooted && g.tr.parent != null)) continue;
-				foreach (Transform t in g.tr.Matches(parts, 1))
+				int n = g.name.Split('/').Length;
+				if (n > parts.Length || string.Join("/", parts, 0, n) != g.name || g.destroyed || !g.InScene || (rooted && g.tr.parent != null)) continue;
+				foreach (Transform t in g.tr.Matches(parts, n))
 				{
 					if (t.go.activeInHierarchy) return t.go;
 					there = true;
 				}
-				if (first == null) first = g.tr;
+				if (first == null) { first = g.tr; firstParts = n; }
 			}
 			if (there || parts.Any(p => p.EndsWith("(Clone)"))) return null;
-			return (first ?? new GameObject(parts[0]).tr).Make(parts, 1).go;
+			return (first ?? new GameObject(parts[0]).tr).Make(parts, firstParts).go;
 		}
 
 		internal bool InScene { get { return !tr.root.go.isPrefab; } }
