@@ -26,13 +26,13 @@ public class UIUserInputs : MonoBehaviour
 	{
 		control = transform.root.GetComponent<CarControllerUserInput>();
 		foreach (GameObject button in new GameObject[] { Left, Right, Nitro, Brake })
-			UIEventListener.Get(button).onPress = OnPress;
+			UIEventListener.Get(button).onPress = OnButtonPress;
 
 		SetControlScheme();
 		SetFlip(GameSettings.instance.flip);
 	}
 
-	void OnPress(GameObject button, bool pressed)
+	void OnButtonPress(GameObject button, bool pressed)
 	{
 		if (button == Nitro)
 			control.UI_controls_Nitro_down = pressed;
