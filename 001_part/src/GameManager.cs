@@ -118,7 +118,6 @@ public class GameManager : MonoBehaviour, IInitialDialogController
 
 	public Int32 prioty_1_last_no = 0;
 	public Int32 prioty_2_last_no = 0;
-	public Song.Table songTable = new Song.Table();	// the selected special mission's races by music number
 	public static int selectCar;
 	public static bool isShowEventPopup = false;
 	public static bool isGarageMode = false;
@@ -153,6 +152,7 @@ public class GameManager : MonoBehaviour, IInitialDialogController
 	public static bool isAutoDrive = false;
 
 	public bool isPrioty_1 = true;
+	public SongTable songTable = new SongTable();
 
 	// 타이틀 로고 이미지.
 	private GameObject m_goTitleLogoCN;

@@ -50,13 +50,14 @@ public class MissionStageItemManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A race of the selected special mission, with its goal from that mission's race conditions.
+	/// A race of the selected special mission (read from StageManager's mission table by its
+	/// number), with its goal from that mission's race conditions.
 	/// </summary>
 	public IEnumerator SetMissionRaceInfo(short no, Song song, player_mission_progress_race_info progressInfo, ItemState state) {
 		game_race_condition_table_info condition = null;
 		StageManager.instance.specialMissionRaceConTable.GetRaceConditionTable(no, out condition);
 
-		game_mission_race_info raceInfo = song.raceInfo;
+		game_mission_race_info raceInfo = StageManager.instance.selectedSpecialMissionInfo.GetRaceTableInfo().GetMissionRaceTable()[no];
 		yield return StartCoroutine(SetRaceItem(no,
 			raceInfo.GetPropTable(Car.GAME_MISSION_RACE_INFO_TRACK_NO_EQUAL_INDEX),
 			raceInfo.GetPropTable(Car.GAME_MISSION_RACE_INFO_REVERSE_FLAG_EQUAL_INDEX),
