@@ -99,6 +99,8 @@ public class PopupUIManager : MonoBehaviour
     /// <param name="desc">Desc.</param>
     /// <param name="btn">Button Label.</param>
     /// <param name="popupType">Popup type.</param>
+    public void OpenSinglePopup(string title, string desc, string btn) { OpenSinglePopup(title, desc, btn, PopupType.NONE); }	// a plain notice
+
     public void OpenSinglePopup(string title, string desc, string btn, int popupType)
     {
         //error sound effect

@@ -273,7 +273,7 @@ public class UIUserInfoPopupManager : MonoBehaviour
             driver_icon_back.spriteName = "icom_driver_n";
             driver_fameLv.gameObject.SetActive(true);
         }
-        var load0 = AssetBundleManager.instance.LoadTexture(driverSkind, driverIcon,
+        var load0 = AssetBundleManager.instance.LoadTexture(driverSkind, driverIcon.ToString(),
             delegate(Texture2D texture)
             {
                 // The popup may have been destroyed before the load finished, so the texture is
@@ -309,7 +309,7 @@ public class UIUserInfoPopupManager : MonoBehaviour
             mechanic_icon_back.spriteName = "icom_driver_n";
             mechanic_fameLv.gameObject.SetActive(true);
         }
-        var load1 = AssetBundleManager.instance.LoadTexture(mechanicSkind, mechanicIcon,
+        var load1 = AssetBundleManager.instance.LoadTexture(mechanicSkind, mechanicIcon.ToString(),
             delegate(Texture2D texture)
             {
                 if (m_txMechanicIcon != null)
