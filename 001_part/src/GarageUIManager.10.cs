@@ -55,7 +55,7 @@ public partial class GarageUIManager : MonoBehaviour
 
 	game_crew_level_stat_info GetCrewStatInfo(short crewSetKey)
 	{
-		int crewNo = DataManager.instance.playerCrewSetInfo.GetPropTable(crewSetKey);
+		int crewNo = crewDataManager.playerCrewSetInfo.GetPropTable(crewSetKey);
 		player_crew_info playerCrewInfo = null;
 		if( crewNo == 0 || !crewDataManager.playerCrewInfo.TryGetValue((short)crewNo, out playerCrewInfo) ) return null;
 
