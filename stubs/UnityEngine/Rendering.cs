@@ -44,7 +44,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		internal int width, height;
+		public int width { get; internal set; }
+		public int height { get; internal set; }
 	}
 
 	public sealed class Texture2D : Texture
