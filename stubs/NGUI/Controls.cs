@@ -188,15 +188,24 @@ public class UIInput : MonoBehaviour
 	public OnValidate onValidate;
 	public int characterLimit;
 	public string savedAs;
+	public UILabel label;
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
-	public string defaultText { get; set; } = "";
-	string text = "";
+	string text = "", hint;
+
+	// the label shows the value, or the default text (the label's own text at first) while the value is empty
+	public string defaultText
+	{
+		get { if (hint == null) hint = label != null ? label.text : ""; return hint; }
+		set { hint = value ?? ""; ShowValue(); }
+	}
 
 	public string value
 	{
 		get { return text; }
-		set { text = value ?? ""; if (characterLimit > 0 && text.Length > characterLimit) text = text.Substring(0, characterLimit); }
+		set { text = value ?? ""; if (characterLimit > 0 && text.Length > characterLimit) text = text.Substring(0, characterLimit); ShowValue(); }
 	}
+
+	void ShowValue() { if (label != null) label.text = text == "" ? defaultText : text; }
 
 	void Start()
 	{
@@ -212,6 +221,7 @@ public class UIInput : MonoBehaviour
 			char c = onValidate != null ? onValidate(text, text.Length, ch) : ch;
 			if (c != 0) text += c;
 		}
+		ShowValue();
 	}
 
 	/// <summary>The Enter key: onSubmit runs with current set, then the value is saved under savedAs.</summary>

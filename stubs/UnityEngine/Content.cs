@@ -22,7 +22,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (!loaded.TryGetValue((path, systemTypeInstance), out Object o) || !o)
-				loaded[(path, systemTypeInstance)] = o = Blank(path.Substring(path.LastIndexOf('/') + 1), systemTypeInstance);
+				loaded[(path, systemTypeInstance)] = o = Blank(path.Substring(path.LastIndexOf('/') + 1), systemTypeInstance, path);
 			return o;
 		}
 		public static T[] LoadAll<T>(string path) where T : Object { return new[] { Load<T>(path) }; }
@@ -32,13 +32,14 @@ namespace UnityEngine
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true }; }
 
-		// a blank asset: a GameObject "prefab" (kept out of the scene; Instantiate makes live copies), the
-		// component of such a prefab, or an empty asset of the asked type
-		internal static Object Blank(string name, Type type)
+		// a blank asset: a GameObject "prefab" (kept out of the scene; Instantiate makes live copies) with
+		// what the host registered for its path, the component of such a prefab, or an empty asset of the asked type
+		internal static Object Blank(string name, Type type, string path = null)
 		{
 			if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
 			{
 				GameObject prefab = new GameObject(name) { isPrefab = true };
+				if (path != null && EngineHost.prefabs.TryGetValue(path, out Action<GameObject> build)) build(prefab);
 				return type == typeof(GameObject) || type == typeof(Object) ? prefab : (Object)prefab.GetComponent(type);
 			}
 			Object asset = type == typeof(Texture2D) ? new Texture2D(2, 2) : type == typeof(Material) ? new Material(Shader.Find("Diffuse"))

@@ -19,6 +19,7 @@ namespace UnityEngine
 		internal static bool building;
 		static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		internal static readonly Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
 		static readonly List<string> levels = new List<string>();
 		static readonly Queue<Action> loads = new Queue<Action>();
 		internal static event Action OnReset;
@@ -28,12 +29,15 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by game code inside engine calls (Unity logs them and goes on); they are logged too.</summary>
 		public static readonly List<Exception> exceptions = new List<Exception>();
 
-		/// <summary>What Application.LoadLevel(name) builds: the scene's objects and components.</summary>
+		/// <summary>What Application.LoadLevel(name) builds: the scene's objects and components. The name "*" builds any scene not registered by its own name.</summary>
 		public static void RegisterScene(string name, Action build)
 		{
 			scenes[name] = build;
-			LevelIndex(name);
+			if (name != "*") LevelIndex(name);
 		}
+
+		/// <summary>What a prefab that Resources.Load makes blank at that path carries (build gets the prefab's root).</summary>
+		public static void RegisterPrefab(string path, Action<GameObject> build) { prefabs[path] = build; }
 
 		/// <summary>Runs one frame: FixedUpdate steps, Update, Invokes, coroutines, LateUpdate, level loads, destroys, end of frame.</summary>
 		public static void RunFrame()
@@ -83,7 +87,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear();
-			scenes.Clear(); levels.Clear(); loads.Clear(); exceptions.Clear();
+			scenes.Clear(); prefabs.Clear(); levels.Clear(); loads.Clear(); exceptions.Clear();
 			building = false; quitRequested = false;
 			OnReset?.Invoke();
 		}
@@ -197,7 +201,7 @@ namespace UnityEngine
 				Application.loadedLevelName = name;
 				Application.loadedLevel = index;
 				building = true;
-				try { if (scenes.TryGetValue(name, out Action build)) build(); }
+				try { if (scenes.TryGetValue(name, out Action build) || scenes.TryGetValue("*", out build)) build(); }
 				catch (Exception e) { Report(e); }
 				finally { building = false; }
 				foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) g.Sync();

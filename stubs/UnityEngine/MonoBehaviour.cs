@@ -175,6 +175,7 @@ namespace UnityEngine
 				bool more;
 				try { more = e.MoveNext(); }
 				catch (Exception ex) { EngineHost.Report(ex); break; }
+				if (done) return;	// the step stopped its own coroutine
 				if (!more) { stack.Pop(); continue; }
 				if (e.Current is IEnumerator nested) { stack.Push(nested); continue; }
 				wait = e.Current;
