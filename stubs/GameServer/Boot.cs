@@ -123,6 +123,7 @@ namespace LocalServer
 				}
 				ans.GetAnswerInfo().SetPropTable((short)eProp.POLLING_DAILY_REWARD_COUNT, player.AttendanceCount);
 			}
+			ClanPolling(player, ans.GetAnswerInfo());
 			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
 			ans.SetCardTableInfo(new player_card_table_info(player.Info.GetCardTableInfo()));
 			return Ok(ans);

@@ -67,6 +67,7 @@ namespace LocalServer
 		/// </summary>
 		public gc_ls_player_info_ans Info;
 		public player_card_coin_shop_table_info CoinShop;
+		public readonly PlayerRaces Races = new PlayerRaces();
 
 		public int Prop(PROPERTYTABLE key)
 		{

@@ -98,6 +98,44 @@ namespace Game.Tests
 			Assert.Equal(3000, info.GetMoneyInfo().GetPropTable((short)pl.coin));
 		}
 
+		// A race start with the player's first car, then its finish at the given place and time.
+		static gc_ls_player_stage_race_finish_ans StageRace(short race, int position)
+		{
+			int key = Request<gc_ls_player_stage_race_start_req, gc_ls_player_stage_race_start_ans>(r =>
+			{
+				r.GetRequestInfo().SetPropTable(tellalix.prop.stage_no, 1);
+				r.GetRequestInfo().SetPropTable(tellalix.prop.race_no, race);
+				r.GetRequestInfo().SetPropTable(tellalix.prop.car_no, 1011);
+			}).GetAnswerInfo().GetPropTable((short)Prefs.Index.RACE_SERVER_KEY);
+			return Request<gc_ls_player_stage_race_finish_req, gc_ls_player_stage_race_finish_ans>(r =>
+			{
+				player_request_info info = r.GetRequestInfo();
+				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_STAGE_KEY, 1);
+				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACE_KEY, race);
+				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RESULT_POSITION, position);
+				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACED_TIME, 60000);
+				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACE_SERVER_KEY, key);
+			});
+		}
+
+		[Fact]
+		public void AStageRaceWonOpensTheNextRaceAndPays()
+		{
+			Register("MIS1");
+			Request<gc_ls_player_stage_new_open_req, gc_ls_player_stage_new_open_ans>(r =>
+			{
+				r.GetRequestInfo().SetPropTable(tellalix.prop.stage_no, 1);
+				r.GetRequestInfo().SetPropTable(tellalix.prop.stage_type, 1);
+			});
+			gc_ls_player_stage_race_finish_ans lost = StageRace(1, 4);
+			Assert.False(lost.GetStageCurTableInfo().GetStageCurrentTable().ContainsKey(2));
+			gc_ls_player_stage_race_finish_ans won = StageRace(1, 1);
+			Assert.Equal(ErrorCode.SUCCESS, won.GetResult());
+			Assert.True(won.GetStageCurTableInfo().GetStageCurrentTable().ContainsKey(2));
+			Assert.True(won.GetMoneyInfo().GetPropTable((short)pl.coin) > lost.GetMoneyInfo().GetPropTable((short)pl.coin));
+			Assert.Equal(ErrorCode.SUCCESS, StageRace(2, 1).GetResult());
+		}
+
 		[Fact]
 		public void AnUnansweredRequestTimesOut()
 		{
