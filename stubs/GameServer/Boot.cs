@@ -7,7 +7,6 @@ using System.Linq;
 using SpringCat.NET.Wave;
 using tellalix.protocol;
 using Common;
-using DataDic;
 
 namespace LocalServer
 {
@@ -22,7 +21,6 @@ namespace LocalServer
 			OnPlayer<gc_ls_game_expert_cup_v2_req>((s, p, r) => FromData(new gc_ls_game_expert_cup_v2_ans(), "expert_cup"));
 			OnPlayer<gc_ls_game_gacha_table_req>((s, p, r) => FromData(new gc_ls_game_gacha_table_ans(), "gacha_table"));
 			OnPlayer<gc_ls_game_league_req>((s, p, r) => FromData(new gc_ls_game_league_ans(), "league"));
-			OnPlayer<gc_ls_player_league_race_rank_summary_v2_req>(LeagueSummary);
 			OnPlayer<gc_ls_game_const_table_req>((s, p, r) => ConstTable());
 			OnPlayer<gc_ls_game_stage_reward_table_req>((s, p, r) => FromData(new gc_ls_game_stage_reward_table_ans(), "stage_reward_table"));
 			OnPlayer<gc_ls_game_track_pool_req>((s, p, r) => FromData(new gc_ls_game_track_pool_ans(), "track_pool"));
@@ -75,30 +73,6 @@ namespace LocalServer
 		gc_ls_game_const_table_ans ConstTable()
 		{
 			return FromData(new gc_ls_game_const_table_ans(), "const_table");
-		}
-
-		/// <summary>
-		/// The league the player is in (league progress 2 or a request for it: the amateur league),
-		/// with the player's money and cards. A request for another league than the running one
-		/// is told the season has ended.
-		/// </summary>
-		IObjectBase LeagueSummary(Session session, Player player, gc_ls_player_league_race_rank_summary_v2_req req)
-		{
-			gc_ls_player_league_race_rank_summary_v2_ans ans = ProtocolJson.Fill(new gc_ls_player_league_race_rank_summary_v2_ans(), data.Root["league"]);
-			bool amateur = player.Prop(PROPERTYTABLE.LEAGUE_PROGRESS_INFO) == eLeagueType.ELEAGUE_SERVICE_TYPE_AMATEUR
-				|| req.GetRequestInfo().GetPropTable(type_table_define.request_info_need_amateur_league_info) == 1;
-			int leagueNo = req.GetRequestInfo().GetPropTable(type_table_define.request_info_league_no);
-			player_answer_info info = ans.GetAnswerInfo();
-			info.SetPropTable(type_table_define.answer_info_service_type, amateur ? eLeagueType.ELEAGUE_SERVICE_TYPE_AMATEUR : eLeagueType.ELEAGUE_SERVICE_TYPE_LEAGUE);
-			if (!amateur && leagueNo != 0 && leagueNo != ans.GetLeagueInfo().GetPropTable(type_table_define.game_league_info_league_no))
-			{
-				ans.SetResult(ErrorCode.ERROR_LEAGUE_SEASON_END);
-				return ans;
-			}
-			info.SetPropTable(type_table_define.answer_info_class_no, player.Prop(PROPERTYTABLE.GAME_INFO_LEAGUE_PROGRESS));
-			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
-			ans.SetCardTableInfo(new player_card_table_info(player.Info.GetCardTableInfo()));
-			return Ok(ans);
 		}
 
 		/// <summary>

@@ -17,6 +17,7 @@ namespace LocalServer
 			AddBootHandlers();
 			AddMissionHandlers();
 			AddClanHandlers();
+			AddLeagueHandlers();
 		}
 
 		/// <summary>

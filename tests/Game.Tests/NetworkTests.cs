@@ -137,6 +137,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALeagueRacesGhostRunsInTheNextStart()
+		{
+			Register("LEA1");
+			Func<gc_ls_player_league_race_start_ans> start = () => Request<gc_ls_player_league_race_start_req, gc_ls_player_league_race_start_ans>(r =>
+			{
+				r.GetRequestInfo().SetPropTable((short)request_info.TRACK_CODE, 1);
+				r.GetRequestInfo().SetPropTable((short)request_info.CAR_NO, 1011);
+			});
+			int key = start().GetAnswerInfo().GetPropTable((short)answer_info.RACE_SERVER_KEY);
+			byte[] ghost = { 4, 0, 0, 0, 66, 90, 104 };
+			Assert.Equal(ErrorCode.SUCCESS, Request<gc_ls_player_league_race_finish_req, gc_ls_player_league_race_finish_ans>(r =>
+			{
+				r.GetRequestInfo().SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACE_KEY, 1);
+				r.GetRequestInfo().SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACED_TIME, 50000);
+				r.GetRequestInfo().SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACE_SERVER_KEY, key);
+				r.GetGhostTableInfo().SetGhostInfo(ghost);
+			}).GetResult());
+			player_ghost_play_table_info next = start().GetGhostTableInfo();
+			Assert.Equal(ghost, next.GetGhostInfo());
+			Assert.Equal(1011, next.GetPropTable(Player.PLAYER_GHOST_PLAY_TABLE_CAR_NO_ATTR_EQUAL_INDEX));
+		}
+
+		[Fact]
 		public void AnUnansweredRequestTimesOut()
 		{
 			Register("SLOW1");
