@@ -18,6 +18,7 @@ namespace LocalServer
 			AddMissionHandlers();
 			AddClanHandlers();
 			AddLeagueHandlers();
+			AddCupHandlers();
 		}
 
 		/// <summary>
