@@ -35,21 +35,23 @@ namespace LocalServer
 
 		/// <summary>
 		/// A player's start, from the new_player section: "info" in the shape of the player info
-		/// answer, "coinShop" that of the coin shop table.
+		/// answer, "coinShop" that of the coin shop table, "messages" the mailbox.
 		/// </summary>
 		public Player NewPlayer(long playerNo, string nickname)
 		{
-			return new Player
+			Player player = new Player
 			{
 				PlayerNo = playerNo,
 				Nickname = nickname,
 				Info = ProtocolJson.Fill(new gc_ls_player_info_ans(), Root["new_player"]["info"]),
 				CoinShop = ProtocolJson.Fill(new player_card_coin_shop_table_info(), Root["new_player"]["coinShop"])
 			};
+			player.Start(Root);
+			return player;
 		}
 	}
 
-	public class Player
+	public partial class Player
 	{
 		public long PlayerNo;
 		public string Nickname;
