@@ -20,7 +20,7 @@ namespace LocalServer
 			OnPlayer<gc_ls_player_info_req>(PlayerInfo);
 			OnPlayer<gc_ls_game_config_req>((s, p, r) => GameConfig());
 			OnPlayer<gc_ls_game_expert_cup_v2_req>((s, p, r) => FromData(new gc_ls_game_expert_cup_v2_ans(), "expert_cup"));
-			OnPlayer<gc_ls_game_gacha_table_req>((s, p, r) => FromData(new gc_ls_game_gacha_table_ans(), "gacha_table"));
+			OnPlayer<gc_ls_game_gacha_table_req>(GachaTable);
 			OnPlayer<gc_ls_game_league_req>((s, p, r) => FromData(new gc_ls_game_league_ans(), "league"));
 			OnPlayer<gc_ls_player_league_race_rank_summary_v2_req>(LeagueSummary);
 			OnPlayer<gc_ls_game_const_table_req>((s, p, r) => ConstTable());

@@ -15,6 +15,8 @@ namespace LocalServer
 			OnPlayer<gc_ls_player_logout_req>(Logout);
 			OnPlayer<gc_ls_player_unregister_req>(Unregister);
 			AddBootHandlers();
+			AddGarageHandlers();
+			AddGachaHandlers();
 		}
 
 		/// <summary>
