@@ -110,6 +110,7 @@ namespace LocalServer
 			gc_ls_player_event_polling_ans ans = ProtocolJson.Fill(new gc_ls_player_event_polling_ans(), data.Root["event_polling"]);
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			ans.GetAnswerInfo().SetPropTable((short)eProp.CUR_TIME, (int)now);
+			PollingState(player, ans.GetAnswerInfo(), now);
 			int today = (int)(now / 86400);
 			if (today > player.AttendanceDay && ans.GetDailyRewardTable().GetItemTable().Count > 0)
 			{

@@ -17,6 +17,9 @@ namespace LocalServer
 			AddBootHandlers();
 			AddGarageHandlers();
 			AddGachaHandlers();
+			AddShopHandlers();
+			AddMessageHandlers();
+			AddAccountHandlers();
 		}
 
 		/// <summary>
