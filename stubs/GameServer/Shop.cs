@@ -179,7 +179,7 @@ namespace LocalServer
 		/// </summary>
 		IObjectBase RaceItems(Session session, Player player, gc_ls_player_item_req req)
 		{
-			gc_ls_player_item_ans ans = FromData(new gc_ls_player_item_ans(), "race_items");
+			gc_ls_player_item_ans ans = FromData(new gc_ls_player_item_ans(), "item");
 			ans.GetAnswerInfo().SetPropTable(player_answer_info.BUY_SLOT_COUNT, player.ItemSlots);
 			return ans;
 		}
