@@ -19,7 +19,7 @@ namespace LocalServer
 			OnPlayer<gc_ls_player_info_req>(PlayerInfo);
 			OnPlayer<gc_ls_game_config_req>((s, p, r) => GameConfig());
 			OnPlayer<gc_ls_game_expert_cup_v2_req>((s, p, r) => FromData(new gc_ls_game_expert_cup_v2_ans(), "expert_cup"));
-			OnPlayer<gc_ls_game_gacha_table_req>((s, p, r) => FromData(new gc_ls_game_gacha_table_ans(), "gacha_table"));
+			OnPlayer<gc_ls_game_gacha_table_req>(GachaTable);
 			OnPlayer<gc_ls_game_league_req>((s, p, r) => FromData(new gc_ls_game_league_ans(), "league"));
 			OnPlayer<gc_ls_game_const_table_req>((s, p, r) => ConstTable());
 			OnPlayer<gc_ls_game_stage_reward_table_req>((s, p, r) => FromData(new gc_ls_game_stage_reward_table_ans(), "stage_reward_table"));
@@ -84,6 +84,7 @@ namespace LocalServer
 			gc_ls_player_event_polling_ans ans = ProtocolJson.Fill(new gc_ls_player_event_polling_ans(), data.Root["event_polling"]);
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			ans.GetAnswerInfo().SetPropTable((short)eProp.CUR_TIME, (int)now);
+			PollingState(player, ans.GetAnswerInfo(), now);
 			int today = (int)(now / 86400);
 			if (today > player.AttendanceDay && ans.GetDailyRewardTable().GetItemTable().Count > 0)
 			{

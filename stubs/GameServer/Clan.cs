@@ -131,7 +131,7 @@ namespace LocalServer
 				ans.SetResult(ErrorCode.SYSTEM_ERROR);
 				return ans;
 			}
-			if (Money(player, K(pl.coin)) < cost)
+			if (player.Money(K(pl.coin)) < cost)
 			{
 				ans.SetResult(ErrorCode.COIN_SHORT);
 				return ans;
@@ -144,6 +144,7 @@ namespace LocalServer
 				Aggressive = info.GetPropTable(prop.clan_aggresive), LimitLevel = info.GetPropTable(prop.clan_limit_level)
 			};
 			clan.Members[player.PlayerNo] = MASTER;
+			player.ClanNo = clan.No;
 			Clans.Add(clan);
 			ans.GetAnswerInfo().SetPropTable(prop.clan_no, clan.No);
 			CopyMoney(player, ans.GetMoneyInfo());
@@ -209,6 +210,7 @@ namespace LocalServer
 			if (req.GetRequestInfo().GetPropTable(prop.clan_forced_fire) != 0)
 			{
 				clan.Members.Remove(member);
+				if (players.ContainsKey(member)) players[member].ClanNo = 0;
 			}
 			else
 			{
@@ -242,7 +244,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// A master or sub-master invites a player by nickname who is in no clan; the invitation
-		/// waits under a message number until the player replies.
+		/// waits in the player's mailbox (a clan invitation message for a week) until the player
+		/// replies.
 		/// </summary>
 		IObjectBase ClanInvite(Session session, Player player, gc_ls_player_clan_invite_req req)
 		{
@@ -258,6 +261,12 @@ namespace LocalServer
 			}
 			int messageNo = NewId();
 			clanInvites[messageNo] = new KeyValuePair<int, long>(clan.No, invited.PlayerNo);
+			Mail mail = new Mail { Info = new player_message_box_info(), Gift = new game_item_info(), Close = Now() + 7 * 86400 };
+			mail.Info.SetPropTable((short)PropertyCodeEx.MSGBOX_NO, messageNo);
+			mail.Info.SetPropTable((short)PropertyCodeEx.CDN_MAILBOX_MSG_TYPE, (int)PlayerMessageBoxManager.MSG_TYPE.INVITE_CLAN);
+			mail.Info.SetTextTable((short)PropertyCodeEx.CDN_MAILBOX_TITLE, clan.Name);
+			mail.Info.SetTextTable((short)PropertyCodeEx.CDN_MAILBOX_BODY, clan.Welcome ?? string.Empty);
+			invited.Mails[messageNo] = mail;
 			ans.GetAnswerInfo().SetPropTable(prop.message_no, messageNo);
 			return Ok(ans);
 		}
@@ -297,9 +306,11 @@ namespace LocalServer
 				return ans;
 			}
 			clanInvites.Remove(messageNo);
+			player.Mails.Remove(messageNo);
 			if (accept)
 			{
 				clan.Members[player.PlayerNo] = MEMBER;
+				player.ClanNo = clan.No;
 				ans.GetAnswerInfo().SetPropTable(prop.clan_no, clan.No);
 			}
 			ans.GetAnswerInfo().SetPropTable(prop.clan_join_remain_time, 0);

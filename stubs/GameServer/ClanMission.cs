@@ -94,7 +94,7 @@ namespace LocalServer
 			race.SetPropTable(K(game_clan_mission_race_info.table.hyper_speed), raceInfo.GetPropTable(Car.GAME_STAGE_RACE_INFO_WEATHER_EQUAL_INDEX));
 			race.SetPropTable(K(game_clan_mission_race_info.table.mc_mode), raceInfo.GetPropTable(Car.GAME_STAGE_RACE_INFO_OBSTACLES_ATTR_EQUAL_INDEX));
 			race.SetPropTable(ClanMission.GAME_CLAN_MISSION_RACE_INFO_REVERSE_FLAG_EQUAL_INDEX, raceInfo.GetPropTable(Car.GAME_STAGE_RACE_INFO_REVERSE_FLAG_EQUAL_INDEX));
-			race.SetPropTable(K(game_clan_mission_race_info.table.time_attack), Const.GetTrackTableInfo().GetTrackTable().TryGetValue((short)trackNo, out track) ? track.GetPropTable(K(TrackProp.ROAD_KIND)) : (int)ESelectableRoadKind.ERECT);
+			race.SetPropTable(K(game_clan_mission_race_info.table.time_attack), Tables.GetTrackTableInfo().GetTrackTable().TryGetValue((short)trackNo, out track) ? track.GetPropTable(K(TrackProp.ROAD_KIND)) : (int)ESelectableRoadKind.ERECT);
 			race.SetPropTable(K(game_clan_mission_race_info.table.race_time), time);
 			race.SetPropTable(K(game_clan_mission_race_info.table.stage_lv), 1);
 			for (short lap = 1; lap <= laps; lap++) race.GetConditionTable().SetConditionTable(lap, time * 11 / 10 / laps);

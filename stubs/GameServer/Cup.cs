@@ -116,7 +116,7 @@ namespace LocalServer
 			int cost = cup == null ? 0 : cup.Value(prop.cup_cost);
 			if (cup == null || cup.CloseTime <= Now()) result = ErrorCode.INVALID_CUP_NO;
 			else if (player.Races.CupChances.ContainsKey(cup.Course) || player.Info.GetLevelInfo().GetPropTable(K(pl.level)) < cup.Level) result = ErrorCode.SYSTEM_ERROR;
-			else if (Money(player, currency) < cost) result = ErrorCode.COIN_SHORT;
+			else if (player.Money(currency) < cost) result = ErrorCode.COIN_SHORT;
 			if (result == ErrorCode.SUCCESS)
 			{
 				player.AddMoney(currency, -cost);
@@ -143,7 +143,7 @@ namespace LocalServer
 				ans.SetResult(cup == null || cup.CloseTime <= Now() ? ErrorCode.INVALID_CUP_NO : ErrorCode.SYSTEM_ERROR);
 				return ans;
 			}
-			if (Money(player, K(pl.coin)) < price)
+			if (player.Money(K(pl.coin)) < price)
 			{
 				ans.SetResult(ErrorCode.COIN_SHORT);
 				return ans;

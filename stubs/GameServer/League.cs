@@ -262,8 +262,8 @@ namespace LocalServer
 		/// </summary>
 		int StatLevel(int carNo, int level)
 		{
-			game_car_info car;
-			IEnumerable<short> levels = Const.GetCarTableInfo().GetCarTable().TryGetValue((short)carNo, out car) ? car.GetLevelStatTableInfo().GetLevelStatTable().Keys : Enumerable.Empty<short>();
+			game_car_info car = GameCar(carNo);
+			IEnumerable<short> levels = car != null ? car.GetLevelStatTableInfo().GetLevelStatTable().Keys : Enumerable.Empty<short>();
 			return levels.Where(l => l <= level).DefaultIfEmpty((short)1).Max();
 		}
 

@@ -15,6 +15,11 @@ namespace LocalServer
 			OnPlayer<gc_ls_player_logout_req>(Logout);
 			OnPlayer<gc_ls_player_unregister_req>(Unregister);
 			AddBootHandlers();
+			AddGarageHandlers();
+			AddGachaHandlers();
+			AddShopHandlers();
+			AddMessageHandlers();
+			AddAccountHandlers();
 			AddMissionHandlers();
 			AddClanHandlers();
 			AddLeagueHandlers();

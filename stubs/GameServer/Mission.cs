@@ -79,7 +79,7 @@ namespace LocalServer
 			int type = req.GetRequestInfo().GetPropTable(GameDbDefine.GamePropGameStageUnlockInfo.STAGE_STATE);
 			game_stage_info stageInfo;
 			player_stage_info before;
-			bool open = Const.GetStageTableInfo().GetStageTable().TryGetValue((short)stage, out stageInfo)
+			bool open = Tables.GetStageTableInfo().GetStageTable().TryGetValue((short)stage, out stageInfo)
 				&& stageInfo.GetPropTable(GameDbDefine.GamePropGameStageUnlockInfo.STAGE_STATE) == type && StageRaces(stage) != null
 				&& (stage == 1 || type != 1 || Stages(player).GetStageTable().ContainsKey((short)stage)
 					|| Stages(player).GetStageTable((short)(stage - 1), out before) && before.GetPropTable(StageInfo.COUNT) > 0);
@@ -258,10 +258,12 @@ namespace LocalServer
 				JsonNode reward = data.Root["stage_reward_table"]["stageRewardInfo"]["stageRewardTable"][stage.ToString()];
 				foreach (KeyValuePair<string, JsonNode> car in reward == null ? new JsonObject() : reward["itemTable"].AsObject())
 				{
-					int carNo = (int)ProtocolJson.Number(car.Key);
-					if (PlayerCar(player, carNo) != null) continue;
-					player_car_info newCar = NewCar(carNo, (int)ProtocolJson.Number(car.Value));
-					player.Info.GetCarTableInfo().SetCarTable((short)carNo, newCar);
+					short carNo = (short)ProtocolJson.Number(car.Key);
+					game_car_info gameCar;
+					if (PlayerCar(player, carNo) != null || !Tables.GetCarTableInfo().GetCarTable().TryGetValue(carNo, out gameCar)) continue;
+					player_car_info newCar = NewCar(gameCar, (int)ProtocolJson.Number(car.Value));
+					player.Cars[carNo] = newCar;
+					player.Collection.Add(carNo);
 					ans.GetRewardCarTableInfo().SetCarTable((short)carNo, new player_car_info(newCar));
 				}
 			}
@@ -289,21 +291,6 @@ namespace LocalServer
 				case (int)RaceRank.RACERANK_B: return b;
 				default: return 0;
 			}
-		}
-
-		/// <summary>
-		/// A new car at a level: its grade is its number's thousands, its tank full.
-		/// </summary>
-		static player_car_info NewCar(int carNo, int level)
-		{
-			player_car_info car = new player_car_info();
-			car.SetPropTable(K(CarProp.CAR_LEVEL), Math.Max(level, 1));
-			car.SetPropTable(K(CarProp.CAR_EXP), 0);
-			car.SetPropTable(K(CarProp.CAR_MAX_LEVEL), 10);
-			car.SetPropTable(K(car_table.CLASS), carNo / 1000);
-			car.SetPropTable(prop.car_max_gasoline, 10);
-			car.SetPropTable(K(CarProp.CAR_GASOLINE), 10);
-			return car;
 		}
 
 		/// <summary>

@@ -69,13 +69,7 @@ namespace LocalServer
 	public partial class GameServer
 	{
 		readonly Dictionary<string, Dictionary<long, RaceRecord>> records = new Dictionary<string, Dictionary<long, RaceRecord>>();
-		gc_ls_game_const_table_ans constTable;
 		List<RaceRecord> rivals;
-
-		gc_ls_game_const_table_ans Const
-		{
-			get { return constTable ?? (constTable = ConstTable()); }
-		}
 
 		/// <summary>
 		/// The rivals of gamedata.json: each has a lap time its records on any course are made of.
@@ -123,15 +117,10 @@ namespace LocalServer
 			foreach (KeyValuePair<short, int> l in player.Info.GetLevelInfo().GetPropTable()) level.SetPropTable(l.Key, l.Value);
 		}
 
-		static int Money(Player player, short key)
-		{
-			return player.Info.GetMoneyInfo().GetPropTable(key);
-		}
-
 		player_car_info PlayerCar(Player player, int carNo)
 		{
 			player_car_info car;
-			return player.Info.GetCarTableInfo().GetCarTable().TryGetValue((short)carNo, out car) ? car : null;
+			return player.Cars.TryGetValue((short)carNo, out car) ? car : null;
 		}
 
 		/// <summary>
@@ -147,19 +136,19 @@ namespace LocalServer
 			player_car_info car = PlayerCar(owner, carNo);
 			if (car == null) return rentPlayerNo != 0 ? ErrorCode.CODE_EMPTY_RENT_CAR : ErrorCode.SYSTEM_ERROR;
 			game_car_gasoline_info gasoline;
-			int gas = owner == player && Const.GetCarGasolineTableInfo().GetGasolineTable().TryGetValue((short)(carNo / 1000), out gasoline) ? gasoline.GetPropTable(prop.consume_count) : 0;
+			int gas = owner == player && Tables.GetCarGasolineTableInfo().GetGasolineTable().TryGetValue((short)(carNo / 1000), out gasoline) ? gasoline.GetPropTable(prop.consume_count) : 0;
 			if (car.GetPropTable(K(CarProp.CAR_GASOLINE)) < gas) return ErrorCode.SYSTEM_ERROR;
 			Dictionary<short, game_shop_item_info> shop = ProtocolJson.Fill(new gc_ls_player_item_ans(), data.Root["item"]).GetItemTableInfo().GetItemTable();
 			int cost = 0;
 			game_shop_item_info price;
 			foreach (short item in items)
 			{
-				if (Money(player, item) == 0 && shop.TryGetValue(item, out price)) cost += price.GetPropTable(K(ShopItemProp.PURCHASE_PRICE));
+				if (player.Money(item) == 0 && shop.TryGetValue(item, out price)) cost += price.GetPropTable(K(ShopItemProp.PURCHASE_PRICE));
 			}
-			if (Money(player, K(pl.coin)) < cost) return ErrorCode.COIN_SHORT;
+			if (player.Money(K(pl.coin)) < cost) return ErrorCode.COIN_SHORT;
 			foreach (short item in items)
 			{
-				if (Money(player, item) > 0) player.AddMoney(item, -1);
+				if (player.Money(item) > 0) player.AddMoney(item, -1);
 			}
 			player.AddMoney(K(pl.coin), -cost);
 			car.SetPropTable(K(CarProp.CAR_GASOLINE), car.GetPropTable(K(CarProp.CAR_GASOLINE)) - gas);
@@ -170,10 +159,9 @@ namespace LocalServer
 			TeamSkill(player, info);
 			CopyMoney(player, money);
 			if (owner == player) cars.SetCarTable((short)carNo, new player_car_info(car));
-			game_car_info carInfo;
+			game_car_info carInfo = GameCar(carNo);
 			game_car_level_stat_info levelStat;
-			if (Const.GetCarTableInfo().GetCarTable().TryGetValue((short)carNo, out carInfo)
-				&& carInfo.GetLevelStatTableInfo().GetLevelStatTable().TryGetValue((short)car.GetPropTable(K(CarProp.CAR_LEVEL)), out levelStat))
+			if (carInfo != null && carInfo.GetLevelStatTableInfo().GetLevelStatTable().TryGetValue((short)car.GetPropTable(K(CarProp.CAR_LEVEL)), out levelStat))
 			{
 				foreach (KeyValuePair<short, int> s in levelStat.GetPropTable()) stat.SetPropTable(s.Key, s.Value);
 			}
@@ -214,7 +202,7 @@ namespace LocalServer
 		void Reward(Player player, int coin, int exp)
 		{
 			player.AddMoney(K(pl.coin), coin);
-			Dictionary<short, game_player_level_info> levels = Const.GetPlayerLevelTableInfo().GetLevelTable();
+			Dictionary<short, game_player_level_info> levels = Tables.GetPlayerLevelTableInfo().GetLevelTable();
 			player_level_info level = player.Info.GetLevelInfo();
 			int lv = level.GetPropTable(K(pl.level));
 			if (!levels.ContainsKey((short)(lv + 1))) return;

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's physics: a Rigidbody moves by its velocity and the forces put on it, once per
-// fixed step; there is no built-in gravity and nothing collides (a raycast hits nothing).
+// fixed step; there is no built-in gravity and nothing collides. A raycast hits only the enabled box
+// colliders of active objects on the layers it asks for (the ground a track lays out).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -93,11 +94,58 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
+		{
+			RaycastHit hit;
+			return Raycast(origin, direction, out hit, distance, layerMask);
+		}
+
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
 		{
 			hit = new RaycastHit();
-			return false;
+			direction = direction.normalized;
+			bool found = false;
+			foreach (GameObject go in EngineHost.objects)
+			{
+				BoxCollider box = go.activeInHierarchy && (layerMask & (1 << go.layer)) != 0 ? go.Existing(typeof(BoxCollider)) as BoxCollider : null;
+				float t;
+				int axis;
+				if (box == null || !box.enabled || !Enter(box, origin, direction, out t, out axis) || t > distance) continue;
+				distance = t;
+				found = true;
+				float side = axis > 0 ? 1f : -1f;
+				Vector3 n = axis == 1 || axis == -1 ? new Vector3(side, 0f, 0f) : axis == 2 || axis == -2 ? new Vector3(0f, side, 0f) : new Vector3(0f, 0f, side);
+				hit = new RaycastHit { point = origin + direction * t, normal = box.transform.rotation * n, distance = t };
+			}
+			return found;
+		}
+
+		// Where the ray enters the box (slab test in the box's own space, where the box spans -size/2..size/2),
+		// and through which face: axis 1..3 for x..z, signed by the face's side.
+		static bool Enter(BoxCollider box, Vector3 origin, Vector3 direction, out float enter, out int axis)
+		{
+			Transform t = box.transform;
+			Vector3 lp = t.InverseTransformPoint(origin), ld = t.InverseTransformPoint(origin + direction) - lp;
+			float[] p = { lp.x, lp.y, lp.z }, d = { ld.x, ld.y, ld.z }, size = { box.size.x, box.size.y, box.size.z };
+			enter = 0f;
+			axis = 0;
+			float exit = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+			{
+				float half = size[i] / 2f;
+				if (Mathf.Abs(d[i]) < 1e-6f)
+				{
+					if (Mathf.Abs(p[i]) > half) return false;
+					continue;
+				}
+				float a = (-half - p[i]) / d[i], b = (half - p[i]) / d[i];
+				int face = (i + 1) * (d[i] > 0 ? -1 : 1);
+				if (a > b) { float x = a; a = b; b = x; }
+				if (a > enter) { enter = a; axis = face; }
+				exit = Mathf.Min(exit, b);
+				if (enter > exit) return false;
+			}
+			return axis != 0;
 		}
 	}
 
