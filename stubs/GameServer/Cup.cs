@@ -45,8 +45,18 @@ namespace LocalServer
 		void AddCupHandlers()
 		{
 			OnPlayer<gc_ls_player_expert_cup_rank_summary_req>(CupRankSummary);
-			OnPlayer<gc_ls_player_cup_join_req>((s, p, r) => CupJoin(p, FindCup(false, r.GetRequestInfo()), new gc_ls_player_cup_join_ans()));
-			OnPlayer<gc_ls_player_expert_cup_join_req>((s, p, r) => CupJoin(p, FindCup(true, r.GetRequestInfo()), new gc_ls_player_expert_cup_join_ans()));
+			OnPlayer<gc_ls_player_cup_join_req>((s, p, r) =>
+			{
+				gc_ls_player_cup_join_ans ans = new gc_ls_player_cup_join_ans();
+				ans.SetResult(CupJoin(p, FindCup(false, r.GetRequestInfo()), ans.GetAnswerInfo(), ans.GetMoneyInfo()));
+				return ans;
+			});
+			OnPlayer<gc_ls_player_expert_cup_join_req>((s, p, r) =>
+			{
+				gc_ls_player_expert_cup_join_ans ans = new gc_ls_player_expert_cup_join_ans();
+				ans.SetResult(CupJoin(p, FindCup(true, r.GetRequestInfo()), ans.GetAnswerInfo(), ans.GetMoneyInfo()));
+				return ans;
+			});
 			OnPlayer<gc_ls_player_cup_class_rank_req>(CupClassRank);
 			OnPlayer<gc_ls_player_expert_cup_class_rank_req>(ExpertCupClassRank);
 			OnPlayer<gc_ls_player_expert_cup_retry_req>(CupRetry);
@@ -105,28 +115,24 @@ namespace LocalServer
 
 		/// <summary>
 		/// Joining pays the cup's cost (an expert cup's in trophies, else coins) and gives its
-		/// chances; the cup must be open, the player's level reached and not joined yet.
+		/// chances; the cup must be open and the player's level reached. Joining a joined cup
+		/// changes nothing.
 		/// </summary>
-		IObjectBase CupJoin<T>(Player player, CupDef cup, T ans) where T : IObjectBase
+		short CupJoin(Player player, CupDef cup, player_answer_info info, player_money_info money)
 		{
-			player_answer_info info = (player_answer_info)typeof(T).GetMethod("GetAnswerInfo").Invoke(ans, null);
-			player_money_info money = (player_money_info)typeof(T).GetMethod("GetMoneyInfo").Invoke(ans, null);
-			short result = ErrorCode.SUCCESS;
 			short currency = cup != null && cup.Expert ? K(pl.total_get_star) : K(pl.coin);
 			int cost = cup == null ? 0 : cup.Value(prop.cup_cost);
-			if (cup == null || cup.CloseTime <= Now()) result = ErrorCode.INVALID_CUP_NO;
-			else if (player.Races.CupChances.ContainsKey(cup.Course) || player.Info.GetLevelInfo().GetPropTable(K(pl.level)) < cup.Level) result = ErrorCode.SYSTEM_ERROR;
-			else if (player.Money(currency) < cost) result = ErrorCode.COIN_SHORT;
-			if (result == ErrorCode.SUCCESS)
+			if (cup == null || cup.CloseTime <= Now()) return ErrorCode.INVALID_CUP_NO;
+			if (player.Info.GetLevelInfo().GetPropTable(K(pl.level)) < cup.Level) return ErrorCode.SYSTEM_ERROR;
+			if (!player.Races.CupChances.ContainsKey(cup.Course))
 			{
+				if (player.Money(currency) < cost) return ErrorCode.COIN_SHORT;
 				player.AddMoney(currency, -cost);
 				player.Races.CupChances[cup.Course] = cup.Value(prop.chance);
-				info.SetPropTable(prop.remain_chance, Chances(player, cup));
-				CopyMoney(player, money);
-				return Ok(ans);
 			}
-			typeof(T).GetMethod("SetResult", new[] { typeof(short) }).Invoke(ans, new object[] { result });
-			return ans;
+			info.SetPropTable(prop.remain_chance, Chances(player, cup));
+			CopyMoney(player, money);
+			return ErrorCode.SUCCESS;
 		}
 
 		/// <summary>
@@ -313,7 +319,12 @@ namespace LocalServer
 				ans.GetAnswerInfo().SetPropTable(K(answer_info.COURSE_DIFFICULTY), cup.ClassNo);
 				ans.SetGameItems(req.GetGameItems());
 				List<RaceRecord> grid = Grid(player, cup.Course, cup.Laps);
-				for (int i = 0; i < grid.Count; i++) ans.GetPositionCarTableInfo().SetPositionTable((short)(i + 1), PositionRow<player_cup_position_car_info>(grid[i]));
+				for (int i = 0; i < grid.Count; i++)
+				{
+					player_cup_position_car_info row = new player_cup_position_car_info();
+					PositionRow(row.GetPropTable(), row.GetTextTable(), grid[i]);
+					ans.GetPositionCarTableInfo().SetPositionTable((short)(i + 1), row);
+				}
 				ans.SetGhostTableInfo(Ghost(player, cup.Course));
 				ans.SetRankTableInfo(CupRankTable(player, cup));
 			}
@@ -337,7 +348,12 @@ namespace LocalServer
 				ans.GetAnswerInfo().SetPropTable(K(answer_info.COURSE_DIFFICULTY), cup.ClassNo);
 				ans.SetGameItems(req.GetGameItems());
 				List<RaceRecord> grid = Grid(player, cup.Course, cup.Laps);
-				for (int i = 0; i < grid.Count; i++) ans.GetPositionCarTableInfo().SetPositionTable((short)(i + 1), PositionRow<player_expert_cup_position_car_info>(grid[i]));
+				for (int i = 0; i < grid.Count; i++)
+				{
+					player_expert_cup_position_car_info row = new player_expert_cup_position_car_info();
+					PositionRow(row.GetPropTable(), row.GetTextTable(), grid[i]);
+					ans.GetPositionCarTableInfo().SetPositionTable((short)(i + 1), row);
+				}
 				ans.SetGhostTableInfo(Ghost(player, cup.Course));
 				ans.SetRankTableInfo(ExpertRankTable(player, cup));
 			}

@@ -223,7 +223,12 @@ namespace LocalServer
 			{
 				ans.SetGameItems(req.GetGameItems());
 				List<RaceRecord> grid = Grid(player, course, Laps(race));
-				for (int i = 0; i < grid.Count; i++) ans.GetPositionTableInfo().SetPositionTable((short)(i + 1), PositionRow<player_league_position_car_info>(grid[i]));
+				for (int i = 0; i < grid.Count; i++)
+				{
+					player_league_position_car_info row = new player_league_position_car_info();
+					PositionRow(row.GetPropTable(), row.GetTextTable(), grid[i]);
+					ans.GetPositionTableInfo().SetPositionTable((short)(i + 1), row);
+				}
 				ans.SetGhostTableInfo(Ghost(player, course));
 				ans.SetRaceRankTableInfo(RaceRankTable(course, Laps(race)));
 			}
@@ -270,17 +275,14 @@ namespace LocalServer
 		/// <summary>
 		/// A racer of a race start's position table: who, car and crew.
 		/// </summary>
-		static T PositionRow<T>(RaceRecord racer) where T : IObjectBase, new()
+		static void PositionRow(Dictionary<short, int> props, Dictionary<short, string> texts, RaceRecord racer)
 		{
-			T row = new T();
-			Dictionary<short, int> props = (Dictionary<short, int>)typeof(T).GetMethod("GetPropTable", Type.EmptyTypes).Invoke(row, null);
 			SetPlayerNo(props, racer.PlayerNo);
 			props[Car.PLAYER_CAR_INFO_CAR_NO_ATTR_EQUAL_INDEX] = racer.CarNo;
 			props[Car.PLAYER_CAR_INFO_CAR_LV_ATTR_EQUAL_INDEX] = racer.CarLv;
 			props[global::Player.PLAYER_CREW_SET_INFO_DRIVER_NO_EQUAL_INDEX] = racer.Driver;
 			props[global::Player.PLAYER_CREW_SET_INFO_MECHANIC_NO_EQUAL_INDEX] = racer.Mechanic;
-			typeof(T).GetMethod("SetTextTable", new[] { typeof(short), typeof(string) }).Invoke(row, new object[] { global::Player.PLAYER_POSITION_CAR_INFO_USER_NAME_EQUAL_INDEX, racer.Nickname ?? string.Empty });
-			return row;
+			texts[global::Player.PLAYER_POSITION_CAR_INFO_USER_NAME_EQUAL_INDEX] = racer.Nickname ?? string.Empty;
 		}
 
 		/// <summary>
