@@ -63,6 +63,10 @@ namespace LocalServer
 		/// The time of the ghost a clan match race started against (0: none).
 		/// </summary>
 		public int GhostTime;
+		/// <summary>
+		/// The day the clan car rents were counted on.
+		/// </summary>
+		public int RentDay;
 		public bool Push = true;
 	}
 
@@ -117,22 +121,27 @@ namespace LocalServer
 			foreach (KeyValuePair<short, int> l in player.Info.GetLevelInfo().GetPropTable()) level.SetPropTable(l.Key, l.Value);
 		}
 
-		player_car_info PlayerCar(Player player, int carNo)
+		static player_car_info PlayerCar(Player player, int carNo)
 		{
 			player_car_info car;
 			return player.Cars.TryGetValue((short)carNo, out car) ? car : null;
 		}
 
 		/// <summary>
-		/// Starts a race of the player's car (or, with rentPlayerNo, of a clan member's car, which
-		/// burns no gasoline): the gasoline the car's grade uses, the items the player does not hold
+		/// Starts a race of the player's car (or, with rentPlayerNo, of a clan mate's title car, which
+		/// burns no gasoline; player_rules' rent_max a day): the gasoline the car's grade uses, the items the player does not hold
 		/// bought at the item table's price, a new server key; fills the answer's key, team skill,
 		/// money, car and the car's stats at its level. Returns the result code.
 		/// </summary>
 		short BeginRace(Player player, string course, int carNo, short[] items, long rentPlayerNo, player_answer_info info, player_money_info money, game_car_level_stat_info stat, player_car_table_info cars)
 		{
 			Player owner = player;
-			if (rentPlayerNo != 0 && !players.TryGetValue(rentPlayerNo, out owner)) return ErrorCode.CODE_EMPTY_RENT_CAR;
+			if (rentPlayerNo != 0)
+			{
+				if (player.Races.RentDay != Now() / 86400) player.RentsToday = 0;
+				player.Races.RentDay = Now() / 86400;
+				if (!players.TryGetValue(rentPlayerNo, out owner) || owner.ClanNo == 0 || owner.ClanNo != player.ClanNo || player.RentsToday >= Rule("rent_max")) return ErrorCode.CODE_EMPTY_RENT_CAR;
+			}
 			player_car_info car = PlayerCar(owner, carNo);
 			if (car == null) return rentPlayerNo != 0 ? ErrorCode.CODE_EMPTY_RENT_CAR : ErrorCode.SYSTEM_ERROR;
 			game_car_gasoline_info gasoline;
@@ -152,6 +161,7 @@ namespace LocalServer
 			}
 			player.AddMoney(K(pl.coin), -cost);
 			car.SetPropTable(K(CarProp.CAR_GASOLINE), car.GetPropTable(K(CarProp.CAR_GASOLINE)) - gas);
+			if (owner != player) player.RentsToday++;
 			player.Races.Key = NewId();
 			player.Races.Course = course;
 			player.Races.CarNo = carNo;
