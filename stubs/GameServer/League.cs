@@ -187,7 +187,7 @@ namespace LocalServer
 			{
 				player.Races.LeagueRewardDay = today;
 				player.Races.LeagueRewardDays++;
-				foreach (KeyValuePair<short, int> item in reward.GetItemTable()) player.AddMoney(item.Key, item.Value);
+				player.Grant(reward.GetItemTable());
 				ans.GetLeagueDailyRewardTable().SetRewardItemTable((short)place, new game_item_info(reward));
 				info.SetPropTable(type_table_define.answer_info_daily_duty_type, 1);
 				info.SetPropTable(type_table_define.answer_info_daily_duty_days, player.Races.LeagueRewardDays);
@@ -341,7 +341,7 @@ namespace LocalServer
 			foreach (KeyValuePair<short, game_amateur_achieve_table_info> tier in Leagues().GetAmateurLeagueInfo().GetRewardTableInfo().GetAchieveTable().OrderBy(t => t.Key))
 			{
 				if (sum > tier.Value.GetPropTable(K(PropertyIndex.RACE_TIME))) continue;
-				foreach (KeyValuePair<short, int> item in tier.Value.GetItemTable()) player.AddMoney(item.Key, item.Value);
+				player.Grant(tier.Value.GetItemTable());
 				player.Info.GetAnswerInfo().SetPropTable(K(PROPERTYTABLE.LEAGUE_PROGRESS_INFO), (int)eLeagueStatus.RUNNING);
 				return;
 			}

@@ -198,7 +198,7 @@ namespace LocalServer
 				race.SetPropTable(K(player_stage_current_info.KEYS.STAGE_ACHIEVE_NO_KEY), best);
 				race.SetPropTable(K(player_stage_current_info.KEYS.STAGE_CURRENT_RACE_COMPLETE_KEY), best);
 				race.SetPropTable(StageInfo.COUNT, race.GetPropTable(StageInfo.COUNT) + 1);
-				if (race.GetPropTable(StageInfo.COUNT) == 1 && raceInfo.GetPropTable(prop.card_no) > 0) GiveCard(player, raceInfo.GetPropTable(prop.card_no), ans.GetCardTableInfo());
+				if (race.GetPropTable(StageInfo.COUNT) == 1 && raceInfo.GetPropTable(prop.card_no) > 0) GiveCard(player, (short)raceInfo.GetPropTable(prop.card_no), ans.GetCardTableInfo());
 				if (races.GetRaceTableInfo().GetStageRaceTable().ContainsKey((short)(raceNo + 1)) && !Current(player).GetStageCurrentTable().ContainsKey((short)(raceNo + 1)))
 				{
 					Current(player).SetStageCurrentTable((short)(raceNo + 1), OpenRace());
@@ -296,15 +296,10 @@ namespace LocalServer
 		/// <summary>
 		/// One more of a card; the answer's card table gets the card's new count.
 		/// </summary>
-		static void GiveCard(Player player, int cardNo, player_card_table_info gained)
+		static void GiveCard(Player player, short cardNo, player_card_table_info gained)
 		{
-			player_card_info card;
-			if (!player.Info.GetCardTableInfo().GetCardTable().TryGetValue((short)cardNo, out card))
-			{
-				player.Info.GetCardTableInfo().SetCardTable((short)cardNo, card = new player_card_info());
-			}
-			card.SetPropTable(K(tellalix.util.PlayerCardInfoCode.VALUE), card.GetPropTable(K(tellalix.util.PlayerCardInfoCode.VALUE)) + 1);
-			gained.SetCardTable((short)cardNo, new player_card_info(card));
+			player.AddCard(cardNo, 1);
+			gained.SetCardTable(cardNo, new player_card_info(player.Cards[cardNo]));
 		}
 
 		/// <summary>
