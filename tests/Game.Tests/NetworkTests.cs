@@ -110,6 +110,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFailedRequestOffersARetryThatSendsItAgain()
+		{
+			managers.AddComponent<Localization>();
+			managers.AddComponent<GameSettings>();
+			managers.AddComponent<WrtSoundEffect.SoundEffectLoader>();
+			managers.AddComponent<BackKeyEventHandler>();
+			RequestErrorHandler handler = new GameObject("RequestErrorHandler").GetComponent<RequestErrorHandler>();
+			Register("AGAIN2");
+			ConnectLobby();
+			server.Answering = false;
+			Def.SetTimeOut(1000);
+			gc_ls_player_info_ans info = null;
+			new NetSender<gc_ls_player_info_req, gc_ls_player_info_ans>().Send(a => info = a);
+			UILabel message = handler.popup.singlePopup.transform.Find("Label-Desc").GetComponent<UILabel>();
+			Assert.True(EngineHost.RunUntil(() => message.text == "ERROR_TIMEOUT", 15));
+			Assert.True(handler.popup.singlePopup.activeSelf);
+
+			server.Answering = true;
+			handler.popup.ClickSingleBtn();
+			Assert.True(EngineHost.RunUntil(() => info != null, 15));
+			Assert.Equal(ErrorCode.SUCCESS, info.GetResult());
+			Assert.Equal("AGAIN2", info.GetTextTable((short)PROPERTYTABLE.PLAYER_NICKNAME));
+			Assert.False(handler.popup.singlePopup.activeSelf);
+			Assert.False(handler.disableScreen.activeSelf);
+		}
+
+		[Fact]
 		public void AnAnswerThatDoesNotDecodeIsADeserializeError()
 		{
 			Register("ODD1");
