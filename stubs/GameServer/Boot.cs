@@ -7,7 +7,6 @@ using System.Linq;
 using SpringCat.NET.Wave;
 using tellalix.protocol;
 using Common;
-using DataDic;
 
 namespace LocalServer
 {
@@ -20,9 +19,8 @@ namespace LocalServer
 			OnPlayer<gc_ls_player_info_req>(PlayerInfo);
 			OnPlayer<gc_ls_game_config_req>((s, p, r) => GameConfig());
 			OnPlayer<gc_ls_game_expert_cup_v2_req>((s, p, r) => FromData(new gc_ls_game_expert_cup_v2_ans(), "expert_cup"));
-			OnPlayer<gc_ls_game_gacha_table_req>((s, p, r) => FromData(new gc_ls_game_gacha_table_ans(), "gacha_table"));
+			OnPlayer<gc_ls_game_gacha_table_req>(GachaTable);
 			OnPlayer<gc_ls_game_league_req>((s, p, r) => FromData(new gc_ls_game_league_ans(), "league"));
-			OnPlayer<gc_ls_player_league_race_rank_summary_v2_req>(LeagueSummary);
 			OnPlayer<gc_ls_game_const_table_req>((s, p, r) => ConstTable());
 			OnPlayer<gc_ls_game_stage_reward_table_req>((s, p, r) => FromData(new gc_ls_game_stage_reward_table_ans(), "stage_reward_table"));
 			OnPlayer<gc_ls_game_track_pool_req>((s, p, r) => FromData(new gc_ls_game_track_pool_ans(), "track_pool"));
@@ -78,30 +76,6 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// The league the player is in (league progress 2 or a request for it: the amateur league),
-		/// with the player's money and cards. A request for another league than the running one
-		/// is told the season has ended.
-		/// </summary>
-		IObjectBase LeagueSummary(Session session, Player player, gc_ls_player_league_race_rank_summary_v2_req req)
-		{
-			gc_ls_player_league_race_rank_summary_v2_ans ans = ProtocolJson.Fill(new gc_ls_player_league_race_rank_summary_v2_ans(), data.Root["league"]);
-			bool amateur = player.Prop(PROPERTYTABLE.LEAGUE_PROGRESS_INFO) == eLeagueType.ELEAGUE_SERVICE_TYPE_AMATEUR
-				|| req.GetRequestInfo().GetPropTable(type_table_define.request_info_need_amateur_league_info) == 1;
-			int leagueNo = req.GetRequestInfo().GetPropTable(type_table_define.request_info_league_no);
-			player_answer_info info = ans.GetAnswerInfo();
-			info.SetPropTable(type_table_define.answer_info_service_type, amateur ? eLeagueType.ELEAGUE_SERVICE_TYPE_AMATEUR : eLeagueType.ELEAGUE_SERVICE_TYPE_LEAGUE);
-			if (!amateur && leagueNo != 0 && leagueNo != ans.GetLeagueInfo().GetPropTable(type_table_define.game_league_info_league_no))
-			{
-				ans.SetResult(ErrorCode.ERROR_LEAGUE_SEASON_END);
-				return ans;
-			}
-			info.SetPropTable(type_table_define.answer_info_class_no, player.Prop(PROPERTYTABLE.GAME_INFO_LEAGUE_PROGRESS));
-			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
-			ans.SetCardTableInfo(new player_card_table_info(player.Info.GetCardTableInfo()));
-			return Ok(ans);
-		}
-
-		/// <summary>
 		/// The server time, and once a day the next attendance reward: the day count goes up (back
 		/// to 1 after the table's last day) and the day's items are added to the player's money.
 		/// </summary>
@@ -110,6 +84,7 @@ namespace LocalServer
 			gc_ls_player_event_polling_ans ans = ProtocolJson.Fill(new gc_ls_player_event_polling_ans(), data.Root["event_polling"]);
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			ans.GetAnswerInfo().SetPropTable((short)eProp.CUR_TIME, (int)now);
+			PollingState(player, ans.GetAnswerInfo(), now);
 			int today = (int)(now / 86400);
 			if (today > player.AttendanceDay && ans.GetDailyRewardTable().GetItemTable().Count > 0)
 			{
@@ -123,6 +98,7 @@ namespace LocalServer
 				}
 				ans.GetAnswerInfo().SetPropTable((short)eProp.POLLING_DAILY_REWARD_COUNT, player.AttendanceCount);
 			}
+			ClanPolling(player, ans.GetAnswerInfo());
 			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
 			ans.SetCardTableInfo(new player_card_table_info(player.Info.GetCardTableInfo()));
 			return Ok(ans);
