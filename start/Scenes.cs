@@ -2,6 +2,7 @@
 // the project). Each gets only its root objects and the project's own components that the code expects
 // to find there; the engine stand-in fills their inspector fields with blank parts.
 using System;
+using System.Linq;
 using UnityEngine;
 using WrtSoundEffect;
 
@@ -37,6 +38,9 @@ namespace GameStart
 				Under(main.m_goDailyRewardPopup, main.m_lbDailyRewardPopupTitle, main.m_lbDailyRewardPopupDesc);
 				foreach (GameObject go in new[] { main.m_goPanelDailyReward, main.m_goDayRewardInfoItem, main.m_goDailyRewardPopup, main.m_goLeagueLockButton })
 					go.SetActive(false);
+				main.packItemObject = Parts(prefab, "packItemObject", 3);
+				main.tutorialCharacter = Parts(prefab, "tutorialCharacter", 2);
+				main.tutorialObject = Parts(prefab, "tutorialObject", 2);
 			});
 		}
 
@@ -103,6 +107,12 @@ namespace GameStart
 			GameObject go = parent.transform.Find(path).gameObject;
 			foreach (Type t in components) go.GetComponent(t);
 			return go;
+		}
+
+		// the blank parts of an inspector list, named after the list (as many as the code reads)
+		static GameObject[] Parts(GameObject parent, string name, int count)
+		{
+			return Enumerable.Range(0, count).Select(i => Part(parent, name + i)).ToArray();
 		}
 
 		static void Under(GameObject parent, params Component[] parts)
