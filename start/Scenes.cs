@@ -22,6 +22,60 @@ namespace GameStart
 			EngineHost.RegisterScene("Splash", () => Root("Splash", typeof(SplashSceneController)));
 			EngineHost.RegisterScene("Initial", Initial);
 			EngineHost.RegisterScene("MainMenu", MainMenu);
+			EngineHost.RegisterScene("*", Track);
+			// the menus (prefabs/<bundle>/<asset>, under UI Root/Camera) and the race's parts, each with the
+			// script on its root that the code reads (menus whose script the project lacks stay blank)
+			Prefab("prefabs/UIMain/MainTimeLine", typeof(UIMainTimeLine));
+			Prefab("prefabs/UIMission/Mission", typeof(UIMission));
+			Prefab("prefabs/UIMission/MissionStage", typeof(UIMissionStage));
+			Prefab("prefabs/UIMission/UISpecialMissionMain", typeof(UISpecialMissionMain));
+			Prefab("prefabs/UIGacha/Gacha", typeof(GachaUIManager));
+			Prefab("prefabs/UIDualGarage/DualGarage", typeof(GarageUIManager));
+			Prefab("prefabs/UIClanMission/ClanMission", typeof(UIClanMissionMain));
+			Prefab("prefabs/UILeague/League", typeof(UILeague));
+			Prefab("prefabs/UILeague/LeagueAmateur", typeof(UILeagueAmateur));
+			Prefab("prefabs/UILeague/LeagueHistory", typeof(UILeagueHistory));
+			Prefab("prefabs/UILeague/LeagueHistoryDetail", typeof(UILeagueHistoryDetail));
+			Prefab("prefabs/UIWorldRank/LeagueWorldRank", typeof(UILeagueWorldRank));
+			Prefab("prefabs/UIWorldRank/LeagueSeasonRank", typeof(UILeagueSeasonRank));
+			Prefab("prefabs/UIWorldRank/MissionWorldRank", typeof(UIMissionWorldRank));
+			Prefab("prefabs/UICup/UIChallengeCup", typeof(UICupMain));
+			Prefab("prefabs/UIClan/Clanner", typeof(UIClanner));
+			Prefab("prefabs/UIClan/NonClanner", typeof(UINonClanner));
+			Prefab("prefabs/UIClan/ClanCreate", typeof(UIClanCreate));
+			Prefab("prefabs/UIClan/ClanDailyReward", typeof(UIClanDailyReward));
+			Prefab("prefabs/UIClan/ClanInfo", typeof(UIClanInfoPopup));
+			Prefab("prefabs/UIPractice/Practice", typeof(UIPracticeMain));
+			Prefab("prefabs/UIBlueTooth/BlueTooth", typeof(UIBlueToothMain));
+			Prefab("prefabs/UICarCollection/CarCollection", typeof(CarCollectionUIManager));
+			Prefab("prefabs/UIFriend/Friend", typeof(FriendUIManager));
+			Prefab("prefabs/Message/Message", typeof(MessageUIManager));
+			Prefab("Popup/Panel-Popup", typeof(PopupUIManager));
+			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
+			Prefab("Race/League", typeof(LeagueResultHandler));
+			Prefab("Race/LeagueRaceRankChange", typeof(LeagueRaceRankChange));
+			Prefab("Race/Mission", typeof(MissionResultHandler));
+			Prefab("Race/Cup", typeof(CupResultHandler));
+			Prefab("Race/CupRankChange", typeof(CupRankChange));
+			Prefab("Race/ClanMission", typeof(ClanMissionResultHandler));
+			Prefab("Race/ClanRecord", typeof(ClanRecordResultHandler));
+			Prefab("Race/ClanAttack", typeof(ClanAttackResultHandler));
+			Prefab("Race/ClanDefence", typeof(ClanDefenceResultHandler));
+			Prefab("Race/PracticeResult", typeof(PracticeResultHandler));
+			Prefab("Race/BlueToothResult", typeof(BlueToothResultHandler));
+			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
+			{
+				Part(UICameraOf(Part(prefab, "UI Root")), "Panel-LimitSellerPopup", typeof(LimitShopUIManager));
+			});
+			EngineHost.RegisterPrefab("Hud/HUD_UI", prefab =>
+			{
+				GameUIHandler hud = prefab.GetComponent<GameUIHandler>();
+				prefab.AddComponent<CarControllerUserInput>();	// its car is the player's, handed over at run time
+				Under(Part(UICameraOf(prefab), "Anchor/Panel"), hud.sliderNitro);	// sized by its panel's anchor
+				hud.ui_object_Inputs.GetComponent<UIUserInputs>();
+				hud.ui_object_RaceCountdown.GetComponent<UIRaceCountdownHandler>();
+				hud.ui_object_MiniMap.GetComponent<UIMiniMapHandler>();
+			});
 			EngineHost.RegisterPrefab("NewUser/Panel-PlayerInfo", prefab =>
 			{
 				InitialPlayerInfo info = prefab.GetComponent<InitialPlayerInfo>();
@@ -49,7 +103,12 @@ namespace GameStart
 		static void Initial()
 		{
 			GameObject manager = Root("GameManager", typeof(GameManager), typeof(WRTCrashReport));
-			Part(manager, "Setting", typeof(GameSettings));
+			GameSettings settings = Part(manager, "Setting", typeof(GameSettings)).GetComponent<GameSettings>();
+			settings.carMockupPrefab = Car();
+			settings.dustEmitters = Parts(settings.gameObject, "dustEmitters", 7).Select(g => g.GetComponent<ParticleEmitter>()).ToArray();
+			settings.skidSounds = new AudioClip[7];	// one per terrain type; one engine sound per engine type
+			settings.engineSounds = new AudioClip[Enum.GetValues(typeof(CarPrefabEnum.EngineSound)).Length];
+			settings.carPhysic = new PhysicMaterial();
 			foreach (Type t in new[] { typeof(TransitionManager), typeof(AssetBundleManager),
 				typeof(DataManager), typeof(IABManager), typeof(WRTCylarixHubListener), typeof(AuthConnector), typeof(LobbyConnector),
 				typeof(LobbySender), typeof(RaceManager), typeof(CupManager), typeof(ExpertCupManager), typeof(GoogleAchieveManager),
@@ -89,6 +148,68 @@ namespace GameStart
 			Part(camera, "BGMPlayer", typeof(UIBGMPlayer));
 		}
 
+		// the car that every racer is made from (its model and data come from Resources by car number)
+		static GameObject Car()
+		{
+			GameObject car = EngineHost.NewPrefab("Car");
+			car.GetComponent<MeshCollider>();	// the body's collider, which the car's parts point at
+			CarBaseLogic logic = car.GetComponent<CarBaseLogic>();
+			logic.carTyres = Parts(car, "Tyre", 4).Select(g => g.transform).ToArray();
+			logic.carSteeringPivot = Parts(car, "SteeringPivot", 2).Select(g => g.transform).ToArray();
+			foreach (Type t in new[] { typeof(CarGenerator), typeof(CarBodyRoll), typeof(PlayerNameHandler), typeof(WallChecker), typeof(CarAICollisionHandler) })
+				car.GetComponent(t);
+			Part(car, "LogicCollider", typeof(CarLapCounterHandler));
+			return car;
+		}
+
+		// a track (any track number): a square lap of side 2R on flat ground (layer 16, its top at y 0), driven
+		// counter-clockwise from the finish line in the middle of the first side; a lap-marker gate in the middle
+		// of each side, AI waypoints at the corners and middles, the grids just behind the finish line
+		static void Track()
+		{
+			const float R = 100f;
+			Vector3[] lap = { new Vector3(0, 0.3f, -R), new Vector3(R, 0.3f, -R), new Vector3(R, 0.3f, 0), new Vector3(R, 0.3f, R),
+				new Vector3(0, 0.3f, R), new Vector3(-R, 0.3f, R), new Vector3(-R, 0.3f, 0), new Vector3(-R, 0.3f, -R) };
+			GameObject track = Root("Track");
+			GameObject ground = Part(track, "Ground");
+			ground.layer = 16;
+			ground.GetComponent<BoxCollider>().size = new Vector3(4 * R, 1, 4 * R);
+			ground.transform.position = new Vector3(0, -0.5f, 0);
+			GameObject markers = Part(track, "LapMarkers");
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject gate = Part(markers, "LapMarker" + i);
+				gate.transform.position = lap[2 * i];
+				gate.GetComponent<BoxCollider>().size = new Vector3(30, 10, 30);
+			}
+			markers.GetComponent<LapMarkerManager>();
+			GameObject ai = Part(track, "AIManager");
+			for (int i = 0; i < 8; i++)
+			{
+				Part(ai, "FastWaypoints/" + i).transform.position = lap[(i + 1) % 8];
+				Part(ai, "SlowWaypoints/" + i).transform.position = lap[(7 - i) % 8];
+			}
+			ai.GetComponent<AIManager>();
+			GameObject spawner = Part(track, "Spawner");
+			for (int i = 0; i < 8; i++)
+			{
+				// a car's local z is its up, its local x its heading
+				Transform grid = Part(spawner, "RaceSpawn" + (i + 1)).transform, reverse = Part(spawner, "RaceSpawn_Reverse" + (i + 1)).transform;
+				grid.position = lap[0] + new Vector3(-10 - 8 * (i / 2), 0, i % 2 == 0 ? -3 : 3);
+				grid.rotation = Quaternion.Euler(-90, 0, 0);
+				reverse.position = lap[0] + new Vector3(10 + 8 * (i / 2), 0, i % 2 == 0 ? 3 : -3);
+				reverse.rotation = Quaternion.Euler(-90, 180, 0);
+			}
+			spawner.GetComponent<Spawner>();
+			Root("CarShader", typeof(CarShader));
+			GameObject camera = Root("Main Camera", typeof(Camera));
+			camera.tag = "MainCamera";
+			BaseGameLogic logic = Root("GameLogic").GetComponent<BaseGameLogic>();
+			logic.mainCam = camera.transform;
+			logic.startCams = new[] { Part(track, "StartCam") };
+			logic.reverseCams = new[] { Part(track, "ReverseCam") };
+		}
+
 		// the UI camera that takes the touches
 		static GameObject UICameraOf(GameObject root)
 		{
@@ -107,6 +228,11 @@ namespace GameStart
 			GameObject go = parent.transform.Find(path).gameObject;
 			foreach (Type t in components) go.GetComponent(t);
 			return go;
+		}
+
+		static void Prefab(string path, Type component)
+		{
+			EngineHost.RegisterPrefab(path, prefab => prefab.GetComponent(component));
 		}
 
 		// the blank parts of an inspector list, named after the list (as many as the code reads)

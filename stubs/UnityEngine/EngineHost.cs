@@ -39,6 +39,9 @@ namespace UnityEngine
 		/// <summary>What a prefab that Resources.Load makes blank at that path carries (build gets the prefab's root).</summary>
 		public static void RegisterPrefab(string path, Action<GameObject> build) { prefabs[path] = build; }
 
+		/// <summary>A prefab (an asset out of the scene, as Resources.Load gives) that a scene part's inspector field points at.</summary>
+		public static GameObject NewPrefab(string name) { return new GameObject(name) { isPrefab = true }; }
+
 		/// <summary>Runs one frame: FixedUpdate steps, Update, Invokes, coroutines, LateUpdate, level loads, destroys, end of frame.</summary>
 		public static void RunFrame()
 		{

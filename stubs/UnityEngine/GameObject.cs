@@ -167,8 +167,8 @@ namespace UnityEngine
 	}
 
 	// Fills the object fields of a component that the stand-in made (a scene or prefab part nobody wrote):
-	// each null public or [SerializeField] field of a component type that an ancestor already has points
-	// at that ancestor's component (a prefab's back-reference to its owner); any other null field of a
+	// each null public or [SerializeField] field of a component type that its own object or an ancestor
+	// already has points at that component (a prefab's reference to its object or owner); any other null field of a
 	// GameObject or component type gets a blank child named after the field, down to three levels;
 	// arrays of them become empty arrays.
 	static class Filler
@@ -191,8 +191,8 @@ namespace UnityEngine
 					}
 					if (!Fillable(ft) || (f.GetValue(c) as Object)) continue;
 					Component owner = null;
-					for (Transform p = c.transform.parent; p != null && owner == null && ft != typeof(Transform); p = p.parent)
-						owner = p.go.Existing(ft);
+					for (Transform p = c.transform; p != null && owner == null && ft != typeof(Transform); p = p.parent)
+						if (p.go.Existing(ft) != c) owner = p.go.Existing(ft);
 					if (owner != null) { f.SetValue(c, owner); continue; }
 					Transform child = c.transform.Make(new[] { f.Name }, 0);
 					f.SetValue(c, ft == typeof(GameObject) ? child.go : ft == typeof(Transform) ? child
