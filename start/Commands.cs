@@ -2,7 +2,7 @@
 //   send PATH METHOD [ARG]  a tap on a button wired to that handler (OnClick goes the NGUI tap way)
 //   input PATH [TEXT]       types TEXT (or nothing) into the UIInput at PATH and submits it
 //   screen                  the active objects that show something (label texts, sprite names, toggles,
-//                           inputs with a value, buttons), with their paths
+//                           inputs with a value, buttons with a click handler), with their paths
 //   wait SECONDS            runs frames for that long
 //   quit
 // A line starting with # is a comment (printed as it is). PATH is an active object's path as screen prints it; a leading '/' is a full path, else its end.
@@ -121,7 +121,7 @@ namespace GameStart
 					else if (c is UISprite sp && !string.IsNullOrEmpty(sp.spriteName)) shown.Add("[" + sp.spriteName + "]");
 					else if (c is UIToggle tg) shown.Add(tg.value ? "(x)" : "( )");
 					else if (c is UIInput i && i.value.Length > 0) shown.Add("<" + i.value + ">");
-					else if (c is UIButton) shown.Add("(button)");
+					else if (c is UIButton bt && bt.onClick.Count > 0) shown.Add("(button)");
 				}
 				if (shown.Count > 0) s.AppendLine(Path(t) + "  " + string.Join(" ", shown));
 			}
