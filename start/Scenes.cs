@@ -80,8 +80,8 @@ namespace GameStart
 			{
 				InitialPlayerInfo info = prefab.GetComponent<InitialPlayerInfo>();
 				info.inputNickName.label = info.labelNickName;
-				info.labelNickName.transform.parent = info.inputNickName.transform;
-				info.inputNickName.transform.parent = info.uiPlayerNickName.transform;
+				Under(info.inputNickName.gameObject, info.labelNickName);
+				Under(info.uiPlayerNickName, info.inputNickName);
 			});
 			EngineHost.RegisterPrefab("prefabs/UIMain/Main", prefab =>
 			{
@@ -106,7 +106,7 @@ namespace GameStart
 			GameSettings settings = Part(manager, "Setting", typeof(GameSettings)).GetComponent<GameSettings>();
 			settings.carMockupPrefab = Car();
 			settings.dustEmitters = Parts(settings.gameObject, "dustEmitters", 7).Select(g => g.GetComponent<ParticleEmitter>()).ToArray();
-			settings.skidSounds = new AudioClip[7];	// one per terrain type; one engine sound per engine type
+			settings.skidSounds = new AudioClip[7];	// one per terrain type, as the dust
 			settings.engineSounds = new AudioClip[Enum.GetValues(typeof(CarPrefabEnum.EngineSound)).Length];
 			settings.carPhysic = new PhysicMaterial();
 			foreach (Type t in new[] { typeof(TransitionManager), typeof(AssetBundleManager),
@@ -120,14 +120,14 @@ namespace GameStart
 			InitialDialogController dialog = Part(camera, "Panel/Dialog", typeof(InitialDialogController)).GetComponent<InitialDialogController>();
 			Answer(dialog, dialog.yesGO, dialog.yesText, DialogController.ButtonEventType.Yes);
 			Answer(dialog, dialog.noGO, dialog.noText, DialogController.ButtonEventType.No);
-			dialog.descText.transform.parent = dialog.descGo.transform;
+			Under(dialog.descGo, dialog.descText);
 			Part(camera, "Panel/DownloadProgress", typeof(DownloadProgressManager));
 		}
 
 		// a dialog button (its label inside) that tells the dialog which answer was tapped
 		static void Answer(InitialDialogController dialog, GameObject button, UILabel label, DialogController.ButtonEventType type)
 		{
-			label.transform.parent = button.transform;
+			Under(button, label);
 			InitialButtonEventThrower thrower = button.GetComponent<InitialButtonEventThrower>();
 			thrower.type = type;
 			thrower.listener = dialog;
