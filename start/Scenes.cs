@@ -8,7 +8,7 @@ using WrtSoundEffect;
 
 namespace GameStart
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
 		/// <summary>What Unity does when the game starts: the scenes are there, and the first one loads.</summary>
 		public static void StartGame()
@@ -30,7 +30,7 @@ namespace GameStart
 			Prefab("prefabs/UIMission/MissionStage", typeof(UIMissionStage));
 			Prefab("prefabs/UIMission/UISpecialMissionMain", typeof(UISpecialMissionMain));
 			Prefab("prefabs/UIGacha/Gacha", typeof(GachaUIManager));
-			Prefab("prefabs/UIDualGarage/DualGarage", typeof(GarageUIManager));
+			EngineHost.RegisterPrefab("prefabs/UIDualGarage/DualGarage", Garage);
 			Prefab("prefabs/UIClanMission/ClanMission", typeof(UIClanMissionMain));
 			Prefab("prefabs/UILeague/League", typeof(UILeague));
 			Prefab("prefabs/UILeague/LeagueAmateur", typeof(UILeagueAmateur));

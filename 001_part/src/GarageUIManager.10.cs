@@ -72,6 +72,7 @@ public partial class GarageUIManager : MonoBehaviour
 		garageDataManager.buildCardSuccess += ShowBuildCarResult;
 		garageDataManager.sellCardSuccess += ShowSellCardResult;
 		garageDataManager.chargeGasolineSuccess += ShowChargeGasolineResult;
+		garageDataManager.changeTitleCarSuccess += ShowTitleCarResult;
 		garageDataManager.errorResult += ShowErrorResult;
 
 		shopDataManager.selectCarShopInfoResultSuccess += ShowSelectCarShopInfo;
@@ -97,6 +98,7 @@ public partial class GarageUIManager : MonoBehaviour
 		garageDataManager.buildCardSuccess -= ShowBuildCarResult;
 		garageDataManager.sellCardSuccess -= ShowSellCardResult;
 		garageDataManager.chargeGasolineSuccess -= ShowChargeGasolineResult;
+		garageDataManager.changeTitleCarSuccess -= ShowTitleCarResult;
 		garageDataManager.errorResult -= ShowErrorResult;
 
 		shopDataManager.selectCarShopInfoResultSuccess -= ShowSelectCarShopInfo;
@@ -145,6 +147,27 @@ public partial class GarageUIManager : MonoBehaviour
 
 	void PushPopupCloseBtn(int popupType)
 	{
+		mIsEnableKey = true;
+	}
+
+	/// <summary>
+	/// The title-car toggle: asks the server to make the selected car (one of the player's own) the
+	/// title car. The toggle stays as it was until the answer comes.
+	/// </summary>
+	public void ChangeTitleCar()
+	{
+		btnTitleCar.value = mSelectCarNo == DataManager.instance.titleCarNo;
+		if( mIsEnableKey == false || mIsRentMode || mSelectCarNo <= 0 || btnTitleCar.value ) return;
+
+		mIsEnableKey = false;
+		garageDataManager.RequestChangeTitleCar(mSelectCarNo);
+	}
+
+	// The crown moves to the new title car in the list.
+	void ShowTitleCarResult()
+	{
+		btnTitleCar.value = mSelectCarNo == DataManager.instance.titleCarNo;
+		garageScrollList.SetTitleCar((short)DataManager.instance.titleCarNo);
 		mIsEnableKey = true;
 	}
 
