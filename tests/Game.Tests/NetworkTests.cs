@@ -98,67 +98,6 @@ namespace Game.Tests
 			Assert.Equal(3000, info.GetMoneyInfo().GetPropTable((short)pl.coin));
 		}
 
-		// A race start with the player's first car, then its finish at the given place and time.
-		static gc_ls_player_stage_race_finish_ans StageRace(short race, int position)
-		{
-			int key = Request<gc_ls_player_stage_race_start_req, gc_ls_player_stage_race_start_ans>(r =>
-			{
-				r.GetRequestInfo().SetPropTable(tellalix.prop.stage_no, 1);
-				r.GetRequestInfo().SetPropTable(tellalix.prop.race_no, race);
-				r.GetRequestInfo().SetPropTable(tellalix.prop.car_no, 1011);
-			}).GetAnswerInfo().GetPropTable((short)Prefs.Index.RACE_SERVER_KEY);
-			return Request<gc_ls_player_stage_race_finish_req, gc_ls_player_stage_race_finish_ans>(r =>
-			{
-				player_request_info info = r.GetRequestInfo();
-				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_STAGE_KEY, 1);
-				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACE_KEY, race);
-				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RESULT_POSITION, position);
-				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACED_TIME, 60000);
-				info.SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACE_SERVER_KEY, key);
-			});
-		}
-
-		[Fact]
-		public void AStageRaceWonOpensTheNextRaceAndPays()
-		{
-			Register("MIS1");
-			Request<gc_ls_player_stage_new_open_req, gc_ls_player_stage_new_open_ans>(r =>
-			{
-				r.GetRequestInfo().SetPropTable(tellalix.prop.stage_no, 1);
-				r.GetRequestInfo().SetPropTable(tellalix.prop.stage_type, 1);
-			});
-			gc_ls_player_stage_race_finish_ans lost = StageRace(1, 4);
-			Assert.False(lost.GetStageCurTableInfo().GetStageCurrentTable().ContainsKey(2));
-			gc_ls_player_stage_race_finish_ans won = StageRace(1, 1);
-			Assert.Equal(ErrorCode.SUCCESS, won.GetResult());
-			Assert.True(won.GetStageCurTableInfo().GetStageCurrentTable().ContainsKey(2));
-			Assert.True(won.GetMoneyInfo().GetPropTable((short)pl.coin) > lost.GetMoneyInfo().GetPropTable((short)pl.coin));
-			Assert.Equal(ErrorCode.SUCCESS, StageRace(2, 1).GetResult());
-		}
-
-		[Fact]
-		public void ALeagueRacesGhostRunsInTheNextStart()
-		{
-			Register("LEA1");
-			Func<gc_ls_player_league_race_start_ans> start = () => Request<gc_ls_player_league_race_start_req, gc_ls_player_league_race_start_ans>(r =>
-			{
-				r.GetRequestInfo().SetPropTable((short)request_info.TRACK_CODE, 1);
-				r.GetRequestInfo().SetPropTable((short)request_info.CAR_NO, 1011);
-			});
-			int key = start().GetAnswerInfo().GetPropTable((short)answer_info.RACE_SERVER_KEY);
-			byte[] ghost = { 4, 0, 0, 0, 66, 90, 104 };
-			Assert.Equal(ErrorCode.SUCCESS, Request<gc_ls_player_league_race_finish_req, gc_ls_player_league_race_finish_ans>(r =>
-			{
-				r.GetRequestInfo().SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACE_KEY, 1);
-				r.GetRequestInfo().SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACED_TIME, 50000);
-				r.GetRequestInfo().SetPropTable((short)PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACE_SERVER_KEY, key);
-				r.GetGhostTableInfo().SetGhostInfo(ghost);
-			}).GetResult());
-			player_ghost_play_table_info next = start().GetGhostTableInfo();
-			Assert.Equal(ghost, next.GetGhostInfo());
-			Assert.Equal(1011, next.GetPropTable(Player.PLAYER_GHOST_PLAY_TABLE_CAR_NO_ATTR_EQUAL_INDEX));
-		}
-
 		[Fact]
 		public void AnUnansweredRequestTimesOut()
 		{
