@@ -12,8 +12,8 @@ namespace GameStart
 		{
 			GarageUIManager g = prefab.GetComponent<GarageUIManager>();
 			// the car and card scroll lists: pages of eight items, each item a button of its own
-			ScrollList(g.panelGarageScrollView, "CarItem", typeof(CardListItemTrigger));
-			ScrollList(g.panelPlayerCardScrollView, "CardItem", typeof(SelectPartsItemTrigger));
+			ScrollList(g.panelGarageScrollView, "CarItem", typeof(CardListItemTrigger), "UI-CarInfo/Crown");
+			ScrollList(g.panelPlayerCardScrollView, "CardItem", typeof(SelectPartsItemTrigger), "UI-CardInfo/NewIcon");
 			Under(g.panelGarage.gameObject, g.labelPlayerCoin);
 			g.btnTitleCar.GetComponent<UIButton>().onClick.Add(new EventDelegate(g, "ChangeTitleCar"));
 			List(g, "labelCarInfo", 9);
@@ -90,14 +90,15 @@ namespace GameStart
 		}
 
 		// a scroll list (the view's Grid) and the page it copies: eight items, each with its button script
-		static void ScrollList(UIPanel view, string item, Type button)
+		// and its mark (the title car's crown, a new card's sign), a sprite named after its part
+		static void ScrollList(UIPanel view, string item, Type button, string mark)
 		{
 			GarageScrollList list = Part(view.gameObject, "Grid", typeof(GarageScrollList)).GetComponent<GarageScrollList>();
 			list.Item = Template(item + "s");
 			foreach (GameObject i in Parts(list.Item, item, GarageScrollList.GarageScrollGroupNum))
 			{
 				i.GetComponent(button);
-				if (button == typeof(CardListItemTrigger)) Part(i, "UI-CarInfo/Crown").GetComponent<UISprite>().spriteName = "Crown";	// the title car's mark
+				Part(i, mark).GetComponent<UISprite>().spriteName = mark.Substring(mark.LastIndexOf('/') + 1);
 			}
 		}
 

@@ -1,0 +1,188 @@
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The garage jobs of a new player (car 1011; cards: exp 5998 x3, 1011, 1111 x2, 2121 x2, unique 2122;
+	/// 3,500 coins after the day's reward), from the main menu's garage button, read from the screen.
+	/// </summary>
+	[Collection("Engine")]
+	public class GarageTests : GameRun
+	{
+		const string Garage = "send DualGarage(Clone) ";
+
+		// registers, closes the day's reward and the starter pack offer, and taps the garage button
+		void OpenGarage()
+		{
+			TapStart();
+			Nickname("RACER", "Main(Clone)/labelPlayerName  \"RACER\"");
+			Shows("m_lbDailyRewardPopupDesc");
+			Do("send Main(Clone) OnDailyRewardPopupButton");
+			Do("send Main(Clone) OnDailyRewardCloseButtonClicked");
+			Shows("singlePopup/Label-Title  \"PAY_TITLE_CANCEL\"");
+			Do("send Panel-Popup ClickSingleBtn");
+			Do("send Main(Clone) onGarageButtonClicked");
+			Shows("labelCarInfo0  \"CAR_NAME_1011\"");
+		}
+
+		// taps until the screen shows the text (a tap while the screen is busy is ignored, as on the device)
+		void Until(string command, string text)
+		{
+			for (int i = 0; i < 100 && !Screen.Contains(text); i++)
+			{
+				Do(command);
+				Do("wait 0.1");
+			}
+			Shows(text, 1);
+		}
+
+		// the card list, a car's card of it (by its place) chosen: the car's name shows
+		void ChooseCard(int place, int car)
+		{
+			Do(Garage + "InitCardList");
+			Until("send CardItem" + place + " SelectCardItem", "labelCarInfo0  \"CAR_NAME_" + car + "\"");
+		}
+
+		// the card 2121 made into its car, which the garage's list then shows first
+		void MakeCar()
+		{
+			ChooseCard(3, 2121);
+			Do(Garage + "BuildCard");
+			Shows("choosePopup/Label-Title  \"POPUP_BUILD_TITLE\"");
+			Do("send Panel-Popup ClickChooseRightBtn");
+			Shows("panelEffect/uiEffectObj1/Label-Lvl  \"1\"");
+			Until(Garage + "SkipAnimation", "uiEffectObj3/Label-CardName  \"CAR_NAME_2121\"");
+			Do(Garage + "CloseEffectView");
+			Shows("CardItems(Clone)/CardItem3/Label-Count  \"1\"");
+			Do(Garage + "CloseCardList");
+			Shows("CarItems(Clone)/CarItem1/UI-CarInfo/Grade  [popup_c0]");
+			Until("send CarItem0 SelectCardItem", "labelCarInfo0  \"CAR_NAME_2121\"");
+		}
+
+		[Fact]
+		public void TheGarageListsThePlayersCarWithItsDetails()
+		{
+			OpenGarage();
+			string screen = Screen;
+			Assert.Contains("CarItem0/UI-CarInfo/Crown  [Crown]", screen);
+			Assert.Contains("CarItem0/UI-CarInfo/Label-Level  \"1\"", screen);
+			Assert.Contains("CarItem0/UI-CarInfo/Grade  [popup_c0]", screen);
+			Assert.Contains("labelCarInfo1  \"ON_OFF_ROAD_RAIN\"", screen);
+			Assert.Contains("labelCarInfo2  \"3\"", screen);
+			Assert.Contains("labelCarInfo3  \"200\"", screen);
+			Assert.Contains("labelCarInfo5  \"x1\"", screen);
+			Assert.Contains("btnTitleCar  (x)", screen);
+			Assert.Contains("panelGarage/labelPlayerCoin  \"3,500\"", screen);
+		}
+
+		[Fact]
+		public void TuningSpendsCardsAndCoinsAndRaisesTheCarsLevel()
+		{
+			OpenGarage();
+			Do(Garage + "TuningCar");
+			Shows("panelTuning/labelExp  \"0 / 100\"");
+			Do(Garage + "OpenTuningCardList");
+			Until("send CardItem0 SelectCardItem", "panelCardList/labelDetailExp  \"+100\"");
+			Do("send CardItem0 SelectCardItem");
+			Shows("panelCardList/labelDetailExp  \"+200\"");
+			Do(Garage + "CloseTuningDetail");
+			Shows("panelTuning/labelTuningCost  \"200\"");
+			Do(Garage + "StartTuning");
+			Shows("panelTuning/labelTuningCarLvl  \"2\"");
+			Assert.Contains("panelTuning/labelTuningPlayerCoin  \"3,300\"", Screen);
+		}
+
+		[Fact]
+		public void TwoPartsCompoundIntoANewOne()
+		{
+			OpenGarage();
+			ChooseCard(2, 1111);
+			Do(Garage + "OpenCompoundCard");
+			Shows("compoundObj0/UI-CardInfo/Label-Name  \"CAR_NAME_1111\"");
+			Do(Garage + "SelectCompoundCardList1");
+			Until("send CardItem1 SelectCardItem", "percentObj/Label-1  \"COMPOSE_DESC_2G [FFCE00]10%[-]\"");
+			Do(Garage + "SelectCompoundCardComplete");
+			Shows("compoundViewObj0/Label-Cost  \"2,000\"");
+			Do(Garage + "StartCompound");
+			// the show (which ends in an animation the stand-in cannot play when the grade went up)
+			Shows("panelCompoundResult/Base-CardItem/Grade");
+			Do("wait 5");
+			Do(Garage + "CloseCompoundEffect");
+			Shows("UI-CardInfo/NewIcon  [NewIcon]");
+			Assert.Contains("labelCardListPlayerCoin  \"1,500\"", Screen);
+		}
+
+		[Fact]
+		public void ACarBreaksIntoExpCards()
+		{
+			OpenGarage();
+			MakeCar();
+			Do(Garage + "BreakCar");
+			Shows("choosePopup/Label-Title  \"POPUP_BREAK_TITLE\"");
+			Do("send Panel-Popup ClickChooseRightBtn");
+			Shows("tableBreakResult/resultItem(Clone)/BG1/Label  \"1000\"");
+			Assert.Contains("tableBreakResult/resultItem(Clone)/Label-Count  \"4\"", Screen);
+			Do(Garage + "CloseBreakResult");
+			Assert.DoesNotContain("CarItem1/UI-CarInfo/Grade", Screen);
+		}
+
+		[Fact]
+		public void APartMakesItsCarWhichBecomesTheTitleCar()
+		{
+			OpenGarage();
+			MakeCar();
+			Assert.Contains("btnTitleCar  ( )", Screen);
+			Do("send btnTitleCar OnClick");
+			Shows("CarItem0/UI-CarInfo/Crown  [Crown]");
+			Assert.Contains("btnTitleCar  (x)", Screen);
+			Assert.DoesNotContain("CarItem1/UI-CarInfo/Crown", Screen);
+		}
+
+		[Fact]
+		public void OverLimitRaisesTheCarsLevelCapForACardAndCoins()
+		{
+			OpenGarage();
+			ChooseCard(4, 2121);
+			Do(Garage + "SellCard");
+			Shows("panelSellPopup/labelSellPrice  \"3,000\"");
+			Do(Garage + "StartSellCard");
+			Shows("labelCardListPlayerCoin  \"6,500\"");
+			Do(Garage + "CloseCardList");
+			Shows("labelCarInfo0  \"CAR_NAME_1011\"");
+			MakeCar();
+			Do(Garage + "OverLimitCar");
+			Shows("choosePopup/Label-Title  \"POPUP_OVERLIMIT_TITLE\"");
+			Do("send Panel-Popup ClickChooseRightBtn");
+			Shows("panelEffect/uniqueIconEffect1");
+			Do(Garage + "CloseEffectView");
+			Shows("labelCarInfo2  \"4\"");
+			Assert.Contains("panelGarage/labelPlayerCoin  \"2,500\"", Screen);
+		}
+
+		[Fact]
+		public void SellingAPartPaysItsPrice()
+		{
+			OpenGarage();
+			ChooseCard(2, 1111);
+			Shows("labelSellCardCost  \"500\"");
+			Do(Garage + "SellCard");
+			Shows("panelSellPopup/labelSellPrice  \"500\"");
+			Do(Garage + "StartSellCard");
+			Shows("labelCardListPlayerCoin  \"4,000\"");
+			Assert.Contains("CardItem2/Label-Count  \"1\"", Screen);
+		}
+
+		[Fact]
+		public void RefuellingFillsTheCarFromTheTankAndCoins()
+		{
+			OpenGarage();
+			Do(Garage + "ChargeGasoline");
+			Shows("panelGasoline/labelCurGasolineValue  \"80/100\"");
+			Assert.Contains("panelGasoline/labelSpendCoin  \"10\"", Screen);
+			Do(Garage + "StartChargeGasoline");
+			Shows("panelGarage/labelPlayerCoin  \"3,490\"");
+			Until(Garage + "ChargeGasoline", "panelGasoline/labelCurGasolineValue  \"100/100\"");
+			Assert.Contains("panelGasoline/spriteTangGage1/Label  \"0\"", Screen);
+		}
+	}
+}
