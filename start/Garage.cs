@@ -20,8 +20,10 @@ namespace GameStart
 			List(g, "sliderCarInfo", 3);
 			List(g, "spriteCarTypeIcon", 2, g.panelBottom.gameObject);
 			List(g, "toggleGarage", 2);
+			foreach (UIToggle tab in g.toggleGarage) tab.group = 20;	// the garage's two tabs
 			List(g, "enableTuningIcon", 5);
 			List(g, "toggleRent", 2, g.panelRaceCar.gameObject);
+			foreach (UIToggle tab in g.toggleRent) tab.group = 21;	// my cars, the clan's cars
 			Under(g.panelRaceCar.gameObject, g.labelPlayerCoinRace, g.objRentInfo.transform, g.objRentOwnerInfo.transform, g.objMyInfo.transform);
 			Under(g.objRentInfo, g.labelRentCount, g.labelRentMaxCount, g.labelEmptyCar);
 			Under(g.objRentOwnerInfo, g.labelRentUserLv, g.labelRentUser);
@@ -34,9 +36,11 @@ namespace GameStart
 			List(g, "expectTuningGage", 4, g.panelTuning.gameObject);
 			List(g, "tuningUpIcon", 4, g.panelTuning.gameObject);
 			List(g, "tuningUpGage", 4, g.panelTuning.gameObject);
-			Under(g.panelCardList.gameObject, g.labelCardListPlayerCoin, g.labelDetailCurLvl, g.labelDetailExpLvl, g.labelDetailExp,
-				g.sliderDetailCurExp, g.sliderDetailNewExp, g.labelTuningDetailCost, g.uiHaveCard.transform, g.labelSellCardCost);
-			List(g, "selectDetailCardList", 8, g.panelCardList.gameObject);
+			// the card list: the chosen card's sale price, or (tuning) the chosen cards and what they add
+			Under(g.panelCardList.gameObject, g.labelCardListPlayerCoin, g.uiHaveCard.transform, g.uiTuningCardInfo.transform);
+			Under(g.uiHaveCard, g.labelSellCardCost);
+			Under(g.uiTuningCardInfo, g.labelDetailCurLvl, g.labelDetailExpLvl, g.labelDetailExp, g.sliderDetailCurExp, g.sliderDetailNewExp, g.labelTuningDetailCost);
+			List(g, "selectDetailCardList", 8, g.uiTuningCardInfo);
 			// refuelling: the car's gauge, the player's tank (one digit each) and the coins it costs
 			Under(g.panelGasoline.gameObject, g.sliderGasolineBar, g.labelSpendValue, g.labelSpendCoin, g.labelCurGasolineValue, g.btnStartCharge,
 				g.toggleGasolineTankStatus, g.labelGasolineTankStatus);

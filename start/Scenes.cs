@@ -138,7 +138,9 @@ namespace GameStart
 		{
 			GameObject camera = UICameraOf(Root("UI Root", typeof(MainMenuManager), typeof(LoadMenuManager)));
 			Part(camera, "Panel-Menu_loading/Sprite_bg_dark");
-			Part(camera, "Panel-HelpPopup", typeof(UIHelp));
+			UIHelp help = Part(camera, "Panel-HelpPopup", typeof(UIHelp)).GetComponent<UIHelp>();
+			Under(help.trPanel.gameObject, help.labelTitle, help.labelDesc);	// the help window, closed
+			help.trPanel.gameObject.SetActive(false);
 			Part(camera, "GameOptions", typeof(GameOptionsUIManager)).SetActive(false);
 			Part(camera, "Panel-Popup", typeof(PopupUIManager));
 			Part(camera, "Panel-Shop", typeof(ShopUIManager));

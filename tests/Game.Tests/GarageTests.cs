@@ -76,15 +76,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheTitleCarCannotBreakNorAGradeOneCarGoOverItsLimit()
+		{
+			OpenGarage();
+			Do(Garage + "BreakCar");
+			Shows("singlePopup/Label-Desc  \"POPUP_BREAK_TITLECAR_DISABLE_DESC\"");
+			Do("send Panel-Popup ClickSingleBtn");
+			Until(Garage + "OverLimitCar", "singlePopup/Label-Desc  \"POPUP_OVERLIMIT_GRADE_DISABLE_DESC\"");
+			Assert.Contains("CarItem0/UI-CarInfo/Crown  [Crown]", Screen);
+		}
+
+		[Fact]
 		public void TuningSpendsCardsAndCoinsAndRaisesTheCarsLevel()
 		{
 			OpenGarage();
 			Do(Garage + "TuningCar");
 			Shows("panelTuning/labelExp  \"0 / 100\"");
 			Do(Garage + "OpenTuningCardList");
-			Until("send CardItem0 SelectCardItem", "panelCardList/labelDetailExp  \"+100\"");
+			Until("send CardItem0 SelectCardItem", "labelDetailExp  \"+100\"");
 			Do("send CardItem0 SelectCardItem");
-			Shows("panelCardList/labelDetailExp  \"+200\"");
+			Shows("labelDetailExp  \"+200\"");
 			Do(Garage + "CloseTuningDetail");
 			Shows("panelTuning/labelTuningCost  \"200\"");
 			Do(Garage + "StartTuning");
