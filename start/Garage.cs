@@ -86,8 +86,8 @@ namespace GameStart
 			List(g, "tutorialCharacter", 2, g.panelTutorial.gameObject);
 			List(g, "tutorialObject", 19, g.panelTutorial.gameObject);
 			Under(g.panelTutorial.gameObject, g.labelTutorial, g.tutorialDimBG);
-			// what opens over the garage starts closed
-			foreach (Component c in new Component[] { g.panelRaceCar, g.panelBuyItem, g.panelGarageInRace, g.panelSort, g.panelBreakResult, g.panelTuning,
+			// the garage's panels for its own jobs and for a race's car, and what opens over them, start closed
+			foreach (Component c in new Component[] { g.panelGarage, g.panelRaceCar, g.panelBuyItem, g.panelGarageInRace, g.panelSort, g.panelBreakResult, g.panelTuning,
 				g.panelGasoline, g.panelCardList, g.panelSkip, g.panelCompound, g.panelCompoundResult, g.panelEffect, g.panelTutorial,
 				g.panelSellPopup.transform, g.panelNoMatchCar.transform })
 				c.gameObject.SetActive(false);
