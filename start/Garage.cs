@@ -67,13 +67,14 @@ namespace GameStart
 			// race items: one template per item (numbers 22601 on) for the shop and for the chosen strip, four slots
 			Under(g.panelBuyItem.gameObject, g.tableItemList, g.tableSelectItemList, g.labelItemName, g.labelItemDesc, g.labelItemShopCurCoin, g.focusIcon, g.labelPlayerItemCoin);
 			List(g, "lockedObj", 4, g.panelBuyItem.gameObject);
+			foreach (GameObject locked in g.lockedObj) Shown(locked);
 			g.raceItemObj = new GameObject[4];
 			g.selectRaceItemObj = new GameObject[4];
 			for (int i = 0; i < 4; i++)
 			{
-				g.raceItemObj[i] = Template("raceItem" + (i + 1), typeof(ItemTrigger));
+				g.raceItemObj[i] = Shown(Template("raceItem" + (i + 1), typeof(ItemTrigger)));
 				g.raceItemObj[i].GetComponent<ItemTrigger>().selectedItemNo = 22601 + i;
-				g.selectRaceItemObj[i] = Template("selectRaceItem" + (i + 1), typeof(ItemTrigger));
+				g.selectRaceItemObj[i] = Shown(Template("selectRaceItem" + (i + 1), typeof(ItemTrigger)));
 				g.selectRaceItemObj[i].GetComponent<ItemTrigger>().selectedItemNo = 22601 + i;
 			}
 			g.disableTeamBuffItem = Template("disableTeamBuffItem", typeof(ItemTrigger));
@@ -94,7 +95,7 @@ namespace GameStart
 		}
 
 		// a scroll list (the view's Grid) and the page it copies: eight items, each with its button script
-		// and its mark (the title car's crown, a new card's sign), a sprite named after its part
+		// and its mark (the title car's crown, a new card's sign)
 		static void ScrollList(UIPanel view, string item, Type button, string mark)
 		{
 			GarageScrollList list = Part(view.gameObject, "Grid", typeof(GarageScrollList)).GetComponent<GarageScrollList>();
@@ -102,7 +103,7 @@ namespace GameStart
 			foreach (GameObject i in Parts(list.Item, item, GarageScrollList.GarageScrollGroupNum))
 			{
 				i.GetComponent(button);
-				Part(i, mark).GetComponent<UISprite>().spriteName = mark.Substring(mark.LastIndexOf('/') + 1);
+				Shown(Part(i, mark));
 			}
 		}
 
@@ -112,6 +113,13 @@ namespace GameStart
 			T tween = go.GetComponent<T>();
 			tween.enabled = false;
 			tween.onFinished.Add(new EventDelegate(owner, method));
+		}
+
+		// a part whose art the screen must show: a sprite named after the part
+		static GameObject Shown(GameObject part)
+		{
+			part.GetComponent<UISprite>().spriteName = part.name;
+			return part;
 		}
 
 		// an asset the code copies (kept out of the scene)
