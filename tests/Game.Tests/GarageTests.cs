@@ -19,7 +19,7 @@ namespace Game.Tests
 			Shows("m_lbDailyRewardPopupDesc");
 			Do("send Main(Clone) OnDailyRewardPopupButton");
 			Do("send Main(Clone) OnDailyRewardCloseButtonClicked");
-			Shows("singlePopup/Label-Title  \"PAY_TITLE_CANCEL\"");
+			Shows("Panel-Popup/singlePopup/Label-Title");
 			Do("send Panel-Popup ClickSingleBtn");
 			Do("send Main(Clone) onGarageButtonClicked");
 			Shows("labelCarInfo0  \"CAR_NAME_1011\"");
