@@ -11,8 +11,16 @@ namespace Game.Tests
 	{
 		const string Garage = "send DualGarage(Clone) ";
 
-		// registers, closes the day's reward and the starter pack offer, and taps the garage button
+		// the main menu's garage button
 		void OpenGarage()
+		{
+			MainMenu();
+			Do("send Main(Clone) onGarageButtonClicked");
+			Shows("labelCarInfo0  \"CAR_NAME_1011\"");
+		}
+
+		// a new player's main menu, the day's reward and the starter pack offer closed
+		void MainMenu()
 		{
 			TapStart();
 			Nickname("RACER", "Main(Clone)/labelPlayerName  \"RACER\"");
@@ -21,8 +29,6 @@ namespace Game.Tests
 			Do("send Main(Clone) OnDailyRewardCloseButtonClicked");
 			Shows("Panel-Popup/singlePopup/Label-Title");
 			Do("send Panel-Popup ClickSingleBtn");
-			Do("send Main(Clone) onGarageButtonClicked");
-			Shows("labelCarInfo0  \"CAR_NAME_1011\"");
 		}
 
 		// taps until the screen shows the text (a tap while the screen is busy is ignored, as on the device)
