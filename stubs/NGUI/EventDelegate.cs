@@ -1,16 +1,31 @@
 // Stand-in for NGUI's EventDelegate: a list of callbacks that a widget runs (onClick, onChange, onFinished …).
-// A one-shot entry is dropped after it has run once.
+// A one-shot entry is dropped after it has run once. As NGUI's, an entry keeps its receiver and method, so the
+// copy of a prefab's widget calls the copy of the receiver.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	readonly Callback callback;
-	readonly bool oneShot;
+	Callback cached;
+	UnityEngine.Object target;
+	object closure;
+	MethodInfo method;
+	bool oneShot;
 
-	EventDelegate(Callback callback, bool oneShot) { this.callback = callback; this.oneShot = oneShot; }
+	EventDelegate(Callback callback, bool oneShot)
+	{
+		cached = callback;
+		target = callback.Target as UnityEngine.Object;
+		closure = target == null ? callback.Target : null;
+		method = callback.Method;
+		this.oneShot = oneShot;
+	}
+
+	Callback callback { get { return cached ?? (cached = (Callback)Delegate.CreateDelegate(typeof(Callback), (object)target ?? closure, method)); } }
 
 	public static void Add(List<EventDelegate> list, Callback callback) { Add(list, callback, false); }
 
