@@ -1,31 +1,21 @@
 // Stand-in for NGUI's EventDelegate: a list of callbacks that a widget runs (onClick, onChange, onFinished …).
-// A one-shot entry is dropped after it has run once. As NGUI's, an entry keeps its receiver and method, so the
-// copy of a prefab's widget calls the copy of the receiver.
+// A one-shot entry is dropped after it has run once. An entry made from a target and a method name (as a
+// prefab holds it) is copied with its prefab: the copy calls the method on the copy's target.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 [Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	Callback cached;
-	UnityEngine.Object target;
-	object closure;
-	MethodInfo method;
-	bool oneShot;
+	readonly Callback callback;
+	readonly UnityEngine.MonoBehaviour target;
+	readonly string methodName;
+	readonly bool oneShot;
 
-	EventDelegate(Callback callback, bool oneShot)
-	{
-		cached = callback;
-		target = callback.Target as UnityEngine.Object;
-		closure = target == null ? callback.Target : null;
-		method = callback.Method;
-		this.oneShot = oneShot;
-	}
-
-	Callback callback { get { return cached ?? (cached = (Callback)Delegate.CreateDelegate(typeof(Callback), (object)target ?? closure, method)); } }
+	EventDelegate(Callback callback, bool oneShot) { this.callback = callback; this.oneShot = oneShot; }
+	public EventDelegate(UnityEngine.MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
 	public static void Add(List<EventDelegate> list, Callback callback) { Add(list, callback, false); }
 
@@ -39,13 +29,20 @@ public class EventDelegate
 		return d;
 	}
 
+	bool Same(EventDelegate other)
+	{
+		return other.callback == callback && ReferenceEquals(other.target, target) && other.methodName == methodName;
+	}
+
 	// runs each entry in order; an entry whose receiver has been destroyed is skipped, a one-shot one dropped
 	internal static void Execute(List<EventDelegate> list)
 	{
 		for (int i = 0; i < list.Count; )
 		{
 			EventDelegate d = list[i];
-			if (!(d.callback.Target is UnityEngine.Object o) || o) d.callback();
+			object receiver = d.callback != null ? d.callback.Target : d.target;
+			if (!(receiver is UnityEngine.Object o) || o)
+				(d.callback ?? (Callback)Delegate.CreateDelegate(typeof(Callback), d.target, d.methodName))();
 			if (i >= list.Count) break;
 			if (list[i] != d) continue;
 			if (d.oneShot) { list.RemoveAt(i); continue; }
@@ -57,6 +54,6 @@ public class EventDelegate
 	internal static void Restore(List<EventDelegate> list, List<EventDelegate> kept)
 	{
 		foreach (EventDelegate d in kept)
-			if (!list.Exists(e => e.callback == d.callback)) list.Add(d);
+			if (!list.Exists(e => e.Same(d))) list.Add(d);
 	}
 }
