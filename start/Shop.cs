@@ -45,6 +45,15 @@ namespace GameStart
 			gacha.uniqueIconEffect = Parts<UISprite>(gacha.uiEffectObj[(int)Common.Def.UIEffectType.UI_GACHA_CARD2], "uniqueIconEffect", 2);
 			gacha.btnCoinShop = Parts<UIButton>(gacha.panelCoinShop.gameObject, "btnCoinShop", 2);
 			gacha.coinResultBtn = Parts<UIButton>(gacha.uiEffectObj[(int)Common.Def.UIEffectType.UI_GACHA_BTN_COIN_SHOP], "coinResultBtn", 4);
+			// a tap on the reveal moves it on; the buttons the code names, and the new card's make-car button, tell the screen
+			Button(effect.GetComponent<UIButton>(), gacha, "SkipAnimation");
+			Button(gacha.btnAgain, gacha, "StartBonusGacha");
+			Button(gacha.btnCatalogue, gacha, "ShowCatalogue");
+			Button(gacha.btnCoinShop[(int)Common.Def.CoinShopBtnType.TYPE_BUY], gacha, "PurchaseCard");
+			Button(gacha.coinResultBtn[(int)Common.Def.GachaCoinResultBtnType.TYPE_BUILD], gacha, "StartBuildCar");
+			Button(gacha.coinResultBtn[(int)Common.Def.GachaCoinResultBtnType.TYPE_FORWARD], gacha, "CloseCoinShopEffect");
+			Button(gacha.coinResultBtn[(int)Common.Def.GachaCoinResultBtnType.TYPE_OVER_LIMIT], gacha, "OverLimitCar");
+			Button(Part(gacha.uiEffectObj[(int)Common.Def.UIEffectType.UI_GACHA_BTN_NEW], "Btn-MakeCar").GetComponent<UIButton>(), gacha, "StartBuildCar");
 			foreach (GameObject go in gacha.uiEffectObj.Concat(gacha.buildEffect.Select(b => b.gameObject)).Concat(new[] { effect, gacha.panelCatalogue.gameObject,
 				gacha.panelCoinShop.gameObject, gacha.panelSorting.gameObject, gacha.panelTutorial.gameObject, gacha.labelStart }))
 				go.SetActive(false);
@@ -59,6 +68,11 @@ namespace GameStart
 			Under(collection.uiDefault, collection.panelCollectionScrollView);
 			collection.uiDefault.SetActive(false);
 			collection.panelSort.gameObject.SetActive(false);
+		}
+
+		static void Button(UIButton button, MonoBehaviour screen, string method)
+		{
+			button.onClick.Add(new EventDelegate(screen, method));
 		}
 
 		static T[] Parts<T>(GameObject parent, string name, int count) where T : Component

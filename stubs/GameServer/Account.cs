@@ -38,12 +38,34 @@ namespace LocalServer
 			PackState(player, info, now);
 		}
 
+		// the courses of each kind of daily quest (eDailyMissionType): stage and special mission races, league races, cup races
+		static readonly string[][] questCourses = { new string[0], new[] { "stage:", "mission:" }, new[] { "league:", "amateur:" }, new[] { "cup:", "expert:" } };
+
+		game_daily_mission_info DailyQuest()
+		{
+			return ProtocolJson.Fill(new game_daily_mission_info(), data.Root["event_polling"]["dailyMissionInfo"]);
+		}
+
+		/// <summary>
+		/// A finished race of the day's quest kind counts towards the quest, up to the quest's count.
+		/// </summary>
+		void CountQuestRace(Player player, string course)
+		{
+			game_daily_mission_info quest = DailyQuest();
+			int kind = quest.GetPropTable((short)eProp.TYPE);
+			player.DailyMission(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+			if (kind > 0 && kind < questCourses.Length && questCourses[kind].Any(course.StartsWith))
+			{
+				player.DailyMissionCount = Math.Min(player.DailyMissionCount + 1, quest.GetPropTable((short)eProp.TOTAL_COUNT));
+			}
+		}
+
 		/// <summary>
 		/// The daily quest's coins, once a day, when the day's count has reached the quest's.
 		/// </summary>
 		IObjectBase DailyMissionReward(Session session, Player player, gc_ls_player_daily_mission_reward_req req)
 		{
-			game_daily_mission_info quest = ProtocolJson.Fill(new game_daily_mission_info(), data.Root["event_polling"]["dailyMissionInfo"]);
+			game_daily_mission_info quest = DailyQuest();
 			player.DailyMission(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 			if (player.DailyMissionRewarded != 0 || player.DailyMissionCount < quest.GetPropTable((short)eProp.TOTAL_COUNT))
 			{

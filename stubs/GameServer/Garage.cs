@@ -385,7 +385,7 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// Every car of the car table by brand (the hundreds digit), 1 for one the player has owned.
+		/// Every car of the car table by brand (the hundreds digit), 1 for one the player owns or has owned.
 		/// </summary>
 		IObjectBase Collection(Session session, Player player, gc_ls_player_car_collection_req req)
 		{
@@ -399,7 +399,7 @@ namespace LocalServer
 					cars = new player_car_collection_info();
 					ans.GetCarBrandCollectionInfo().SetCarBrandTable(brand, cars);
 				}
-				cars.SetCarTable(carNo, player.Collection.Contains(carNo) ? (int)PlayerCollectionCode.FIRST : 0);
+				cars.SetCarTable(carNo, player.Collection.Contains(carNo) || player.Cars.ContainsKey(carNo) ? (int)PlayerCollectionCode.FIRST : 0);
 			}
 			return Ok(ans);
 		}

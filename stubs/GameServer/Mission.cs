@@ -219,6 +219,7 @@ namespace LocalServer
 			if (Stages(player).GetStageTable((short)stage, out stageInfo)) stages.SetStageTable((short)stage, new player_stage_info(stageInfo));
 			ans.SetStageTableInfo(stages);
 			player_answer_info answer = ans.GetAnswerInfo();
+			if (!cleared) ans.SetLimitedItemInfo(LimitedOffer(answer));
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_TUTORIAL), player.Prop(PROPERTYTABLE.INFO_TUTORIAL_MAINMENU));
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_CLAN_MISSION_REF_NO), player.Races.ClanMissionKey);
 			CopyModes(player, answer);

@@ -200,7 +200,11 @@ namespace LocalServer
 		bool EndRace(Player player, player_request_info req, string course)
 		{
 			bool running = player.Races.Key != 0 && req.GetPropTable(K(PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACE_SERVER_KEY)) == player.Races.Key && player.Races.Course == course;
-			if (running) player.Races.Key = 0;
+			if (running)
+			{
+				player.Races.Key = 0;
+				CountQuestRace(player, course);
+			}
 			return running;
 		}
 

@@ -71,6 +71,17 @@ namespace LocalServer
 		}
 
 		/// <summary>
+		/// The limited offer (gamedata.json's limited_item) that a lost race's answer makes: its
+		/// product number in the answer, its details beside it.
+		/// </summary>
+		game_limited_item_info LimitedOffer(player_answer_info answer)
+		{
+			game_limited_item_info offer = ProtocolJson.Fill(new game_limited_item_info(), data.Root["limited_item"]);
+			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_SELECT_ITEM_REF_NO), offer.GetPropTable(game_limited_item_info.ETellalixProp.ERP_PAYNO));
+			return offer;
+		}
+
+		/// <summary>
 		/// The shop's products of the item type asked for.
 		/// </summary>
 		IObjectBase ShopTable(Session session, Player player, gc_ls_game_shop_req req)
