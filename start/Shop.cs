@@ -16,8 +16,7 @@ namespace GameStart
 		{
 			GachaUIManager gacha = prefab.GetComponent<GachaUIManager>();
 			gacha.gachaObject = Parts(prefab, "gachaObject", 5);
-			gacha.toggleGacha = Parts<UIToggle>(prefab, "toggleGacha", 4);
-			gacha.toggleGacha[0].value = true;
+			gacha.toggleGacha = Tabs(prefab, "toggleGacha", 11, gacha, "ShowCouponGacha", "ShowPreminuGacha", "ShowChoroqGacha", "ShowZentemexGacha");
 			Under(gacha.panelCatalogue.gameObject, gacha.panelCatalogueScrollView, gacha.labelCatalogueTitle);
 			Under(gacha.panelCoinShop.gameObject, gacha.panelCoinShopScrollView, gacha.labelCoinShopGold, gacha.selectCardInfoObj.transform);
 			gacha.tutorialCharacter = Parts(gacha.panelTutorial.gameObject, "tutorialCharacter", 2);
@@ -59,15 +58,29 @@ namespace GameStart
 				go.SetActive(false);
 		}
 
-		// a tab per brand (the first on), the list (shown once loaded) and the sorting panel
+		// a tab per brand (the first on, as the list starts), the list (shown once loaded) and the sorting panel
 		static void CarCollection(GameObject prefab)
 		{
 			CarCollectionUIManager collection = prefab.GetComponent<CarCollectionUIManager>();
-			collection.toggleBrand = Parts<UIToggle>(prefab, "toggleBrand", 3);
-			collection.toggleBrand[0].value = true;
+			collection.toggleBrand = Tabs(prefab, "toggleBrand", 12, collection, "ShowCylarixCarList", "ShowKiaCarList", "ShowChoroqCarList");
 			Under(collection.uiDefault, collection.panelCollectionScrollView);
 			collection.uiDefault.SetActive(false);
 			collection.panelSort.gameObject.SetActive(false);
+		}
+
+		// a group of toggles (a number no other screen part uses), the first on, each telling the screen when tapped
+		static UIToggle[] Tabs(GameObject parent, string name, int group, MonoBehaviour screen, params string[] methods)
+		{
+			UIToggle[] tabs = Parts<UIToggle>(parent, name, methods.Length);
+			for (int i = 0; i < tabs.Length; i++)
+			{
+				tabs[i].group = group;
+				tabs[i].value = i == 0;
+				UIButtonMessage message = tabs[i].GetComponent<UIButtonMessage>();
+				message.target = screen.gameObject;
+				message.functionName = methods[i];
+			}
+			return tabs;
 		}
 
 		static void Button(UIButton button, MonoBehaviour screen, string method)
