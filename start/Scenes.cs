@@ -65,7 +65,7 @@ namespace GameStart
 			Prefab("Race/BlueToothResult", typeof(BlueToothResultHandler));
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
 			{
-				Part(UICameraOf(Part(prefab, "UI Root")), "Panel-LimitSellerPopup", typeof(LimitShopUIManager));
+				LimitSeller(Part(UICameraOf(Part(prefab, "UI Root")), "Panel-LimitSellerPopup", typeof(LimitShopUIManager)));
 			});
 			EngineHost.RegisterPrefab("Hud/HUD_UI", prefab =>
 			{

@@ -1,6 +1,7 @@
-// The start: the gacha prefab (UIGacha/Gacha) and the car collection (UICarCollection/CarCollection): the
-// inspector lists as long as the code reads them, the parts the code shows on each panel under it, and the
-// panels that open on demand hidden.
+// The start: the gacha prefab (UIGacha/Gacha), the car collection (UICarCollection/CarCollection) and the
+// limited offer of a race's result (Race/RaceResult's Panel-LimitSellerPopup): the inspector lists as long
+// as the code reads them, the parts the code shows on each panel under it, and the panels that open on
+// demand hidden.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -66,6 +67,17 @@ namespace GameStart
 			Under(collection.uiDefault, collection.panelCollectionScrollView);
 			collection.uiDefault.SetActive(false);
 			collection.panelSort.gameObject.SetActive(false);
+		}
+
+		// the limited offer of a race's result: its labels on its panel, hidden with its two buttons until it opens
+		static void LimitSeller(GameObject popup)
+		{
+			LimitShopUIManager shop = popup.GetComponent<LimitShopUIManager>();
+			Under(shop.uiDefault, shop.labelItem1Count, shop.labelItem1Percent, shop.labelItemCost);
+			Button(shop.buyBtn, shop, "BuyLimiteItem");
+			Button(shop.closeBtn, shop, "CloseLimiteShop");
+			foreach (GameObject go in new[] { shop.uiDefault, shop.buyBtn.gameObject, shop.closeBtn.gameObject })
+				go.SetActive(false);
 		}
 
 		// a group of toggles (a number no other screen part uses), the first on, each telling the screen when tapped

@@ -1,9 +1,4 @@
-using System;
 using System.Diagnostics;
-using System.IO;
-using System.Reflection;
-using System.Runtime.Loader;
-using LocalServer;
 using Xunit;
 
 namespace Game.Tests
@@ -13,74 +8,8 @@ namespace Game.Tests
 	/// stand-in, read from the screen as the start prints it.
 	/// </summary>
 	[Collection("Engine")]
-	public class StartTests : IDisposable
+	public class StartTests : StartedGame
 	{
-		readonly GameServer server = new GameServer();
-		readonly string dataDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		Func<string, string> run;
-
-		public StartTests()
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_CONTENT_URL", server.ContentUrl);
-			StartGame();
-		}
-
-		public void Dispose()
-		{
-			server.Stop();
-			Environment.SetEnvironmentVariable("GAME_CONTENT_URL", null);
-			if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
-		}
-
-		// A start of the game as a new process has it: the game, the stand-ins and the start loaded
-		// afresh (the game keeps state in statics), then the start's scenes and its commands.
-		sealed class NewProcess : AssemblyLoadContext
-		{
-			readonly string dir = Path.GetDirectoryName(typeof(NewProcess).Assembly.Location);
-			protected override Assembly Load(AssemblyName name)
-			{
-				string path = Path.Combine(dir, name.Name + ".dll");
-				return name.Name == "Start" || name.Name == "Game" || name.Name == "Stubs" ? LoadFromAssemblyPath(path) : null;
-			}
-		}
-
-		void StartGame()
-		{
-			Assembly start = new NewProcess().LoadFromAssemblyName(new AssemblyName("Start"));
-			start.GetType("GameStart.Scenes").GetMethod("StartGame").Invoke(null, null);
-			run = start.GetType("GameStart.Commands").GetMethod("Run").CreateDelegate<Func<string, string>>();
-		}
-
-		string Screen { get { return run("screen"); } }
-
-		void Shows(string text, float seconds = 20)
-		{
-			Stopwatch clock = Stopwatch.StartNew();
-			while (!Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds) run("wait 0.05");
-			Assert.True(Screen.Contains(text), "not shown: " + text + "\n" + Screen);
-		}
-
-		void Do(string command)
-		{
-			Assert.DoesNotContain("error", run(command));
-		}
-
-		void TapStart()
-		{
-			Shows("Btn-Start  (button)");
-			Do("send Btn-Start OnClick");
-		}
-
-		void Nickname(string name, string shown)
-		{
-			Shows("labelNickNameWarning");
-			Do("input inputNickName " + name);
-			Do("send Panel-PlayerInfo(Clone) SetPlayerNickName");
-			Shows(shown);
-		}
-
 		[Fact]
 		public void ANewPlayerChoosesANicknameAndRegisters()
 		{
@@ -124,7 +53,7 @@ namespace Game.Tests
 			while (!(screen = Screen).Contains("labelPlayerName") && clock.Elapsed.TotalSeconds < 20)
 			{
 				Assert.DoesNotContain("Panel-PlayerInfo", screen);
-				run("wait 0.05");
+				Run("wait 0.05");
 			}
 			Assert.Contains("labelPlayerName  \"RACER\"", screen);
 			Assert.Contains("labelPlayerLv  \"1\"", screen);

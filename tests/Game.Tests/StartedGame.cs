@@ -1,0 +1,128 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+using LocalServer;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The game as a player starts it: the game server stand-in in this process, a new data folder,
+	/// and the start's own scenes and commands on the frame loop, read from the screen as the start
+	/// prints it. Each start is a new process of the game (see NewProcess).
+	/// </summary>
+	public abstract class StartedGame : IDisposable
+	{
+		readonly GameServer server = new GameServer();
+		readonly string dataDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		AssemblyLoadContext process;
+		Func<string, string> run;
+
+		protected StartedGame()
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+			server.Start();
+			Environment.SetEnvironmentVariable("GAME_CONTENT_URL", server.ContentUrl);
+			StartGame();
+		}
+
+		public void Dispose()
+		{
+			server.Stop();
+			Environment.SetEnvironmentVariable("GAME_CONTENT_URL", null);
+			if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+		}
+
+		// A start of the game as a new process has it: the game, the stand-ins and the start loaded
+		// afresh (the game keeps state in statics), then the start's scenes and its commands.
+		sealed class NewProcess : AssemblyLoadContext
+		{
+			readonly string dir = Path.GetDirectoryName(typeof(NewProcess).Assembly.Location);
+			protected override Assembly Load(AssemblyName name)
+			{
+				string path = Path.Combine(dir, name.Name + ".dll");
+				return name.Name == "Start" || name.Name == "Game" || name.Name == "Stubs" ? LoadFromAssemblyPath(path) : null;
+			}
+		}
+
+		protected void StartGame()
+		{
+			process = new NewProcess();
+			Assembly start = process.LoadFromAssemblyName(new AssemblyName("Start"));
+			start.GetType("GameStart.Scenes").GetMethod("StartGame").Invoke(null, null);
+			run = start.GetType("GameStart.Commands").GetMethod("Run").CreateDelegate<Func<string, string>>();
+		}
+
+		/// <summary>A type of the game or its stand-ins as the running start has it.</summary>
+		protected Type InGame(string name)
+		{
+			return new[] { "Game", "Stubs" }.Select(a => process.LoadFromAssemblyName(new AssemblyName(a)).GetType(name)).First(t => t != null);
+		}
+
+		/// <summary>One typed command of the start; what it prints.</summary>
+		protected string Run(string command)
+		{
+			return run(command);
+		}
+
+		protected string Screen { get { return run("screen"); } }
+
+		protected void Shows(string text, float seconds = 20)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			while (!Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds) run("wait 0.05");
+			Assert.True(Screen.Contains(text), "not shown: " + text + "\n" + Screen);
+		}
+
+		protected void Hides(string text, float seconds = 20)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			while (Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds) run("wait 0.05");
+			Assert.False(Screen.Contains(text), "still shown: " + text + "\n" + Screen);
+		}
+
+		protected void Do(string command)
+		{
+			Assert.DoesNotContain("error", run(command));
+		}
+
+		protected void TapStart()
+		{
+			Shows("Btn-Start  (button)");
+			Do("send Btn-Start OnClick");
+		}
+
+		protected void Nickname(string name, string shown)
+		{
+			Shows("labelNickNameWarning");
+			Do("input inputNickName " + name);
+			Do("send Panel-PlayerInfo(Clone) SetPlayerNickName");
+			Shows(shown);
+		}
+
+		/// <summary>The OK of the one-button popup (it tells its listeners a moment later).</summary>
+		protected void ClosePopup()
+		{
+			Do("send Panel-Popup ClickSingleBtn");
+			Run("wait 0.3");
+		}
+
+		/// <summary>
+		/// A new player's first start up to the main menu, the day's attendance reward taken and the
+		/// starter pack offer that follows it declined in the store.
+		/// </summary>
+		protected void ToMainMenu()
+		{
+			TapStart();
+			Nickname("RACER", "Main(Clone)/labelPlayerName  \"RACER\"");
+			Shows("m_lbDailyRewardPopupDesc");
+			Do("send Main(Clone) OnDailyRewardPopupButton");
+			Do("send Main(Clone) OnDailyRewardCloseButtonClicked");
+			Shows("Label-Title  \"Purchase cancelled\"");
+			ClosePopup();
+		}
+	}
+}
