@@ -146,7 +146,7 @@ namespace GameStart
 			Part(camera, "Panel-HelpPopup", typeof(UIHelp));
 			Part(camera, "GameOptions", typeof(GameOptionsUIManager)).SetActive(false);
 			Part(camera, "Panel-Popup", typeof(PopupUIManager));
-			Part(camera, "Panel-Shop", typeof(ShopUIManager));
+			GemShop(Part(camera, "Panel-Shop", typeof(ShopUIManager)));
 			Part(camera, "Panel-UserInfoPopup", typeof(UIUserInfoPopupManager));
 			Part(camera, "Panel-CarInfoPopup", typeof(UICarInfoPopupManager));
 			Part(camera, "Panel-RealTimeNotification", typeof(UIRealTimeNotificationManager));

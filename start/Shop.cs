@@ -1,7 +1,7 @@
-// The start: the gacha prefab (UIGacha/Gacha), the car collection (UICarCollection/CarCollection) and the
-// limited offer of a race's result (Race/RaceResult's Panel-LimitSellerPopup): the inspector lists as long
-// as the code reads them, the parts the code shows on each panel under it, and the panels that open on
-// demand hidden.
+// The start: the gacha prefab (UIGacha/Gacha), the car collection (UICarCollection/CarCollection), the gem
+// shop (the menu scene's Panel-Shop) and the limited offer of a race's result (Race/RaceResult's
+// Panel-LimitSellerPopup): the inspector lists as long as the code reads them, the parts the code shows on
+// each panel under it, and the panels that open on demand hidden.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -67,6 +67,16 @@ namespace GameStart
 			Under(collection.uiDefault, collection.panelCollectionScrollView);
 			collection.uiDefault.SetActive(false);
 			collection.panelSort.gameObject.SetActive(false);
+		}
+
+		// the gem shop of the menu scene: its product list and the monthly pack's days, each shown when it opens
+		static void GemShop(GameObject panel)
+		{
+			ShopUIManager shop = panel.GetComponent<ShopUIManager>();
+			Under(shop.goShopList, shop.gridItem);
+			Under(shop.goMonthlyPackInfo, shop.labelMonthlyPackDay);
+			foreach (GameObject go in new[] { shop.goShopList, shop.goMonthlyPackInfo, shop.prefShopItem })
+				go.SetActive(false);
 		}
 
 		// the limited offer of a race's result: its labels on its panel, hidden with its two buttons until it opens

@@ -111,11 +111,11 @@ namespace Game.Tests
 			ToMainMenu();
 			Do("send Main(Clone) OpenGemShop");
 			Shows("gridItem/1/Label-Name  \"Gem x100\"");
-			Do("send Panel-Shop/gridItem/1 SelectShopItem");
+			Do("send gridItem/1 SelectShopItem");
 			Shows("Label-Title  \"Purchase cancelled\"");
 			ClosePopup();
 			Paid();
-			Do("send Panel-Shop/gridItem/1 SelectShopItem");
+			Do("send gridItem/1 SelectShopItem");
 			Shows("Label-Title  \"Purchase complete\"");
 			ClosePopup();
 			Do("send Panel-Shop CloseShop");
@@ -129,6 +129,8 @@ namespace Game.Tests
 			Do("send Main(Clone) BuyMonthlyPack");
 			Shows("packItemObject2/Label-Day  \"30\"");
 			Assert.Contains("labelPlayerGem  \"4,500\"", Screen);
+			Do("send Main(Clone) GetMonthlyPack");
+			Shows("goMonthlyPackInfo/labelMonthlyPackDay  \"30 days left\"");
 		}
 
 		[Fact]
