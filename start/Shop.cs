@@ -52,7 +52,6 @@ namespace GameStart
 			Button(gacha.btnCoinShop[(int)Common.Def.CoinShopBtnType.TYPE_BUY], gacha, "PurchaseCard");
 			Button(gacha.coinResultBtn[(int)Common.Def.GachaCoinResultBtnType.TYPE_BUILD], gacha, "StartBuildCar");
 			Button(gacha.coinResultBtn[(int)Common.Def.GachaCoinResultBtnType.TYPE_FORWARD], gacha, "CloseCoinShopEffect");
-			Button(gacha.coinResultBtn[(int)Common.Def.GachaCoinResultBtnType.TYPE_OVER_LIMIT], gacha, "OverLimitCar");
 			Button(Part(gacha.uiEffectObj[(int)Common.Def.UIEffectType.UI_GACHA_BTN_NEW], "Btn-MakeCar").GetComponent<UIButton>(), gacha, "StartBuildCar");
 			foreach (GameObject go in gacha.uiEffectObj.Concat(gacha.buildEffect.Select(b => b.gameObject)).Concat(new[] { effect, gacha.panelCatalogue.gameObject,
 				gacha.panelCoinShop.gameObject, gacha.panelSorting.gameObject, gacha.panelTutorial.gameObject, gacha.labelStart }))
