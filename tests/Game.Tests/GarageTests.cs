@@ -7,28 +7,16 @@ namespace Game.Tests
 	/// 3,500 coins after the day's reward), from the main menu's garage button, read from the screen.
 	/// </summary>
 	[Collection("Engine")]
-	public class GarageTests : GameRun
+	public class GarageTests : StartedGame
 	{
 		const string Garage = "send DualGarage(Clone) ";
 
 		// the main menu's garage button
 		void OpenGarage()
 		{
-			MainMenu();
+			ToMainMenu();
 			Do("send Main(Clone) onGarageButtonClicked");
-			Shows("labelCarInfo0  \"CAR_NAME_1011\"");
-		}
-
-		// a new player's main menu, the day's reward and the starter pack offer closed
-		void MainMenu()
-		{
-			TapStart();
-			Nickname("RACER", "Main(Clone)/labelPlayerName  \"RACER\"");
-			Shows("m_lbDailyRewardPopupDesc");
-			Do("send Main(Clone) OnDailyRewardPopupButton");
-			Do("send Main(Clone) OnDailyRewardCloseButtonClicked");
-			Shows("Panel-Popup/singlePopup/Label-Title");
-			Do("send Panel-Popup ClickSingleBtn");
+			Shows("labelCarInfo0  \"Runabout\"");
 		}
 
 		// taps until the screen shows the text (a tap while the screen is busy is ignored, as on the device)
@@ -43,26 +31,26 @@ namespace Game.Tests
 		}
 
 		// the card list, a car's card of it (by its place) chosen: the car's name shows
-		void ChooseCard(int place, int car)
+		void ChooseCard(int place, string car)
 		{
 			Do(Garage + "InitCardList");
-			Until("send CardItem" + place + " SelectCardItem", "labelCarInfo0  \"CAR_NAME_" + car + "\"");
+			Until("send CardItem" + place + " SelectCardItem", "labelCarInfo0  \"" + car + "\"");
 		}
 
 		// the card 2121 made into its car, which the garage's list then shows first
 		void MakeCar()
 		{
-			ChooseCard(3, 2121);
+			ChooseCard(3, "Coupe GT");
 			Do(Garage + "BuildCard");
 			Shows("choosePopup/Label-Title  \"POPUP_BUILD_TITLE\"");
 			Do("send Panel-Popup ClickChooseRightBtn");
 			Shows("panelEffect/uiEffectObj1/Label-Lvl  \"1\"");
-			Until(Garage + "SkipAnimation", "uiEffectObj3/Label-CardName  \"CAR_NAME_2121\"");
+			Until(Garage + "SkipAnimation", "uiEffectObj3/Label-CardName  \"Coupe GT\"");
 			Do(Garage + "CloseEffectView");
 			Shows("CardItems(Clone)/CardItem3/Label-Count  \"1\"");
 			Do(Garage + "CloseCardList");
 			Shows("CarItems(Clone)/CarItem1/UI-CarInfo/Grade  [popup_c0]");
-			Until("send CarItem0 SelectCardItem", "labelCarInfo0  \"CAR_NAME_2121\"");
+			Until("send CarItem0 SelectCardItem", "labelCarInfo0  \"Coupe GT\"");
 		}
 
 		[Fact]
@@ -73,7 +61,7 @@ namespace Game.Tests
 			Assert.Contains("CarItem0/UI-CarInfo/Crown  [Crown]", screen);
 			Assert.Contains("CarItem0/UI-CarInfo/Label-Level  \"1\"", screen);
 			Assert.Contains("CarItem0/UI-CarInfo/Grade  [popup_c0]", screen);
-			Assert.Contains("labelCarInfo1  \"ON_OFF_ROAD_RAIN\"", screen);
+			Assert.Contains("labelCarInfo1  \"On- and off-road, rain\"", screen);
 			Assert.Contains("labelCarInfo2  \"3\"", screen);
 			Assert.Contains("labelCarInfo3  \"200\"", screen);
 			Assert.Contains("labelCarInfo5  \"x1\"", screen);
@@ -113,9 +101,9 @@ namespace Game.Tests
 		public void TwoPartsCompoundIntoANewOne()
 		{
 			OpenGarage();
-			ChooseCard(2, 1111);
+			ChooseCard(2, "City Sprinter");
 			Do(Garage + "OpenCompoundCard");
-			Shows("compoundObj0/UI-CardInfo/Label-Name  \"CAR_NAME_1111\"");
+			Shows("compoundObj0/UI-CardInfo/Label-Name  \"City Sprinter\"");
 			Do(Garage + "SelectCompoundCardList1");
 			Until("send CardItem1 SelectCardItem", "percentObj/Label-1  \"COMPOSE_DESC_2G [FFCE00]10%[-]\"");
 			Do(Garage + "SelectCompoundCardComplete");
@@ -159,16 +147,16 @@ namespace Game.Tests
 		public void OverLimitRaisesTheCarsLevelCapForACardAndCoins()
 		{
 			OpenGarage();
-			ChooseCard(4, 2121);
+			ChooseCard(4, "Coupe GT");
 			Do(Garage + "SellCard");
 			Shows("panelSellPopup/labelSellPrice  \"3,000\"");
 			Do(Garage + "StartSellCard");
 			Shows("labelCardListPlayerCoin  \"6,500\"");
 			Do(Garage + "CloseCardList");
-			Shows("labelCarInfo0  \"CAR_NAME_1011\"");
+			Shows("labelCarInfo0  \"Runabout\"");
 			MakeCar();
 			Do(Garage + "OverLimitCar");
-			Shows("choosePopup/Label-Title  \"POPUP_OVERLIMIT_TITLE\"");
+			Shows("choosePopup/Label-Title  \"Over-limit\"");
 			Do("send Panel-Popup ClickChooseRightBtn");
 			Shows("panelEffect/uniqueIconEffect1");
 			Do(Garage + "CloseEffectView");
@@ -180,7 +168,7 @@ namespace Game.Tests
 		public void SellingAPartPaysItsPrice()
 		{
 			OpenGarage();
-			ChooseCard(2, 1111);
+			ChooseCard(2, "City Sprinter");
 			Shows("labelSellCardCost  \"500\"");
 			Do(Garage + "SellCard");
 			Shows("panelSellPopup/labelSellPrice  \"500\"");

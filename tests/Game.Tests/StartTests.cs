@@ -8,7 +8,7 @@ namespace Game.Tests
 	/// stand-in, read from the screen as the start prints it.
 	/// </summary>
 	[Collection("Engine")]
-	public class StartTests : GameRun
+	public class StartTests : StartedGame
 	{
 		[Fact]
 		public void ANewPlayerChoosesANicknameAndRegisters()
@@ -53,7 +53,7 @@ namespace Game.Tests
 			while (!(screen = Screen).Contains("labelPlayerName") && clock.Elapsed.TotalSeconds < 20)
 			{
 				Assert.DoesNotContain("Panel-PlayerInfo", screen);
-				run("wait 0.05");
+				Run("wait 0.05");
 			}
 			Assert.Contains("labelPlayerName  \"RACER\"", screen);
 			Assert.Contains("labelPlayerLv  \"1\"", screen);
