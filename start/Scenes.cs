@@ -32,8 +32,10 @@ namespace GameStart
 			Prefab("prefabs/UIGacha/Gacha", typeof(GachaUIManager));
 			Prefab("prefabs/UIDualGarage/DualGarage", typeof(GarageUIManager));
 			Prefab("prefabs/UIClanMission/ClanMission", typeof(UIClanMissionMain));
-			Prefab("prefabs/UILeague/League", typeof(UILeague));
-			Prefab("prefabs/UILeague/LeagueAmateur", typeof(UILeagueAmateur));
+			EngineHost.RegisterPrefab("prefabs/UILeague/League", prefab =>
+				Buttons(prefab.GetComponent<UILeague>().gameObject, "GO", "Back", "History", "ClsReward", "goPanelLeft/LeagueRank"));
+			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueAmateur", prefab =>
+				Buttons(prefab.GetComponent<UILeagueAmateur>().gameObject, "GO", "Back", "goPanelLeft/LeagueRank", "goPanelLeft/TrackRecord/Reward"));
 			Prefab("prefabs/UILeague/LeagueHistory", typeof(UILeagueHistory));
 			Prefab("prefabs/UILeague/LeagueHistoryDetail", typeof(UILeagueHistoryDetail));
 			Prefab("prefabs/UIWorldRank/LeagueWorldRank", typeof(UILeagueWorldRank));
@@ -233,6 +235,17 @@ namespace GameStart
 		static void Prefab(string path, Type component)
 		{
 			EngineHost.RegisterPrefab(path, prefab => prefab.GetComponent(component));
+		}
+
+		// a menu's buttons that tell its OnClick(GameObject) which one was tapped (by the button's name)
+		static void Buttons(GameObject menu, params string[] paths)
+		{
+			foreach (string path in paths)
+			{
+				UIButtonMessage message = Part(menu, path).GetComponent<UIButtonMessage>();
+				message.target = menu;
+				message.functionName = "OnClick";
+			}
 		}
 
 		// the blank parts of an inspector list, named after the list (as many as the code reads)

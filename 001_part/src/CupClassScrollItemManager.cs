@@ -7,7 +7,7 @@ using tellalix.protocol;
 /// Drives the visuals of one cup class entry; the sibling CupClassScrollItemTriger holds the class
 /// data it reads (cost, retry item, car grade, remaining chance).
 /// </summary>
-public class CupClassScrollItemManager : MonoBehaviour {
+public partial class CupClassScrollItemManager : MonoBehaviour {
 	public delegate void OnItemReady();
 	
 	public event OnItemReady onItemReady;
@@ -153,6 +153,7 @@ public class CupClassScrollItemManager : MonoBehaviour {
 	/// </summary>
 	public IEnumerator SetCupInfo(int classNo, game_cup_class_info classInfo)
 	{
+		SetClassValues(classNo, classInfo);
 		int retryCost = m_triger.classCost;
 		int retryGem = m_triger.retryItemCnt;
 		
@@ -286,6 +287,7 @@ public class CupClassScrollItemManager : MonoBehaviour {
 			m_spJoined.gameObject.SetActive(false);
 		}
 		
+		ShowClassState(classNo);
 		yield break;
 	}
 	
@@ -350,6 +352,7 @@ public class CupClassScrollItemManager : MonoBehaviour {
 	/// </summary>
 	public IEnumerator SetExpertCupInfo(int classNo, game_expert_cup_class_info classInfo)
 	{
+		SetClassValues(classNo, classInfo);
 		int retryCost = m_triger.classCost;
 		int retryGem = m_triger.retryItemCnt;
 		
@@ -471,6 +474,7 @@ public class CupClassScrollItemManager : MonoBehaviour {
 			m_spJoined.gameObject.SetActive(false);
 		}
 		
+		ShowExpertClassState(classNo);
 		yield break;
 	}
 	

@@ -14,10 +14,10 @@ public static class Define
 	}
 
 	/// <summary>
-	/// League progress of the main league (eLeagueStatus.RUNNING); others are the amateur league.
+	/// League progress of the main league (eLeagueStatus.FINISH); others are the amateur league.
 	/// </summary>
 	public enum LeagueProgress
 	{
-		Professional = 4,
+		Professional = 1,
 	}
 }

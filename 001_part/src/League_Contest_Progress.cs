@@ -1,8 +1,8 @@
 /// <summary>
-/// League progress while the main league is running (eLeagueStatus.RUNNING, the league service
-/// type).
+/// League progress while the main league is running (eLeagueStatus.FINISH, the league service
+/// type; the race start then reads the main league's info).
 /// </summary>
 public enum League_Contest_Progress
 {
-	CONTEST = 4,
+	CONTEST = 1,
 }

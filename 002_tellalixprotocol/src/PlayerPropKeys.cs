@@ -153,10 +153,11 @@ namespace tellalix.protocol
 	}
 
 	/// <summary>
-	/// Values of the league progress (LeagueManager.LeagueProgress).
+	/// Values of the league progress (LeagueManager.LeagueProgress): racing in the main league,
+	/// whose info the league race finish reads.
 	/// </summary>
 	public enum LEAGUE_PROGRESS
 	{
-		LEAGUE_PROGRESS_RACING = 2,
+		LEAGUE_PROGRESS_RACING = 1,
 	}
 }

@@ -28,7 +28,7 @@ namespace LocalServer
 			public Dictionary<short, int> Cup;
 
 			public string Course { get { return (Expert ? "expert:" : "cup:") + ClassNo + ":" + CupNo; } }
-			public int CloseTime { get { return Cup.GetValueOrDefault(game_cup_info.game_cup_info_field.CT); } }
+			public int CloseTime { get { return Cup.GetValueOrDefault(prop.close_time); } }
 			public int Level { get { return Cup.GetValueOrDefault(game_cup_info.game_cup_info_field.PL); } }
 			public int Laps { get { return Value(Car.GAME_CUP_INFO_LAP_ATTR_EQUAL_INDEX); } }
 

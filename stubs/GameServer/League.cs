@@ -1,7 +1,7 @@
 // Stand-in for the game server's lobby server (see GameServer.cs): the league of gamedata.json.
 // A new player races the amateur league (league progress 2) until its tracks' summed best times
 // reach a tier of its achieve table, which pays the tier's trophies and moves the player to the
-// main league (progress 4). A league race runs against the other racers of the league (the rivals
+// main league (progress 1). A league race runs against the other racers of the league (the rivals
 // and the players with a time there) and the fastest ghost on the track; the league's points are
 // each racer's place on each track (1st 6 points … 6th 1 point).
 using System;
@@ -59,10 +59,13 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// Everyone racing the player's league with their points and summed best time, by points.
+		/// Everyone racing the player's league (or only the player's group of six: the player and
+		/// the league's first five rivals) with their points by place on each track among them and
+		/// summed best time, by points.
 		/// </summary>
-		List<KeyValuePair<RaceRecord, int>> LeagueStandings(Player player)
+		List<KeyValuePair<RaceRecord, int>> LeagueStandings(Player player, bool group)
 		{
+			HashSet<long> members = new HashSet<long>(Rivals.Select(r => r.PlayerNo).OrderBy(n => n).Take(5)) { player.PlayerNo };
 			string course;
 			int leagueNo;
 			Dictionary<short, game_league_race_info> races = LeagueRaces(player, out course, out leagueNo);
@@ -71,7 +74,7 @@ namespace LocalServer
 			racers[player.PlayerNo] = new RaceRecord { PlayerNo = player.PlayerNo, Nickname = player.Nickname, Country = player.CountryCode };
 			foreach (KeyValuePair<short, game_league_race_info> race in races)
 			{
-				List<RaceRecord> standings = Standings(course + race.Key, Laps(race.Value));
+				List<RaceRecord> standings = Standings(course + race.Key, Laps(race.Value)).Where(r => !group || members.Contains(r.PlayerNo)).ToList();
 				for (int i = 0; i < standings.Count; i++)
 				{
 					RaceRecord known;
@@ -167,7 +170,7 @@ namespace LocalServer
 			string course;
 			int runningNo;
 			Dictionary<short, game_league_race_info> races = LeagueRaces(player, out course, out runningNo);
-			List<KeyValuePair<RaceRecord, int>> standings = LeagueStandings(player);
+			List<KeyValuePair<RaceRecord, int>> standings = LeagueStandings(player, true);
 			info.SetPropTable(type_table_define.answer_info_class_no, player.Races.LeagueClass);
 			info.SetPropTable(type_table_define.answer_info_league_group_no, 1);
 			foreach (KeyValuePair<short, game_league_race_info> race in races)
@@ -175,11 +178,13 @@ namespace LocalServer
 				ans.GetAllRaceRankTableInfo().SetAllRaceRankTable(race.Key, RaceRankTable(course + race.Key, Laps(race.Value)));
 				player_world_rank_table_info top = new player_world_rank_table_info(), surround = new player_world_rank_table_info();
 				WorldRank(player, course + race.Key, Laps(race.Value), top, surround);
-				ans.GetTopRankTableInfo().SetLeagueWorldRankTable(race.Key, top);
-				ans.GetSurroundRankTableInfo().SetLeagueWorldRankTable(race.Key, surround);
+				// the world ranks are the game's by the track's own number, the race ranks by the race's
+				int trackUniqNo = race.Value.GetTrackInfo().GetPropTable(League.GAME_LEAGUE_RACE_TRACK_INFO_RACE_NO_ATTR_GROW__EQUAL_INDEX);
+				ans.GetTopRankTableInfo().SetLeagueWorldRankTable(trackUniqNo, top);
+				ans.GetSurroundRankTableInfo().SetLeagueWorldRankTable(trackUniqNo, surround);
 			}
 			ans.SetLeagueRankTable(LeagueRankTable(standings));
-			SeasonRank(player, standings, ans.GetTopRankInfo(), ans.GetSurroundRankInfo());
+			SeasonRank(player, LeagueStandings(player, false), ans.GetTopRankInfo(), ans.GetSurroundRankInfo());
 			int place = standings.FindIndex(r => r.Key.PlayerNo == player.PlayerNo) + 1;
 			int today = Now() / 86400;
 			game_item_info reward = ans.GetLeagueInfo().GetDailyRewardTableInfo().GetRewardItemTable().OrderBy(r => r.Key).Where(r => r.Key >= place).Select(r => r.Value).FirstOrDefault();
@@ -318,7 +323,7 @@ namespace LocalServer
 			if (Amateur(player)) Graduate(player, course, races);
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_LEAGUE_PROGRESS), player.Prop(PROPERTYTABLE.LEAGUE_PROGRESS_INFO));
 			ans.SetRaceRankTableInfo(RaceRankTable(course + raceNo, Laps(race)));
-			ans.SetRankTableInfo(LeagueRankTable(LeagueStandings(player)));
+			ans.SetRankTableInfo(LeagueRankTable(LeagueStandings(player, true)));
 			CopyLevel(player, ans.GetLevelInfo());
 			CopyMoney(player, ans.GetMoneyInfo());
 			ans.GetCarTableInfo().SetCarTable((short)player.Races.CarNo, new player_car_info(PlayerCar(player, player.Races.CarNo)));
@@ -342,7 +347,7 @@ namespace LocalServer
 			{
 				if (sum > tier.Value.GetPropTable(K(PropertyIndex.RACE_TIME))) continue;
 				player.Grant(tier.Value.GetItemTable());
-				player.Info.GetAnswerInfo().SetPropTable(K(PROPERTYTABLE.LEAGUE_PROGRESS_INFO), (int)eLeagueStatus.RUNNING);
+				player.Info.GetAnswerInfo().SetPropTable(K(PROPERTYTABLE.LEAGUE_PROGRESS_INFO), eLeagueType.ELEAGUE_SERVICE_TYPE_LEAGUE);
 				return;
 			}
 		}
@@ -357,7 +362,7 @@ namespace LocalServer
 			string course;
 			int leagueNo;
 			LeagueRaces(player, out course, out leagueNo);
-			if (req.GetRequestInfo().GetPropTable(prop.league_no) == leagueNo) SeasonRank(player, LeagueStandings(player), ans.GetTopRankInfo(), ans.GetSurroundRankInfo());
+			if (req.GetRequestInfo().GetPropTable(prop.league_no) == leagueNo) SeasonRank(player, LeagueStandings(player, false), ans.GetTopRankInfo(), ans.GetSurroundRankInfo());
 			return Ok(ans);
 		}
 
