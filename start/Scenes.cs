@@ -41,7 +41,14 @@ namespace GameStart
 			Prefab("prefabs/UIWorldRank/LeagueWorldRank", typeof(UILeagueWorldRank));
 			Prefab("prefabs/UIWorldRank/LeagueSeasonRank", typeof(UILeagueSeasonRank));
 			Prefab("prefabs/UIWorldRank/MissionWorldRank", typeof(UIMissionWorldRank));
-			Prefab("prefabs/UICup/UIChallengeCup", typeof(UICupMain));
+			EngineHost.RegisterPrefab("prefabs/UICup/UIChallengeCup", prefab =>
+			{
+				// the challenge and expert tabs: one toggle group, each tab's tap telling the screen
+				UICupMain cup = prefab.GetComponent<UICupMain>();
+				cup.m_tgBasic.group = cup.m_tgExpert.group = 1;
+				Button(cup.m_tgBasic.gameObject, prefab, "OnToggleBasicClick");
+				Button(cup.m_tgExpert.gameObject, prefab, "OnToggleExpertClick");
+			});
 			Prefab("prefabs/UIClan/Clanner", typeof(UIClanner));
 			Prefab("prefabs/UIClan/NonClanner", typeof(UINonClanner));
 			Prefab("prefabs/UIClan/ClanCreate", typeof(UIClanCreate));
@@ -240,12 +247,15 @@ namespace GameStart
 		// a menu's buttons that tell its OnClick(GameObject) which one was tapped (by the button's name)
 		static void Buttons(GameObject menu, params string[] paths)
 		{
-			foreach (string path in paths)
-			{
-				UIButtonMessage message = Part(menu, path).GetComponent<UIButtonMessage>();
-				message.target = menu;
-				message.functionName = "OnClick";
-			}
+			foreach (string path in paths) Button(Part(menu, path), menu, "OnClick");
+		}
+
+		// a button whose tap sends the menu the method (with the button as its argument)
+		static void Button(GameObject button, GameObject menu, string method)
+		{
+			UIButtonMessage message = button.GetComponent<UIButtonMessage>();
+			message.target = menu;
+			message.functionName = method;
 		}
 
 		// the blank parts of an inspector list, named after the list (as many as the code reads)
