@@ -33,13 +33,43 @@ namespace GameStart
 			Prefab("prefabs/UIDualGarage/DualGarage", typeof(GarageUIManager));
 			Prefab("prefabs/UIClanMission/ClanMission", typeof(UIClanMissionMain));
 			EngineHost.RegisterPrefab("prefabs/UILeague/League", prefab =>
-				Buttons(prefab.GetComponent<UILeague>().gameObject, "GO", "Back", "History", "ClsReward", "goPanelLeft/LeagueRank"));
+			{
+				// its buttons, the season reward popup's five rows (rank range, reward), and the panels
+				// that open over the screen, closed
+				UILeague league = prefab.GetComponent<UILeague>();
+				Buttons(prefab, "GO", "goPanelTop/Texture/Back", "ClsReward", "goPanelLeft/LeagueRank");	// History: the screen wires it
+				league.m_goSeasonRewardListRank = Parts(league.m_goSeasonRewardPopup, "m_goSeasonRewardListRank", 5);
+				league.m_goSeasonRewardListReward = Parts(league.m_goSeasonRewardPopup, "m_goSeasonRewardListReward", 5);
+				foreach (Component c in new Component[] { league.trPanelGrade, league.trPanelFinalReward, league.trPanelDailyReward,
+					league.trPanelDailyRewardPopup, league.trPanelClassReward, league.m_goSeasonRewardPopup.transform })
+					c.gameObject.SetActive(false);
+				foreach (GameObject table in Parts(league.trPanelClassReward.gameObject, "RewardTable", 7).Skip(1))
+					table.SetActive(false);	// the class reward's tables 1-6: the player's class opens its own
+			});
 			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueAmateur", prefab =>
-				Buttons(prefab.GetComponent<UILeagueAmateur>().gameObject, "GO", "Back", "goPanelLeft/LeagueRank", "goPanelLeft/TrackRecord/Reward"));
-			Prefab("prefabs/UILeague/LeagueHistory", typeof(UILeagueHistory));
-			Prefab("prefabs/UILeague/LeagueHistoryDetail", typeof(UILeagueHistoryDetail));
-			Prefab("prefabs/UIWorldRank/LeagueWorldRank", typeof(UILeagueWorldRank));
-			Prefab("prefabs/UIWorldRank/LeagueSeasonRank", typeof(UILeagueSeasonRank));
+				Buttons(prefab.GetComponent<UILeagueAmateur>().gameObject, "GO", "goPanelTop/Texture/Back", "goPanelLeft/LeagueRank", "goPanelLeft/TrackRecord/Reward"));
+			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueHistory", prefab =>
+				Buttons(prefab.GetComponent<UILeagueHistory>().gameObject, "goPanelTop/Texture/Back"));
+			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueHistoryDetail", prefab =>
+				Button(Part(prefab.GetComponent<UILeagueHistoryDetail>().gameObject, "goPanelTop/Texture/Back"), prefab, "OnBack"));
+			// the league's rank screens: the league screen that opens one hands it itself (the prefab holds no screen)
+			EngineHost.RegisterPrefab("prefabs/UIWorldRank/LeagueWorldRank", prefab =>
+			{
+				UILeagueWorldRank rank = prefab.GetComponent<UILeagueWorldRank>();
+				Drop(rank.uiLeague, rank.uiLeagueAmateur);
+				rank.uiLeague = null;
+				rank.uiLeagueAmateur = null;
+			});
+			EngineHost.RegisterPrefab("prefabs/UIWorldRank/LeagueSeasonRank", prefab =>
+			{
+				UILeagueSeasonRank rank = prefab.GetComponent<UILeagueSeasonRank>();
+				Drop(rank.uiLeague, rank.uiLeagueAmateur);
+				rank.uiLeague = null;
+				rank.uiLeagueAmateur = null;
+				rank.m_goSeasonRewardListRank = Parts(rank.m_goSeasonRewardPopup, "m_goSeasonRewardListRank", 5);
+				rank.m_goSeasonRewardListReward = Parts(rank.m_goSeasonRewardPopup, "m_goSeasonRewardListReward", 5);
+				rank.m_goSeasonRewardPopup.SetActive(false);
+			});
 			Prefab("prefabs/UIWorldRank/MissionWorldRank", typeof(UIMissionWorldRank));
 			EngineHost.RegisterPrefab("prefabs/UICup/UIChallengeCup", prefab =>
 			{
@@ -262,6 +292,12 @@ namespace GameStart
 		static GameObject[] Parts(GameObject parent, string name, int count)
 		{
 			return Enumerable.Range(0, count).Select(i => Part(parent, name + i)).ToArray();
+		}
+
+		// parts the engine made for references that the prefab leaves empty
+		static void Drop(params Component[] parts)
+		{
+			foreach (Component c in parts) UnityEngine.Object.DestroyImmediate(c.gameObject);
 		}
 
 		static void Under(GameObject parent, params Component[] parts)
