@@ -116,7 +116,7 @@ namespace tellalix.protocol
 	/// </summary>
 	public enum Constants
 	{
-		NGC_SEASON_END = prop.server_side_time,
+		NGC_SEASON_END = prop.close_time,
 		NG_COUPONID = prop.item_no,
 		NG_NEW_REWARD_CUP_ITEM = prop.item_count,
 	}
