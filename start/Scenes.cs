@@ -47,7 +47,13 @@ namespace GameStart
 					table.SetActive(false);	// the class reward's tables 1-6: the player's class opens its own
 			});
 			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueAmateur", prefab =>
-				Buttons(prefab.GetComponent<UILeagueAmateur>().gameObject, "GO", "goPanelTop/Texture/Back", "goPanelLeft/LeagueRank", "goPanelLeft/TrackRecord/Reward"));
+			{
+				// its buttons, and the achieve reward panel with its list (filled when first opened), closed
+				UILeagueAmateur league = prefab.GetComponent<UILeagueAmateur>();
+				Buttons(prefab, "GO", "goPanelTop/Texture/Back", "goPanelLeft/LeagueRank", "goPanelLeft/TrackRecord/Reward");
+				Part(league.goPanelAmateurReward, "RewardList").SetActive(false);
+				league.goPanelAmateurReward.SetActive(false);
+			});
 			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueHistory", prefab =>
 				Buttons(prefab.GetComponent<UILeagueHistory>().gameObject, "goPanelTop/Texture/Back"));
 			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueHistoryDetail", prefab =>

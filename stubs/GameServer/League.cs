@@ -112,12 +112,13 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// A league track's standings, keyed by place.
+		/// A league track's standings, keyed by place; the player, without a time there yet, last.
 		/// </summary>
-		player_league_race_rank_table_info RaceRankTable(string course, int laps)
+		player_league_race_rank_table_info RaceRankTable(Player player, string course, int laps)
 		{
 			player_league_race_rank_table_info table = new player_league_race_rank_table_info();
 			List<RaceRecord> standings = Standings(course, laps);
+			if (!standings.Any(r => r.PlayerNo == player.PlayerNo)) standings.Add(new RaceRecord { PlayerNo = player.PlayerNo, Nickname = player.Nickname });
 			for (int i = 0; i < standings.Count; i++)
 			{
 				player_league_race_rank_info row = new player_league_race_rank_info();
@@ -175,7 +176,7 @@ namespace LocalServer
 			info.SetPropTable(type_table_define.answer_info_league_group_no, 1);
 			foreach (KeyValuePair<short, game_league_race_info> race in races)
 			{
-				ans.GetAllRaceRankTableInfo().SetAllRaceRankTable(race.Key, RaceRankTable(course + race.Key, Laps(race.Value)));
+				ans.GetAllRaceRankTableInfo().SetAllRaceRankTable(race.Key, RaceRankTable(player, course + race.Key, Laps(race.Value)));
 				player_world_rank_table_info top = new player_world_rank_table_info(), surround = new player_world_rank_table_info();
 				WorldRank(player, course + race.Key, Laps(race.Value), top, surround);
 				// the world ranks are the game's by the track's own number, the race ranks by the race's
@@ -235,7 +236,7 @@ namespace LocalServer
 					ans.GetPositionTableInfo().SetPositionTable((short)(i + 1), row);
 				}
 				ans.SetGhostTableInfo(Ghost(player, course));
-				ans.SetRaceRankTableInfo(RaceRankTable(course, Laps(race)));
+				ans.SetRaceRankTableInfo(RaceRankTable(player, course, Laps(race)));
 			}
 			ans.SetResult(result);
 			return ans;
@@ -322,7 +323,7 @@ namespace LocalServer
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_TRACK_UNIQ_NO), track.GetPropTable(League.GAME_LEAGUE_RACE_TRACK_INFO_RACE_NO_ATTR_GROW__EQUAL_INDEX));
 			if (Amateur(player)) Graduate(player, course, races);
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_LEAGUE_PROGRESS), player.Prop(PROPERTYTABLE.LEAGUE_PROGRESS_INFO));
-			ans.SetRaceRankTableInfo(RaceRankTable(course + raceNo, Laps(race)));
+			ans.SetRaceRankTableInfo(RaceRankTable(player, course + raceNo, Laps(race)));
 			ans.SetRankTableInfo(LeagueRankTable(LeagueStandings(player, true)));
 			CopyLevel(player, ans.GetLevelInfo());
 			CopyMoney(player, ans.GetMoneyInfo());
@@ -373,7 +374,7 @@ namespace LocalServer
 			int leagueNo;
 			foreach (KeyValuePair<short, game_league_race_info> race in LeagueRaces(player, out course, out leagueNo))
 			{
-				ans.GetAllRaceRankTableInfo().SetAllRaceRankTable(race.Key, RaceRankTable(course + race.Key, Laps(race.Value)));
+				ans.GetAllRaceRankTableInfo().SetAllRaceRankTable(race.Key, RaceRankTable(player, course + race.Key, Laps(race.Value)));
 			}
 			return Ok(ans);
 		}
