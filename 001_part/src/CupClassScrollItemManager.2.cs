@@ -29,7 +29,8 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 
 	/// <summary>
 	/// The class's cup (a class runs one): its number, what joining it costs, the car grade and
-	/// player level it needs, its chances, close time and retry price, and the class's prize type.
+	/// player level it needs, its chances (all of them left once joined), close time and retry price,
+	/// and the class's prize type.
 	/// </summary>
 	void SetClassValues(int classNo, short cupNo, Dictionary<short, int> cup, int prizeType, int costType)
 	{
@@ -39,6 +40,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		m_triger.classCostType = costType;
 		m_triger.classRewardType = prizeType;
 		m_triger.classChance = cup.GetValueOrDefault(tellalix.prop.chance);
+		m_triger.remainChance = m_triger.classChance;	// a join gives them all; the summary tells a joined entry's
 		m_triger.classCloseTime = cup.GetValueOrDefault(tellalix.prop.close_time);
 		m_triger.limitCarGrade = cup.GetValueOrDefault(tellalix.prop.car_grade_limit);
 		m_triger.joinLimitLevel = cup.GetValueOrDefault(tellalix.prop.level_limit);

@@ -136,7 +136,8 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// One more chance in a joined cup, for the cup's retry price in its retry item (coins).
+		/// One more chance in a joined cup, for the cup's retry price in its retry item (coins, or
+		/// trophies for the gem item).
 		/// </summary>
 		IObjectBase CupRetry(Session session, Player player, gc_ls_player_expert_cup_retry_req req)
 		{
@@ -144,17 +145,19 @@ namespace LocalServer
 			player_request_info info = req.GetRequestInfo();
 			CupDef cup = FindCup(true, info) ?? FindCup(false, info);
 			int price = cup == null ? 0 : cup.Value(game_cup_info.game_cup_info_field.RF);
-			if (cup == null || cup.CloseTime <= Now() || !player.Races.CupChances.ContainsKey(cup.Course) || cup.Value(game_cup_info.game_cup_info_field.RI) != (int)ITEM_TYPE.COIN)
+			int item = cup == null ? 0 : cup.Value(game_cup_info.game_cup_info_field.RI);
+			if (cup == null || cup.CloseTime <= Now() || !player.Races.CupChances.ContainsKey(cup.Course) || (item != (int)ITEM_TYPE.COIN && item != (int)ITEM_TYPE.GEM))
 			{
 				ans.SetResult(cup == null || cup.CloseTime <= Now() ? ErrorCode.INVALID_CUP_NO : ErrorCode.SYSTEM_ERROR);
 				return ans;
 			}
-			if (player.Money(K(pl.coin)) < price)
+			short currency = item == (int)ITEM_TYPE.GEM ? K(pl.total_get_star) : K(pl.coin);
+			if (player.Money(currency) < price)
 			{
 				ans.SetResult(ErrorCode.COIN_SHORT);
 				return ans;
 			}
-			player.AddMoney(K(pl.coin), -price);
+			player.AddMoney(currency, -price);
 			player.Races.CupChances[cup.Course]++;
 			ans.GetAnswerInfo().SetPropTable(prop.remain_chance, Chances(player, cup));
 			CopyMoney(player, ans.GetMoneyInfo());
