@@ -8,7 +8,7 @@ using WrtSoundEffect;
 
 namespace GameStart
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
 		/// <summary>What Unity does when the game starts: the scenes are there, and the first one loads.</summary>
 		public static void StartGame()
@@ -29,7 +29,7 @@ namespace GameStart
 			Prefab("prefabs/UIMission/Mission", typeof(UIMission));
 			Prefab("prefabs/UIMission/MissionStage", typeof(UIMissionStage));
 			Prefab("prefabs/UIMission/UISpecialMissionMain", typeof(UISpecialMissionMain));
-			Prefab("prefabs/UIGacha/Gacha", typeof(GachaUIManager));
+			EngineHost.RegisterPrefab("prefabs/UIGacha/Gacha", Gacha);
 			Prefab("prefabs/UIDualGarage/DualGarage", typeof(GarageUIManager));
 			Prefab("prefabs/UIClanMission/ClanMission", typeof(UIClanMissionMain));
 			EngineHost.RegisterPrefab("prefabs/UILeague/League", prefab =>
@@ -92,7 +92,7 @@ namespace GameStart
 			Prefab("prefabs/UIClan/ClanInfo", typeof(UIClanInfoPopup));
 			Prefab("prefabs/UIPractice/Practice", typeof(UIPracticeMain));
 			Prefab("prefabs/UIBlueTooth/BlueTooth", typeof(UIBlueToothMain));
-			Prefab("prefabs/UICarCollection/CarCollection", typeof(CarCollectionUIManager));
+			EngineHost.RegisterPrefab("prefabs/UICarCollection/CarCollection", CarCollection);
 			Prefab("prefabs/UIFriend/Friend", typeof(FriendUIManager));
 			Prefab("prefabs/Message/Message", typeof(MessageUIManager));
 			Prefab("Popup/Panel-Popup", typeof(PopupUIManager));
@@ -110,7 +110,7 @@ namespace GameStart
 			Prefab("Race/BlueToothResult", typeof(BlueToothResultHandler));
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
 			{
-				Part(UICameraOf(Part(prefab, "UI Root")), "Panel-LimitSellerPopup", typeof(LimitShopUIManager));
+				LimitSeller(Part(UICameraOf(Part(prefab, "UI Root")), "Panel-LimitSellerPopup", typeof(LimitShopUIManager)));
 			});
 			EngineHost.RegisterPrefab("Hud/HUD_UI", prefab =>
 			{
@@ -135,7 +135,12 @@ namespace GameStart
 				UIMain main = prefab.GetComponent<UIMain>();
 				Under(main.m_goPanelDailyReward, main.m_lbDailyRewardTitle, main.m_goDayRewardInfoItem.transform);
 				Under(main.m_goDailyRewardPopup, main.m_lbDailyRewardPopupTitle, main.m_lbDailyRewardPopupDesc);
-				foreach (GameObject go in new[] { main.m_goPanelDailyReward, main.m_goDayRewardInfoItem, main.m_goDailyRewardPopup, main.m_goLeagueLockButton })
+				// the daily quest panel, the coupon code popup and the review popup open when asked
+				Under(main.m_plDailyQuest, main.m_scmSandClock, main.m_lbQuestTitle, main.m_lbQuestReward, main.m_lbQuestInfo, main.m_lbQuestRemainHour, main.m_lbQuestRemainMin, main.m_lbQuestOkButton);
+				Under(main.m_plEventCodePopup.gameObject, main.m_ipCodeInput_1, main.m_ipCodeInput_2, main.m_ipCodeInput_3, main.m_ipCodeInput_4, main.m_lbEventDesc);
+				Under(main.m_goEvaluationPopup, main.m_goEvalAppleOkButton.transform, main.m_goEvalGoogleOkButton.transform);
+				foreach (GameObject go in new[] { main.m_goPanelDailyReward, main.m_goDayRewardInfoItem, main.m_goDailyRewardPopup, main.m_goLeagueLockButton,
+					main.m_plDailyQuest, main.m_plEventCodePopup.gameObject, main.m_goEvaluationPopup })
 					go.SetActive(false);
 				main.packItemObject = Parts(prefab, "packItemObject", 3);
 				main.tutorialCharacter = Parts(prefab, "tutorialCharacter", 2);
@@ -186,7 +191,7 @@ namespace GameStart
 			Part(camera, "Panel-HelpPopup", typeof(UIHelp));
 			Part(camera, "GameOptions", typeof(GameOptionsUIManager)).SetActive(false);
 			Part(camera, "Panel-Popup", typeof(PopupUIManager));
-			Part(camera, "Panel-Shop", typeof(ShopUIManager));
+			GemShop(Part(camera, "Panel-Shop", typeof(ShopUIManager)));
 			Part(camera, "Panel-UserInfoPopup", typeof(UIUserInfoPopupManager));
 			Part(camera, "Panel-CarInfoPopup", typeof(UICarInfoPopupManager));
 			Part(camera, "Panel-RealTimeNotification", typeof(UIRealTimeNotificationManager));
