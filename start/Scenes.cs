@@ -32,14 +32,59 @@ namespace GameStart
 			EngineHost.RegisterPrefab("prefabs/UIGacha/Gacha", Gacha);
 			EngineHost.RegisterPrefab("prefabs/UIDualGarage/DualGarage", Garage);
 			Prefab("prefabs/UIClanMission/ClanMission", typeof(UIClanMissionMain));
-			Prefab("prefabs/UILeague/League", typeof(UILeague));
-			Prefab("prefabs/UILeague/LeagueAmateur", typeof(UILeagueAmateur));
-			Prefab("prefabs/UILeague/LeagueHistory", typeof(UILeagueHistory));
-			Prefab("prefabs/UILeague/LeagueHistoryDetail", typeof(UILeagueHistoryDetail));
-			Prefab("prefabs/UIWorldRank/LeagueWorldRank", typeof(UILeagueWorldRank));
-			Prefab("prefabs/UIWorldRank/LeagueSeasonRank", typeof(UILeagueSeasonRank));
+			EngineHost.RegisterPrefab("prefabs/UILeague/League", prefab =>
+			{
+				// its buttons, the season reward popup's five rows (rank range, reward), and the panels
+				// that open over the screen, closed
+				UILeague league = prefab.GetComponent<UILeague>();
+				Buttons(prefab, "GO", "goPanelTop/Texture/Back", "ClsReward", "goPanelLeft/LeagueRank");	// History: the screen wires it
+				league.m_goSeasonRewardListRank = Parts(league.m_goSeasonRewardPopup, "m_goSeasonRewardListRank", 5);
+				league.m_goSeasonRewardListReward = Parts(league.m_goSeasonRewardPopup, "m_goSeasonRewardListReward", 5);
+				foreach (Component c in new Component[] { league.trPanelGrade, league.trPanelFinalReward, league.trPanelDailyReward,
+					league.trPanelDailyRewardPopup, league.trPanelClassReward, league.m_goSeasonRewardPopup.transform })
+					c.gameObject.SetActive(false);
+				foreach (GameObject table in Parts(league.trPanelClassReward.gameObject, "RewardTable", 7).Skip(1))
+					table.SetActive(false);	// the class reward's tables 1-6: the player's class opens its own
+			});
+			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueAmateur", prefab =>
+			{
+				// its buttons, and the achieve reward panel with its list (filled when first opened), closed
+				UILeagueAmateur league = prefab.GetComponent<UILeagueAmateur>();
+				Buttons(prefab, "GO", "goPanelTop/Texture/Back", "goPanelLeft/LeagueRank", "goPanelLeft/TrackRecord/Reward");
+				Part(league.goPanelAmateurReward, "RewardList").SetActive(false);
+				league.goPanelAmateurReward.SetActive(false);
+			});
+			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueHistory", prefab =>
+				Buttons(prefab.GetComponent<UILeagueHistory>().gameObject, "goPanelTop/Texture/Back"));
+			EngineHost.RegisterPrefab("prefabs/UILeague/LeagueHistoryDetail", prefab =>
+				Button(Part(prefab.GetComponent<UILeagueHistoryDetail>().gameObject, "goPanelTop/Texture/Back"), prefab, "OnBack"));
+			// the league's rank screens: the league screen that opens one hands it itself (the prefab holds no screen)
+			EngineHost.RegisterPrefab("prefabs/UIWorldRank/LeagueWorldRank", prefab =>
+			{
+				UILeagueWorldRank rank = prefab.GetComponent<UILeagueWorldRank>();
+				Drop(rank.uiLeague, rank.uiLeagueAmateur);
+				rank.uiLeague = null;
+				rank.uiLeagueAmateur = null;
+			});
+			EngineHost.RegisterPrefab("prefabs/UIWorldRank/LeagueSeasonRank", prefab =>
+			{
+				UILeagueSeasonRank rank = prefab.GetComponent<UILeagueSeasonRank>();
+				Drop(rank.uiLeague, rank.uiLeagueAmateur);
+				rank.uiLeague = null;
+				rank.uiLeagueAmateur = null;
+				rank.m_goSeasonRewardListRank = Parts(rank.m_goSeasonRewardPopup, "m_goSeasonRewardListRank", 5);
+				rank.m_goSeasonRewardListReward = Parts(rank.m_goSeasonRewardPopup, "m_goSeasonRewardListReward", 5);
+				rank.m_goSeasonRewardPopup.SetActive(false);
+			});
 			Prefab("prefabs/UIWorldRank/MissionWorldRank", typeof(UIMissionWorldRank));
-			Prefab("prefabs/UICup/UIChallengeCup", typeof(UICupMain));
+			EngineHost.RegisterPrefab("prefabs/UICup/UIChallengeCup", prefab =>
+			{
+				// the challenge and expert tabs: one toggle group, each tab's tap telling the screen
+				UICupMain cup = prefab.GetComponent<UICupMain>();
+				cup.m_tgBasic.group = cup.m_tgExpert.group = 1;
+				Button(cup.m_tgBasic.gameObject, prefab, "OnToggleBasicClick");
+				Button(cup.m_tgExpert.gameObject, prefab, "OnToggleExpertClick");
+			});
 			Prefab("prefabs/UIClan/Clanner", typeof(UIClanner));
 			Prefab("prefabs/UIClan/NonClanner", typeof(UINonClanner));
 			Prefab("prefabs/UIClan/ClanCreate", typeof(UIClanCreate));
@@ -242,10 +287,30 @@ namespace GameStart
 			EngineHost.RegisterPrefab(path, prefab => prefab.GetComponent(component));
 		}
 
+		// a menu's buttons that tell its OnClick(GameObject) which one was tapped (by the button's name)
+		static void Buttons(GameObject menu, params string[] paths)
+		{
+			foreach (string path in paths) Button(Part(menu, path), menu, "OnClick");
+		}
+
+		// a button whose tap sends the menu the method (with the button as its argument)
+		static void Button(GameObject button, GameObject menu, string method)
+		{
+			UIButtonMessage message = button.GetComponent<UIButtonMessage>();
+			message.target = menu;
+			message.functionName = method;
+		}
+
 		// the blank parts of an inspector list, named after the list (as many as the code reads)
 		static GameObject[] Parts(GameObject parent, string name, int count)
 		{
 			return Enumerable.Range(0, count).Select(i => Part(parent, name + i)).ToArray();
+		}
+
+		// parts the engine made for references that the prefab leaves empty
+		static void Drop(params Component[] parts)
+		{
+			foreach (Component c in parts) UnityEngine.Object.DestroyImmediate(c.gameObject);
 		}
 
 		static void Under(GameObject parent, params Component[] parts)
