@@ -189,5 +189,37 @@ namespace Game.Tests
 			Until(Garage + "ChargeGasoline", "panelGasoline/labelCurGasolineValue  \"100/100\"");
 			Assert.Contains("panelGasoline/spriteTangGage1/Label  \"0\"", Screen);
 		}
+
+		[Fact]
+		public void RaceItemsGoWithTheRaceAndAGemBuysOneMoreSlot()
+		{
+			// the garage where the player chooses the car for the amateur league's first track
+			ToMainMenu();
+			Do("send Main(Clone) onLeagueGoButtonClicked");
+			Shows("goTrackList/Track1/TrackName");
+			Until("send Track1 OnClick", "Track1/Background  [lgue_main_tab_on]");
+			Until("send GO OnClick", "panelRaceCar/labelPlayerCoinRace  \"3,500\"");
+			Until(Garage + "OpenItemShop", "tableItemList/raceItem4(Clone)  [raceItem4]");
+			Assert.Contains("raceItem1(Clone)/Label-Count  \"x1\"", Screen);
+			Assert.Contains("panelBuyItem/lockedObj2  [lockedObj2]", Screen);
+			// two slots: an item held and one bought (150 coins); a third has no slot
+			Until("send raceItem2(Clone) SelectItem", "tableSelectItemList/selectRaceItem2(Clone)");
+			Do("send raceItem1(Clone) SelectItem");
+			Shows("tableSelectItemList/selectRaceItem1(Clone)");
+			Do("send raceItem3(Clone) SelectItem");
+			Shows("raceItem3(Clone)/Toggle  ( )");
+			Assert.DoesNotContain("selectRaceItem3(Clone)", Screen);
+			Assert.Contains("labelPlayerItemCoin  \"150\"", Screen);
+			// a third slot for 10 gems
+			Do(Garage + "EffectLock3");
+			Shows("singlePopup/Label-Desc  \"One more race item slot? You have 200 gems.\"");
+			Do("send Panel-Popup ClickSingleBtn");
+			Hides("lockedObj2");
+			Do("send raceItem3(Clone) SelectItem");
+			Shows("tableSelectItemList/selectRaceItem3(Clone)");
+			Assert.Contains("labelPlayerItemCoin  \"350\"", Screen);
+			Do(Garage + "EffectLock4");
+			Shows("singlePopup/Label-Desc  \"One more race item slot? You have 190 gems.\"");
+		}
 	}
 }
