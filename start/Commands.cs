@@ -2,7 +2,8 @@
 //   send PATH METHOD [ARG]  a tap on a button wired to that handler (OnClick goes the NGUI tap way)
 //   input PATH [TEXT]       types TEXT (or nothing) into the UIInput at PATH and submits it
 //   screen                  the active objects that show something (label texts, sprite names, toggles,
-//                           inputs with a value, buttons with a click handler), with their paths
+//                           inputs with a value, bars and sliders with their value, buttons with a click
+//                           handler), with their paths
 //   wait SECONDS            runs frames for that long
 //   quit
 // A line starting with # is a comment (printed as it is). PATH is an active object's path as screen prints it; a leading '/' is a full path, else its end.
@@ -107,7 +108,7 @@ namespace GameStart
 			return t.parent == null ? "/" + t.name : Path(t.parent) + "/" + t.name;
 		}
 
-		/// <summary>What the screen shows: one line per active object with a label (its text), sprite (its name), toggle, input or button.</summary>
+		/// <summary>What the screen shows: one line per active object with a label (its text), sprite (its name), toggle, input, bar (its value) or button.</summary>
 		public static string Screen()
 		{
 			StringBuilder s = new StringBuilder();
@@ -121,6 +122,7 @@ namespace GameStart
 					else if (c is UISprite sp && !string.IsNullOrEmpty(sp.spriteName)) shown.Add("[" + sp.spriteName + "]");
 					else if (c is UIToggle tg) shown.Add(tg.value ? "(x)" : "( )");
 					else if (c is UIInput i && i.value.Length > 0) shown.Add("<" + i.value + ">");
+					else if (c is UIProgressBar bar) shown.Add("{" + bar.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "}");
 					else if (c is UIButton bt && bt.onClick.Count > 0) shown.Add("(button)");
 				}
 				if (shown.Count > 0) s.AppendLine(Path(t) + "  " + string.Join(" ", shown));

@@ -158,7 +158,7 @@ namespace GameStart
 			settings.dustEmitters = Parts(settings.gameObject, "dustEmitters", 7).Select(g => g.GetComponent<ParticleEmitter>()).ToArray();
 			settings.skidSounds = new AudioClip[7];	// one per terrain type, as the dust
 			settings.engineSounds = new AudioClip[Enum.GetValues(typeof(CarPrefabEnum.EngineSound)).Length];
-			settings.carPhysic = new PhysicMaterial();
+			settings.carPhysic = new PhysicMaterial { frictionDirection2 = Vector3.right };	// the wheels roll along the nose (local x)
 			foreach (Type t in new[] { typeof(TransitionManager), typeof(AssetBundleManager),
 				typeof(DataManager), typeof(IABManager), typeof(WRTCylarixHubListener), typeof(AuthConnector), typeof(LobbyConnector),
 				typeof(LobbySender), typeof(RaceManager), typeof(CupManager), typeof(ExpertCupManager), typeof(GoogleAchieveManager),
@@ -214,32 +214,37 @@ namespace GameStart
 			return car;
 		}
 
-		// a track (any track number): a square lap of side 2R on flat ground (layer 16, its top at y 0), driven
-		// counter-clockwise from the finish line in the middle of the first side; a lap-marker gate in the middle
-		// of each side, AI waypoints at the corners and middles, the grids just behind the finish line
+		// a track (any track number): a square lap of side 2R on wide flat ground (layer 16, its top at y 0), driven
+		// counter-clockwise from the finish line in the middle of the first side; a lap-marker gate across the
+		// middle of each side from the infield's centre outwards (turned as a car drives there), AI waypoints every
+		// R/4 round the lap (the forward line from the finish line, the slow one the other way), the grids just
+		// behind the finish line
 		static void Track()
 		{
-			const float R = 100f;
-			Vector3[] lap = { new Vector3(0, 0.3f, -R), new Vector3(R, 0.3f, -R), new Vector3(R, 0.3f, 0), new Vector3(R, 0.3f, R),
-				new Vector3(0, 0.3f, R), new Vector3(-R, 0.3f, R), new Vector3(-R, 0.3f, 0), new Vector3(-R, 0.3f, -R) };
+			const float R = 50f;
+			const int N = 32;
+			Vector3[] corners = { new Vector3(-R, 0.3f, -R), new Vector3(R, 0.3f, -R), new Vector3(R, 0.3f, R), new Vector3(-R, 0.3f, R) };
+			Vector3[] lap = Enumerable.Range(0, N).Select(i => (i + 4) % N).Select(i => Vector3.Lerp(corners[i / 8], corners[(i / 8 + 1) % 4], i % 8 / 8f)).ToArray();
 			GameObject track = Root("Track");
 			GameObject ground = Part(track, "Ground");
 			ground.layer = 16;
-			ground.GetComponent<BoxCollider>().size = new Vector3(4 * R, 1, 4 * R);
+			ground.GetComponent<BoxCollider>().size = new Vector3(10 * R, 1, 10 * R);
 			ground.transform.position = new Vector3(0, -0.5f, 0);
 			GameObject markers = Part(track, "LapMarkers");
 			for (int i = 0; i < 4; i++)
 			{
+				// a car's local z is its up, its local x its heading
 				GameObject gate = Part(markers, "LapMarker" + i);
-				gate.transform.position = lap[2 * i];
-				gate.GetComponent<BoxCollider>().size = new Vector3(30, 10, 30);
+				gate.transform.position = lap[i * N / 4];
+				gate.transform.rotation = Quaternion.Euler(-90, -90 * i, 0);
+				gate.GetComponent<BoxCollider>().size = new Vector3(20, 2 * R, 10);
 			}
 			markers.GetComponent<LapMarkerManager>();
 			GameObject ai = Part(track, "AIManager");
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < N; i++)
 			{
-				Part(ai, "FastWaypoints/" + i).transform.position = lap[(i + 1) % 8];
-				Part(ai, "SlowWaypoints/" + i).transform.position = lap[(7 - i) % 8];
+				Part(ai, "FastWaypoints/" + i).transform.position = lap[i];
+				Part(ai, "SlowWaypoints/" + i).transform.position = lap[(N - i) % N];
 			}
 			ai.GetComponent<AIManager>();
 			GameObject spawner = Part(track, "Spawner");

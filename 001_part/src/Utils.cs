@@ -7,14 +7,14 @@ using UnityEngine;
 public static class Utils
 {
 	/// <summary>
-	/// Degrees, seen from above, from the forward direction of a body whose right side is
-	/// <paramref name="right"/> to <paramref name="direction"/>: 0 straight ahead, positive to the
-	/// right, negative to the left, up to ±180 behind.
+	/// Degrees, seen from above, from <paramref name="nose"/> (the way a car points: its local x in
+	/// the race's car rig) to <paramref name="direction"/>: 0 straight ahead, positive to the right
+	/// (a turn that raises the yaw), negative to the left, up to ±180 behind.
 	/// </summary>
-	public static float GetSignedXZAngle(Vector3 direction, Vector3 right)
+	public static float GetSignedXZAngle(Vector3 direction, Vector3 nose)
 	{
-		float side = direction.x * right.x + direction.z * right.z;
-		float ahead = direction.z * right.x - direction.x * right.z;
+		float side = nose.z * direction.x - nose.x * direction.z;
+		float ahead = nose.x * direction.x + nose.z * direction.z;
 		return (float)Math.Atan2(side, ahead) * Mathf.Rad2Deg;
 	}
 

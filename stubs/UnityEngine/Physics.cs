@@ -1,6 +1,9 @@
 // Stand-in for UnityEngine's physics: a Rigidbody moves by its velocity and the forces put on it, once per
-// fixed step; there is no built-in gravity and nothing collides. A raycast hits only the enabled box
-// colliders of active objects on the layers it asks for (the ground a track lays out).
+// fixed step; there is no built-in gravity and nothing collides. A body whose collider has a material and
+// stands on a box collider (within a unit below it) is held up by it and slowed by the material's friction
+// under gravity's weight: dynamicFriction2 along frictionDirection2 (the body's own axis), dynamicFriction
+// across it (or every way). A raycast hits only the enabled box colliders of active objects on the layers
+// it asks for (the ground a track lays out).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -39,18 +42,42 @@ namespace UnityEngine
 		void Step(float dt)
 		{
 			velocity = (velocity + force / mass * dt) * Mathf.Clamp01(1f - drag * dt);
+			Collider body = gameObject.Existing(typeof(Collider)) as Collider;
+			RaycastHit ground;
+			if (body != null && body.material != null && Physics.Raycast(transform.position + Vector3.up * 0.5f, -Vector3.up, out ground, 1.5f, ~0))
+				velocity = Friction(body.material, ground.normal, dt);
 			angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
 			force = Vector3.zero;
 			transform.position += velocity * dt;
 			Vector3 w = angularVelocity * dt;
 			if (w != Vector3.zero) transform.rotation = Quaternion.AngleAxis(w.magnitude * Mathf.Rad2Deg, w) * transform.rotation;
 		}
+
+		// the velocity on the ground: nothing into it, and each sliding part slowed by its friction
+		Vector3 Friction(PhysicMaterial m, Vector3 normal, float dt)
+		{
+			float into = Vector3.Dot(velocity, normal), slow = Physics.gravity.magnitude * dt;
+			Vector3 slide = velocity - normal * into, along = Vector3.zero;
+			Vector3 axis = transform.rotation * m.frictionDirection2;
+			axis = (axis - normal * Vector3.Dot(axis, normal)).normalized;
+			if (axis != Vector3.zero)
+			{
+				along = axis * Vector3.Dot(slide, axis);
+				slide -= along;
+				along = Slowed(along, m.dynamicFriction2 * slow);
+			}
+			return along + Slowed(slide, m.dynamicFriction * slow) + normal * Mathf.Max(into, 0f);
+		}
+
+		static Vector3 Slowed(Vector3 v, float by) { return v.magnitude <= by ? Vector3.zero : v - v.normalized * by; }
 	}
 
 	public class Collider : Component
 	{
+		PhysicMaterial own;
 		public bool enabled { get; set; } = true;
-		public PhysicMaterial material { get; set; }
+		// a material set here is this collider's own copy (as Unity makes one for a collider that changes it)
+		public PhysicMaterial material { get { return own; } set { own = value == null ? null : (PhysicMaterial)value.Copy(); } }
 	}
 	public sealed class BoxCollider : Collider
 	{
@@ -68,6 +95,7 @@ namespace UnityEngine
 		public float staticFriction { get; set; } = 0.6f;
 		public float dynamicFriction2 { get; set; }
 		public float staticFriction2 { get; set; }
+		public Vector3 frictionDirection2 { get; set; }
 		public float bounciness { get; set; }
 		public PhysicMaterialCombine frictionCombine { get; set; }
 		public PhysicMaterialCombine bounceCombine { get; set; }

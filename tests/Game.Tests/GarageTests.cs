@@ -19,17 +19,6 @@ namespace Game.Tests
 			Shows("labelCarInfo0  \"Runabout\"");
 		}
 
-		// taps until the screen shows the text (a tap while the screen is busy is ignored, as on the device)
-		void Until(string command, string text)
-		{
-			for (int i = 0; i < 100 && !Screen.Contains(text); i++)
-			{
-				Do(command);
-				Do("wait 0.1");
-			}
-			Shows(text, 1);
-		}
-
 		// the card list, a car's card of it (by its place) chosen: the car's name shows
 		void ChooseCard(int place, string car)
 		{

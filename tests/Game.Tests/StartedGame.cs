@@ -89,6 +89,17 @@ namespace Game.Tests
 			Assert.DoesNotContain("error", run(command));
 		}
 
+		/// <summary>Taps until the screen shows the text (a tap while the screen is busy is ignored, as on the device).</summary>
+		protected void Until(string command, string text)
+		{
+			for (int i = 0; i < 100 && !Screen.Contains(text); i++)
+			{
+				Do(command);
+				Do("wait 0.1");
+			}
+			Shows(text, 1);
+		}
+
 		protected void TapStart()
 		{
 			Shows("Btn-Start  (button)");

@@ -1,0 +1,109 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Races from the start, driven with the head-up display's own controls, to their result and back.
+	/// </summary>
+	[Collection("Engine")]
+	public class RacingTests : StartedGame
+	{
+		// the league's race, from the main menu to its start
+		void StartLeagueRace()
+		{
+			ToMainMenu();
+			Do("send Main(Clone) onLeagueGoButtonClicked");
+			Shows("goTrackList/Track1/TrackName");
+			Until("send Track1 OnClick", "Track1/Background  [lgue_main_tab_on]");
+			Until("send GO OnClick", "labelCarInfo0  \"Runabout\"");
+			Do("send DualGarage(Clone) StartRace");
+			Shows("ui_object_LapCounter  \"1/2\"");
+		}
+
+		// the race sped up (the engine's time scale), as a test need not wait the race's real time
+		void FastForward(float scale)
+		{
+			InGame("UnityEngine.Time").GetProperty("timeScale").SetValue(null, scale);
+		}
+
+		// The player's eyes and hands until the screen shows the text: the car's place and heading (as the
+		// race's view shows them), and the HUD's Left or Right held while the road ahead lies that way. The
+		// road circles the infield's centre the way the car starts out facing.
+		void DriveUntil(string text, float seconds = 60)
+		{
+			dynamic car = null;
+			int way = 0;
+			string held = null;
+			Stopwatch clock = Stopwatch.StartNew();
+			while (!Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds)
+			{
+				car = car ?? PlayersCar();
+				if (car == null || !car.ready)
+				{
+					Run("wait 0.05");
+					continue;
+				}
+				dynamic pos = car.transform.position, nose = car.transform.right;
+				float x = pos.x, z = pos.z, nx = nose.x, nz = nose.z;
+				if (way == 0) way = x * nz - z * nx > 0 ? 1 : -1;
+				// a point on the circle through the lap's gates, a little further round
+				double a = Math.Atan2(z, x) + way * 0.5;
+				float tx = (float)(50 * Math.Cos(a)) - x, tz = (float)(50 * Math.Sin(a)) - z;
+				double side = Math.Atan2(nz * tx - nx * tz, nx * tx + nz * tz) * 180 / Math.PI;
+				string hold = side > 8 ? "Right" : side < -8 ? "Left" : null;
+				if (hold != held)
+				{
+					if (held != null) Do("send ui_object_Inputs/" + held + " OnPress false");
+					if (hold != null) Do("send ui_object_Inputs/" + hold + " OnPress true");
+					held = hold;
+				}
+				Run("wait 0.02");
+			}
+			if (held != null) Run("send ui_object_Inputs/" + held + " OnPress false");	// (gone once the car finished)
+			Shows(text, 0);
+		}
+
+		dynamic PlayersCar()
+		{
+			Type logic = InGame("CarBaseLogic");
+			object[] cars = (object[])InGame("UnityEngine.GameObject").GetMethod("FindGameObjectsWithTag").Invoke(null, new object[] { "Car" });
+			return cars.Select(c => (dynamic)c.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(c, new object[] { logic })).FirstOrDefault(l => l.isLocalPlayer);
+		}
+
+		// the first number on the screen's line of that path
+		float Shown(string path)
+		{
+			string line = Screen.Split('\n').First(l => l.Contains(path + "  "));
+			return float.Parse(Regex.Match(line.Substring(line.IndexOf(path + "  ")), @"\d+(\.\d+)?").Value, CultureInfo.InvariantCulture);
+		}
+
+		[Fact]
+		public void TheCarDrivesFromTheHudsControlsAndItsLapsCount()
+		{
+			StartLeagueRace();
+			foreach (string count in new[] { "3", "2", "1", "GO" }) Shows("labelCount  \"" + count + "\"");
+			Shows("CurrentPos  \"6\"");
+			// full throttle by itself; the brake held lets it roll slower, the nitro held empties its gauge
+			Run("wait 2");
+			float speed = Shown("CurrentSpeed"), nitro = Shown("sliderNitro");
+			Assert.True(speed > 50, Screen);
+			Do("send ui_object_Inputs/Brake OnPress true");
+			Run("wait 1");
+			Assert.True(Shown("CurrentSpeed") < speed, Screen);
+			Do("send ui_object_Inputs/Brake OnPress false");
+			Do("send ui_object_Inputs/Nitro OnPress true");
+			Run("wait 1");
+			Assert.True(Shown("sliderNitro") < nitro - 0.1f, Screen);
+			Do("send ui_object_Inputs/Nitro OnPress false");
+			// steered round the track: the lap counter counts on, the place changes as it passes the field
+			FastForward(3);
+			DriveUntil("ui_object_LapCounter  \"2/2\"");
+			Assert.Contains("TotalPos  \"/6\"", Screen);
+		}
+	}
+}
