@@ -97,8 +97,7 @@ namespace GameStart
 			Prefab("prefabs/Message/Message", typeof(MessageUIManager));
 			Prefab("Popup/Panel-Popup", typeof(PopupUIManager));
 			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
-			Prefab("Race/League", typeof(LeagueResultHandler));
-			Prefab("Race/LeagueRaceRankChange", typeof(LeagueRaceRankChange));
+			RaceResults();
 			Prefab("Race/Mission", typeof(MissionResultHandler));
 			Prefab("Race/Cup", typeof(CupResultHandler));
 			Prefab("Race/CupRankChange", typeof(CupRankChange));

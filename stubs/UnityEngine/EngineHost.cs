@@ -16,6 +16,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
+		static readonly List<KeyValuePair<float, Action>> timed = new List<KeyValuePair<float, Action>>();
 		internal static bool building;
 		static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -89,7 +90,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-			objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear();
+			objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); timed.Clear(); doomed.Clear();
 			scenes.Clear(); prefabs.Clear(); levels.Clear(); loads.Clear(); exceptions.Clear();
 			building = false; quitRequested = false;
 			OnReset?.Invoke();
@@ -116,8 +117,13 @@ namespace UnityEngine
 				}
 		}
 
+		/// <summary>Runs the action at that time (the frame's Invoke step): an animation clip's event.</summary>
+		internal static void At(float time, Action action) { timed.Add(new KeyValuePair<float, Action>(time, action)); }
+
 		static void RunInvokes()
 		{
+			foreach (KeyValuePair<float, Action> t in timed.ToArray())
+				if (Time.time >= t.Key && timed.Remove(t)) t.Value();
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (Time.time < i.at || !invokes.Contains(i)) continue;
@@ -158,6 +164,7 @@ namespace UnityEngine
 			{
 				Kill(c);
 				c.go.components.Remove(c);
+				c.go.removed.Add(c.GetType());
 			}
 			else o.destroyed = true;
 		}

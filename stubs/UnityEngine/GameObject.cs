@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.GameObject: components, activation, tags, messages and lookups. No scene or
 // prefab files exist, so the stand-in supplies their content: a Find of a missing path makes a blank object
-// there, and GetComponent of a missing component adds one (with its object fields filled, see Filler).
+// there, and GetComponent of a missing component adds one (with its object fields filled, see Filler; not one
+// the code destroyed).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,6 +54,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour m) m.Sync();
+				else if (c is Animation a) a.Sync();
 			foreach (Transform ch in tr.children.ToArray()) ch.go.Sync();
 		}
 
@@ -83,10 +85,12 @@ namespace UnityEngine
 
 		internal Component Existing(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 
+		// a component the code destroyed is not made again
+		internal readonly List<Type> removed = new List<Type>();
 		public Component GetComponent(Type type)
 		{
 			Component c = Existing(type);
-			return c != null || destroyed || !CanAdd(type) ? c : AddComponent(type, 1);
+			return c != null || destroyed || !CanAdd(type) || removed.Any(type.IsAssignableFrom) ? c : AddComponent(type, 1);
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }

@@ -164,10 +164,41 @@ namespace UnityEngine
 		public void Stop() { }
 	}
 
-	// nothing animates here: Play starts and ends at once
+	// Nothing animates here: Play runs the clip's events, each sent to the object's scripts at its time (a
+	// clip-less animation starts and ends at once); the clip plays by itself when its object comes on.
 	public sealed class Animation : Behaviour
 	{
-		public bool Play() { return true; }
+		bool wasOn;
+		public AnimationClip clip { get; set; }
+		public bool playAutomatically { get; set; } = true;
+
+		public bool Play()
+		{
+			if (clip != null)
+				foreach (AnimationEvent e in clip.events)
+					EngineHost.At(Time.time + e.time, () => { if (go.activeInHierarchy && !destroyed) go.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver); });
+			return true;
+		}
+
+		internal void Sync()
+		{
+			bool on = enabled && go.live;
+			if (on && !wasOn && playAutomatically) Play();
+			wasOn = on;
+		}
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		readonly List<AnimationEvent> list = new List<AnimationEvent>();
+		public AnimationEvent[] events { get { return list.ToArray(); } }
+		public void AddEvent(AnimationEvent e) { list.Add(e); }
+	}
+
+	public sealed class AnimationEvent
+	{
+		public float time { get; set; }
+		public string functionName { get; set; }
 	}
 
 	public sealed class Animator : Behaviour

@@ -58,13 +58,14 @@ namespace Game.Tests
 				string hold = side > 8 ? "Right" : side < -8 ? "Left" : null;
 				if (hold != held)
 				{
-					if (held != null) Do("send ui_object_Inputs/" + held + " OnPress false");
-					if (hold != null) Do("send ui_object_Inputs/" + hold + " OnPress true");
+					// (the controls go once the car finished)
+					if (held != null) Run("send ui_object_Inputs/" + held + " OnPress false");
+					if (hold != null) Run("send ui_object_Inputs/" + hold + " OnPress true");
 					held = hold;
 				}
 				Run("wait 0.02");
 			}
-			if (held != null) Run("send ui_object_Inputs/" + held + " OnPress false");	// (gone once the car finished)
+			if (held != null) Run("send ui_object_Inputs/" + held + " OnPress false");
 			Shows(text, 0);
 		}
 
@@ -104,6 +105,28 @@ namespace Game.Tests
 			FastForward(3);
 			DriveUntil("ui_object_LapCounter  \"2/2\"");
 			Assert.Contains("TotalPos  \"/6\"", Screen);
+		}
+
+		[Fact]
+		public void TheLeagueRaceEndsInItsResultAndLeadsBackToTheLeague()
+		{
+			StartLeagueRace();
+			FastForward(3);
+			// the first time on the track is a record: coins, the time, and the track's ranks before and after
+			DriveUntil("spriteButtonOK/labelButtonOk  \"NEXT\"");
+			string time = Regex.Match(Screen, "League\\(Clone\\)/labelRecordAfterValue  (\"\\d\\d:\\d\\d\\.\\d{3}\")").Groups[1].Value;
+			Assert.Matches("labelGainCoinValue  \"[1-9]\\d*\"", Screen);
+			Assert.Contains("League(Clone)/labelRecordBeforeValue  \"00:00.000\"", Screen);
+			Do("send spriteButtonOK OnClick");
+			Shows("LeagueRaceRankChange(Clone)/labelRecordAfterValue  " + time);
+			Assert.Contains("labelRankBeforeValue  \"8\"", Screen);
+			// then the league's standing with the race's points, then back to the league
+			Do("send LeagueRaceRankChange(Clone)/OK OnClick");
+			Shows("LeagueRankChange(Clone)/RankList/6/Name");
+			Assert.Contains("/Name  \"RACER\"", Screen);
+			Do("send LeagueRankChange(Clone)/OK OnClick");
+			Shows("TrackRecord/1/RaceTime  " + time);
+			Assert.DoesNotContain("MyRank/Point  \"0\"", Screen);
 		}
 	}
 }
