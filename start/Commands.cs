@@ -1,8 +1,9 @@
 // The start: typed commands that stand for the touch screen and the screen itself.
 //   send PATH METHOD [ARG]  a tap on a button wired to that handler (OnClick goes the NGUI tap way)
-//   input PATH [TEXT]       types TEXT (or nothing) into the UIInput at PATH and submits it
+//   input PATH [TEXT]       types TEXT (or nothing) into the UIInput at PATH and submits it; on a slider,
+//                           drags it to the value TEXT (0 to 1)
 //   screen                  the active objects that show something (label texts, sprite names, toggles,
-//                           inputs with a value, buttons with a click handler), with their paths
+//                           inputs with a value, sliders that take a drag, buttons with a click handler), with their paths
 //   wait SECONDS            runs frames for that long
 //   quit
 // A line starting with # is a comment (printed as it is). PATH is an active object's path as screen prints it; a leading '/' is a full path, else its end.
@@ -69,6 +70,13 @@ namespace GameStart
 		static string Input(GameObject go, string text)
 		{
 			UIInput input = go.GetComponents<UIInput>().FirstOrDefault();
+			UISlider slider = go.GetComponents<UISlider>().FirstOrDefault();
+			float at;
+			if (input == null && slider != null && float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out at))
+			{
+				slider.value = at;
+				return "slid " + Path(go.transform) + " to " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+			}
 			if (input == null) return "error: no input at " + Path(go.transform);
 			input.value = "";
 			input.Insert(text);
@@ -121,6 +129,7 @@ namespace GameStart
 					else if (c is UISprite sp && !string.IsNullOrEmpty(sp.spriteName)) shown.Add("[" + sp.spriteName + "]");
 					else if (c is UIToggle tg) shown.Add(tg.value ? "(x)" : "( )");
 					else if (c is UIInput i && i.value.Length > 0) shown.Add("<" + i.value + ">");
+					else if (c is UISlider sl && sl.onChange.Count > 0) shown.Add("{" + sl.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "}");
 					else if (c is UIButton bt && bt.onClick.Count > 0) shown.Add("(button)");
 				}
 				if (shown.Count > 0) s.AppendLine(Path(t) + "  " + string.Join(" ", shown));

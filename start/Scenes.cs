@@ -93,7 +93,7 @@ namespace GameStart
 			Prefab("prefabs/UIPractice/Practice", typeof(UIPracticeMain));
 			Prefab("prefabs/UIBlueTooth/BlueTooth", typeof(UIBlueToothMain));
 			EngineHost.RegisterPrefab("prefabs/UICarCollection/CarCollection", CarCollection);
-			Prefab("prefabs/UIFriend/Friend", typeof(FriendUIManager));
+			EngineHost.RegisterPrefab("prefabs/UIFriend/Friend", Friend);
 			Prefab("prefabs/Message/Message", typeof(MessageUIManager));
 			Prefab("Popup/Panel-Popup", typeof(PopupUIManager));
 			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
@@ -191,10 +191,10 @@ namespace GameStart
 			UIHelp help = Part(camera, "Panel-HelpPopup", typeof(UIHelp)).GetComponent<UIHelp>();
 			Under(help.trPanel.gameObject, help.labelTitle, help.labelDesc);	// the help window, closed
 			help.trPanel.gameObject.SetActive(false);
-			Part(camera, "GameOptions", typeof(GameOptionsUIManager)).SetActive(false);
+			Options(Part(camera, "GameOptions", typeof(GameOptionsUIManager)));
 			Part(camera, "Panel-Popup", typeof(PopupUIManager));
 			GemShop(Part(camera, "Panel-Shop", typeof(ShopUIManager)));
-			Part(camera, "Panel-UserInfoPopup", typeof(UIUserInfoPopupManager));
+			UserInfo(Part(camera, "Panel-UserInfoPopup", typeof(UIUserInfoPopupManager)));
 			Part(camera, "Panel-CarInfoPopup", typeof(UICarInfoPopupManager));
 			Part(camera, "Panel-RealTimeNotification", typeof(UIRealTimeNotificationManager));
 			Part(camera, "BGMPlayer", typeof(UIBGMPlayer));

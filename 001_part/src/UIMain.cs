@@ -2751,6 +2751,7 @@ public class UIMain : MonoBehaviour
 		GameManager.isNewArticle = false;
 		m_goBoardBtnBadge.SetActive(false);
 		CylarixHubPlugin.ShowArticlePage(0);
+		enableClick = true;
 	}
 
 	public void ShowCollection()

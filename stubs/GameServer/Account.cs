@@ -1,6 +1,6 @@
 // Stand-in for the game server's lobby server (see GameServer.cs): the main menu's daily quest,
-// coupon codes and review reward, the friends' invites, and the player's account: nickname,
-// language, crew set and the profile others see.
+// coupon codes and review reward, the friends' invites, the Google achievements of the player's
+// first actions, and the player's account: nickname, language, crew set and the profile others see.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -118,6 +118,16 @@ namespace LocalServer
 		}
 
 		/// <summary>
+		/// The Google achievement (gamedata.json's achievements) that the player's first action of a
+		/// kind unlocks: its number under the answer's key, once.
+		/// </summary>
+		void Achieve(Player player, string action, player_answer_info answer, short key)
+		{
+			JsonNode achievement = data.Root["achievements"][action];
+			if (achievement != null && player.Achievements.Add(action)) answer.SetPropTable(key, (int)achievement);
+		}
+
+		/// <summary>
 		/// Which of the friends the player invited (the hub's user numbers) have joined the game,
 		/// and the invite rewards of gamedata.json's table that their count has reached, each once.
 		/// </summary>
@@ -197,13 +207,15 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// Another player's level, nickname, league class and the driver and mechanic of their crew
-		/// set (the crew's grade, the hundreds digit of its number, as its frame colour).
+		/// Another player's (or rival's) level, nickname, league class and the driver and mechanic of
+		/// their crew set (the crew's grade, the hundreds digit of its number, as its frame colour).
 		/// </summary>
 		IObjectBase Profile(Session session, Player player, gc_ls_player_profile_req req)
 		{
 			Player other;
-			if (!players.TryGetValue(req.GetPlayerNo(), out other)) return Refuse(req.GetType(), ErrorCode.SYSTEM_ERROR);
+			RaceRecord rival = Rivals.FirstOrDefault(r => r.PlayerNo == req.GetPlayerNo());
+			if (!players.TryGetValue(req.GetPlayerNo(), out other) && rival != null) other = data.NewPlayer(rival.PlayerNo, rival.Nickname);	// a rival's is a new player's
+			if (other == null) return Refuse(req.GetType(), ErrorCode.SYSTEM_ERROR);
 			gc_ls_player_profile_ans ans = new gc_ls_player_profile_ans();
 			player_profile_info info = ans.GetInfo();
 			info.SetPropTable((short)PlayerPropType.LEVEL__VALUE, other.Info.GetLevelInfo().GetPropTable((short)pl.level));

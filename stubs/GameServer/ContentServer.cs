@@ -123,7 +123,7 @@ namespace LocalServer
 			{
 				["server_name"] = "local",
 				["asset_url"] = url + "bundle/",
-				["record_enable"] = false,
+				["record_enable"] = data.Root["record_enable"].DeepClone(),
 				["request_timeout"] = data.RequestTimeout,
 				["auth_server"] = new JsonObject { ["ip"] = GameServer.Host, ["port"] = server.AuthPort },
 				["language_info"] = new JsonObject { ["Language"] = languages, ["Font"] = data.Root["fonts"].DeepClone() },

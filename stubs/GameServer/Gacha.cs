@@ -85,6 +85,7 @@ namespace LocalServer
 			ans.GetAnswerInfo().SetPropTable(tellalix.prop.card_no, drawn.Keys.OrderByDescending(c => c / 1000).First());
 			ans.GetAnswerInfo().SetPropTable(tellalix.prop.lucky_point, luck);
 			ans.GetAnswerInfo().SetPropTable(tellalix.prop.gacha_tutorial, 0);
+			Achieve(player, "gacha", ans.GetAnswerInfo(), tellalix.prop.google_achieve_no);
 			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
 			ans.SetCardTableInfo(new player_card_table_info(player.Info.GetCardTableInfo()));
 			return Ok(ans);

@@ -151,6 +151,7 @@ namespace LocalServer
 			car.SetPropTable((short)PlayerCarInfoCode.LEVEL, CarLevel(totalExp, car.GetPropTable((short)PlayerCarInfoCode.LEVEL_MAX)));
 
 			gc_ls_player_car_tune_ans ans = new gc_ls_player_car_tune_ans();
+			Achieve(player, "tune", ans.GetAnswerInfo(), (short)AnswerInfoCode.ACHIEVE_TYPE);
 			ans.GetAnswerInfo().SetPropTable((short)AnswerInfoCode.TUTORIAL, player.Prop(PROPERTYTABLE.INFO_TUTORIAL_MAINMENU));
 			ans.SetLevelInfo(new player_level_info(player.Info.GetLevelInfo()));
 			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
@@ -199,6 +200,7 @@ namespace LocalServer
 			player.AddCard(result, 1);
 
 			gc_ls_player_card_compound_ans ans = new gc_ls_player_card_compound_ans();
+			Achieve(player, "compound", ans.GetAnswerInfo(), (short)AnswerInfoCode.ACHIEVE_TYPE);
 			ans.GetAnswerInfo().SetPropTable((short)AnswerInfoCode.CARD_NO, result);
 			ans.SetLevelInfo(new player_level_info(player.Info.GetLevelInfo()));
 			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
@@ -240,6 +242,7 @@ namespace LocalServer
 			}
 
 			gc_ls_player_car_split_ans ans = new gc_ls_player_car_split_ans();
+			Achieve(player, "break", ans.GetAnswerInfo(), (short)AnswerInfoCode.ACHIEVE_TYPE);
 			ans.SetLevelInfo(new player_level_info(player.Info.GetLevelInfo()));
 			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
 			ans.SetCardTableInfo(new player_card_table_info(player.Info.GetCardTableInfo()));
@@ -333,6 +336,7 @@ namespace LocalServer
 			}
 
 			gc_ls_player_car_limit_ans ans = new gc_ls_player_car_limit_ans();
+			Achieve(player, "over_limit", ans.GetAnswerInfo(), (short)AnswerInfoCode.ACHIEVE_TYPE);
 			ans.SetLevelInfo(new player_level_info(player.Info.GetLevelInfo()));
 			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
 			ans.SetCarTableInfo(new player_car_table_info(player.Info.GetCarTableInfo()));

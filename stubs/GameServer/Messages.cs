@@ -43,6 +43,7 @@ namespace LocalServer
 			player.Mails.Remove(messageNo);
 			player.Grant(mail.Gift.GetItemTable());
 			gc_ls_player_message_box_read_ans ans = new gc_ls_player_message_box_read_ans();
+			Achieve(player, "mail", ans.GetAnswerInfo(), (short)player_answer_info_value_table.e_action_id);
 			ans.SetMoneyInfo(new player_money_info(player.Info.GetMoneyInfo()));
 			ans.SetCarTableInfo(new player_car_table_info(player.Info.GetCarTableInfo()));
 			ans.SetCardTableInfo(new player_card_table_info(player.Info.GetCardTableInfo()));
@@ -56,6 +57,7 @@ namespace LocalServer
 		IObjectBase ReadAllMessages(Session session, Player player, gc_ls_player_message_box_all_read_req req)
 		{
 			gc_ls_player_message_box_all_read_ans ans = new gc_ls_player_message_box_all_read_ans();
+			Achieve(player, "mail", ans.GetAnswerInfo(), (short)player_answer_info_value_table.e_action_id);
 			foreach (KeyValuePair<int, Mail> mail in player.Mails.Where(m => m.Value.Info.GetPropTable((short)player_message_box_info_value_table.e_reward_flag)
 				== (int)player_message_box_info_value_table_reward_flag_enum.REWARD).ToList())
 			{

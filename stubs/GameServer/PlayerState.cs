@@ -26,6 +26,7 @@ namespace LocalServer
 		public long PackClose;
 		public long MonthlyUntil;
 		public readonly HashSet<string> Coupons = new HashSet<string>();
+		public readonly HashSet<string> Achievements = new HashSet<string>();
 		public readonly Dictionary<int, Mail> Mails = new Dictionary<int, Mail>();
 		public readonly Dictionary<short, int> LuckyPoints = new Dictionary<short, int>();
 		public readonly HashSet<short> Collection = new HashSet<short>();

@@ -40,6 +40,7 @@ public class CylarixFBHelper
 
 	public void InviteFriends(string message, Action<string> onInvite)
 	{
+		UnityEngine.Debug.Log("Facebook: invite not sent (not logged in): " + message);
 		var answer = new Dictionary<string, object>();
 		answer["error_message"] = "not logged in to Facebook";
 		string json = Json.Serialize(answer);

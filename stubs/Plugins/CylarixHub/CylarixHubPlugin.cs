@@ -3,7 +3,9 @@
 // and GAME_USER_NAME (default 1001 / Player); country and language come from GAME_COUNTRY and
 // GAME_LANGUAGE (default US / en). Every answer goes through CylarixAPICallbackMgr to the listener,
 // in a later frame on the main thread, as the SDK does. Sending to other apps (SMS, mail, Kakao, Line,
-// iMessage) and showing the hub's pages are one log line each; pages answer as closed at once.
+// iMessage) is one log line each of what is sent (mail, Kakao and Line open their app, which the player
+// leaves at once); the hub's pages are a log line each and answer as closed at once. The device's
+// contacts come from GAME_CONTACTS; its Google Play Games account is there unless GAME_GOOGLE_PLAY is off.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -196,9 +198,10 @@ public static class CylarixHubPlugin
 		pushEnabled = on;
 	}
 
+	// Connects unless the device has no Google Play Games account (the setting GAME_GOOGLE_PLAY=off).
 	public static void GooglePlayOnStart()
 	{
-		googlePlayConnected = true;
+		googlePlayConnected = Setting("GAME_GOOGLE_PLAY", "on") != "off";
 	}
 
 	public static void GooglePlayOnDestroy()
@@ -226,10 +229,20 @@ public static class CylarixHubPlugin
 		Callbacks.Send((l, m) => l.onStoreLinkUrl(m), CylarixAPICallbackMgr.StatusOk, link);
 	}
 
-	// The contacts of this machine: none.
+	// The contacts of this device: the setting GAME_CONTACTS, "name=number" a contact, comma-separated (default none).
 	public static void GetInvitationList()
 	{
-		Callbacks.Send((l, m) => l.onGetInvitationList(m), CylarixAPICallbackMgr.StatusOk, new List<object>());
+		var contacts = new List<object>();
+		foreach (string entry in Setting("GAME_CONTACTS", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] parts = entry.Split('=');
+			var contact = new Dictionary<string, object>();
+			contact["name"] = parts[0].Trim();
+			contact["phone_number"] = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+			contact["email"] = string.Empty;
+			contacts.Add(contact);
+		}
+		Callbacks.Send((l, m) => l.onGetInvitationList(m), CylarixAPICallbackMgr.StatusOk, contacts);
 	}
 
 	// The players who joined through this player's invites: none.
@@ -252,7 +265,7 @@ public static class CylarixHubPlugin
 
 	public static void SendEmail(string to, string title, string text)
 	{
-		Debug.Log("CylarixHub: mail " + title + ": " + text);
+		SwitchToApp("mail " + title + ": " + text);
 	}
 
 	public static bool IsAvailableKakao()
@@ -262,7 +275,7 @@ public static class CylarixHubPlugin
 
 	public static void SendKakaoLink(KakaoLinkObject link)
 	{
-		Debug.Log("CylarixHub: Kakao link " + link.LabelText + " [" + link.ButtonText + "] " + link.ImageUrl);
+		SwitchToApp("Kakao link " + link.LabelText + " [" + link.ButtonText + "] " + link.ImageUrl);
 	}
 
 	public static bool IsAvailableLine()
@@ -272,7 +285,18 @@ public static class CylarixHubPlugin
 
 	public static void InviteByLine(string text)
 	{
-		Debug.Log("CylarixHub: Line invite: " + text);
+		SwitchToApp("Line invite: " + text);
+	}
+
+	// The other app opens with the message and the player comes back: the game goes to the background and returns.
+	static void SwitchToApp(string message)
+	{
+		Debug.Log("CylarixHub: " + message);
+		PluginCallbacks.Post(() =>
+		{
+			EngineHost.Pause(true);
+			EngineHost.Pause(false);
+		});
 	}
 
 	// Clan timeline chat.
