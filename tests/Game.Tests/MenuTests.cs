@@ -171,5 +171,19 @@ namespace Game.Tests
 			Run("wait 0.5");
 			OpenOptions();
 		}
+
+		[Fact]
+		public void ClearingTheAssetCacheDownloadsTheBundlesAgain()
+		{
+			ToMainMenu();
+			Do("send Main(Clone) OnGoogleLogOutButtonClicked");
+			Do("send Panel-Popup ClickChooseRightBtn");
+			Shows("Btn-Start  (button)");
+			Do("send Dialog OnClearAsset");
+			Run("wait 0.5");	// the title loads again (and looks the same)
+			TapStart();
+			Shows("DownloadProgress/label  \"100%\"");
+			Shows("Main(Clone)/labelPlayerName  \"RACER\"");
+		}
 	}
 }
