@@ -3,7 +3,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The garage jobs of a new player (car 1011; cards: exp 5998 x3, 1011, 1111 x2, 2121 x2, unique 2122;
+	/// The garage jobs of a new player (car 1111; cards: exp 5998 x3, 1111, 1121 x2, 2121 x2, unique 2122;
 	/// 3,500 coins after the day's reward), from the main menu's garage button, read from the screen.
 	/// </summary>
 	[Collection("Engine")]

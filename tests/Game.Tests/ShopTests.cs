@@ -89,9 +89,11 @@ namespace Game.Tests
 		{
 			ToMainMenu();
 			Do("send Main(Clone) ShowCollection");
-			Shows("CarItem0/UI-CarInfo/Label-CarName  \"City Sprinter\"");
-			Assert.Contains("CarItem1/UI-CarInfo/Label-CarName  \"Coupe GT\"", Screen);
-			Assert.DoesNotContain("Label-Level", Screen);
+			// the player's car (owned, its level) among its brand's cars
+			Shows("CarItem0/UI-CarInfo/Label-CarName  \"Runabout\"");
+			Assert.Contains("CarItem0/UI-CarInfo/UI-Existed/Label-Level  \"1\"", Screen);
+			Assert.Contains("CarItem1/UI-CarInfo/Label-CarName  \"City Sprinter\"", Screen);
+			Assert.DoesNotContain("CarItem1/UI-CarInfo/UI-Existed", Screen);
 			Run("wait 0.5");
 			Do("send toggleBrand2 OnClick");
 			Shows("CarItem0/UI-CarInfo/Label-CarName  \"Rally Hatch\"");
