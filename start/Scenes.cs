@@ -90,8 +90,8 @@ namespace GameStart
 			Prefab("prefabs/UIClan/ClanCreate", typeof(UIClanCreate));
 			Prefab("prefabs/UIClan/ClanDailyReward", typeof(UIClanDailyReward));
 			Prefab("prefabs/UIClan/ClanInfo", typeof(UIClanInfoPopup));
-			Prefab("prefabs/UIPractice/Practice", typeof(UIPracticeMain));
-			Prefab("prefabs/UIBlueTooth/BlueTooth", typeof(UIBlueToothMain));
+			EngineHost.RegisterPrefab("prefabs/UIPractice/Practice", Practice);
+			EngineHost.RegisterPrefab("prefabs/UIBlueTooth/BlueTooth", BlueTooth);
 			EngineHost.RegisterPrefab("prefabs/UICarCollection/CarCollection", CarCollection);
 			Prefab("prefabs/UIFriend/Friend", typeof(FriendUIManager));
 			Prefab("prefabs/Message/Message", typeof(MessageUIManager));

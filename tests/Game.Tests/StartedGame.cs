@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -20,6 +21,8 @@ namespace Game.Tests
 		readonly string dataDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		AssemblyLoadContext process;
 		Func<string, string> run;
+		// the games running side by side (see Beside), each under its own settings
+		readonly List<Func<string, string>> games = new List<Func<string, string>>();
 
 		protected StartedGame()
 		{
@@ -33,6 +36,7 @@ namespace Game.Tests
 		{
 			server.Stop();
 			Environment.SetEnvironmentVariable("GAME_CONTENT_URL", null);
+			Environment.SetEnvironmentVariable("GAME_USER_ID", null);
 			if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
 		}
 
@@ -56,6 +60,50 @@ namespace Game.Tests
 			run = start.GetType("GameStart.Commands").GetMethod("Run").CreateDelegate<Func<string, string>>();
 		}
 
+		/// <summary>
+		/// Another start of the game beside the running one, as a second phone: its own process, player
+		/// and data folder, against the same server. Commands go to it until Use names another; waiting
+		/// for the screen runs every game's frames. Returns its number for Use (the first game's is 0).
+		/// </summary>
+		protected int Beside(string user)
+		{
+			if (games.Count == 0) games.Add(Under(run, dataDir, null));
+			string dir = Path.Combine(dataDir, user);
+			Settings(dir, user);
+			StartGame();
+			games.Add(run = Under(run, dir, user));
+			return games.Count - 1;
+		}
+
+		protected void Use(int game)
+		{
+			run = games[game];
+		}
+
+		// a game's commands run with its player and data folder set, as each phone has its own
+		static Func<string, string> Under(Func<string, string> game, string dir, string user)
+		{
+			return command =>
+			{
+				Settings(dir, user);
+				return game(command);
+			};
+		}
+
+		static void Settings(string dir, string user)
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+			Environment.SetEnvironmentVariable("GAME_USER_ID", user);
+		}
+
+		// a moment of every game's frames (the one commands go to last)
+		void Wait()
+		{
+			foreach (Func<string, string> game in games)
+				if (game != run) game("wait 0.05");
+			run("wait 0.05");
+		}
+
 		/// <summary>A type of the game or its stand-ins as the running start has it.</summary>
 		protected Type InGame(string name)
 		{
@@ -73,14 +121,14 @@ namespace Game.Tests
 		protected void Shows(string text, float seconds = 20)
 		{
 			Stopwatch clock = Stopwatch.StartNew();
-			while (!Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds) run("wait 0.05");
+			while (!Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds) Wait();
 			Assert.True(Screen.Contains(text), "not shown: " + text + "\n" + Screen);
 		}
 
 		protected void Hides(string text, float seconds = 20)
 		{
 			Stopwatch clock = Stopwatch.StartNew();
-			while (Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds) run("wait 0.05");
+			while (Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds) Wait();
 			Assert.False(Screen.Contains(text), "still shown: " + text + "\n" + Screen);
 		}
 
@@ -114,10 +162,10 @@ namespace Game.Tests
 		/// A new player's first start up to the main menu, the day's attendance reward taken and the
 		/// starter pack offer that follows it declined in the store.
 		/// </summary>
-		protected void ToMainMenu()
+		protected void ToMainMenu(string nickname = "RACER")
 		{
 			TapStart();
-			Nickname("RACER", "Main(Clone)/labelPlayerName  \"RACER\"");
+			Nickname(nickname, "Main(Clone)/labelPlayerName  \"" + nickname + "\"");
 			Shows("m_lbDailyRewardPopupDesc");
 			Do("send Main(Clone) OnDailyRewardPopupButton");
 			Do("send Main(Clone) OnDailyRewardCloseButtonClicked");

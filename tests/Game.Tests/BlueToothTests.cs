@@ -1,0 +1,80 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The Bluetooth race between two games side by side (the host first, the guest beside it), each
+	/// its own player against the same server, linked over this machine's loopback.
+	/// </summary>
+	[Collection("Engine")]
+	public class BlueToothTests : StartedGame
+	{
+		const int Host = 0;
+		readonly int guest;
+
+		public BlueToothTests()
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			Environment.SetEnvironmentVariable("GAME_BLUETOOTH_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
+			free.Stop();
+			ToMainMenu("HOST");
+			guest = Beside("2002");
+			ToMainMenu("GUEST");
+		}
+
+		// the host creates and sets the track (the off-road list's track, reversed); the guest joins it
+		void Join()
+		{
+			Use(Host);
+			Do("send Main(Clone) onBlueToothButtonClicked");
+			Shows("m_lbDesc  \"Race a player nearby");
+			Do("send Btn-Create OnClick");
+			Shows("Tab-offroad  (button)");
+			// the tabs answer once the first list is ready
+			for (int i = 0; i < 40 && !Screen.Contains("m_lbMapName  \"Quarry Trail\""); i++)
+			{
+				Do("send Tab-offroad OnClick");
+				Run("wait 0.5");
+			}
+			Do("send m_tgRevers OnClick");
+			Do("send Btn-Go OnClick");
+			Shows("m_lbDesc  \"Waiting for a player to join...\"");
+			Use(guest);
+			Do("send Main(Clone) onBlueToothButtonClicked");
+			Shows("m_lbDesc  \"Race a player nearby");
+			Do("send Btn-Join OnClick");
+			Shows("BluetoothDeviceList/Device0");
+			Do("send Device0 OnClick");
+		}
+
+		[Fact]
+		public void TheGuestJoinsTheHostAndBothGoOnToRaceTheHostsTrack()
+		{
+			Join();
+			Shows("m_lbHostName  \"HOST\"");
+			string screen = Screen;
+			Assert.Contains("m_lbGuestName  \"GUEST\"", screen);
+			Assert.Contains("m_lbTrackName  \"Quarry Trail, reverse\"", screen);
+			Assert.Contains("m_lbLapCnt  \"2 laps\"", screen);
+			Assert.Contains("m_lbDesc  \"Waiting for the host to go on...\"", screen);
+			Assert.DoesNotContain("m_goNextButton", screen);
+			Use(Host);
+			Shows("m_lbGuestName  \"GUEST\"");
+			Do("send m_goNextButton OnClick");
+			Shows("panelRaceCar/labelPlayerCoinRace");
+			Do("send DualGarage(Clone) StartRace");
+			Use(guest);
+			Shows("panelRaceCar/labelPlayerCoinRace");
+			Do("send DualGarage(Clone) StartRace");
+			Shows("TotalPos  \"/2\"", 40);
+			Assert.Contains("CurrentPos  \"2\"", Screen);
+			Use(Host);
+			Shows("TotalPos  \"/2\"");
+			Assert.Contains("CurrentPos  \"1\"", Screen);
+		}
+	}
+}
