@@ -46,6 +46,12 @@ namespace Game.Tests
 			Use(guest);
 			Do("send Main(Clone) onBlueToothButtonClicked");
 			Shows("m_lbDesc  \"Race a player nearby");
+			PickHost();
+		}
+
+		// the guest's join: the device list, the host's device in it picked
+		void PickHost()
+		{
 			Do("send Btn-Join OnClick");
 			Shows("BluetoothDeviceList/Device0");
 			Do("send Device0 OnClick");
@@ -75,6 +81,38 @@ namespace Game.Tests
 			Use(Host);
 			Shows("TotalPos  \"/2\"");
 			Assert.Contains("CurrentPos  \"1\"", Screen);
+		}
+
+		// OnBackButton is the screen's back key
+		[Fact]
+		public void WhoLeavesTheLobbyDropsTheOtherBackAndTheHostTurnsAwayAnotherVersion()
+		{
+			Join();
+			Shows("m_lbHostName  \"HOST\"");
+			Do("send BlueTooth(Clone) OnBackButton");
+			Shows("Btn-Join  (button)");
+			Use(Host);
+			Shows("m_lbDesc  \"Waiting for a player to join...\"");
+			Assert.DoesNotContain("m_lbGuestName", Screen);
+			Assert.DoesNotContain("m_goNextButton", Screen);
+			Use(guest);
+			PickHost();
+			Use(Host);
+			Shows("m_lbGuestName  \"GUEST\"");
+			// the guest's hello again, as a game of another version sends it: the host tells so and
+			// leaves the link, which drops the guest
+			Use(guest);
+			Type rpcMode = InGame("UnityEngine.RPCMode");
+			object manager = InGame("NetworkGameManager").GetProperty("instance").GetValue(null);
+			object view = manager.GetType().GetField("_networkView").GetValue(manager);
+			view.GetType().GetMethod("RPC").Invoke(view, new object[] { "OnBlueToothConnected", Enum.Parse(rpcMode, "Server"), new object[] { "GUEST", 1 } });
+			Use(Host);
+			Shows("m_lbDesc  \"The other player's game is another version.\"");
+			Assert.Contains("Btn-Create  (button)", Screen);
+			Use(guest);
+			Shows("m_lbDesc  \"The connection has ended.\"");
+			Assert.Contains("Btn-Join  (button)", Screen);
+			Assert.DoesNotContain("m_lbHostName", Screen);
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace Game.Tests
 		AssemblyLoadContext process;
 		Func<string, string> run;
 		// the games running side by side (see Beside), each under its own settings
-		readonly List<Func<string, string>> games = new List<Func<string, string>>();
+		readonly List<(AssemblyLoadContext process, Func<string, string> run)> games = new List<(AssemblyLoadContext, Func<string, string>)>();
 
 		protected StartedGame()
 		{
@@ -67,17 +67,17 @@ namespace Game.Tests
 		/// </summary>
 		protected int Beside(string user)
 		{
-			if (games.Count == 0) games.Add(Under(run, dataDir, null));
+			if (games.Count == 0) games.Add((process, Under(run, dataDir, null)));
 			string dir = Path.Combine(dataDir, user);
 			Settings(dir, user);
 			StartGame();
-			games.Add(run = Under(run, dir, user));
+			games.Add((process, run = Under(run, dir, user)));
 			return games.Count - 1;
 		}
 
 		protected void Use(int game)
 		{
-			run = games[game];
+			(process, run) = games[game];
 		}
 
 		// a game's commands run with its player and data folder set, as each phone has its own
@@ -99,8 +99,8 @@ namespace Game.Tests
 		// a moment of every game's frames (the one commands go to last)
 		void Wait()
 		{
-			foreach (Func<string, string> game in games)
-				if (game != run) game("wait 0.05");
+			foreach (var game in games)
+				if (game.run != run) game.run("wait 0.05");
 			run("wait 0.05");
 		}
 
