@@ -102,7 +102,7 @@ public class gc_ls_player_clan_match_req : IObjectBase
 	}
 }
 /// <summary>
-/// Answer to gc_ls_player_clan_match_req (read in UIClanDetail.cs). Fields go on the wire in the order declared.
+/// Answer to gc_ls_player_clan_match_req (read in UIClanDetail.cs, UIClanRace.cs and UIClanPracticeRace.cs). Fields go on the wire in the order declared.
 /// </summary>
 public class gc_ls_player_clan_match_ans : IObjectBase
 {
@@ -112,6 +112,10 @@ public class gc_ls_player_clan_match_ans : IObjectBase
 	private clan_simple_info clan2Info_ = new clan_simple_info();
 	private clan_match_odds_list_info odds1List_ = new clan_match_odds_list_info();
 	private clan_match_odds_list_info odds2List_ = new clan_match_odds_list_info();
+	private game_clan_match_race_table_info raceTable_ = new game_clan_match_race_table_info();
+	private clan_match_attack_list_info attackList_ = new clan_match_attack_list_info();
+	private clan_match_defence_list_info defenceList_ = new clan_match_defence_list_info();
+	private clan_match_record_list_info recordList_ = new clan_match_record_list_info();
 	public gc_ls_player_clan_match_ans() {}
 	public gc_ls_player_clan_match_ans(gc_ls_player_clan_match_ans from)
 	{
@@ -142,6 +146,10 @@ public class gc_ls_player_clan_match_ans : IObjectBase
 		clan2Info_.Clear();
 		odds1List_.Clear();
 		odds2List_.Clear();
+		raceTable_.Clear();
+		attackList_.Clear();
+		defenceList_.Clear();
+		recordList_.Clear();
 	}
 	public bool Initialized()
 	{
@@ -156,6 +164,10 @@ public class gc_ls_player_clan_match_ans : IObjectBase
 		size += Internal.Size(clan2Info_);
 		size += Internal.Size(odds1List_);
 		size += Internal.Size(odds2List_);
+		size += Internal.Size(raceTable_);
+		size += Internal.Size(attackList_);
+		size += Internal.Size(defenceList_);
+		size += Internal.Size(recordList_);
 		return size;
 	}
 	public void CopyFrom(IObjectBase from)
@@ -181,6 +193,10 @@ public class gc_ls_player_clan_match_ans : IObjectBase
 		SetClan2Info(from.GetClan2Info());
 		SetOdds1List(from.GetOdds1List());
 		SetOdds2List(from.GetOdds2List());
+		SetRaceTable(from.GetRaceTable());
+		SetAttackList(from.GetAttackList());
+		SetDefenceList(from.GetDefenceList());
+		SetRecordList(from.GetRecordList());
 	}
 	public bool Serialize(Stream stream)
 	{
@@ -191,6 +207,10 @@ public class gc_ls_player_clan_match_ans : IObjectBase
 		if (!Internal.Serialize(writer, clan2Info_)) return false;
 		if (!Internal.Serialize(writer, odds1List_)) return false;
 		if (!Internal.Serialize(writer, odds2List_)) return false;
+		if (!Internal.Serialize(writer, raceTable_)) return false;
+		if (!Internal.Serialize(writer, attackList_)) return false;
+		if (!Internal.Serialize(writer, defenceList_)) return false;
+		if (!Internal.Serialize(writer, recordList_)) return false;
 		return true;
 	}
 	public bool Deserialize(Stream stream)
@@ -202,6 +222,10 @@ public class gc_ls_player_clan_match_ans : IObjectBase
 		if (!Internal.Deserialize(reader, clan2Info_)) return false;
 		if (!Internal.Deserialize(reader, odds1List_)) return false;
 		if (!Internal.Deserialize(reader, odds2List_)) return false;
+		if (!Internal.Deserialize(reader, raceTable_)) return false;
+		if (!Internal.Deserialize(reader, attackList_)) return false;
+		if (!Internal.Deserialize(reader, defenceList_)) return false;
+		if (!Internal.Deserialize(reader, recordList_)) return false;
 		return true;
 	}
 	public short GetResult()
@@ -251,6 +275,50 @@ public class gc_ls_player_clan_match_ans : IObjectBase
 	public void SetOdds2List(clan_match_odds_list_info value)
 	{
 		odds2List_ = value;
+	}
+	/// <summary>
+	/// The season's clan match races by their number (uniq_no); the entries below name theirs.
+	/// </summary>
+	public game_clan_match_race_table_info GetRaceTable()
+	{
+		return raceTable_;
+	}
+	public void SetRaceTable(game_clan_match_race_table_info value)
+	{
+		raceTable_ = value;
+	}
+	/// <summary>
+	/// The player's attack entries: a race of a member of the opposing clan to beat.
+	/// </summary>
+	public clan_match_attack_list_info GetAttackList()
+	{
+		return attackList_;
+	}
+	public void SetAttackList(clan_match_attack_list_info value)
+	{
+		attackList_ = value;
+	}
+	/// <summary>
+	/// The player's defence entries: a race of the player's that a member of the opposing clan attacks.
+	/// </summary>
+	public clan_match_defence_list_info GetDefenceList()
+	{
+		return defenceList_;
+	}
+	public void SetDefenceList(clan_match_defence_list_info value)
+	{
+		defenceList_ = value;
+	}
+	/// <summary>
+	/// The clan's record entries: its best time on each race's course.
+	/// </summary>
+	public clan_match_record_list_info GetRecordList()
+	{
+		return recordList_;
+	}
+	public void SetRecordList(clan_match_record_list_info value)
+	{
+		recordList_ = value;
 	}
 }
 }

@@ -1,10 +1,12 @@
 // Stand-in for the game server's login server (see GameServer.cs): login, nickname check and
-// registration of a new player.
+// registration of a new player; a player of gamedata.json's accounts logs in as registered.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using SpringCat.NET.Wave;
+using tellalix;
 using tellalix.protocol;
 using Common;
 
@@ -36,7 +38,7 @@ namespace LocalServer
 			{
 				ans.SetResult(ErrorCode.VERSION_NOT_MATCH);
 			}
-			else if (!players.TryGetValue(req.GetPlayerNo(), out player))
+			else if (!players.TryGetValue(req.GetPlayerNo(), out player) && (player = Account(req.GetPlayerNo())) == null)
 			{
 				ans.SetResult(tellalix.shared.NetConst.ReasonCode.REASON_NEW_LOGIN);
 			}
@@ -55,6 +57,23 @@ namespace LocalServer
 				ans.SetResult(ErrorCode.SUCCESS);
 			}
 			return ans;
+		}
+
+		/// <summary>
+		/// A player that gamedata.json's accounts hold from before (by player number): a new
+		/// player's start with the account's nickname and country, its experience (and the level
+		/// and modes that come with it) and its own mailbox messages besides; null for none.
+		/// </summary>
+		Player Account(long playerNo)
+		{
+			JsonNode account = data.Root["accounts"]?[playerNo.ToString()];
+			if (account == null) return null;
+			Player player = data.NewPlayer(playerNo, (string)account["nickname"]);
+			player.CountryCode = (string)account["country"];
+			player.LanguageCode = prop.lang_en;
+			player.AddMails(account["messages"]);
+			Reward(player, 0, (int)account["exp"]);
+			return players[playerNo] = player;
 		}
 
 		/// <summary>

@@ -38,10 +38,6 @@ namespace LocalServer
 		const int MASTER = 1, SUBMASTER = 2, MEMBER = 3;
 		List<Clan> clans;
 		/// <summary>
-		/// Clan invitations waiting for a reply: message no → (clan no, invited player).
-		/// </summary>
-		readonly Dictionary<int, KeyValuePair<int, long>> clanInvites = new Dictionary<int, KeyValuePair<int, long>>();
-		/// <summary>
 		/// The day each player last got the clan's daily reward.
 		/// </summary>
 		readonly Dictionary<long, int> clanRewardDays = new Dictionary<long, int>();
@@ -244,8 +240,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// A master or sub-master invites a player by nickname who is in no clan; the invitation
-		/// waits in the player's mailbox (a clan invitation message for a week) until the player
-		/// replies.
+		/// waits in the player's mailbox (a clan invitation message for a week, naming the clan)
+		/// until the player replies.
 		/// </summary>
 		IObjectBase ClanInvite(Session session, Player player, gc_ls_player_clan_invite_req req)
 		{
@@ -260,21 +256,25 @@ namespace LocalServer
 				return ans;
 			}
 			int messageNo = NewId();
-			clanInvites[messageNo] = new KeyValuePair<int, long>(clan.No, invited.PlayerNo);
 			Mail mail = new Mail { Info = new player_message_box_info(), Gift = new game_item_info(), Close = Now() + 7 * 86400 };
 			mail.Info.SetPropTable((short)PropertyCodeEx.MSGBOX_NO, messageNo);
 			mail.Info.SetPropTable((short)PropertyCodeEx.CDN_MAILBOX_MSG_TYPE, (int)PlayerMessageBoxManager.MSG_TYPE.INVITE_CLAN);
+			mail.Info.SetPropTable(prop.clan_no, clan.No);
 			mail.Info.SetTextTable((short)PropertyCodeEx.CDN_MAILBOX_TITLE, clan.Name);
-			mail.Info.SetTextTable((short)PropertyCodeEx.CDN_MAILBOX_BODY, clan.Welcome ?? string.Empty);
+			mail.Info.SetTextTable((short)PropertyCodeEx.CDN_MAILBOX_SUBTITLE, clan.Welcome ?? string.Empty);
 			invited.Mails[messageNo] = mail;
 			ans.GetAnswerInfo().SetPropTable(prop.message_no, messageNo);
 			return Ok(ans);
 		}
 
+		/// <summary>
+		/// The clan a clan invitation in the player's mailbox names.
+		/// </summary>
 		Clan InvitingClan(Player player, int messageNo)
 		{
-			KeyValuePair<int, long> invite;
-			return clanInvites.TryGetValue(messageNo, out invite) && invite.Value == player.PlayerNo ? Clans.FirstOrDefault(c => c.No == invite.Key) : null;
+			Mail invite;
+			return player.Mails.TryGetValue(messageNo, out invite) && invite.Info.GetPropTable((short)PropertyCodeEx.CDN_MAILBOX_MSG_TYPE) == (int)PlayerMessageBoxManager.MSG_TYPE.INVITE_CLAN
+				? Clans.FirstOrDefault(c => c.No == invite.Info.GetPropTable(prop.clan_no)) : null;
 		}
 
 		IObjectBase ClanInviteMessage(Session session, Player player, gc_ls_player_clan_invite_message_req req)
@@ -305,7 +305,6 @@ namespace LocalServer
 				ans.SetResult(ErrorCode.CCN_JOIN_FAIL);
 				return ans;
 			}
-			clanInvites.Remove(messageNo);
 			player.Mails.Remove(messageNo);
 			if (accept)
 			{

@@ -1,8 +1,8 @@
 // Stand-in for the game server's lobby server (see GameServer.cs): the clan match of the season
 // of gamedata.json's clan_match. A clan meets the clan its season pairs it with; members race the
-// scenarios: an attack or defence race runs against the fastest ghost another player left on the
-// scenario (an attack keeps the racer's own ghost there), a record race against the clan's best
-// ghost on the course. A won attack or defence adds match points to the clan.
+// scenarios (clan_match.races): an attack or defence race runs against the fastest ghost another
+// player left on the scenario (an attack keeps the racer's own ghost there), a record race against
+// the clan's best ghost on the course. A won attack or defence adds match points to the clan.
 using System.Collections.Generic;
 using System.Linq;
 using SpringCat.NET.Wave;
@@ -88,7 +88,7 @@ namespace LocalServer
 			{
 				clan_match_odds_info row = new clan_match_odds_info();
 				Player racer;
-				RaceRecord rival = Rivals.FirstOrDefault(r => r.PlayerNo == member);
+				RaceRecord rival = Rival(member);
 				int[] stats = MatchStats(member);
 				int carNo = players.TryGetValue(member, out racer) ? racer.Prop(PROPERTYTABLE.TITLE_INFO_BERTH_CAR_NO) : rival != null ? rival.CarNo : 0;
 				player_car_info car = racer != null ? PlayerCar(racer, carNo) : null;
@@ -101,7 +101,7 @@ namespace LocalServer
 				row.SetPropTable(K(enum_prop.POINT_REVENGE), 0);
 				row.SetPropTable(K(enum_prop.USER_RANK), rows.Count + 1);
 				row.SetPropTable(K(enum_prop.USER_LOGIN_ELAPSE_TIME), 0);
-				row.SetTextTable(K(enum_prop.USER_NICKNAME), racer != null ? racer.Nickname : rival != null ? rival.Nickname : string.Empty);
+				row.SetTextTable(K(enum_prop.USER_NICKNAME), MemberName(member));
 				row.SetTextTable(K(enum_prop.CLAN_FLAG), racer != null ? racer.CountryCode ?? string.Empty : rival != null ? rival.Country : string.Empty);
 				rows.Add(row);
 			}
@@ -110,14 +110,69 @@ namespace LocalServer
 			return list;
 		}
 
+		RaceRecord Rival(long playerNo)
+		{
+			return Rivals.FirstOrDefault(r => r.PlayerNo == playerNo);
+		}
+
+		string MemberName(long playerNo)
+		{
+			Player racer;
+			return players.TryGetValue(playerNo, out racer) ? racer.Nickname : Rival(playerNo)?.Nickname ?? string.Empty;
+		}
+
 		/// <summary>
-		/// The player's clan and the clan it meets this season, their members, and the match's
-		/// standing by season points (win, lose or draw).
+		/// The player's entries on the season's races, one of each a race: the attack on the
+		/// opposing member who holds it, the defence against the one who attacks it (each race its
+		/// next member), and the clan's best time on its course (race_no), with who holds it.
+		/// </summary>
+		void MatchEntries(Player player, Clan enemy, gc_ls_player_clan_match_ans ans)
+		{
+			ans.SetRaceTable(ProtocolJson.Fill(new game_clan_match_race_table_info(), data.Root["clan_match"]["races"]));
+			List<long> members = enemy.Members.Keys.ToList();
+			List<clan_match_attack_info> attacks = new List<clan_match_attack_info>();
+			List<clan_match_defence_info> defences = new List<clan_match_defence_info>();
+			List<clan_match_record_info> clanRecords = new List<clan_match_record_info>();
+			foreach (KeyValuePair<short, game_clan_match_race_info> race in ans.GetRaceTable().GetRaceTable().OrderBy(r => r.Key))
+			{
+				long defender = members[attacks.Count % members.Count], attacker = members[(attacks.Count + 1) % members.Count];
+				clan_match_attack_info attack = new clan_match_attack_info();
+				attack.SetPropTable(prop.uniq_no, race.Key);
+				attack.SetPlayerNo(defender);
+				attack.SetTextTable(prop.nickname, MemberName(defender));
+				attack.SetRaceInfo(race.Value);
+				attacks.Add(attack);
+				clan_match_defence_info defence = new clan_match_defence_info();
+				defence.SetPropTable(prop.uniq_no, race.Key);
+				defence.SetPlayerNo(attacker);
+				defence.SetTextTable(prop.nickname, MemberName(attacker));
+				defences.Add(defence);
+				int course = race.Value.GetPropTable(prop.race_no);
+				Dictionary<long, RaceRecord> raced;
+				RaceRecord best = records.TryGetValue("clanrecord:" + ClanOf(player).No + ":" + course, out raced) ? raced.Values.OrderBy(r => r.Time).FirstOrDefault() : null;
+				clan_match_record_info record = new clan_match_record_info();
+				record.SetPropTable(prop.uniq_no, race.Key);
+				record.SetPropTable(prop.track_uniq_no, course);
+				record.SetPropTable(prop.race_time, best != null ? best.Time : 0);
+				record.SetPlayerNo(best != null ? best.PlayerNo : 0);
+				record.SetTextTable(prop.nickname, best != null ? best.Nickname : string.Empty);
+				clanRecords.Add(record);
+			}
+			ans.GetAttackList().SetInfoList(attacks.ToArray());
+			ans.GetDefenceList().SetInfoList(defences.ToArray());
+			ans.GetRecordList().SetRecordList(clanRecords.ToArray());
+		}
+
+		/// <summary>
+		/// The player's clan and the clan it meets this season (season 0: the running one, which
+		/// the answer names), their members, the match's standing by season points (win, lose or
+		/// draw), and the player's entries.
 		/// </summary>
 		IObjectBase ClanMatch(Session session, Player player, gc_ls_player_clan_match_req req)
 		{
 			gc_ls_player_clan_match_ans ans = new gc_ls_player_clan_match_ans();
-			short open = ClanMatchOpen(player, req.GetRequestInfo().GetPropTable(K(enum_prop.CLAN_SEASON_NO)));
+			int season = req.GetRequestInfo().GetPropTable(K(enum_prop.CLAN_SEASON_NO));
+			short open = ClanMatchOpen(player, season == 0 ? ClanSeason : season);
 			if (open != ErrorCode.SUCCESS)
 			{
 				ans.SetResult(open);
@@ -131,6 +186,8 @@ namespace LocalServer
 			ans.SetClan2Info(ClanSimple(enemy));
 			ans.SetOdds1List(Odds(clan));
 			ans.SetOdds2List(Odds(enemy));
+			ans.GetAnswerInfo().SetPropTable(K(enum_prop.CLAN_SEASON_NO), ClanSeason);
+			MatchEntries(player, enemy, ans);
 			return Ok(ans);
 		}
 

@@ -34,14 +34,27 @@ namespace LocalServer
 		public Dictionary<short, player_card_info> Cards { get { return Info.GetCardTableInfo().GetCardTable(); } }
 
 		/// <summary>
-		/// The rest of a new player's start: the mailbox of new_player.messages (each "info" in the
-		/// shape of a mailbox message, whose end time counts from now, and its "gift"), the race
-		/// item slots, the starter pack offer and the cars owned so far.
+		/// The rest of a new player's start: the mailbox of new_player.messages, the race item slots,
+		/// the starter pack offer and the cars owned so far.
 		/// </summary>
 		public void Start(JsonObject root)
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-			foreach (JsonNode message in root["new_player"]["messages"].AsArray())
+			AddMails(root["new_player"]["messages"]);
+			ItemSlots = (int)root["player_rules"]["item_slots"];
+			PackType = 1;
+			PackClose = now + (int)root["player_rules"]["starter_pack_seconds"];
+			Collection.UnionWith(Cars.Keys);
+		}
+
+		/// <summary>
+		/// Mailbox messages, each "info" in the shape of a mailbox message (its end time counts from
+		/// now) and its "gift".
+		/// </summary>
+		public void AddMails(JsonNode messages)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			foreach (JsonNode message in messages?.AsArray() ?? new JsonArray())
 			{
 				Mail mail = new Mail
 				{
@@ -51,10 +64,6 @@ namespace LocalServer
 				mail.Close = now + mail.Info.GetPropTable((short)PropertyCodeEx.CDN_MAILBOX_ENDTIME);
 				Mails[mail.Info.GetPropTable((short)PropertyCodeEx.MSGBOX_NO)] = mail;
 			}
-			ItemSlots = (int)root["player_rules"]["item_slots"];
-			PackType = 1;
-			PackClose = now + (int)root["player_rules"]["starter_pack_seconds"];
-			Collection.UnionWith(Cars.Keys);
 		}
 
 		public int Money(short key)
