@@ -31,7 +31,6 @@ namespace GameStart
 			Prefab("prefabs/UIMission/UISpecialMissionMain", typeof(UISpecialMissionMain));
 			EngineHost.RegisterPrefab("prefabs/UIGacha/Gacha", Gacha);
 			EngineHost.RegisterPrefab("prefabs/UIDualGarage/DualGarage", Garage);
-			Prefab("prefabs/UIClanMission/ClanMission", typeof(UIClanMissionMain));
 			EngineHost.RegisterPrefab("prefabs/UILeague/League", prefab =>
 			{
 				// its buttons, the season reward popup's five rows (rank range, reward), and the panels
@@ -85,11 +84,7 @@ namespace GameStart
 				Button(cup.m_tgBasic.gameObject, prefab, "OnToggleBasicClick");
 				Button(cup.m_tgExpert.gameObject, prefab, "OnToggleExpertClick");
 			});
-			Prefab("prefabs/UIClan/Clanner", typeof(UIClanner));
-			Prefab("prefabs/UIClan/NonClanner", typeof(UINonClanner));
-			Prefab("prefabs/UIClan/ClanCreate", typeof(UIClanCreate));
-			Prefab("prefabs/UIClan/ClanDailyReward", typeof(UIClanDailyReward));
-			Prefab("prefabs/UIClan/ClanInfo", typeof(UIClanInfoPopup));
+			RegisterClan();
 			Prefab("prefabs/UIPractice/Practice", typeof(UIPracticeMain));
 			Prefab("prefabs/UIBlueTooth/BlueTooth", typeof(UIBlueToothMain));
 			EngineHost.RegisterPrefab("prefabs/UICarCollection/CarCollection", CarCollection);

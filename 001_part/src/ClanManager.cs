@@ -5,9 +5,9 @@ using tellalix.protocol;
 
 /// <summary>
 /// Lazily created singleton with the clan state that the clan screens, the garage and the race
-/// share, the clan requests (make a clan, read and answer an invite), and the clan timeline: the
-/// hub's timeline answers are parsed here, and msgList keeps the clan's last MAX_CLAN_MSG_COUNT
-/// messages between the screens that show them.
+/// share, the clan requests (make a clan, read and answer an invite, the clan match and its race
+/// chosen for the garage), and the clan timeline: the hub's timeline answers are parsed here, and
+/// msgList keeps the clan's last MAX_CLAN_MSG_COUNT messages between the screens that show them.
 /// </summary>
 public class ClanManager
 {
@@ -205,6 +205,54 @@ public class ClanManager
 			int result = ans.GetResult();
 			OnComplete(result, result == Common.ErrorCode.SUCCESS ? new clan_info(ans.GetClanInfo()) : null);
 		});
+	}
+
+	/// <summary>
+	/// The clan match of the season as UIClanDetail requests it, for the season of the last answer
+	/// (0 before one: the running season). A good answer names the season and the match's result,
+	/// and its two clans are the ones the result popup shows.
+	/// </summary>
+	public void RequestPlayerClanMatch(Action<int, gc_ls_player_clan_match_ans> OnComplete)
+	{
+		var sender = new NetSender<gc_ls_player_clan_match_req, gc_ls_player_clan_match_ans>();
+		sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
+		player_request_info info = sender.GetReq().GetRequestInfo();
+		info.SetPropTable((short)enum_prop.CLAN_SEASON_NO, mClanMatchSeason);
+		info.SetPropTable((short)enum_prop.CLAN_MATCH_RESULT, mClanMatchResult);
+		info.SetPropTable((short)enum_prop.USER_LIST_SORT, 1);
+		sender.Send((gc_ls_player_clan_match_ans ans) =>
+		{
+			int result = ans.GetResult();
+			if (result == Common.ErrorCode.SUCCESS)
+			{
+				mClanMatchSeason = ans.GetAnswerInfo().GetPropTable((short)enum_prop.CLAN_SEASON_NO);
+				mClanMatchResult = mClanLastMatchResult = ans.GetAnswerInfo().GetPropTable((short)enum_prop.CLAN_MATCH_RESULT);
+				mClanSimpleInfo1 = ans.GetClan1Info();
+				mClanSimpleInfo2 = ans.GetClan2Info();
+			}
+			OnComplete(result, ans);
+		});
+	}
+
+	/// <summary>
+	/// Chooses a clan match race (its number and its race of the season) in a clan match mode for
+	/// the garage, which starts the race and sends these back at its finish.
+	/// </summary>
+	public void SelectMatchRace(GameManager.RaceMode mode, int uniqNo, game_clan_match_race_info race)
+	{
+		mSelectUniqueNo = uniqNo;
+		mSelectAttackRaceNo = uniqNo;
+		mSelectDefenceRaceNo = uniqNo;
+		mSelectTrackUniqueNo = race.GetPropTable(League.GAME_LEAGUE_RACE_TRACK_INFO_RACE_NO_ATTR_GROW__EQUAL_INDEX);
+		mMatchRaceInfo = race;
+		GameManager.raceMode = mode;
+		GameManager.isGarageMode = false;
+	}
+
+	public static string GetMatchTrackName(game_clan_match_race_info race)
+	{
+		return GarageDataManager.GetTrackName(race.GetPropTable(Car.GAME_LEAGUE_RACE_TRACK_INFO_TRACK_NO_EQUAL_INDEX), race.GetPropTable(Car.GAME_LEAGUE_RACE_TRACK_INFO_REVERSE_FLAG_EQUAL_INDEX),
+			race.GetPropTable(Car.GAME_LEAGUE_RACE_TRACK_INFO_WEATHER_EQUAL_INDEX), race.GetPropTable(Car.GAME_LEAGUE_RACE_TRACK_INFO_OBSTACLES_ATTR_EQUAL_INDEX));
 	}
 
 	// A new clan has its own timeline: the old clan's messages go.

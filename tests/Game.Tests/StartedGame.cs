@@ -33,6 +33,7 @@ namespace Game.Tests
 		{
 			server.Stop();
 			Environment.SetEnvironmentVariable("GAME_CONTENT_URL", null);
+			Environment.SetEnvironmentVariable("GAME_USER_ID", null);
 			if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
 		}
 
