@@ -113,7 +113,7 @@ namespace Game.Tests
 			StartLeagueRace();
 			FastForward(3);
 			// the first time on the track is a record: coins, the time, and the track's ranks before and after
-			DriveUntil("spriteButtonOK/labelButtonOk  \"NEXT\"");
+			DriveUntil("spriteButtonOK/labelButtonOk  \"Next\"");
 			string time = Regex.Match(Screen, "League\\(Clone\\)/labelRecordAfterValue  (\"\\d\\d:\\d\\d\\.\\d{3}\")").Groups[1].Value;
 			Assert.Matches("labelGainCoinValue  \"[1-9]\\d*\"", Screen);
 			Assert.Contains("League(Clone)/labelRecordBeforeValue  \"00:00.000\"", Screen);
