@@ -19,12 +19,33 @@ namespace GameStart
 			EngineHost.RegisterPrefab("Race/LeagueRaceRankChange", prefab =>
 			{
 				LeagueRaceRankChange rank = prefab.GetComponent<LeagueRaceRankChange>();
-				Button(Part(prefab, "OK"), prefab, "OnOKButtonClicked");
-				Under(Part(prefab, "OK"), rank.spriteButtonOkPressed);
-				rank.spriteButtonOkPressed.gameObject.SetActive(false);
-				prefab.SetActive(false);
+				ResultButton(prefab, rank.spriteButtonOkPressed, "OnOKButtonClicked");
 			});
 			EngineHost.RegisterPrefab("Race/LeagueRankChange", prefab => prefab.SetActive(false));
+			// the cups': experience (a level-up popup with its OK), coins, the time; Next shows the class's
+			// ranks before and after, whose OK leaves
+			EngineHost.RegisterPrefab("Race/Cup", prefab =>
+			{
+				CupResultHandler cup = Result(prefab.GetComponent<CupResultHandler>(), "StartShakeAnimation", "EndSpriteResultAnimation");
+				ResultButtons(cup, cup.spriteButtonOK, cup.spriteButtonOkPressed, "OnNextButtonClicked", cup.spriteButtonRetry, cup.spriteButtonRetryPressed, "OnRetryButtonClicked");
+				Under(cup.spriteButtonOK, cup.labelButtonOk);
+				Under(cup.m_goLevelUpPopup, cup.m_lbLvPopupLevelValue, cup.m_lbLvPopupRentalValue, cup.m_lbLvPopupCoinBonusValue, cup.m_lbLvPopupUnlockInfo);
+				Button(Part(cup.m_goLevelUpPopup, "OK"), prefab, "OnLevelUpPopupOkBtnClicked");
+				cup.m_goLevelUpPopup.SetActive(false);
+				cup.spriteLvUp.gameObject.SetActive(false);
+			});
+			EngineHost.RegisterPrefab("Race/CupRankChange", prefab =>
+			{
+				CupRankChange rank = prefab.GetComponent<CupRankChange>();
+				ResultButton(prefab, rank.spriteButtonOkPressed, "OnOKButtonClicked");
+			});
+			// practice: the time against the track's best (kept on the device), OK leaves, retry races again
+			EngineHost.RegisterPrefab("Race/PracticeResult", prefab =>
+			{
+				PracticeResultHandler practice = Result(prefab.GetComponent<PracticeResultHandler>(), "StartShakeAnimation", "EndSpriteResultAnimation");
+				Button(Part(prefab, "OK"), prefab, "OnOkButtonClicked");
+				Button(practice.m_spRetryButton.gameObject, prefab, "OnRetryButtonClicked");
+			});
 		}
 
 		// a result screen's content: off until shown, then its clip raises these events (a second apart)
@@ -36,6 +57,16 @@ namespace GameStart
 			screen.GetComponent<Animation>().clip = clip;
 			screen.gameObject.SetActive(false);
 			return screen;
+		}
+
+		// a rank change screen (off until shown) and its OK button with its pressed look (off) on it
+		static void ResultButton(GameObject prefab, UISprite okPressed, string okMethod)
+		{
+			GameObject ok = Part(prefab, "OK");
+			Button(ok, prefab, okMethod);
+			Under(ok, okPressed);
+			okPressed.gameObject.SetActive(false);
+			prefab.SetActive(false);
 		}
 
 		// the screen's OK and retry buttons, each with its pressed look (off) on it

@@ -83,6 +83,9 @@ namespace GameStart
 				cup.m_tgBasic.group = cup.m_tgExpert.group = 1;
 				Button(cup.m_tgBasic.gameObject, prefab, "OnToggleBasicClick");
 				Button(cup.m_tgExpert.gameObject, prefab, "OnToggleExpertClick");
+				// the chosen class's copy sits as deep as the class list's entries (their retry button tells
+				// the screen three levels up)
+				Under(Part(prefab, "Detail"), cup.m_goDummyParent.transform);
 			});
 			RegisterClan();
 			EngineHost.RegisterPrefab("prefabs/UIPractice/Practice", Practice);
@@ -94,13 +97,10 @@ namespace GameStart
 			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
 			RaceResults();
 			Prefab("Race/Mission", typeof(MissionResultHandler));
-			Prefab("Race/Cup", typeof(CupResultHandler));
-			Prefab("Race/CupRankChange", typeof(CupRankChange));
 			Prefab("Race/ClanMission", typeof(ClanMissionResultHandler));
 			Prefab("Race/ClanRecord", typeof(ClanRecordResultHandler));
 			Prefab("Race/ClanAttack", typeof(ClanAttackResultHandler));
 			Prefab("Race/ClanDefence", typeof(ClanDefenceResultHandler));
-			Prefab("Race/PracticeResult", typeof(PracticeResultHandler));
 			Prefab("Race/BlueToothResult", typeof(BlueToothResultHandler));
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
 			{

@@ -374,6 +374,7 @@ namespace LocalServer
 		{
 			if (cup == null || !EndRace(player, info, cup.Course) || cup.CloseTime <= Now()) return -1;
 			int time = info.GetPropTable(K(PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACED_TIME));
+			int placeBefore = Standings(cup.Course, cup.Laps).FindIndex(r => r.PlayerNo == player.PlayerNo) + 1;
 			int before = Record(player, cup.Course, time, ghost.GetGhostInfo(), ghost.GetPropTable(K(PLAYER_GHOST_TABLE_PROP.POLAYER_GHOST_TABLE_PROP_STARTPOS)));
 			int position = Math.Max(1, info.GetPropTable(K(PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RESULT_POSITION)));
 			Reward(player, cup.Value(prop.reward_coin) / position, cup.Value(prop.player_exp));
@@ -381,7 +382,8 @@ namespace LocalServer
 			game_cup_season_point_rank_info points;
 			if (Cups().GetCupSeasonInfo().GetPointClassRankInfo().GetClassTable().TryGetValue((short)cup.ClassNo, out points)) player.Races.CupPoints += points.GetRankTable((short)place);
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_BEST_RACED_TIME), before);
-			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_CHANGE_RANK_CONDITION), before == 0 || time < before ? 1 : 0);
+			// 2: the record moved the player in the class's ranking (the answer's table shows it), 1: a record
+			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_CHANGE_RANK_CONDITION), place != placeBefore ? 2 : before == 0 || time < before ? 1 : 0);
 			return before;
 		}
 

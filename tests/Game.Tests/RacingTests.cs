@@ -128,5 +128,57 @@ namespace Game.Tests
 			Shows("TrackRecord/1/RaceTime  " + time);
 			Assert.DoesNotContain("MyRank/Point  \"0\"", Screen);
 		}
+
+		// a cup's first class joined from the cup menu (the expert tab for the expert cup), and its race started
+		void StartCupRace(bool expert)
+		{
+			ToMainMenu();
+			Do("send Main(Clone) onCupButtonClicked");
+			Shows("m_goCupClassScrollItem(Clone)/m_lbTrackName");
+			if (expert) Until("send m_tgExpert OnClick", "m_lbTrackName  \"Harbour Loop in the rain\"");
+			Until("send m_goCupClassScrollItem(Clone) OnClick", "choosePopup/Label-Desc");
+			Do("send Panel-Popup ClickChooseRightBtn");
+			Shows("m_lbPlayerName  \"RACER\"");
+			Until("send m_goStartButton OnClick", "labelCarInfo0");
+			Do("send DualGarage(Clone) StartRace");
+			Shows("ui_object_LapCounter  \"1/");
+			FastForward(3);
+		}
+
+		[Fact]
+		public void TheChallengeCupRaceEndsInItsResultAndLeadsBackToTheCup()
+		{
+			StartCupRace(false);
+			// coins, experience and the first time on the track; its OK leads to the class's ranks
+			DriveUntil("Cup(Clone)/spriteButtonOK/labelButtonOk  \"Next\"");
+			Assert.Matches("Cup\\(Clone\\)/labelGainCoinValue  \"[1-9]\\d*\"", Screen);
+			Assert.Contains("Cup(Clone)/labelRecordBeforeValue  \"00:00.000\"", Screen);
+			Assert.Contains("Cup(Clone)/sliderExpAfter  {0.50}", Screen);
+			Do("send spriteButtonOK OnClick");
+			// the player's time beats the class's: last of eight before, first after; then back in the cup
+			Shows("CupRankChange(Clone)/labelRankAfterValue  \"1\"");
+			Assert.Contains("labelRankBeforeValue  \"8\"", Screen);
+			Do("send CupRankChange(Clone)/OK OnClick");
+			Shows("m_goCupClassScrollItem(Clone)(Clone)/m_lbRankNum  \"1\"");
+			Assert.Contains("m_lbRemainCnt  \"2\"", Screen);
+		}
+
+		[Fact]
+		public void TheExpertCupsLastChanceRacedIsRetriedForTrophies()
+		{
+			StartCupRace(true);
+			DriveUntil("Cup(Clone)/spriteButtonOK/labelButtonOk  \"Next\"");
+			Do("send spriteButtonOK OnClick");
+			Shows("CupRankChange(Clone)/labelRankAfterValue");
+			Do("send CupRankChange(Clone)/OK OnClick");
+			// its one chance used: the retry gives another for five trophies
+			Shows("m_goCupClassScrollItem(Clone)(Clone)/m_lbRemainCnt  \"0\"");
+			Assert.Contains("m_lbTrophyCnt  \"197\"", Screen);
+			Do("send m_goDummyParent/m_goCupClassScrollItem(Clone)(Clone)/m_goRetryButton OnClick");
+			Shows("choosePopup/Label-Title");
+			Do("send Panel-Popup ClickChooseRightBtn");
+			Shows("m_lbRemainCnt  \"1\"");
+			Assert.Contains("m_lbTrophyCnt  \"192\"", Screen);
+		}
 	}
 }
