@@ -6,6 +6,7 @@
 //   wait SECONDS            runs frames for that long
 //   quit
 // A line starting with # is a comment (printed as it is). PATH is an active object's path as screen prints it; a leading '/' is a full path, else its end.
+// A same-named sibling after the first has its order after its name (Item#2).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -102,9 +103,17 @@ namespace GameStart
 					foreach (Transform d in Below(c)) yield return d;
 		}
 
+		// a same-named sibling after the first is told apart by its order among them: NAME#2, NAME#3 …
 		static string Path(Transform t)
 		{
-			return t.parent == null ? "/" + t.name : Path(t.parent) + "/" + t.name;
+			if (t.parent == null) return "/" + t.name;
+			int order = 1;
+			foreach (Transform s in t.parent)
+			{
+				if (s == t) break;
+				if (s.name == t.name) order++;
+			}
+			return Path(t.parent) + "/" + t.name + (order > 1 ? "#" + order : "");
 		}
 
 		/// <summary>What the screen shows: one line per active object with a label (its text), sprite (its name), toggle, input or button.</summary>

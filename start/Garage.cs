@@ -63,7 +63,12 @@ namespace GameStart
 			List(g, "sliderEffectCarInfo", 5, g.panelEffect.gameObject);
 			List(g, "labelEffectCarInfo", 5, g.panelEffect.gameObject);
 			Under(g.panelEffect.gameObject, g.effectCarTexture, g.particleObj, g.shineAnimation, g.effectCarmera);
-			Under(g.panelSellPopup, g.inputObj, g.labelPartsCount, g.labelSellPrice, g.labelSellCount);
+			// the sell count box: its label is the count the code reads, a typed count (digits) sets it
+			Under(g.panelSellPopup, g.inputObj, g.labelPartsCount, g.labelSellPrice);
+			Under(g.inputObj.gameObject, g.labelSellCount);
+			g.inputObj.label = g.labelSellCount;
+			g.inputObj.onValidate = (text, at, c) => char.IsDigit(c) ? c : (char)0;
+			g.inputObj.onSubmit.Add(new EventDelegate(g, "SetSellPartsCount"));
 			// race items: one template per item (numbers 22601 on) for the shop and for the chosen strip, four slots
 			Under(g.panelBuyItem.gameObject, g.tableItemList, g.tableSelectItemList, g.labelItemName, g.labelItemDesc, g.labelItemShopCurCoin, g.focusIcon, g.labelPlayerItemCoin);
 			List(g, "lockedObj", 4, g.panelBuyItem.gameObject);

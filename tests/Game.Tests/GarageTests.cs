@@ -125,7 +125,9 @@ namespace Game.Tests
 			Do(Garage + "BreakCar");
 			Shows("choosePopup/Label-Title  \"POPUP_BREAK_TITLE\"");
 			Do("send Panel-Popup ClickChooseRightBtn");
-			Shows("tableBreakResult/resultItem(Clone)/BG1/Label  \"1000\"");
+			// four 100-exp cards and one 1,000-exp card
+			Shows("tableBreakResult/resultItem(Clone)#2/BG1/Label  \"1000\"");
+			Assert.Contains("tableBreakResult/resultItem(Clone)#2/Label-Count  \"1\"", Screen);
 			Assert.Contains("tableBreakResult/resultItem(Clone)/Label-Count  \"4\"", Screen);
 			Do(Garage + "CloseBreakResult");
 			Assert.DoesNotContain("CarItem1/UI-CarInfo/Grade", Screen);
@@ -165,16 +167,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SellingAPartPaysItsPrice()
+		public void SellingPartsPaysTheirPriceForTheCountTyped()
 		{
 			OpenGarage();
 			ChooseCard(2, "City Sprinter");
 			Shows("labelSellCardCost  \"500\"");
 			Do(Garage + "SellCard");
 			Shows("panelSellPopup/labelSellPrice  \"500\"");
+			// a count above the parts held is the count held (two)
+			Do("input inputObj 5");
+			Shows("inputObj/labelSellCount  \"2\"");
+			Assert.Contains("panelSellPopup/labelSellPrice  \"1,000\"", Screen);
 			Do(Garage + "StartSellCard");
-			Shows("labelCardListPlayerCoin  \"4,000\"");
-			Assert.Contains("CardItem2/Label-Count  \"1\"", Screen);
+			Shows("labelCardListPlayerCoin  \"4,500\"");
 		}
 
 		[Fact]
