@@ -82,7 +82,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// A code of gamedata.json's coupons gives its items once to each player before it closes;
-		/// a single-use code only to its first player.
+		/// a single-use code only to its first player. The items come as a mailbox message
+		/// (coupon_message, under the code), paid when it is read.
 		/// </summary>
 		IObjectBase CouponCode(Session session, Player player, gc_ls_player_coupon_code_req req)
 		{
@@ -97,7 +98,10 @@ namespace LocalServer
 			{
 				player.Coupons.Add(code);
 				usedCoupons.Add(code);
-				player.Grant(ProtocolJson.Fill(new game_item_info(), coupon["gift"]).GetItemTable());
+				player_message_box_info message = ProtocolJson.Fill(new player_message_box_info(), data.Root["coupon_message"]);
+				message.SetPropTable((short)PropertyCodeEx.MSGBOX_NO, NewId());
+				message.SetTextTable((short)PropertyCodeEx.CDN_MAILBOX_SUBTITLE, code);
+				player.Post(message, ProtocolJson.Fill(new game_item_info(), coupon["gift"]), DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 			}
 			gc_ls_player_coupon_code_ans ans = new gc_ls_player_coupon_code_ans();
 			ans.SetResult(result);

@@ -57,14 +57,16 @@ namespace LocalServer
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			foreach (JsonNode message in messages?.AsArray() ?? new JsonArray())
 			{
-				Mail mail = new Mail
-				{
-					Info = ProtocolJson.Fill(new player_message_box_info(), message["info"]),
-					Gift = ProtocolJson.Fill(new game_item_info(), message["gift"])
-				};
-				mail.Close = now + mail.Info.GetPropTable((short)PropertyCodeEx.CDN_MAILBOX_ENDTIME);
-				Mails[mail.Info.GetPropTable((short)PropertyCodeEx.MSGBOX_NO)] = mail;
+				Post(ProtocolJson.Fill(new player_message_box_info(), message["info"]), ProtocolJson.Fill(new game_item_info(), message["gift"]), now);
 			}
+		}
+
+		/// <summary>
+		/// A message into the mailbox under its number, with its gift; its end time counts from now.
+		/// </summary>
+		public void Post(player_message_box_info info, game_item_info gift, long now)
+		{
+			Mails[info.GetPropTable((short)PropertyCodeEx.MSGBOX_NO)] = new Mail { Info = info, Gift = gift, Close = now + info.GetPropTable((short)PropertyCodeEx.CDN_MAILBOX_ENDTIME) };
 		}
 
 		public int Money(short key)

@@ -175,10 +175,19 @@ namespace Game.Tests
 			Shows("m_lbEventDesc  \"This code does not exist.\"");
 			Do("input m_ipCodeInput_4 0001");
 			Do("send Main(Clone) OnEventCodeOkButtonClicked");
-			Shows("Label-Desc  \"Your coupon gift has been added.\"");
+			Shows("Label-Desc  \"Your coupon gift is in your mailbox.\"");
 			Assert.DoesNotContain("m_plEventCodePopup", Screen);
 			ClosePopup();
-			Do("send Main(Clone) OnEventCodeButtonClicked");
+			// the gift is paid when its message is read, and the menu shows the money
+			Assert.Contains("labelPlayerCoin  \"3,500\"", Screen);
+			Do("send Main(Clone) onMessageButtonClicked");
+			Shows("Item(Clone)#4/Label-Desc  \"RACE-2026-GIFT-0001\"");
+			Do("send Item(Clone)#4 SelectMessage");
+			Shows("Label-Desc  \"Coupon gift\\nCoins: 1000\\nCoupons: 3\"");
+			ClosePopup();
+			Do("send Message(Clone) CloseMessageManager");
+			Shows("labelPlayerCoin  \"4,500\"");
+			Until("send Main(Clone) OnEventCodeButtonClicked", "m_lbEventDesc  \"Enter your coupon code.\"");
 			foreach (string part in new[] { "1 RACE", "2 2026", "3 GIFT", "4 0001" }) Do("input m_ipCodeInput_" + part);
 			Do("send Main(Clone) OnEventCodeOkButtonClicked");
 			Shows("m_lbEventDesc  \"You have already used this code.\"");
