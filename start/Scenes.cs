@@ -114,6 +114,10 @@ namespace GameStart
 				hud.ui_object_Inputs.GetComponent<UIUserInputs>();
 				hud.ui_object_RaceCountdown.GetComponent<UIRaceCountdownHandler>();
 				hud.ui_object_MiniMap.GetComponent<UIMiniMapHandler>();
+				// the video capture's record and stop buttons, the recording's time on the stop button
+				Button(hud.trStartRecording.GetComponent<UIButton>(), hud, "StartRecording");
+				Button(hud.trStopRecording.GetComponent<UIButton>(), hud, "StopRecording");
+				Under(hud.trStopRecording.gameObject, hud.labelRecTime);
 			});
 			EngineHost.RegisterPrefab("NewUser/Panel-PlayerInfo", prefab =>
 			{

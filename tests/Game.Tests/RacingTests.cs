@@ -128,5 +128,26 @@ namespace Game.Tests
 			Shows("TrackRecord/1/RaceTime  " + time);
 			Assert.DoesNotContain("MyRank/Point  \"0\"", Screen);
 		}
+
+		[Fact]
+		public void ARecordingStillOnAtTheRacesEndIsStoppedAndSharedOnTheWayBack()
+		{
+			StartLeagueRace();
+			Do("send trStartRecording OnClick");
+			Shows("trStopRecording/labelRecTime");
+			Do("send trStopRecording OnClick");
+			Shows("trStartRecording  (button)");
+			Do("send trStartRecording OnClick");
+			Shows("trStopRecording  (button)");
+			FastForward(3);
+			DriveUntil("spriteButtonOK/labelButtonOk  \"Next\"");
+			Do("send spriteButtonOK OnClick");
+			Shows("LeagueRaceRankChange(Clone)/labelRecordAfterValue");
+			Do("send LeagueRaceRankChange(Clone)/OK OnClick");
+			Shows("LeagueRankChange(Clone)/RankList/6/Name");
+			Do("send LeagueRankChange(Clone)/OK OnClick");
+			Shows("TrackRecord/1/RaceTime");
+			Assert.False((bool)InGame("Everyplay").GetMethod("IsRecording").Invoke(null, null));
+		}
 	}
 }
