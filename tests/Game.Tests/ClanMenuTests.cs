@@ -142,7 +142,7 @@ namespace Game.Tests
 			Shows("pushOption/togglePush  ( )");
 			Do("send Item(Clone) SelectItem");
 			Shows("panelDetail/Label-GoalTime  \"01:10.000\"");
-			Assert.Contains("panelDetail/Label-TrackName  \"Canyon Run\"", Screen);
+			Assert.Contains("panelDetail/Label-TrackName  \"Harbour Loop in the rain\"", Screen);
 			Do("send detailResultObject1/Button OnClick");
 			Shows("DualGarage(Clone)/labelCarInfo0  \"Runabout\"");
 			Do("send DualGarage(Clone) StartRace");
@@ -157,7 +157,7 @@ namespace Game.Tests
 			JoinNightOwls();
 			Do("send trPanel/ClanRace OnClick");
 			Shows("trPanel/labelEnemyClan  \"RedLine\"");
-			Assert.Contains("gridAttack/1/Track  \"Canyon Run(R)\"", Screen);
+			Assert.Contains("gridAttack/1/Track  \"Harbour Loop in the rain, reverse\"", Screen);
 			Assert.Contains("gridAttack/1/Name  \"Elif\"", Screen);
 			Assert.Contains("gridDefence/1/Name  \"Greta\"", Screen);
 			Do("send trPanel/Detail OnClick");

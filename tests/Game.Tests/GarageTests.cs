@@ -3,7 +3,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The garage jobs of a new player (car 1011; cards: exp 5998 x3, 1011, 1111 x2, 2121 x2, unique 2122;
+	/// The garage jobs of a new player (car 1111; cards: exp 5998 x3, 1111, 1121 x2, 2121 x2, unique 2122;
 	/// 3,500 coins after the day's reward), from the main menu's garage button, read from the screen.
 	/// </summary>
 	[Collection("Engine")]
@@ -17,17 +17,6 @@ namespace Game.Tests
 			ToMainMenu();
 			Do("send Main(Clone) onGarageButtonClicked");
 			Shows("labelCarInfo0  \"Runabout\"");
-		}
-
-		// taps until the screen shows the text (a tap while the screen is busy is ignored, as on the device)
-		void Until(string command, string text)
-		{
-			for (int i = 0; i < 100 && !Screen.Contains(text); i++)
-			{
-				Do(command);
-				Do("wait 0.1");
-			}
-			Shows(text, 1);
 		}
 
 		// the card list, a car's card of it (by its place) chosen: the car's name shows
