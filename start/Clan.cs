@@ -104,15 +104,13 @@ namespace GameStart
 			UIClanTimeLine chat = clanner.timeLine;
 			Under(chat.goChatBase, chat.goScroll.transform, chat.trInput, chat.goPanelSending.transform, chat.goPanelInitializing.transform);
 			Under(chat.goScroll, chat.trGrid);
-			chat.trGrid.GetComponent<UIClanTimeLineTable>();
-			chat.goScroll.GetComponent<UIScrollView>();
 			chat.trInput.GetComponent<UIInput>().onSubmit.Add(new EventDelegate(chat, "OnInput"));
 			Taps(chat, "Open", "OnChatOpen", "goChatBase/Close", "OnChatClose");
 			foreach (GameObject go in new[] { chat.goChatBase, chat.goPanelSending, chat.goPanelInitializing, chat.prefMyMsg, chat.prefOtherMsg }) go.SetActive(false);
 		}
 
-		// the clan mission screen: the detail panel (its three result parts and two car type icons) and the
-		// reward popup, closed; the list's rows tell the screen which mission was tapped
+		// the clan mission screen: the detail panel (its three result parts with their buttons, two car type
+		// icons), the push option and the reward popup; the detail and the popup closed
 		static void ClanMission(GameObject prefab)
 		{
 			UIClanMissionMain mission = prefab.GetComponent<UIClanMissionMain>();
