@@ -1,6 +1,7 @@
 // The start: typed commands that stand for the touch screen and the screen itself.
 //   send PATH METHOD [ARG]  a tap on a button wired to that handler (OnClick goes the NGUI tap way)
-//   input PATH [TEXT]       types TEXT (or nothing) into the UIInput at PATH and submits it
+//   input PATH [TEXT]       types TEXT (or nothing) into the UIInput at PATH and submits it; on a slider,
+//                           drags it to the value TEXT (0 to 1)
 //   screen                  the active objects that show something (label texts, sprite names, toggles,
 //                           inputs with a value, bars and sliders with their value, buttons with a click
 //                           handler), with their paths
@@ -70,6 +71,13 @@ namespace GameStart
 		static string Input(GameObject go, string text)
 		{
 			UIInput input = go.GetComponents<UIInput>().FirstOrDefault();
+			UISlider slider = go.GetComponents<UISlider>().FirstOrDefault();
+			float at;
+			if (input == null && slider != null && float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out at))
+			{
+				slider.value = at;
+				return "slid " + Path(go.transform) + " to " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+			}
 			if (input == null) return "error: no input at " + Path(go.transform);
 			input.value = "";
 			input.Insert(text);
