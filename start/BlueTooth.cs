@@ -1,6 +1,7 @@
-// The start: the Bluetooth race's screen (UIBlueTooth/BlueTooth) and the practice screen
-// (UIPractice/Practice, where the host sets the track): their buttons, the parts each panel shows under
-// it, and the practice screen's four track lists with the row of four cells that each list copies.
+// The start: the Bluetooth race's screen (UIBlueTooth/BlueTooth), its result (Race/BlueToothResult) and
+// the practice screen (UIPractice/Practice, where the host sets the track): their buttons, the parts each
+// panel shows under it, and the practice screen's four track lists with the row of four cells that each
+// list copies.
 using UnityEngine;
 
 namespace GameStart
@@ -20,7 +21,20 @@ namespace GameStart
 			Under(Part(prefab, "Desc"), bt.m_lbDesc);
 			Under(bt.m_goTrackInfo, bt.m_lbTrackName, bt.m_lbLapCnt, bt.m_spTrackAttrib_Left, bt.m_spTrackAttrib_Right, bt.m_txThumnail);
 			bt.m_goNames.SetActive(false);
+			bt.m_goNextButton.SetActive(false);
 			bt.m_goTrackSettingButton.SetActive(false);
+		}
+
+		// both times, the header that the result shows (won or lost, as art named after it), OK
+		static void BlueToothResult(GameObject prefab)
+		{
+			BlueToothResultHandler result = prefab.GetComponent<BlueToothResultHandler>();
+			Shown(result.m_goHeaderWin);
+			Shown(result.m_goHeaderLose);
+			GameObject ok = Part(prefab, "Btn-OK");
+			Tap(ok, result, "OnOkButtonClicked");
+			Under(ok, result.m_spOkButtonPressed);
+			result.m_spOkButtonPressed.gameObject.SetActive(false);
 		}
 
 		// the tabs (road and weather), a list per tab under the screen (each cell reaches the screen four

@@ -107,7 +107,7 @@ namespace GameStart
 			Prefab("Race/ClanAttack", typeof(ClanAttackResultHandler));
 			Prefab("Race/ClanDefence", typeof(ClanDefenceResultHandler));
 			Prefab("Race/PracticeResult", typeof(PracticeResultHandler));
-			Prefab("Race/BlueToothResult", typeof(BlueToothResultHandler));
+			EngineHost.RegisterPrefab("Race/BlueToothResult", BlueToothResult);
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
 			{
 				LimitSeller(Part(UICameraOf(Part(prefab, "UI Root")), "Panel-LimitSellerPopup", typeof(LimitShopUIManager)));

@@ -34,12 +34,7 @@ namespace Game.Tests
 			Shows("m_lbDesc  \"Race a player nearby");
 			Do("send Btn-Create OnClick");
 			Shows("Tab-offroad  (button)");
-			// the tabs answer once the first list is ready
-			for (int i = 0; i < 40 && !Screen.Contains("m_lbMapName  \"Quarry Trail\""); i++)
-			{
-				Do("send Tab-offroad OnClick");
-				Run("wait 0.5");
-			}
+			Until("send Tab-offroad OnClick", "m_lbMapName  \"Quarry Trail\"");
 			Do("send m_tgRevers OnClick");
 			Do("send Btn-Go OnClick");
 			Shows("m_lbDesc  \"Waiting for a player to join...\"");
@@ -57,17 +52,9 @@ namespace Game.Tests
 			Do("send Device0 OnClick");
 		}
 
-		[Fact]
-		public void TheGuestJoinsTheHostAndBothGoOnToRaceTheHostsTrack()
+		// after the guest's join, the host's Next and both starts from the garage: the race on both sides
+		void Race()
 		{
-			Join();
-			Shows("m_lbHostName  \"HOST\"");
-			string screen = Screen;
-			Assert.Contains("m_lbGuestName  \"GUEST\"", screen);
-			Assert.Contains("m_lbTrackName  \"Quarry Trail, reverse\"", screen);
-			Assert.Contains("m_lbLapCnt  \"2 laps\"", screen);
-			Assert.Contains("m_lbDesc  \"Waiting for the host to go on...\"", screen);
-			Assert.DoesNotContain("m_goNextButton", screen);
 			Use(Host);
 			Shows("m_lbGuestName  \"GUEST\"");
 			Do("send m_goNextButton OnClick");
@@ -77,10 +64,65 @@ namespace Game.Tests
 			Shows("panelRaceCar/labelPlayerCoinRace");
 			Do("send DualGarage(Clone) StartRace");
 			Shows("TotalPos  \"/2\"", 40);
+		}
+
+		// the text of the label at the end of that path
+		string Label(string path)
+		{
+			string line = Array.Find(Screen.Split('\n'), l => l.Contains(path + "  \""));
+			return line.Substring(line.IndexOf('"')).Trim();
+		}
+
+		[Fact]
+		public void TheGuestJoinsTheHostAndBothRaceTheHostsTrackToTheResultAndBack()
+		{
+			Join();
+			Shows("m_lbHostName  \"HOST\"");
+			string screen = Screen;
+			Assert.Contains("m_lbGuestName  \"GUEST\"", screen);
+			Assert.Contains("m_lbTrackName  \"Quarry Trail, reverse\"", screen);
+			Assert.Contains("m_lbLapCnt  \"2 laps\"", screen);
+			Assert.Contains("m_lbDesc  \"Waiting for the host to go on...\"", screen);
+			Assert.DoesNotContain("m_goNextButton", screen);
+			// the host's car steered by the game's own auto drive; the guest's is not driven
+			Use(Host);
+			InGame("GameManager").GetField("isAutoDrive").SetValue(null, true);
+			Race();
 			Assert.Contains("CurrentPos  \"2\"", Screen);
 			Use(Host);
 			Shows("TotalPos  \"/2\"");
 			Assert.Contains("CurrentPos  \"1\"", Screen);
+			// the host's finish stops the guest's car: both results show the host's time and none for the guest
+			Shows("BlueToothResult(Clone)/m_goHeaderWin", 120);
+			string time = Label("BlueToothResult(Clone)/m_lbMyRaceTime");
+			Assert.NotEqual("\"00:00.000\"", time);
+			Assert.Equal("\"00:00.000\"", Label("BlueToothResult(Clone)/m_lbRivalRaceTime"));
+			Use(guest);
+			Shows("BlueToothResult(Clone)/m_goHeaderLose");
+			Assert.Equal("\"00:00.000\"", Label("BlueToothResult(Clone)/m_lbMyRaceTime"));
+			Assert.Equal(time, Label("BlueToothResult(Clone)/m_lbRivalRaceTime"));
+			// OK: both back on the Bluetooth screen, still together
+			Do("send BlueToothResult(Clone)/Btn-OK OnClick");
+			Shows("m_lbDesc  \"Waiting for the host to go on...\"", 30);
+			Assert.Contains("m_lbHostName  \"HOST\"", Screen);
+			Use(Host);
+			Do("send BlueToothResult(Clone)/Btn-OK OnClick");
+			Shows("m_lbGuestName  \"GUEST\"", 30);
+			Assert.Contains("m_goNextButton  (button)", Screen);
+		}
+
+		// OnRaceEnd is the pause menu's
+		[Fact]
+		public void WhoLeavesTheRaceTakesBothBackToTheBluetoothScreen()
+		{
+			Join();
+			Race();
+			Shows("labelRaceTime");
+			Do("send HUD_UI OnRaceEnd");
+			Shows("m_lbDesc  \"Waiting for the host to go on...\"", 30);
+			Use(Host);
+			Shows("m_lbGuestName  \"GUEST\"", 30);
+			Assert.Contains("m_goNextButton  (button)", Screen);
 		}
 
 		// OnBackButton is the screen's back key
