@@ -1,12 +1,14 @@
 // The start: typed commands that stand for the touch screen and the screen itself.
 //   send PATH METHOD [ARG]  a tap on a button wired to that handler (OnClick goes the NGUI tap way)
-//   input PATH [TEXT]       types TEXT (or nothing) into the UIInput at PATH and submits it
+//   input PATH [TEXT]       types TEXT (or nothing) into the UIInput at PATH and submits it; on a slider,
+//                           drags it to the value TEXT (0 to 1)
 //   screen                  the active objects that show something (label texts, sprite names, toggles,
 //                           inputs with a value, bars and sliders with their value, buttons with a click
 //                           handler), with their paths
 //   wait SECONDS            runs frames for that long
 //   quit
 // A line starting with # is a comment (printed as it is). PATH is an active object's path as screen prints it; a leading '/' is a full path, else its end.
+// A same-named sibling after the first has its order after its name (Item#2).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -70,6 +72,13 @@ namespace GameStart
 		static string Input(GameObject go, string text)
 		{
 			UIInput input = go.GetComponents<UIInput>().FirstOrDefault();
+			UISlider slider = go.GetComponents<UISlider>().FirstOrDefault();
+			float at;
+			if (input == null && slider != null && float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out at))
+			{
+				slider.value = at;
+				return "slid " + Path(go.transform) + " to " + slider.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+			}
 			if (input == null) return "error: no input at " + Path(go.transform);
 			input.value = "";
 			input.Insert(text);
@@ -103,9 +112,17 @@ namespace GameStart
 					foreach (Transform d in Below(c)) yield return d;
 		}
 
+		// a same-named sibling after the first is told apart by its order among them: NAME#2, NAME#3 …
 		static string Path(Transform t)
 		{
-			return t.parent == null ? "/" + t.name : Path(t.parent) + "/" + t.name;
+			if (t.parent == null) return "/" + t.name;
+			int order = 1;
+			foreach (Transform s in t.parent)
+			{
+				if (s == t) break;
+				if (s.name == t.name) order++;
+			}
+			return Path(t.parent) + "/" + t.name + (order > 1 ? "#" + order : "");
 		}
 
 		/// <summary>What the screen shows: one line per active object with a label (its text), sprite (its name), toggle, input, bar (its value) or button.</summary>

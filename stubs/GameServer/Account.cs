@@ -1,6 +1,6 @@
 // Stand-in for the game server's lobby server (see GameServer.cs): the main menu's daily quest,
-// coupon codes and review reward, the friends' invites, and the player's account: nickname,
-// language, crew set and the profile others see.
+// coupon codes and review reward, the friends' invites, the Google achievements of the player's
+// first actions, and the player's account: nickname, language, crew set and the profile others see.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,7 +82,8 @@ namespace LocalServer
 
 		/// <summary>
 		/// A code of gamedata.json's coupons gives its items once to each player before it closes;
-		/// a single-use code only to its first player.
+		/// a single-use code only to its first player. The items come as a mailbox message
+		/// (coupon_message, under the code), paid when it is read.
 		/// </summary>
 		IObjectBase CouponCode(Session session, Player player, gc_ls_player_coupon_code_req req)
 		{
@@ -97,7 +98,10 @@ namespace LocalServer
 			{
 				player.Coupons.Add(code);
 				usedCoupons.Add(code);
-				player.Grant(ProtocolJson.Fill(new game_item_info(), coupon["gift"]).GetItemTable());
+				player_message_box_info message = ProtocolJson.Fill(new player_message_box_info(), data.Root["coupon_message"]);
+				message.SetPropTable((short)PropertyCodeEx.MSGBOX_NO, NewId());
+				message.SetTextTable((short)PropertyCodeEx.CDN_MAILBOX_SUBTITLE, code);
+				player.Post(message, ProtocolJson.Fill(new game_item_info(), coupon["gift"]), DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 			}
 			gc_ls_player_coupon_code_ans ans = new gc_ls_player_coupon_code_ans();
 			ans.SetResult(result);
@@ -115,6 +119,16 @@ namespace LocalServer
 			gc_ls_player_review_event_ans ans = new gc_ls_player_review_event_ans();
 			ans.GetAnswerInfo().SetPropTable((short)eProp.ITEM_NO_CLOVER, clover);
 			return Ok(ans);
+		}
+
+		/// <summary>
+		/// The Google achievement (gamedata.json's achievements) that the player's first action of a
+		/// kind unlocks: its number under the answer's key, once.
+		/// </summary>
+		void Achieve(Player player, string action, player_answer_info answer, short key)
+		{
+			JsonNode achievement = data.Root["achievements"][action];
+			if (achievement != null && player.Achievements.Add(action)) answer.SetPropTable(key, (int)achievement);
 		}
 
 		/// <summary>
@@ -197,13 +211,15 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// Another player's level, nickname, league class and the driver and mechanic of their crew
-		/// set (the crew's grade, the hundreds digit of its number, as its frame colour).
+		/// Another player's (or rival's) level, nickname, league class and the driver and mechanic of
+		/// their crew set (the crew's grade, the hundreds digit of its number, as its frame colour).
 		/// </summary>
 		IObjectBase Profile(Session session, Player player, gc_ls_player_profile_req req)
 		{
 			Player other;
-			if (!players.TryGetValue(req.GetPlayerNo(), out other)) return Refuse(req.GetType(), ErrorCode.SYSTEM_ERROR);
+			RaceRecord rival = Rivals.FirstOrDefault(r => r.PlayerNo == req.GetPlayerNo());
+			if (!players.TryGetValue(req.GetPlayerNo(), out other) && rival != null) other = data.NewPlayer(rival.PlayerNo, rival.Nickname);	// a rival's is a new player's
+			if (other == null) return Refuse(req.GetType(), ErrorCode.SYSTEM_ERROR);
 			gc_ls_player_profile_ans ans = new gc_ls_player_profile_ans();
 			player_profile_info info = ans.GetInfo();
 			info.SetPropTable((short)PlayerPropType.LEVEL__VALUE, other.Info.GetLevelInfo().GetPropTable((short)pl.level));

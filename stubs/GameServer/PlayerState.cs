@@ -26,6 +26,7 @@ namespace LocalServer
 		public long PackClose;
 		public long MonthlyUntil;
 		public readonly HashSet<string> Coupons = new HashSet<string>();
+		public readonly HashSet<string> Achievements = new HashSet<string>();
 		public readonly Dictionary<int, Mail> Mails = new Dictionary<int, Mail>();
 		public readonly Dictionary<short, int> LuckyPoints = new Dictionary<short, int>();
 		public readonly HashSet<short> Collection = new HashSet<short>();
@@ -34,27 +35,38 @@ namespace LocalServer
 		public Dictionary<short, player_card_info> Cards { get { return Info.GetCardTableInfo().GetCardTable(); } }
 
 		/// <summary>
-		/// The rest of a new player's start: the mailbox of new_player.messages (each "info" in the
-		/// shape of a mailbox message, whose end time counts from now, and its "gift"), the race
-		/// item slots, the starter pack offer and the cars owned so far.
+		/// The rest of a new player's start: the mailbox of new_player.messages, the race item slots,
+		/// the starter pack offer and the cars owned so far.
 		/// </summary>
 		public void Start(JsonObject root)
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-			foreach (JsonNode message in root["new_player"]["messages"].AsArray())
-			{
-				Mail mail = new Mail
-				{
-					Info = ProtocolJson.Fill(new player_message_box_info(), message["info"]),
-					Gift = ProtocolJson.Fill(new game_item_info(), message["gift"])
-				};
-				mail.Close = now + mail.Info.GetPropTable((short)PropertyCodeEx.CDN_MAILBOX_ENDTIME);
-				Mails[mail.Info.GetPropTable((short)PropertyCodeEx.MSGBOX_NO)] = mail;
-			}
+			AddMails(root["new_player"]["messages"]);
 			ItemSlots = (int)root["player_rules"]["item_slots"];
 			PackType = 1;
 			PackClose = now + (int)root["player_rules"]["starter_pack_seconds"];
 			Collection.UnionWith(Cars.Keys);
+		}
+
+		/// <summary>
+		/// Mailbox messages, each "info" in the shape of a mailbox message (its end time counts from
+		/// now) and its "gift".
+		/// </summary>
+		public void AddMails(JsonNode messages)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			foreach (JsonNode message in messages?.AsArray() ?? new JsonArray())
+			{
+				Post(ProtocolJson.Fill(new player_message_box_info(), message["info"]), ProtocolJson.Fill(new game_item_info(), message["gift"]), now);
+			}
+		}
+
+		/// <summary>
+		/// A message into the mailbox under its number, with its gift; its end time counts from now.
+		/// </summary>
+		public void Post(player_message_box_info info, game_item_info gift, long now)
+		{
+			Mails[info.GetPropTable((short)PropertyCodeEx.MSGBOX_NO)] = new Mail { Info = info, Gift = gift, Close = now + info.GetPropTable((short)PropertyCodeEx.CDN_MAILBOX_ENDTIME) };
 		}
 
 		public int Money(short key)
