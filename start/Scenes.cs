@@ -26,9 +26,9 @@ namespace GameStart
 			// the menus (prefabs/<bundle>/<asset>, under UI Root/Camera) and the race's parts, each with the
 			// script on its root that the code reads (menus whose script the project lacks stay blank)
 			Prefab("prefabs/UIMain/MainTimeLine", typeof(UIMainTimeLine));
-			Prefab("prefabs/UIMission/Mission", typeof(UIMission));
-			Prefab("prefabs/UIMission/MissionStage", typeof(UIMissionStage));
-			Prefab("prefabs/UIMission/UISpecialMissionMain", typeof(UISpecialMissionMain));
+			EngineHost.RegisterPrefab("prefabs/UIMission/Mission", MissionMap);
+			EngineHost.RegisterPrefab("prefabs/UIMission/MissionStage", MissionStage);
+			EngineHost.RegisterPrefab("prefabs/UIMission/UISpecialMissionMain", SpecialMissions);
 			EngineHost.RegisterPrefab("prefabs/UIGacha/Gacha", Gacha);
 			EngineHost.RegisterPrefab("prefabs/UIDualGarage/DualGarage", Garage);
 			Prefab("prefabs/UIClanMission/ClanMission", typeof(UIClanMissionMain));

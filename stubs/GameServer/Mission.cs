@@ -232,13 +232,15 @@ namespace LocalServer
 		}
 
 		/// <summary>
-		/// The stage's clear: its rank is the mean of its races' ranks.
+		/// The stage's clear: its rank is the mean of its races' ranks, its time (for the stage's
+		/// world rank) the sum of their best times.
 		/// </summary>
 		void ClearStage(Player player, int stage, gc_ls_player_stage_race_finish_ans ans)
 		{
 			Dictionary<short, player_stage_current_info> done = Current(player).GetStageCurrentTable();
 			int rank = (int)Math.Round(done.Values.Average(r => r.GetPropTable(K(player_stage_current_info.KEYS.STAGE_ACHIEVE_NO_KEY))), MidpointRounding.AwayFromZero);
 			player_stage_info stageInfo = Stages(player).GetStageTable()[(short)stage];
+			Record(player, "stage:" + stage, done.Keys.Sum(r => records["stage:" + stage + ":" + r][player.PlayerNo].Time), null, 0);
 			int count = stageInfo.GetPropTable(StageInfo.COUNT) + 1;
 			int best = stageInfo.GetPropTable(K(player_stage_info.KEYS.STAGE_ACHIEVE_NO_KEY));
 			stageInfo.SetPropTable(StageInfo.COUNT, count);
@@ -328,13 +330,15 @@ namespace LocalServer
 			int stage = req.GetRequestInfo().GetPropTable(prop.stage_no);
 			int raceNo = req.GetRequestInfo().GetPropTable(prop.race_no);
 			gc_ls_game_stage_race_table_ans races = StageRaces(stage);
-			game_stage_race_info raceInfo;
-			if (races == null || !races.GetRaceTableInfo().GetStageRaceTable((short)raceNo, out raceInfo))
+			if (races == null || raceNo != 0 && !races.GetRaceTableInfo().GetStageRaceTable().ContainsKey((short)raceNo))
 			{
 				ans.SetResult(ErrorCode.SYSTEM_ERROR);
 				return ans;
 			}
-			WorldRank(player, "stage:" + stage + ":" + raceNo, raceInfo.GetPropTable(Car.GAME_STAGE_RACE_INFO_LAP_ATTR_EQUAL_INDEX), ans.GetTopRankTableInfo(), ans.GetSurroundRankTableInfo());
+			// race 0: the stage's own rank, of the summed times of its races (kept when the stage is cleared)
+			IEnumerable<game_stage_race_info> ranked = races.GetRaceTableInfo().GetStageRaceTable().Where(r => raceNo == 0 || r.Key == raceNo).Select(r => r.Value);
+			WorldRank(player, "stage:" + stage + (raceNo == 0 ? "" : ":" + raceNo), ranked.Sum(r => r.GetPropTable(Car.GAME_STAGE_RACE_INFO_LAP_ATTR_EQUAL_INDEX)),
+				ans.GetTopRankTableInfo(), ans.GetSurroundRankTableInfo());
 			return Ok(ans);
 		}
 
