@@ -31,7 +31,6 @@ namespace GameStart
 			EngineHost.RegisterPrefab("prefabs/UIMission/UISpecialMissionMain", SpecialMissions);
 			EngineHost.RegisterPrefab("prefabs/UIGacha/Gacha", Gacha);
 			EngineHost.RegisterPrefab("prefabs/UIDualGarage/DualGarage", Garage);
-			Prefab("prefabs/UIClanMission/ClanMission", typeof(UIClanMissionMain));
 			EngineHost.RegisterPrefab("prefabs/UILeague/League", prefab =>
 			{
 				// its buttons, the season reward popup's five rows (rank range, reward), and the panels
@@ -85,15 +84,11 @@ namespace GameStart
 				Button(cup.m_tgBasic.gameObject, prefab, "OnToggleBasicClick");
 				Button(cup.m_tgExpert.gameObject, prefab, "OnToggleExpertClick");
 			});
-			Prefab("prefabs/UIClan/Clanner", typeof(UIClanner));
-			Prefab("prefabs/UIClan/NonClanner", typeof(UINonClanner));
-			Prefab("prefabs/UIClan/ClanCreate", typeof(UIClanCreate));
-			Prefab("prefabs/UIClan/ClanDailyReward", typeof(UIClanDailyReward));
-			Prefab("prefabs/UIClan/ClanInfo", typeof(UIClanInfoPopup));
+			RegisterClan();
 			EngineHost.RegisterPrefab("prefabs/UIPractice/Practice", Practice);
 			EngineHost.RegisterPrefab("prefabs/UIBlueTooth/BlueTooth", BlueTooth);
 			EngineHost.RegisterPrefab("prefabs/UICarCollection/CarCollection", CarCollection);
-			Prefab("prefabs/UIFriend/Friend", typeof(FriendUIManager));
+			EngineHost.RegisterPrefab("prefabs/UIFriend/Friend", Friend);
 			Prefab("prefabs/Message/Message", typeof(MessageUIManager));
 			Prefab("Popup/Panel-Popup", typeof(PopupUIManager));
 			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
@@ -191,10 +186,10 @@ namespace GameStart
 			UIHelp help = Part(camera, "Panel-HelpPopup", typeof(UIHelp)).GetComponent<UIHelp>();
 			Under(help.trPanel.gameObject, help.labelTitle, help.labelDesc);	// the help window, closed
 			help.trPanel.gameObject.SetActive(false);
-			Part(camera, "GameOptions", typeof(GameOptionsUIManager)).SetActive(false);
+			Options(Part(camera, "GameOptions", typeof(GameOptionsUIManager)));
 			Part(camera, "Panel-Popup", typeof(PopupUIManager));
 			GemShop(Part(camera, "Panel-Shop", typeof(ShopUIManager)));
-			Part(camera, "Panel-UserInfoPopup", typeof(UIUserInfoPopupManager));
+			UserInfo(Part(camera, "Panel-UserInfoPopup", typeof(UIUserInfoPopupManager)));
 			Part(camera, "Panel-CarInfoPopup", typeof(UICarInfoPopupManager));
 			Part(camera, "Panel-RealTimeNotification", typeof(UIRealTimeNotificationManager));
 			Part(camera, "BGMPlayer", typeof(UIBGMPlayer));
