@@ -26,9 +26,9 @@ namespace GameStart
 			// the menus (prefabs/<bundle>/<asset>, under UI Root/Camera) and the race's parts, each with the
 			// script on its root that the code reads (menus whose script the project lacks stay blank)
 			Prefab("prefabs/UIMain/MainTimeLine", typeof(UIMainTimeLine));
-			Prefab("prefabs/UIMission/Mission", typeof(UIMission));
-			Prefab("prefabs/UIMission/MissionStage", typeof(UIMissionStage));
-			Prefab("prefabs/UIMission/UISpecialMissionMain", typeof(UISpecialMissionMain));
+			EngineHost.RegisterPrefab("prefabs/UIMission/Mission", MissionMap);
+			EngineHost.RegisterPrefab("prefabs/UIMission/MissionStage", MissionStage);
+			EngineHost.RegisterPrefab("prefabs/UIMission/UISpecialMissionMain", SpecialMissions);
 			EngineHost.RegisterPrefab("prefabs/UIGacha/Gacha", Gacha);
 			EngineHost.RegisterPrefab("prefabs/UIDualGarage/DualGarage", Garage);
 			EngineHost.RegisterPrefab("prefabs/UILeague/League", prefab =>
@@ -101,7 +101,7 @@ namespace GameStart
 			Prefab("Race/ClanRecord", typeof(ClanRecordResultHandler));
 			Prefab("Race/ClanAttack", typeof(ClanAttackResultHandler));
 			Prefab("Race/ClanDefence", typeof(ClanDefenceResultHandler));
-			Prefab("Race/BlueToothResult", typeof(BlueToothResultHandler));
+			EngineHost.RegisterPrefab("Race/BlueToothResult", BlueToothResult);
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
 			{
 				LimitSeller(Part(UICameraOf(Part(prefab, "UI Root")), "Panel-LimitSellerPopup", typeof(LimitShopUIManager)));
@@ -114,6 +114,10 @@ namespace GameStart
 				hud.ui_object_Inputs.GetComponent<UIUserInputs>();
 				hud.ui_object_RaceCountdown.GetComponent<UIRaceCountdownHandler>();
 				hud.ui_object_MiniMap.GetComponent<UIMiniMapHandler>();
+				// the video capture's record and stop buttons, the recording's time on the stop button
+				Button(hud.trStartRecording.GetComponent<UIButton>(), hud, "StartRecording");
+				Button(hud.trStopRecording.GetComponent<UIButton>(), hud, "StopRecording");
+				Under(hud.trStopRecording.gameObject, hud.labelRecTime);
 			});
 			EngineHost.RegisterPrefab("NewUser/Panel-PlayerInfo", prefab =>
 			{
