@@ -58,8 +58,10 @@ namespace GameStart
 			for (int i = 0; i < tabs.Length; i++)
 			{
 				Tap(Part(prefab, "Panel_top/Tab-" + tabs[i].ToLower()), practice, "OnTabClicked");
-				practice.m_svMapList[i] = Part(prefab, "ScrollView-" + tabs[i], typeof(UIPanel)).GetComponent<UIScrollView>();
-				PracticeMapListScrollView list = Part(practice.m_svMapList[i].gameObject, "Grid", typeof(UIGrid)).GetComponent<PracticeMapListScrollView>();
+				// the grid first: the screen picks a list's first track through its first child
+				GameObject view = Part(prefab, "ScrollView-" + tabs[i], typeof(UIPanel));
+				PracticeMapListScrollView list = Part(view, "Grid", typeof(UIGrid)).GetComponent<PracticeMapListScrollView>();
+				practice.m_svMapList[i] = view.GetComponent<UIScrollView>();
 				Drop(list.m_mapListItem.transform);	// the list's rows are all its grid holds
 				list.m_mapListItem = row;
 			}

@@ -201,5 +201,37 @@ namespace Game.Tests
 			Shows("TrackRecord/1/RaceTime");
 			Assert.False((bool)InGame("Everyplay").GetMethod("IsRecording").Invoke(null, null));
 		}
+
+		// the practice screen's off-road tab (whose track a new player may race): its best time
+		string PracticeBest()
+		{
+			Shows("Practice(Clone)/Panel_top/Tab-offroad");
+			Until("send Tab-offroad OnClick", "m_lbMapName  \"Quarry Trail\"");
+			return Regex.Match(Screen, "m_lbRaceTime  (\"[^\"]*\")").Groups[1].Value;
+		}
+
+		[Fact]
+		public void PracticeKeepsItsBestTimeAcrossARestart()
+		{
+			ToMainMenu();
+			Do("send Main(Clone) onPracticeButtonClicked");
+			Assert.Equal("\"00:00.000\"", PracticeBest());
+			// GO, the garage, the race alone (no ghost yet), its result against no time before
+			Until("send Btn-Go OnClick", "labelCarInfo0");
+			Do("send DualGarage(Clone) StartRace");
+			Shows("TotalPos  \"/1\"");
+			FastForward(3);
+			DriveUntil("PracticeResult(Clone)/m_lbCurrentRaceTime");
+			string time = Regex.Match(Screen, "m_lbCurrentRaceTime  (\"[^\"]*\")").Groups[1].Value;
+			Assert.Contains("m_lbLastRaceTime  \"00:00.000\"", Screen);
+			// OK: back to practice, which shows it as the track's best; so does the next start of the game
+			Do("send PracticeResult(Clone)/OK OnClick");
+			Assert.Equal(time, PracticeBest());
+			StartGame();
+			TapStart();
+			Shows("Main(Clone)/labelPlayerName");
+			Until("send Main(Clone) onPracticeButtonClicked", "Practice(Clone)");
+			Assert.Equal(time, PracticeBest());
+		}
 	}
 }
