@@ -86,6 +86,10 @@ namespace GameStart
 				// the chosen class's copy sits as deep as the class list's entries (their retry button tells
 				// the screen three levels up)
 				Under(Part(prefab, "Detail"), cup.m_goDummyParent.transform);
+				// the detail's tweens (the class's copy and the ranking moving in) wait until the screen plays them
+				foreach (UITweener t in new UITweener[] { Part(prefab, "Scroll View_cupDetailScrollView").GetComponent<TweenPosition>(),
+					cup.m_goDummyParent.GetComponent<TweenPosition>(), cup.m_goDummyParent.GetComponent<TweenAlpha>() })
+					t.enabled = false;
 			});
 			RegisterClan();
 			EngineHost.RegisterPrefab("prefabs/UIPractice/Practice", Practice);
