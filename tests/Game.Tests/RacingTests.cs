@@ -181,6 +181,18 @@ namespace Game.Tests
 			Assert.Contains("m_lbTrophyCnt  \"192\"", Screen);
 		}
 
+		// a league race driven to its result, then through the track's ranks and the group's points back to the league
+		void LeagueRaceToItsEnd()
+		{
+			FastForward(3);
+			DriveUntil("spriteButtonOK/labelButtonOk  \"Next\"");
+			Do("send spriteButtonOK OnClick");
+			Shows("LeagueRaceRankChange(Clone)/labelRecordAfterValue");
+			Do("send LeagueRaceRankChange(Clone)/OK OnClick");
+			Shows("LeagueRankChange(Clone)/RankList/6/Name");
+			Do("send LeagueRankChange(Clone)/OK OnClick");
+		}
+
 		[Fact]
 		public void ARecordingStillOnAtTheRacesEndIsStoppedAndSharedOnTheWayBack()
 		{
@@ -191,13 +203,7 @@ namespace Game.Tests
 			Shows("trStartRecording  (button)");
 			Do("send trStartRecording OnClick");
 			Shows("trStopRecording  (button)");
-			FastForward(3);
-			DriveUntil("spriteButtonOK/labelButtonOk  \"Next\"");
-			Do("send spriteButtonOK OnClick");
-			Shows("LeagueRaceRankChange(Clone)/labelRecordAfterValue");
-			Do("send LeagueRaceRankChange(Clone)/OK OnClick");
-			Shows("LeagueRankChange(Clone)/RankList/6/Name");
-			Do("send LeagueRankChange(Clone)/OK OnClick");
+			LeagueRaceToItsEnd();
 			Shows("TrackRecord/1/RaceTime");
 			Assert.False((bool)InGame("Everyplay").GetMethod("IsRecording").Invoke(null, null));
 		}
@@ -232,6 +238,37 @@ namespace Game.Tests
 			Shows("Main(Clone)/labelPlayerName");
 			Until("send Main(Clone) onPracticeButtonClicked", "Practice(Clone)");
 			Assert.Equal(time, PracticeBest());
+		}
+
+		[Fact]
+		public void TheAmateursTimesPromoteToTheMainLeagueWithItsSeasonRankClassRewardsAndHistory()
+		{
+			// both amateur tracks raced: their summed best times meet the achieve table
+			StartLeagueRace();
+			LeagueRaceToItsEnd();
+			Shows("TrackRecord/1/RaceTime  \"00:");
+			Until("send Track2 OnClick", "Track2/Background  [lgue_main_tab_on]");
+			Until("send GO OnClick", "labelCarInfo0");
+			Do("send DualGarage(Clone) StartRace");
+			Shows("ui_object_LapCounter  \"1/");
+			LeagueRaceToItsEnd();
+			Shows("LeagueAmateur(Clone)/goPanelTop/Texture/RemainTime/Hour");
+			// the league button then opens the main league: its class, tracks and the player's season rank
+			Until("send goPanelTop/Texture/Back OnClick", "Main(Clone)/labelPlayerName");
+			Until("send Main(Clone) onLeagueGoButtonClicked", "League(Clone)/goPanelLeft/MyRank/Class  \"Rookie class\"");
+			Assert.Contains("League(Clone)/goTrackList/Track4/TrackName", Screen);
+			Do("send League(Clone) OnClickSeasonRankDetailButton");
+			Shows("LeagueSeasonRank(Clone)/m_goPlayerRankScrollView/Grid/Item(Clone)#3/Label-NickName  \"RACER\"");
+			Until("send m_goBackButton OnClick", "LeagueSeasonRank(Clone)", false);
+			// the class rewards, the player's class first; the history of past seasons (none kept here) and back
+			Do("send ClsReward OnClick");
+			Shows("trPanelClassReward/RewardTable1/1/Reward/Trophy/Count  \"10\"");
+			Shows("trPanelClassReward/Toggle1  (x)");
+			Do("send League(Clone) OnClassRewardClose");
+			Hides("trPanelClassReward");
+			Do("send History OnClick");
+			Hides("League(Clone)/goPanelLeft/MyRank/Class");
+			Until("send LeagueHistory(Clone)/goPanelTop/Texture/Back OnClick", "League(Clone)/goPanelLeft/MyRank/Class  \"Rookie class\"");
 		}
 	}
 }

@@ -138,14 +138,15 @@ namespace Game.Tests
 		}
 
 		/// <summary>Taps until the screen shows the text (a tap while the screen is busy is ignored, as on the device).</summary>
-		protected void Until(string command, string text)
+		protected void Until(string command, string text, bool shown = true)
 		{
-			for (int i = 0; i < 100 && !Screen.Contains(text); i++)
+			for (int i = 0; i < 100 && Screen.Contains(text) != shown; i++)
 			{
 				Do(command);
 				Do("wait 0.1");
 			}
-			Shows(text, 1);
+			if (shown) Shows(text, 1);
+			else Hides(text, 1);
 		}
 
 		protected void TapStart()
