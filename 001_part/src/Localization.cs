@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The game's texts in the current language, from the language files the title screen downloads
 /// ("KEY = value" lines, "//" comments, "\n" for a line break). A key without a text shows as
-/// itself; a language the server has no file for shows in English. The chosen language is kept in
-/// PlayerPrefs ("Language").
+/// itself; a key the current language has no text for (or a language the server has no file for)
+/// shows in English. The chosen language is kept in PlayerPrefs ("Language").
 /// </summary>
 public class Localization : MonoBehaviour
 {
@@ -71,18 +71,22 @@ public class Localization : MonoBehaviour
 		GameManager.instance.OnLoadAssetTextCompleted();
 	}
 
+	// English first, then the current language over it: a key the language lacks shows its English text.
 	private void LoadTexts()
 	{
-		string file;
 		texts.Clear();
-		if (!languageFiles.TryGetValue(currentLanguage, out file) && !languageFiles.TryGetValue("English", out file))
-			return;
-		foreach (string line in file.Split('\n'))
+		foreach (string language in new[] { "English", currentLanguage })
 		{
-			int split = line.IndexOf('=');
-			if (split < 0 || line.TrimStart().StartsWith("//"))
+			string file;
+			if (!languageFiles.TryGetValue(language, out file))
 				continue;
-			texts[line.Substring(0, split).Trim()] = line.Substring(split + 1).Trim().Replace("\\n", "\n");
+			foreach (string line in file.Split('\n'))
+			{
+				int split = line.IndexOf('=');
+				if (split < 0 || line.TrimStart().StartsWith("//"))
+					continue;
+				texts[line.Substring(0, split).Trim()] = line.Substring(split + 1).Trim().Replace("\\n", "\n");
+			}
 		}
 	}
 }

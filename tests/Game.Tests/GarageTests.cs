@@ -31,7 +31,7 @@ namespace Game.Tests
 		{
 			ChooseCard(3, "Coupe GT");
 			Do(Garage + "BuildCard");
-			Shows("choosePopup/Label-Title  \"POPUP_BUILD_TITLE\"");
+			Shows("choosePopup/Label-Title  \"Make a car\"");
 			Do("send Panel-Popup ClickChooseRightBtn");
 			Shows("panelEffect/uiEffectObj1/Label-Lvl  \"1\"");
 			Until(Garage + "SkipAnimation", "uiEffectObj3/Label-CardName  \"Coupe GT\"");
@@ -63,9 +63,9 @@ namespace Game.Tests
 		{
 			OpenGarage();
 			Do(Garage + "BreakCar");
-			Shows("singlePopup/Label-Desc  \"POPUP_BREAK_TITLECAR_DISABLE_DESC\"");
+			Shows("singlePopup/Label-Desc  \"The title car cannot be broken.\"");
 			Do("send Panel-Popup ClickSingleBtn");
-			Until(Garage + "OverLimitCar", "singlePopup/Label-Desc  \"POPUP_OVERLIMIT_GRADE_DISABLE_DESC\"");
+			Until(Garage + "OverLimitCar", "singlePopup/Label-Desc  \"Grade 1 cars have no over-limit.\"");
 			Assert.Contains("CarItem0/UI-CarInfo/Crown  [Crown]", Screen);
 		}
 
@@ -94,7 +94,7 @@ namespace Game.Tests
 			Do(Garage + "OpenCompoundCard");
 			Shows("compoundObj0/UI-CardInfo/Label-Name  \"City Sprinter\"");
 			Do(Garage + "SelectCompoundCardList1");
-			Until("send CardItem1 SelectCardItem", "percentObj/Label-1  \"COMPOSE_DESC_2G [FFCE00]10%[-]\"");
+			Until("send CardItem1 SelectCardItem", "percentObj/Label-1  \"Grade 2 [FFCE00]10%[-]\"");
 			Do(Garage + "SelectCompoundCardComplete");
 			Shows("compoundViewObj0/Label-Cost  \"2,000\"");
 			Do(Garage + "StartCompound");
@@ -112,7 +112,7 @@ namespace Game.Tests
 			OpenGarage();
 			MakeCar();
 			Do(Garage + "BreakCar");
-			Shows("choosePopup/Label-Title  \"POPUP_BREAK_TITLE\"");
+			Shows("choosePopup/Label-Title  \"Break a car\"");
 			Do("send Panel-Popup ClickChooseRightBtn");
 			// four 100-exp cards and one 1,000-exp card
 			Shows("tableBreakResult/resultItem(Clone)#2/BG1/Label  \"1000\"");

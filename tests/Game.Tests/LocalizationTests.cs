@@ -33,6 +33,7 @@ namespace Game.Tests
 			Localization.instance.currentLanguage = "Japanese";
 			Localization.instance.InitLoadTextAsset(LanguageInfo("English", "Japanese"), files);
 			Assert.Equal("はい", Localization.Localize("OK"));
+			Assert.Equal("No answer.\nPlease retry.", Localization.Localize("ERROR_TIMEOUT"));
 			Assert.Equal(1, Localization.instance.languageIndex);
 			Assert.Equal("NO_SUCH_KEY", Localization.Localize("NO_SUCH_KEY"));
 
