@@ -165,6 +165,7 @@ namespace GameStart
 				Root(t.Name, t);
 			Root("NetworkGameManager", typeof(NetworkView), typeof(NetworkGameManager));
 			GameObject camera = UICameraOf(Root("UI"));
+			Part(camera, "Panel/Btn-Start").SetActive(false);	// shown once the hub has signed in (GameManager.ShowLoginButton)
 			InitialDialogController dialog = Part(camera, "Panel/Dialog", typeof(InitialDialogController)).GetComponent<InitialDialogController>();
 			Answer(dialog, dialog.yesGO, dialog.yesText, DialogController.ButtonEventType.Yes);
 			Answer(dialog, dialog.noGO, dialog.noText, DialogController.ButtonEventType.No);

@@ -180,7 +180,7 @@ namespace Game.Tests
 			Do("send Panel-Popup ClickChooseRightBtn");
 			Shows("Btn-Start  (button)");
 			Do("send Dialog OnClearAsset");
-			Run("wait 0.5");	// the title loads again (and looks the same)
+			Run("wait 0.5");	// the title loads again (its start button shows once the hub has signed in)
 			TapStart();
 			Shows("DownloadProgress/label  \"100%\"");
 			Shows("Main(Clone)/labelPlayerName  \"RACER\"");
