@@ -1,5 +1,6 @@
-// The start: the clan prefabs (UIClan/*, UIClanMission/ClanMission): their buttons, the row templates
-// the screens copy, the inputs with their labels, and the panels and popups that open when asked, closed.
+// The start: the clan prefabs (UIClan/*, UIClanMission/ClanMission, the clan races' results): their
+// buttons, the row templates the screens copy, the inputs with their labels, and the panels and popups
+// that open when asked, closed.
 using System;
 using UnityEngine;
 
@@ -66,6 +67,25 @@ namespace GameStart
 					Part(result.trPanel.gameObject, closed).SetActive(false);
 				Taps(result, "trPanel/Close", "OnClose");
 			});
+			// the clan races' result screens (see Race.cs): an OK, and a retry but after an attack
+			EngineHost.RegisterPrefab("Race/ClanMission", RetryResult<ClanMissionResultHandler>);
+			EngineHost.RegisterPrefab("Race/ClanRecord", RetryResult<ClanRecordResultHandler>);
+			EngineHost.RegisterPrefab("Race/ClanDefence", RetryResult<ClanDefenceResultHandler>);
+			EngineHost.RegisterPrefab("Race/ClanAttack", prefab =>
+			{
+				ClanAttackResultHandler result = Result(prefab.GetComponent<ClanAttackResultHandler>());
+				Button(Part(prefab, "OK"), prefab, "OnOkButtonClicked");
+				Under(Part(prefab, "OK"), result.m_spOkButtonPressed);
+				result.m_spOkButtonPressed.gameObject.SetActive(false);
+			});
+		}
+
+		// a clan race's result screen with its OK and retry buttons (each handler names them alike)
+		static void RetryResult<T>(GameObject prefab) where T : MonoBehaviour
+		{
+			T result = Result(prefab.GetComponent<T>(), "StartShakeAnimation", "EndSpriteResultAnimation");
+			Func<string, UISprite> sprite = name => (UISprite)typeof(T).GetField(name).GetValue(result);
+			ResultButtons(result, Part(prefab, "OK"), sprite("m_spOkButtonPressed"), "OnOkButtonClicked", sprite("m_spRetryButton").gameObject, sprite("m_spRetryButtonPressed"), "OnRetryButtonClicked");
 		}
 
 		// the clan match screens: the two clans, the entries' rows (each with its button), back to the clan home

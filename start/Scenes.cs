@@ -96,10 +96,6 @@ namespace GameStart
 			Prefab("Race/Mission", typeof(MissionResultHandler));
 			Prefab("Race/Cup", typeof(CupResultHandler));
 			Prefab("Race/CupRankChange", typeof(CupRankChange));
-			Prefab("Race/ClanMission", typeof(ClanMissionResultHandler));
-			Prefab("Race/ClanRecord", typeof(ClanRecordResultHandler));
-			Prefab("Race/ClanAttack", typeof(ClanAttackResultHandler));
-			Prefab("Race/ClanDefence", typeof(ClanDefenceResultHandler));
 			Prefab("Race/PracticeResult", typeof(PracticeResultHandler));
 			Prefab("Race/BlueToothResult", typeof(BlueToothResultHandler));
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>

@@ -127,11 +127,12 @@ namespace tellalix.protocol
 	}
 
 	/// <summary>
-	/// Key of a clan mission's race info: the recorded condition result.
+	/// Key of a clan mission's race info: its condition, the goal time that the mission's detail
+	/// shows (race_time) and its result screen shows again.
 	/// </summary>
 	public enum PLAYER_MISSION_RACE_PROP
 	{
-		PLAYER_MISSION_RACE_PROP_CONDITION_RESULT = 25014,
+		PLAYER_MISSION_RACE_PROP_CONDITION_RESULT = prop.race_time,
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -132,7 +133,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AClanMissionsDetailStartsItsTimeAttackRace()
+		public void AClanMissionsRaceClearsItAndItsDetailGivesItsBadges()
 		{
 			ToMainMenu();
 			FromMenu("onCooperationButtonClicked", "Item(Clone)/Label-Name  \"Aiko\"");
@@ -147,10 +148,23 @@ namespace Game.Tests
 			Shows("DualGarage(Clone)/labelCarInfo0  \"Runabout\"");
 			Do("send DualGarage(Clone) StartRace");
 			Shows("HUD_UI/ui_object_LapCounter  \"1/2\"");
+			// both laps in time clear it: a hundred coins, the goal and the time; back to the mission's
+			// detail, whose reward is its badges
+			FastForward(3);
+			DriveUntil("ClanMission(Clone)/m_lbGainCoinValue  \"100\"");
+			Assert.Contains("m_lbConditionRaceTime  \"01:10.000\"", Screen);
+			FastForward(1);
+			Do("send ClanMission(Clone)/OK OnClick");
+			Shows("detailResultObject2/Label-Btn  \"Get reward\"");
+			Do("send detailResultObject2/Button OnClick");
+			Shows("panelRewardPopup/Label-Desc  \"Level 1 mission cleared first: 5 badges.\"");
+			Do("send panelRewardPopup/OK OnClick");
+			Shows("labelClanBadge  \"5\"");
+			Assert.Contains("detailResultObject2/Label-Btn  \"Reward taken\"", Screen);
 		}
 
 		[Fact]
-		public void TheClanMatchShowsBothClansAndTheEntriesWhoseRacesItStarts()
+		public void TheClanMatchShowsBothClansAndTheEntriesWhoseRacesEndInTheirResults()
 		{
 			AsAccount("1005", "ACE");
 			OpenMailbox();
@@ -170,10 +184,35 @@ namespace Game.Tests
 			Shows("EnemyClanInfo/Name  \"RedLine\"");
 			Do("send ClanResult(Clone)/trPanel/Close OnClick");
 			Hides("ClanResult(Clone)");
+			// an attack race against no ghost yet is won: the clan match's win coins, the record's rank;
+			// back to the clan match, the clan's match points
 			Do("send gridAttack/1/Button OnClick");
 			Shows("DualGarage(Clone)/labelCarInfo0  \"Runabout\"");
 			Do("send DualGarage(Clone) StartRace");
 			Shows("HUD_UI/ui_object_LapCounter  \"1/2\"");
+			FastForward(3);
+			DriveUntil("ClanAttack(Clone)/m_lbGainCoinValue  \"300\"");
+			Assert.Contains("ClanAttack(Clone)/m_lbRank  \"1\"", Screen);
+			FastForward(1);
+			Do("send ClanAttack(Clone)/OK OnClick");
+			Shows("trPanel/labelMyPoint  \"10\"");
+			Assert.Contains("trPanel/labelResult  \"Winning\"", Screen);
+			// a record race: the clan's first time on the course, back to the record races with it
+			Do("send ClanRace(Clone)/Back OnClick");
+			Shows("Clanner(Clone)/trPanel/PracticeRace");
+			Do("send trPanel/PracticeRace OnClick");
+			Shows("gridRecord/0/Time  \"-\"");
+			Do("send gridRecord/0/Button OnClick");
+			Shows("DualGarage(Clone)/labelCarInfo0  \"Runabout\"");
+			Do("send DualGarage(Clone) StartRace");
+			Shows("HUD_UI/ui_object_LapCounter  \"1/2\"");
+			FastForward(3);
+			DriveUntil("ClanRecord(Clone)/m_lbGainCoinValue  \"50\"");
+			string time = Regex.Match(Screen, "ClanRecord\\(Clone\\)/m_lbCurrentRaceTime  (\"[^\"]+\")").Groups[1].Value;
+			FastForward(1);
+			Do("send ClanRecord(Clone)/OK OnClick");
+			Shows("gridRecord/0/Time  " + time);
+			Assert.Contains("gridRecord/0/Name  \"ACE\"", Screen);
 		}
 	}
 }
