@@ -97,10 +97,6 @@ namespace GameStart
 			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
 			RaceResults();
 			Prefab("Race/Mission", typeof(MissionResultHandler));
-			Prefab("Race/ClanMission", typeof(ClanMissionResultHandler));
-			Prefab("Race/ClanRecord", typeof(ClanRecordResultHandler));
-			Prefab("Race/ClanAttack", typeof(ClanAttackResultHandler));
-			Prefab("Race/ClanDefence", typeof(ClanDefenceResultHandler));
 			EngineHost.RegisterPrefab("Race/BlueToothResult", BlueToothResult);
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
 			{
