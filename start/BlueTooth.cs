@@ -13,10 +13,10 @@ namespace GameStart
 		static void BlueTooth(GameObject prefab)
 		{
 			UIBlueToothMain bt = prefab.GetComponent<UIBlueToothMain>();
-			Tap(Part(bt.m_goButtons, "Btn-Create"), bt, "OnCreateButtonClicked");
-			Tap(Part(bt.m_goButtons, "Btn-Join"), bt, "OnJoinButtonClicked");
-			Tap(bt.m_goNextButton, bt, "OnNextButtonClicked");
-			Tap(bt.m_goTrackSettingButton, bt, "OnTrackSetttingButtonClicked");
+			Button(Part(bt.m_goButtons, "Btn-Create").GetComponent<UIButton>(), bt, "OnCreateButtonClicked");
+			Button(Part(bt.m_goButtons, "Btn-Join").GetComponent<UIButton>(), bt, "OnJoinButtonClicked");
+			Button(bt.m_goNextButton.GetComponent<UIButton>(), bt, "OnNextButtonClicked");
+			Button(bt.m_goTrackSettingButton.GetComponent<UIButton>(), bt, "OnTrackSetttingButtonClicked");
 			Under(bt.m_goNames, bt.m_lbHostName, bt.m_lbGuestName);
 			Under(Part(prefab, "Desc"), bt.m_lbDesc);
 			Under(bt.m_goTrackInfo, bt.m_lbTrackName, bt.m_lbLapCnt, bt.m_spTrackAttrib_Left, bt.m_spTrackAttrib_Right, bt.m_txThumnail);
@@ -32,7 +32,7 @@ namespace GameStart
 			Shown(result.m_goHeaderWin);
 			Shown(result.m_goHeaderLose);
 			GameObject ok = Part(prefab, "Btn-OK");
-			Tap(ok, result, "OnOkButtonClicked");
+			Button(ok.GetComponent<UIButton>(), result, "OnOkButtonClicked");
 			Under(ok, result.m_spOkButtonPressed);
 			result.m_spOkButtonPressed.gameObject.SetActive(false);
 		}
@@ -57,7 +57,7 @@ namespace GameStart
 			}
 			for (int i = 0; i < tabs.Length; i++)
 			{
-				Tap(Part(prefab, "Panel_top/Tab-" + tabs[i].ToLower()), practice, "OnTabClicked");
+				Button(Part(prefab, "Panel_top/Tab-" + tabs[i].ToLower()).GetComponent<UIButton>(), practice, "OnTabClicked");
 				practice.m_svMapList[i] = Part(prefab, "ScrollView-" + tabs[i], typeof(UIPanel)).GetComponent<UIScrollView>();
 				PracticeMapListScrollView list = Part(practice.m_svMapList[i].gameObject, "Grid", typeof(UIGrid)).GetComponent<PracticeMapListScrollView>();
 				Drop(list.m_mapListItem.transform);	// the list's rows are all its grid holds
@@ -68,14 +68,8 @@ namespace GameStart
 			practice.m_tgRevers.onChange.Add(new EventDelegate(practice, "OnReversClicked"));
 			GameObject go = Part(prefab, "Panel_mid/Btn-Go");
 			Under(go, practice.m_lbGobutton);
-			Tap(go, practice, "OnGoButtonClicked");
-			Tap(Part(prefab, "Panel_top/Back"), practice, "OnBack");
-		}
-
-		// a button whose tap runs the screen's method
-		static void Tap(GameObject button, MonoBehaviour screen, string method)
-		{
-			button.GetComponent<UIButton>().onClick.Add(new EventDelegate(screen, method));
+			Button(go.GetComponent<UIButton>(), practice, "OnGoButtonClicked");
+			Button(Part(prefab, "Panel_top/Back").GetComponent<UIButton>(), practice, "OnBack");
 		}
 	}
 }
