@@ -92,6 +92,7 @@ namespace Game.Tests
 			Use(Host);
 			Shows("TotalPos  \"/2\"");
 			Assert.Contains("CurrentPos  \"1\"", Screen);
+			InGame("UnityEngine.Time").GetProperty("timeScale").SetValue(null, 3f);	// the host's race sped up
 			// the host's finish stops the guest's car: both results show the host's time and none for the guest
 			Shows("BlueToothResult(Clone)/m_goHeaderWin", 120);
 			string time = Label("BlueToothResult(Clone)/m_lbMyRaceTime");
