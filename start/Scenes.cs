@@ -96,7 +96,7 @@ namespace GameStart
 			Prefab("Popup/Panel-Popup", typeof(PopupUIManager));
 			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
 			RaceResults();
-			Prefab("Race/Mission", typeof(MissionResultHandler));
+			EngineHost.RegisterPrefab("Race/Mission", MissionResult);
 			Prefab("Race/ClanMission", typeof(ClanMissionResultHandler));
 			Prefab("Race/ClanRecord", typeof(ClanRecordResultHandler));
 			Prefab("Race/ClanAttack", typeof(ClanAttackResultHandler));
@@ -118,6 +118,7 @@ namespace GameStart
 				Button(hud.trStartRecording.GetComponent<UIButton>(), hud, "StartRecording");
 				Button(hud.trStopRecording.GetComponent<UIButton>(), hud, "StopRecording");
 				Under(hud.trStopRecording.gameObject, hud.labelRecTime);
+				MissionRank(hud);
 			});
 			EngineHost.RegisterPrefab("NewUser/Panel-PlayerInfo", prefab =>
 			{

@@ -183,5 +183,56 @@ namespace Game.Tests
 			Shows("Label-Title  \"Purchase cancelled\"");
 			ClosePopup();
 		}
+
+		// the race sped up (the engine's time scale), as a test need not wait the race's real time
+		protected void FastForward(float scale)
+		{
+			InGame("UnityEngine.Time").GetProperty("timeScale").SetValue(null, scale);
+		}
+
+		// The player's eyes and hands until the screen shows the text: the car's place and heading (as the
+		// race's view shows them), and the HUD's Left or Right held while the road ahead lies that way. The
+		// road circles the infield's centre the way the car starts out facing.
+		protected void DriveUntil(string text, float seconds = 60)
+		{
+			dynamic car = null;
+			int way = 0;
+			string held = null;
+			Stopwatch clock = Stopwatch.StartNew();
+			while (!Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds)
+			{
+				car = car ?? PlayersCar();
+				if (car == null || !car.ready)
+				{
+					Run("wait 0.05");
+					continue;
+				}
+				dynamic pos = car.transform.position, nose = car.transform.right;
+				float x = pos.x, z = pos.z, nx = nose.x, nz = nose.z;
+				if (way == 0) way = x * nz - z * nx > 0 ? 1 : -1;
+				// a point on the circle through the lap's gates, a little further round
+				double a = Math.Atan2(z, x) + way * 0.5;
+				float tx = (float)(50 * Math.Cos(a)) - x, tz = (float)(50 * Math.Sin(a)) - z;
+				double side = Math.Atan2(nz * tx - nx * tz, nx * tx + nz * tz) * 180 / Math.PI;
+				string hold = side > 8 ? "Right" : side < -8 ? "Left" : null;
+				if (hold != held)
+				{
+					// (the controls go once the car finished)
+					if (held != null) Run("send ui_object_Inputs/" + held + " OnPress false");
+					if (hold != null) Run("send ui_object_Inputs/" + hold + " OnPress true");
+					held = hold;
+				}
+				Run("wait 0.02");
+			}
+			if (held != null) Run("send ui_object_Inputs/" + held + " OnPress false");
+			Shows(text, 0);
+		}
+
+		dynamic PlayersCar()
+		{
+			Type logic = InGame("CarBaseLogic");
+			object[] cars = (object[])InGame("UnityEngine.GameObject").GetMethod("FindGameObjectsWithTag").Invoke(null, new object[] { "Car" });
+			return cars.Select(c => (dynamic)c.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(c, new object[] { logic })).FirstOrDefault(l => l.isLocalPlayer);
+		}
 	}
 }
