@@ -97,10 +97,6 @@ namespace GameStart
 			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
 			RaceResults();
 			EngineHost.RegisterPrefab("Race/Mission", MissionResult);
-			Prefab("Race/ClanMission", typeof(ClanMissionResultHandler));
-			Prefab("Race/ClanRecord", typeof(ClanRecordResultHandler));
-			Prefab("Race/ClanAttack", typeof(ClanAttackResultHandler));
-			Prefab("Race/ClanDefence", typeof(ClanDefenceResultHandler));
 			EngineHost.RegisterPrefab("Race/BlueToothResult", BlueToothResult);
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
 			{
@@ -166,6 +162,7 @@ namespace GameStart
 				Root(t.Name, t);
 			Root("NetworkGameManager", typeof(NetworkView), typeof(NetworkGameManager));
 			GameObject camera = UICameraOf(Root("UI"));
+			Part(camera, "Panel/Btn-Start").SetActive(false);	// shown once the hub has signed in (GameManager.ShowLoginButton)
 			InitialDialogController dialog = Part(camera, "Panel/Dialog", typeof(InitialDialogController)).GetComponent<InitialDialogController>();
 			Answer(dialog, dialog.yesGO, dialog.yesText, DialogController.ButtonEventType.Yes);
 			Answer(dialog, dialog.noGO, dialog.noText, DialogController.ButtonEventType.No);

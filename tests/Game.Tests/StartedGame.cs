@@ -169,21 +169,6 @@ namespace Game.Tests
 			Run("wait 0.3");
 		}
 
-		/// <summary>
-		/// A new player's first start up to the main menu, the day's attendance reward taken and the
-		/// starter pack offer that follows it declined in the store.
-		/// </summary>
-		protected void ToMainMenu(string nickname = "RACER")
-		{
-			TapStart();
-			Nickname(nickname, "Main(Clone)/labelPlayerName  \"" + nickname + "\"");
-			Shows("m_lbDailyRewardPopupDesc");
-			Do("send Main(Clone) OnDailyRewardPopupButton");
-			Do("send Main(Clone) OnDailyRewardCloseButtonClicked");
-			Shows("Label-Title  \"Purchase cancelled\"");
-			ClosePopup();
-		}
-
 		// the race sped up (the engine's time scale), as a test need not wait the race's real time
 		protected void FastForward(float scale)
 		{
@@ -233,6 +218,21 @@ namespace Game.Tests
 			Type logic = InGame("CarBaseLogic");
 			object[] cars = (object[])InGame("UnityEngine.GameObject").GetMethod("FindGameObjectsWithTag").Invoke(null, new object[] { "Car" });
 			return cars.Select(c => (dynamic)c.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(c, new object[] { logic })).FirstOrDefault(l => l.isLocalPlayer);
+		}
+
+		/// <summary>
+		/// A new player's first start up to the main menu, the day's attendance reward taken and the
+		/// starter pack offer that follows it declined in the store.
+		/// </summary>
+		protected void ToMainMenu(string nickname = "RACER")
+		{
+			TapStart();
+			Nickname(nickname, "Main(Clone)/labelPlayerName  \"" + nickname + "\"");
+			Shows("m_lbDailyRewardPopupDesc");
+			Do("send Main(Clone) OnDailyRewardPopupButton");
+			Do("send Main(Clone) OnDailyRewardCloseButtonClicked");
+			Shows("Label-Title  \"Purchase cancelled\"");
+			ClosePopup();
 		}
 	}
 }
