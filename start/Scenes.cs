@@ -100,7 +100,7 @@ namespace GameStart
 			Prefab("Popup/Panel-Popup", typeof(PopupUIManager));
 			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
 			RaceResults();
-			Prefab("Race/Mission", typeof(MissionResultHandler));
+			EngineHost.RegisterPrefab("Race/Mission", MissionResult);
 			EngineHost.RegisterPrefab("Race/BlueToothResult", BlueToothResult);
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
 			{
@@ -118,6 +118,7 @@ namespace GameStart
 				Button(hud.trStartRecording.GetComponent<UIButton>(), hud, "StartRecording");
 				Button(hud.trStopRecording.GetComponent<UIButton>(), hud, "StopRecording");
 				Under(hud.trStopRecording.gameObject, hud.labelRecTime);
+				MissionRank(hud);
 			});
 			EngineHost.RegisterPrefab("NewUser/Panel-PlayerInfo", prefab =>
 			{
