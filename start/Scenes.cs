@@ -100,11 +100,7 @@ namespace GameStart
 			Prefab("Popup/Panel-Popup", typeof(PopupUIManager));
 			Prefab("Sounds/StartSound", typeof(StartSoundHandler));
 			RaceResults();
-			Prefab("Race/Mission", typeof(MissionResultHandler));
-			Prefab("Race/ClanMission", typeof(ClanMissionResultHandler));
-			Prefab("Race/ClanRecord", typeof(ClanRecordResultHandler));
-			Prefab("Race/ClanAttack", typeof(ClanAttackResultHandler));
-			Prefab("Race/ClanDefence", typeof(ClanDefenceResultHandler));
+			EngineHost.RegisterPrefab("Race/Mission", MissionResult);
 			EngineHost.RegisterPrefab("Race/BlueToothResult", BlueToothResult);
 			EngineHost.RegisterPrefab("Race/RaceResult", prefab =>
 			{
@@ -122,6 +118,7 @@ namespace GameStart
 				Button(hud.trStartRecording.GetComponent<UIButton>(), hud, "StartRecording");
 				Button(hud.trStopRecording.GetComponent<UIButton>(), hud, "StopRecording");
 				Under(hud.trStopRecording.gameObject, hud.labelRecTime);
+				MissionRank(hud);
 			});
 			EngineHost.RegisterPrefab("NewUser/Panel-PlayerInfo", prefab =>
 			{
@@ -169,6 +166,7 @@ namespace GameStart
 				Root(t.Name, t);
 			Root("NetworkGameManager", typeof(NetworkView), typeof(NetworkGameManager));
 			GameObject camera = UICameraOf(Root("UI"));
+			Part(camera, "Panel/Btn-Start").SetActive(false);	// shown once the hub has signed in (GameManager.ShowLoginButton)
 			InitialDialogController dialog = Part(camera, "Panel/Dialog", typeof(InitialDialogController)).GetComponent<InitialDialogController>();
 			Answer(dialog, dialog.yesGO, dialog.yesText, DialogController.ButtonEventType.Yes);
 			Answer(dialog, dialog.noGO, dialog.noText, DialogController.ButtonEventType.No);
