@@ -16,6 +16,17 @@ namespace GameStart
 			map.m_preStageReward.GetComponent<UIButtonMessage>().functionName = "OpenSpecialRewardBeforePopup";
 			map.trPopupDownload.gameObject.SetActive(false);
 			map.aniNewStageNormal.gameObject.SetActive(false);
+			Tutorial(map.panelTutorial, map, map.labelTutorial, map.tutorialDimBG, 5);
+		}
+
+		// a menu's tutorial: its dialogue line and dim, the characters and the marks it shows, closed
+		static void Tutorial(UIPanel panel, Component menu, UILabel line, UISprite dim, int marks)
+		{
+			Under(panel.gameObject, line, dim);
+			if (menu.GetType().GetField("tutorialCharacter") != null) List(menu, "tutorialCharacter", 2, panel.gameObject);
+			List(menu, "tutorialObject", marks, panel.gameObject);
+			foreach (GameObject mark in (GameObject[])menu.GetType().GetField("tutorialObject").GetValue(menu)) Shown(mark);
+			panel.gameObject.SetActive(false);
 		}
 
 		// a stage's (or special mission's) races: a row per race with its lock, cleared, rain and hurdle
@@ -48,6 +59,7 @@ namespace GameStart
 			List(stage, "m_goCITrophyList", 5, stage.m_goPanelClearInfo);
 			List(stage, "m_goCITrophySPMList", 4, stage.m_goPanelClearInfo);
 			Under(stage.m_goPanelClearInfo, stage.m_goCITrophySPM.transform);
+			Tutorial(stage.panelTutorial, stage, stage.labelTutorial, stage.tutorialDimBG, 3);
 			foreach (Component c in new Component[] { stage.m_goPanelClearInfo.transform, stage.panelStageClear, stage.m_goSPMBonusPopup.transform, stage.panelTutorial })
 				c.gameObject.SetActive(false);
 		}
@@ -74,6 +86,9 @@ namespace GameStart
 			next.SetActive(false);
 			hud.goMissionRank.GetComponent<TweenAlpha>().onFinished.Add(new EventDelegate(hud, "ShowMissionRankNextButton"));
 			hud.goMissionRank.SetActive(false);
+			List(hud, "tutorialStep", 3, hud.panelTutorial.gameObject);
+			foreach (GameObject step in hud.tutorialStep) Shown(step);
+			hud.panelTutorial.gameObject.SetActive(false);
 		}
 
 		// a mission race's result: off until the server's answer fills it, then its clip; OK and retry, the

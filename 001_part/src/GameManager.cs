@@ -64,11 +64,11 @@ public class GameManager : MonoBehaviour, IInitialDialogController
 	public enum TUTORIAL { NONE = 0, MISSION_FIRST_RACE = 10, CHALLENGE_MISSION = 12 }
 
 	/// <summary>
-	/// Tutorial lines of the mission stage screen (tutorialIndex, shown as "TUTODIAL_n"): mission
-	/// tutorial m, step s is m * 100 + s, so a step plus one is the next line.
+	/// Tutorial lines of the mission stage screen (tutorialIndex, shown as "TUTODIAL_n"): a step plus
+	/// one is the next line; the first mission race's MISSION_02.STEP00 is followed by MISSION_01.STEP10.
 	/// </summary>
 	public enum TUTORIAL_MISSION_01 { STEP01 = 101, STEP10 = 110 }
-	public enum TUTORIAL_MISSION_02 { STEP00 = 200, STEP02 = 202 }
+	public enum TUTORIAL_MISSION_02 { STEP00 = 109, STEP02 = 111 }
 	public enum TUTORIAL_MISSION_03 { STEP00 = 300, STEP11 = 311, STEP12 = 312 }
 
 	/// <summary>

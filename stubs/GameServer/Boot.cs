@@ -86,7 +86,8 @@ namespace LocalServer
 			ans.GetAnswerInfo().SetPropTable((short)eProp.CUR_TIME, (int)now);
 			PollingState(player, ans.GetAnswerInfo(), now);
 			int today = (int)(now / 86400);
-			if (today > player.AttendanceDay && ans.GetDailyRewardTable().GetItemTable().Count > 0)
+			// (none during the tutorial, whose main menu takes none)
+			if (today > player.AttendanceDay && ans.GetDailyRewardTable().GetItemTable().Count > 0 && player.Prop(PROPERTYTABLE.INFO_TUTORIAL_MAINMENU) == 0)
 			{
 				player.AttendanceDay = today;
 				player.AttendanceCount = player.AttendanceCount % ans.GetDailyRewardTable().GetItemTable().Count + 1;
