@@ -259,6 +259,7 @@ namespace GameStart
 			}
 			spawner.GetComponent<Spawner>();
 			Root("CarShader", typeof(CarShader));
+			Root("Loading").SetActive(false);	// the track's loading panel, hidden once the track has loaded (GameUIHandler.OnPause)
 			GameObject camera = Root("Main Camera", typeof(Camera));
 			camera.tag = "MainCamera";
 			BaseGameLogic logic = Root("GameLogic").GetComponent<BaseGameLogic>();
