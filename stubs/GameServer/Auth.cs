@@ -117,9 +117,14 @@ namespace LocalServer
 			Player player = data.NewPlayer(playerNo, nickname);
 			player.CountryCode = req.GetTextTable(TextColumn.country_code);
 			player.LanguageCode = req.GetRequestInfo().GetPropTable(PropColumn.language_code);
-			// GAME_TUTORIAL: the tutorial state a new player starts in (the game's DataManager.tutorial; none by default)
+			// GAME_TUTORIAL: the tutorial state a new player starts in (the game's DataManager.tutorial; none by
+			// default), with the tuning tutorial (tutorialEx 1) to come
 			int tutorial;
-			if (int.TryParse(Environment.GetEnvironmentVariable("GAME_TUTORIAL"), out tutorial)) player.SetProp(PROPERTYTABLE.INFO_TUTORIAL_MAINMENU, tutorial);
+			if (int.TryParse(Environment.GetEnvironmentVariable("GAME_TUTORIAL"), out tutorial))
+			{
+				player.SetProp(PROPERTYTABLE.INFO_TUTORIAL_MAINMENU, tutorial);
+				player.SetProp(PROPERTYTABLE.INFO_TUTORIAL_RACE, 1);
+			}
 			player.SessionKey = NewId();
 			players[playerNo] = player;
 			ans.GetAnswerInfo().SetPropTable(PropColumn.session_key_new, player.SessionKey);

@@ -219,7 +219,8 @@ namespace LocalServer
 			if (Stages(player).GetStageTable((short)stage, out stageInfo)) stages.SetStageTable((short)stage, new player_stage_info(stageInfo));
 			ans.SetStageTableInfo(stages);
 			player_answer_info answer = ans.GetAnswerInfo();
-			if (!cleared) ans.SetLimitedItemInfo(LimitedOffer(answer));
+			// (a lost race's result offers the tuning tutorial while it is to come, the limited offer otherwise)
+			if (!cleared && player.Prop(PROPERTYTABLE.INFO_TUTORIAL_RACE) == 0) ans.SetLimitedItemInfo(LimitedOffer(answer));
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_TUTORIAL), player.Prop(PROPERTYTABLE.INFO_TUTORIAL_MAINMENU));
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_CLAN_MISSION_REF_NO), player.Races.ClanMissionKey);
 			CopyModes(player, answer);
