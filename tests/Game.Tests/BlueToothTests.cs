@@ -112,14 +112,34 @@ namespace Game.Tests
 			Assert.Contains("m_goNextButton  (button)", Screen);
 		}
 
-		// OnRaceEnd is the pause menu's
+		// OnPause and OnPauseClose are the back key's in a race
 		[Fact]
-		public void WhoLeavesTheRaceTakesBothBackToTheBluetoothScreen()
+		public void APauseOnOneSidePausesTheOtherAndWhoLeavesTheRaceTakesBothBack()
 		{
 			Join();
 			Race();
 			Shows("labelRaceTime");
-			Do("send HUD_UI OnRaceEnd");
+			Use(Host);
+			Shows("labelRaceTime");
+			Use(guest);
+			// the guest's pause: the host's race stops too, its pause menu shown and its race time still
+			Do("send HUD_UI OnPause");
+			Use(Host);
+			Shows("goPause/RaceEnd/Sprite  (button)");
+			string time = Label("labelRaceTime");
+			Do("wait 0.5");
+			Assert.Equal(time, Label("labelRaceTime"));
+			// the host's close goes on with both
+			Do("send HUD_UI OnPauseClose");
+			Hides("labelRaceTime  " + time);
+			Use(guest);
+			Hides("goPause/RaceEnd/Sprite");
+			// the host's pause again, and the guest leaves the race from its pause menu
+			Use(Host);
+			Do("send HUD_UI OnPause");
+			Use(guest);
+			Shows("goPause/RaceEnd/Sprite  (button)");
+			Do("send goPause/RaceEnd/Sprite OnClick");
 			Shows("m_lbDesc  \"Waiting for the host to go on...\"", 30);
 			Use(Host);
 			Shows("m_lbGuestName  \"GUEST\"", 30);
