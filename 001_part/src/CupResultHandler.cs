@@ -161,8 +161,8 @@ public class CupResultHandler : MonoBehaviour
 			}
 			labelRecordDiffValue.color = ColorManager.color_7;
 			labelButtonOk.text = Localization.Localize("NEXT");
-			// Only a success enables clicks right away. A failure waits until ShowButtons or the
-			// limited shop result before input is accepted.
+			// Only a success enables clicks right away. A failure waits until ShowButtons, the
+			// level-up popup or the limited shop result before input is accepted.
 			clickEnable = true;
 			
 		}
@@ -752,6 +752,7 @@ public class CupResultHandler : MonoBehaviour
 		}
 		m_goLevelUpPopup.SetActive(true);
 		WrtSoundEffect.UISoundEffectPlayer.PlayClip(WrtSoundEffect.EffectName.LEVEL_UP_POPUP_PAN);
+		clickEnable = true;
 	}
 	
 	public void OnLevelUpPopupOkBtnClicked()

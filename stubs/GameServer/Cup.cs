@@ -367,10 +367,10 @@ namespace LocalServer
 		/// <summary>
 		/// A cup race's result: the best time and ghost kept, the cup's coins divided by the place
 		/// and its experience paid, the season points of the player's place in the cup for the
-		/// cup's class added. Returns the best time before (−1: the race was not running or the cup
-		/// closed).
+		/// cup's class added; a race lost (slower than the best before) gets the limited offer. Returns
+		/// the best time before (−1: the race was not running or the cup closed).
 		/// </summary>
-		int CupFinish(Player player, CupDef cup, player_request_info info, player_ghost_play_table_info ghost, player_answer_info answer)
+		int CupFinish(Player player, CupDef cup, player_request_info info, player_ghost_play_table_info ghost, player_answer_info answer, Action<game_limited_item_info> offer)
 		{
 			if (cup == null || !EndRace(player, info, cup.Course) || cup.CloseTime <= Now()) return -1;
 			int time = info.GetPropTable(K(PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_RACED_TIME));
@@ -384,6 +384,7 @@ namespace LocalServer
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_BEST_RACED_TIME), before);
 			// 2: the record moved the player in the class's ranking (the answer's table shows it), 1: a record
 			answer.SetPropTable(K(PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_CHANGE_RANK_CONDITION), place != placeBefore ? 2 : before == 0 || time < before ? 1 : 0);
+			if (before > 0 && time >= before) offer(LimitedOffer(answer));
 			return before;
 		}
 
@@ -392,7 +393,7 @@ namespace LocalServer
 			gc_ls_player_cup_race_finish_v2_ans ans = new gc_ls_player_cup_race_finish_v2_ans();
 			player_request_info info = req.GetRequestInfo();
 			CupDef cup = FindCup(false, info.GetPropTable(K(PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_CLASS_NO)), info.GetPropTable(K(PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_CUP_NO)));
-			if (CupFinish(player, cup, info, req.GetGhostTableInfo(), ans.GetAnswerInfo()) < 0)
+			if (CupFinish(player, cup, info, req.GetGhostTableInfo(), ans.GetAnswerInfo(), ans.SetLimitedItemInfo) < 0)
 			{
 				ans.SetResult(ErrorCode.RESULT_INVALID_CUP_STARTED_TIME);
 				return ans;
@@ -409,7 +410,7 @@ namespace LocalServer
 			gc_ls_player_expert_cup_race_finish_ans ans = new gc_ls_player_expert_cup_race_finish_ans();
 			player_request_info info = req.GetRequestInfo();
 			CupDef cup = FindCup(true, info.GetPropTable(K(PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_CLASS_NO)), info.GetPropTable(K(PLAYER_REQUEST_PROP.PLAYER_REQUEST_PROP_CUP_NO)));
-			if (CupFinish(player, cup, info, req.GetGhostTableInfo(), ans.GetAnswerInfo()) < 0)
+			if (CupFinish(player, cup, info, req.GetGhostTableInfo(), ans.GetAnswerInfo(), ans.SetLimitedItemInfo) < 0)
 			{
 				ans.SetResult(ErrorCode.RESULT_INVALID_CUP_STARTED_TIME);
 				return ans;

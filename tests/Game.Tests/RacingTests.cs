@@ -110,6 +110,27 @@ namespace Game.Tests
 			Do("send CupRankChange(Clone)/OK OnClick");
 			Shows("m_goCupClassScrollItem(Clone)(Clone)/m_lbRankNum  \"1\"");
 			Assert.Contains("m_lbRemainCnt  \"2\"", Screen);
+			// a second race, the brake held a while after the start: lost (slower than the record); its
+			// experience makes level 2 first, then the limited offer in place of the result's buttons
+			Until("send m_goStartButton OnClick", "labelCarInfo0");
+			Do("send DualGarage(Clone) StartRace");
+			Shows("ui_object_LapCounter  \"1/");
+			Do("send ui_object_Inputs/Brake OnPress true");
+			Shows("labelRaceTime  \"00:04", 60);
+			Do("send ui_object_Inputs/Brake OnPress false");
+			DriveUntil("m_goLevelUpPopup/m_lbLvPopupLevelValue  \"2\"");
+			Do("send m_goLevelUpPopup/OK OnClick");
+			Shows("Panel-LimitSellerPopup/uiDefault/labelItem1Count  \"X 600\"");
+			Assert.Contains("Cup(Clone)/labelRecordDiffValue  \"(+", Screen);
+			// bought: the store answers unpaid, nothing is given; the offer closes, Done leads back to the cup
+			Do("send buyBtn OnClick");
+			Shows("Label-Title  \"Purchase cancelled\"");
+			ClosePopup();
+			Shows("spriteButtonOK/labelButtonOk  \"Done\"");
+			Assert.DoesNotContain("labelItem1Count", Screen);
+			Do("send spriteButtonOK OnClick");
+			Shows("m_lbRemainCnt  \"1\"");
+			Assert.Contains("m_lbTrophyCnt  \"200\"", Screen);
 		}
 
 		[Fact]
