@@ -144,8 +144,7 @@ namespace Game.Tests
 			// its one chance used: the retry gives another for five trophies
 			Shows("m_goCupClassScrollItem(Clone)(Clone)/m_lbRemainCnt  \"0\"");
 			Assert.Contains("m_lbTrophyCnt  \"197\"", Screen);
-			Do("send m_goDummyParent/m_goCupClassScrollItem(Clone)(Clone)/m_goRetryButton OnClick");
-			Shows("choosePopup/Label-Title");
+			Until("send m_goDummyParent/m_goCupClassScrollItem(Clone)(Clone)/m_goRetryButton OnClick", "choosePopup/Label-Title");
 			Do("send Panel-Popup ClickChooseRightBtn");
 			Shows("m_lbRemainCnt  \"1\"");
 			Assert.Contains("m_lbTrophyCnt  \"192\"", Screen);

@@ -170,29 +170,35 @@ namespace Game.Tests
 			Run("wait 0.3");
 		}
 
+		float fast = 1;
+
 		// the race sped up (the engine's time scale), as a test need not wait the race's real time
 		protected void FastForward(float scale)
 		{
+			fast = scale;
 			InGame("UnityEngine.Time").GetProperty("timeScale").SetValue(null, scale);
 		}
 
 		// The player's eyes and hands until the screen shows the text: the car's place and heading (as the
 		// race's view shows them), and the HUD's Left or Right held while the road ahead lies that way. The
-		// road circles the infield's centre the way the car starts out facing.
+		// road circles the infield's centre the way the car starts out facing. A look and a move each frame,
+		// and each frame a twentieth of a second of the race however long the machine takes for it.
 		protected void DriveUntil(string text, float seconds = 60)
 		{
 			dynamic car = null;
 			int way = 0;
 			string held = null;
-			Stopwatch clock = Stopwatch.StartNew();
+			PropertyInfo scale = InGame("UnityEngine.Time").GetProperty("timeScale");
+			MethodInfo frame = InGame("UnityEngine.EngineHost").GetMethod("RunFrame");
+			frame.Invoke(null, null);
+			Stopwatch clock = Stopwatch.StartNew(), since = Stopwatch.StartNew();
 			while (!Screen.Contains(text) && clock.Elapsed.TotalSeconds < seconds)
 			{
+				scale.SetValue(null, 0.05f / (float)since.Elapsed.TotalSeconds);
+				since.Restart();
+				frame.Invoke(null, null);
 				car = car ?? PlayersCar();
-				if (car == null || !car.ready)
-				{
-					Run("wait 0.05");
-					continue;
-				}
+				if (car == null || !car.ready) continue;
 				dynamic pos = car.transform.position, nose = car.transform.right;
 				float x = pos.x, z = pos.z, nx = nose.x, nz = nose.z;
 				if (way == 0) way = x * nz - z * nx > 0 ? 1 : -1;
@@ -208,8 +214,8 @@ namespace Game.Tests
 					if (hold != null) Run("send ui_object_Inputs/" + hold + " OnPress true");
 					held = hold;
 				}
-				Run("wait 0.02");
 			}
+			scale.SetValue(null, fast);
 			if (held != null) Run("send ui_object_Inputs/" + held + " OnPress false");
 			Shows(text, 0);
 		}
