@@ -69,6 +69,35 @@ namespace GameStart
 			prefab.SetActive(false);
 		}
 
+		// the HUD's pause button and its menu (resume, the options, retry, end the race), and the options:
+		// the sound, controls and quality tabs (the code hides the quality tab), each with its parts, the
+		// toggles and the sensitivity slider telling the HUD of a change, its close button back to the menu
+		static void PauseMenu(GameUIHandler hud)
+		{
+			Button(Shown(Part(hud.gameObject, "Pause")), hud.gameObject, "OnPause");
+			Button(Shown(Part(hud.goPause, "Resume")), hud.gameObject, "OnPauseClose");
+			Button(Shown(Part(hud.goPause, "Option")), hud.gameObject, "OnOptionOpen");
+			Button(Part(hud.goPause, "Retry/Sprite", typeof(UIButton), typeof(BoxCollider)), hud.gameObject, "OnRaceRetry");
+			Button(Part(hud.goPause, "RaceEnd/Sprite", typeof(UIButton), typeof(BoxCollider)), hud.gameObject, "OnRaceEnd");
+			Shown(Part(hud.goPause, "Retry"));
+			Shown(Part(hud.goPause, "RaceEnd"));
+			Part(hud.goPause, "Retry/Sprite/Label", typeof(UILabel));
+			Part(hud.goPause, "RaceEnd/Sprite/Label", typeof(UILabel));
+			Under(hud.goOption, hud.toggleSound, hud.toggleControl, hud.toggleQuality, hud.trSound, hud.trControls, hud.trQuality);
+			Toggles(hud, 1, hud.toggleSound, "OnSoundTab", hud.toggleControl, "OnControlTab", hud.toggleQuality, "OnQualityTab");
+			Under(hud.trSound.gameObject, hud.bgmSlider, hud.soundSlider, hud.trToggleBgmMute, hud.trToggleSoundMute);
+			Toggles(hud, 0, hud.trToggleBgmMute.GetComponent<UIToggle>(), "OnBGMMute", hud.trToggleSoundMute.GetComponent<UIToggle>(), "OnSoundMute");
+			Under(hud.trControls.gameObject, hud.toggleTop, hud.toggleBehind, hud.toggleFlip, hud.toggleMPH, hud.sliderSensitivity, hud.trControlMode,
+				hud.trControlPre, hud.trControlNext, hud.trTopWheelControl, hud.trTopArrowControl, hud.trTopSliderControl, hud.m_txViewTopSample, hud.m_txViewBackSample);
+			Toggles(hud, 2, hud.toggleTop, "OnCamearaTop", hud.toggleBehind, "OnCamearaBehind");
+			EventDelegate.Add(hud.sliderSensitivity.onChange, hud.OnSensitivityChange);
+			Button(hud.trControlPre.gameObject, hud.gameObject, "OnControlPre");
+			Button(hud.trControlNext.gameObject, hud.gameObject, "OnControlNext");
+			Under(hud.trQuality.gameObject, hud.toggleEngineSound, hud.toggleParticle, hud.toggleShadow);
+			Button(Shown(Part(hud.goOption, "Close")), hud.gameObject, "OnOptionClose");
+			foreach (Component c in new Component[] { hud.trSound, hud.trControls, hud.trQuality }) c.gameObject.SetActive(false);
+		}
+
 		// the screen's OK and retry buttons, each with its pressed look (off) on it
 		static void ResultButtons(MonoBehaviour screen, GameObject ok, UISprite okPressed, string okMethod, GameObject retry, UISprite retryPressed, string retryMethod)
 		{

@@ -119,6 +119,7 @@ namespace GameStart
 				Button(hud.trStopRecording.GetComponent<UIButton>(), hud, "StopRecording");
 				Under(hud.trStopRecording.gameObject, hud.labelRecTime);
 				MissionRank(hud);
+				PauseMenu(hud);
 			});
 			EngineHost.RegisterPrefab("NewUser/Panel-PlayerInfo", prefab =>
 			{

@@ -150,6 +150,46 @@ namespace Game.Tests
 			Assert.Contains("m_lbTrophyCnt  \"192\"", Screen);
 		}
 
+		[Fact]
+		public void TheNitroTankFillsTheGaugeAndThePauseMenuStopsTheRaceOpensItsOptionsResumesAndEndsIt()
+		{
+			// the garage's item shop: the nitro tank, whose race starts with the gauge 0.15 fuller (0.60, not 0.45)
+			ToMainMenu();
+			Do("send Main(Clone) onLeagueGoButtonClicked");
+			Shows("goTrackList/Track1/TrackName");
+			Until("send Track1 OnClick", "Track1/Background  [lgue_main_tab_on]");
+			Until("send GO OnClick", "labelCarInfo0  \"Runabout\"");
+			Until("send DualGarage(Clone) OpenItemShop", "tableItemList/raceItem3(Clone)");
+			Until("send raceItem3(Clone) SelectItem", "tableSelectItemList/selectRaceItem3(Clone)");
+			Do("send DualGarage(Clone) CloseItemShop");
+			Hides("panelBuyItem");
+			Run("wait 0.6");	// (the garage takes taps again half a second after its shop closed)
+			Do("send DualGarage(Clone) StartRace");
+			Shows("sliderNitro  {0.60}");
+			FastForward(3);
+			Shows("labelRaceTime  \"00:01");
+			// paused: the race's clock stands under the pause menu
+			Do("send Pause OnClick");
+			Shows("goPause/Resume");
+			string time = Regex.Match(Screen, "labelRaceTime  (\"[^\"]*\")").Groups[1].Value;
+			Run("wait 0.5");
+			Assert.Contains("labelRaceTime  " + time, Screen);
+			// the options' controls tab: the speed in miles; closed, back to the menu
+			Do("send Option OnClick");
+			Until("send toggleControl OnClick", "trControls/toggleMPH  ( )");
+			Do("send toggleMPH OnClick");
+			Do("send Close OnClick");
+			Shows("goPause/Resume");
+			Assert.DoesNotContain("toggleMPH", Screen);
+			// resumed, the race runs on in miles an hour; ended from the pause menu, back to the league
+			Do("send Resume OnClick");
+			Shows(" MPH\"");
+			Assert.DoesNotContain("goPause", Screen);
+			Do("send Pause OnClick");
+			Do("send RaceEnd/Sprite OnClick");
+			Shows("LeagueAmateur(Clone)/goTrackList/Track1");
+		}
+
 		// a league race driven to its result, then through the track's ranks and the group's points back to the league
 		void LeagueRaceToItsEnd()
 		{
