@@ -70,9 +70,9 @@ namespace GameStart
 		}
 
 		// the HUD's pause button and its menu (resume, the options, retry; its end of the race is in the
-		// HUD's registration), and the options:
-		// the sound, controls and quality tabs (the code hides the quality tab), each with its parts, the
-		// toggles and the sensitivity slider telling the HUD of a change, its close button back to the menu
+		// HUD's registration), and the options: the sound, controls and quality tabs (the code hides the
+		// quality tab), each with its parts, the toggles and the sensitivity slider telling the HUD of a
+		// change, its close button back to the menu
 		static void PauseMenu(GameUIHandler hud)
 		{
 			Button(Shown(Part(hud.gameObject, "Pause")), hud.gameObject, "OnPause");
