@@ -120,6 +120,7 @@ namespace GameStart
 				Under(hud.trStopRecording.gameObject, hud.labelRecTime);
 				Button(Part(hud.goPause, "RaceEnd/Sprite").GetComponent<UIButton>(), hud, "OnRaceEnd");	// the pause menu's end of the race
 				MissionRank(hud);
+				PauseMenu(hud);
 			});
 			EngineHost.RegisterPrefab("NewUser/Panel-PlayerInfo", prefab =>
 			{
