@@ -69,16 +69,17 @@ namespace GameStart
 			prefab.SetActive(false);
 		}
 
-		// the HUD's pause button and its menu (resume, the options, retry; its end of the race is in the
-		// HUD's registration), and the options: the sound, controls and quality tabs (the code hides the
-		// quality tab), each with its parts, the toggles and the sensitivity slider telling the HUD of a
-		// change, its close button back to the menu
+		// the HUD's pause button and its menu (resume, the options, retry, the end of the race), and the
+		// options: the sound, controls and quality tabs (the code hides the quality tab), each with its
+		// parts, the toggles and the sensitivity slider telling the HUD of a change, its close button back
+		// to the menu
 		static void PauseMenu(GameUIHandler hud)
 		{
 			Button(Shown(Part(hud.gameObject, "Pause")), hud.gameObject, "OnPause");
 			Button(Shown(Part(hud.goPause, "Resume")), hud.gameObject, "OnPauseClose");
 			Button(Shown(Part(hud.goPause, "Option")), hud.gameObject, "OnOptionOpen");
 			Button(Part(hud.goPause, "Retry/Sprite", typeof(UIButton), typeof(BoxCollider)), hud.gameObject, "OnRaceRetry");
+			Button(Part(hud.goPause, "RaceEnd/Sprite").GetComponent<UIButton>(), hud, "OnRaceEnd");
 			Shown(Part(hud.goPause, "Retry"));
 			Shown(Part(hud.goPause, "RaceEnd"));
 			Part(hud.goPause, "Retry/Sprite/Label", typeof(UILabel));

@@ -118,7 +118,6 @@ namespace GameStart
 				Button(hud.trStartRecording.GetComponent<UIButton>(), hud, "StartRecording");
 				Button(hud.trStopRecording.GetComponent<UIButton>(), hud, "StopRecording");
 				Under(hud.trStopRecording.gameObject, hud.labelRecTime);
-				Button(Part(hud.goPause, "RaceEnd/Sprite").GetComponent<UIButton>(), hud, "OnRaceEnd");	// the pause menu's end of the race
 				MissionRank(hud);
 				PauseMenu(hud);
 			});
