@@ -103,7 +103,7 @@ public class MissionStageItemManager : MonoBehaviour {
 
 	/// <summary>
 	/// Locked rows take no taps; open and cleared rows send OnStartButtonClicked with this row to the
-	/// stage screen.
+	/// stage screen they belong to.
 	/// </summary>
 	void ShowState(ItemState state) {
 		bool locked = (state == ItemState.DISABLE || state == ItemState.NEED_ANIMATION_TURN_ON);
@@ -112,7 +112,7 @@ public class MissionStageItemManager : MonoBehaviour {
 		m_goCleared.SetActive(state == ItemState.CLEARED);
 
 		UIButtonMessage btnMsg = NGUITools.AddMissingComponent<UIButtonMessage>(gameObject);
-		btnMsg.target = GameObject.Find("MissionStage(Clone)");
+		btnMsg.target = NGUITools.FindInParents<UIMissionStage>(gameObject).gameObject;
 		btnMsg.functionName = "OnStartButtonClicked";
 		btnMsg.enabled = !locked;
 	}

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's EventDelegate: a list of callbacks that a widget runs (onClick, onChange, onFinished …).
-// A one-shot entry is dropped after it has run once. An entry made from a target and a method name (as a
-// prefab holds it) is copied with its prefab: the copy calls the method on the copy's target.
+// A one-shot entry is dropped after it has run once. An entry keeps its target and method name (as a
+// prefab holds it), also one made from a component's method, so that it is copied with its prefab: the
+// copy calls the method on the copy's target.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +15,13 @@ public class EventDelegate
 	readonly string methodName;
 	readonly bool oneShot;
 
-	EventDelegate(Callback callback, bool oneShot) { this.callback = callback; this.oneShot = oneShot; }
+	EventDelegate(Callback callback, bool oneShot)
+	{
+		this.callback = callback;
+		this.oneShot = oneShot;
+		target = callback.Target as UnityEngine.MonoBehaviour;
+		if (target != null) methodName = callback.Method.Name;
+	}
 	public EventDelegate(UnityEngine.MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
 	public static void Add(List<EventDelegate> list, Callback callback) { Add(list, callback, false); }

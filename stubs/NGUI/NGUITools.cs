@@ -92,7 +92,7 @@ public static class NGUITools
 	// the enabled ones on active objects
 	public static T[] FindActive<T>() where T : Component { return (T[])Object.FindObjectsOfType(typeof(T)); }
 
-	internal static T FindInParents<T>(GameObject go) where T : Component
+	public static T FindInParents<T>(GameObject go) where T : Component
 	{
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{

@@ -90,6 +90,8 @@ namespace Game.Tests
 			// (the stage's screen again: the old one goes once the new one's rows are up)
 			Shows("m_goMissionStageItem(Clone)#2/m_goDisable");
 			Hides("m_goCleared");
+			// its first race's row takes a tap: the garage
+			Until("send m_goMissionStageItem(Clone) OnClick", "labelCarInfo0");
 		}
 
 		[Fact]

@@ -174,9 +174,14 @@ namespace Game.Tests
 			string time = Regex.Match(Screen, "labelRaceTime  (\"[^\"]*\")").Groups[1].Value;
 			Run("wait 0.5");
 			Assert.Contains("labelRaceTime  " + time, Screen);
-			// the options' controls tab: the speed in miles; closed, back to the menu
+			// the options' controls tab: the speed in miles, the sensitivity (the tab shows it again as the
+			// race took it); closed, back to the menu
 			Do("send Option OnClick");
 			Until("send toggleControl OnClick", "trControls/toggleMPH  ( )");
+			Do("input sliderSensitivity 0.8");
+			Do("send toggleSound OnClick");
+			Do("send toggleControl OnClick");
+			Shows("sliderSensitivity  {0.80}");
 			Do("send toggleMPH OnClick");
 			Do("send Close OnClick");
 			Shows("goPause/Resume");
