@@ -275,14 +275,15 @@ public class ClanManager
 	}
 
 	/// <summary>
-	/// Authority 1 is the clan's master, 2 a sub-master, any other value a member.
+	/// Authority 0 is the clan's master (ClanMissionScrollList gives it the gold background), 1 a
+	/// sub-master, any other value a member.
 	/// </summary>
 	public string GetClanAuthoritySpriteName(int authority)
 	{
 		switch (authority)
 		{
-			case 1: return "cn_auth_master";
-			case 2: return "cn_auth_submaster";
+			case 0: return "cn_auth_master";
+			case 1: return "cn_auth_submaster";
 			default: return "cn_auth_member";
 		}
 	}
@@ -291,8 +292,8 @@ public class ClanManager
 	{
 		switch (authority)
 		{
-			case 1: return Localization.Localize("CLAN_MASTER");
-			case 2: return Localization.Localize("CLAN_SUBMASTER");
+			case 0: return Localization.Localize("CLAN_MASTER");
+			case 1: return Localization.Localize("CLAN_SUBMASTER");
 			default: return Localization.Localize("CLAN_MEMBER");
 		}
 	}

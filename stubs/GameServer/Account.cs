@@ -167,8 +167,7 @@ namespace LocalServer
 			string nickname = req.GetTextTable((short)PROPERTYTABLE.PLAYER_NICKNAME) ?? string.Empty;
 			int cost = FromData(new gc_ls_game_config_ans(), "game_config").GetConfigInfo().GetPropTable((short)p_tbl.change_nickname_cost);
 			if (nickname.Length < 2 || nickname.Length > 9 || !nicknameChars.IsMatch(nickname)) return Refuse(req.GetType(), ErrorCode.NICKNAME_FILTER_ERROR);
-			if (players.Values.Any(p => string.Equals(p.Nickname, nickname, StringComparison.OrdinalIgnoreCase))
-				|| acceptedNicknames.Values.Any(n => string.Equals(n, nickname, StringComparison.OrdinalIgnoreCase)))
+			if (NicknameTaken(nickname, player.PlayerNo))
 			{
 				return Refuse(req.GetType(), ErrorCode.NICKNAME_ALREADY_USED);
 			}

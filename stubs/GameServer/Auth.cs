@@ -84,8 +84,7 @@ namespace LocalServer
 		{
 			gc_as_player_verify_nickname_ans ans = new gc_as_player_verify_nickname_ans();
 			string nickname = req.GetTextTable(TextColumn.nickname) ?? string.Empty;
-			bool taken = players.Values.Any(p => string.Equals(p.Nickname, nickname, StringComparison.OrdinalIgnoreCase))
-				|| acceptedNicknames.Any(a => a.Key != req.GetPlayerNo() && string.Equals(a.Value, nickname, StringComparison.OrdinalIgnoreCase));
+			bool taken = NicknameTaken(nickname, req.GetPlayerNo());
 			if (nickname.Length < 2 || nickname.Length > 9 || !nicknameChars.IsMatch(nickname))
 			{
 				ans.SetResult(ErrorCode.NICKNAME_FILTER_ERROR);
@@ -100,6 +99,17 @@ namespace LocalServer
 				ans.SetResult(ErrorCode.SUCCESS);
 			}
 			return ans;
+		}
+
+		/// <summary>
+		/// A nickname is taken by a player of this run, by one accepted for another player number, or
+		/// by a player of gamedata.json's accounts.
+		/// </summary>
+		bool NicknameTaken(string nickname, long playerNo)
+		{
+			Func<string, bool> same = n => string.Equals(n, nickname, StringComparison.OrdinalIgnoreCase);
+			return players.Values.Any(p => same(p.Nickname)) || acceptedNicknames.Any(a => a.Key != playerNo && same(a.Value))
+				|| data.Root["accounts"].AsObject().Any(a => same((string)a.Value["nickname"]));
 		}
 
 		IObjectBase Register(Session session, gc_as_player_register_req req)

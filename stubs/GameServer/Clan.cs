@@ -27,7 +27,7 @@ namespace LocalServer
 		public int Lose;
 		public int WinStreak;
 		/// <summary>
-		/// Members and their authority (1 master, 2 sub-master, 3 member), in joining order.
+		/// Members and their authority (0 master, 1 sub-master, 2 member, as the game reads them), in joining order.
 		/// </summary>
 		public readonly Dictionary<long, int> Members = new Dictionary<long, int>();
 		public readonly List<ClanMissionRun> Missions = new List<ClanMissionRun>();
@@ -35,7 +35,7 @@ namespace LocalServer
 
 	public partial class GameServer
 	{
-		const int MASTER = 1, SUBMASTER = 2, MEMBER = 3;
+		const int MASTER = 0, SUBMASTER = 1, MEMBER = 2;
 		List<Clan> clans;
 		/// <summary>
 		/// The day each player last got the clan's daily reward.

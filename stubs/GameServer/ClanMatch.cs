@@ -72,6 +72,7 @@ namespace LocalServer
 			foreach (KeyValuePair<short, int> p in ClanInfo(clan).GetPropTable()) info.SetPropTable(p.Key, p.Value);
 			foreach (KeyValuePair<short, string> t in ClanInfo(clan).GetTextTable()) info.SetTextTable(t.Key, t.Value);
 			info.SetPropTable(MyClanDef.eMatchPoint, SeasonPoints(clan));
+			info.SetPropTable(MyClanDef.eBattlePoint, SeasonPoints(clan));
 			info.SetPropTable(MyClanDef.eTotalContWin, clan.WinStreak);
 			info.SetPropTable(K(enum_prop.CLAN_TOTAL_MEMBER), Config().GetPropTable(K(p_tbl.clan_member_max)));
 			return info;
@@ -100,7 +101,8 @@ namespace LocalServer
 				row.SetPropTable(K(enum_prop.POINT_TOTAL), stats[2]);
 				row.SetPropTable(K(enum_prop.POINT_REVENGE), 0);
 				row.SetPropTable(K(enum_prop.USER_RANK), rows.Count + 1);
-				row.SetPropTable(K(enum_prop.USER_LOGIN_ELAPSE_TIME), 0);
+				// the member rows (UIClanDetail) show the member's authority from this key
+				row.SetPropTable(K(enum_prop.USER_LOGIN_ELAPSE_TIME), clan.Members[member]);
 				row.SetTextTable(K(enum_prop.USER_NICKNAME), MemberName(member));
 				row.SetTextTable(K(enum_prop.CLAN_FLAG), racer != null ? racer.CountryCode ?? string.Empty : rival != null ? rival.Country : string.Empty);
 				rows.Add(row);

@@ -248,7 +248,7 @@ namespace LocalServer
 				best.SetPropTable(prop.car_no, player.Races.CarNo);
 				best.SetPropTable(prop.car_lv, car != null ? car.GetPropTable(K(CarProp.CAR_LEVEL)) : info.GetPropTable(prop.car_lv));
 				best.SetPropTable(prop.race_time, time);
-				best.SetPropTable(prop.clan_authority, clan != null && clan.Members[player.PlayerNo] == MASTER ? 0 : 1);
+				best.SetPropTable(prop.clan_authority, clan != null ? clan.Members[player.PlayerNo] : MEMBER);
 				best.SetPropTable(prop.race_complete, won ? 1 : 0);
 				best.SetTextTable(prop.nickname, player.Nickname);
 				best.SetTextTable(prop.country_code, player.CountryCode ?? string.Empty);

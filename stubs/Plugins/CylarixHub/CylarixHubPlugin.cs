@@ -6,8 +6,10 @@
 // iMessage) is one log line each of what is sent (mail, Kakao and Line open their app, which the player
 // leaves at once); the hub's pages are a log line each and answer as closed at once. The device's
 // contacts come from GAME_CONTACTS; its Google Play Games account is there unless GAME_GOOGLE_PLAY is off.
+// The user's push setting is kept for the next start (a file in Application.persistentDataPath while off).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public static class CylarixHubPlugin
@@ -58,7 +60,7 @@ public static class CylarixHubPlugin
 		language = Setting("GAME_LANGUAGE", "en");
 		loggedIn = true;
 		sessionStarted = googlePlayConnected = false;
-		pushEnabled = true;
+		pushEnabled = !File.Exists(PushOffFile);
 		timelines.Clear();
 		timeline = null;
 	}
@@ -196,6 +198,13 @@ public static class CylarixHubPlugin
 	public static void SetAndroidPushEnabled(bool on)
 	{
 		pushEnabled = on;
+		if (on) File.Delete(PushOffFile);
+		else File.WriteAllText(PushOffFile, "off");
+	}
+
+	static string PushOffFile
+	{
+		get { return Path.Combine(Application.persistentDataPath, "CylarixHubPushOff." + userId); }
 	}
 
 	// Connects unless the device has no Google Play Games account (the setting GAME_GOOGLE_PLAY=off).
