@@ -71,8 +71,10 @@ namespace LocalServer
 			clan_simple_info info = new clan_simple_info();
 			foreach (KeyValuePair<short, int> p in ClanInfo(clan).GetPropTable()) info.SetPropTable(p.Key, p.Value);
 			foreach (KeyValuePair<short, string> t in ClanInfo(clan).GetTextTable()) info.SetTextTable(t.Key, t.Value);
-			info.SetPropTable(MyClanDef.eMatchPoint, SeasonPoints(clan));
-			info.SetPropTable(MyClanDef.eBattlePoint, SeasonPoints(clan));
+			// the match screen reads the match's points under one key, its result popup under the other
+			int points = SeasonPoints(clan);
+			info.SetPropTable(MyClanDef.eMatchPoint, points);
+			info.SetPropTable(MyClanDef.eBattlePoint, points);
 			info.SetPropTable(MyClanDef.eTotalContWin, clan.WinStreak);
 			info.SetPropTable(K(enum_prop.CLAN_TOTAL_MEMBER), Config().GetPropTable(K(p_tbl.clan_member_max)));
 			return info;
