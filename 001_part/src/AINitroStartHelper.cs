@@ -106,7 +106,7 @@ public class AINitroStartHelper : MonoBehaviour {
         }
 
         CarControllerAI carControllerAI = other.transform.parent.GetComponent<CarControllerAI>();
-        if (carControllerAI != null)
+        if (carControllerAI != null && carControllerAI.carBaseLogic.ready)
         {
             carControllerAI.FireStartAiNitro(nitroModifier);
             // Uses the first lookup's controller, which is the same component as the one just
