@@ -437,8 +437,8 @@ public class AssetBundleManager : MonoBehaviour
 
     private Dictionary<string, Texture2D> gachaBGDic = new Dictionary<string, Texture2D>();
     /// <summary>
-    /// With version zero it yields nothing, never calls result, and leaves pendingReq set and the
-    /// counter raised.
+    /// With version zero it clears pendingReq, lowers the counter and passes an empty string to
+    /// result.
     /// </summary>
     public IEnumerator LoadLanguageText(string bundleName, string fileName, System.Action<string> result)
     {
@@ -475,6 +475,10 @@ public class AssetBundleManager : MonoBehaviour
             result("");
             yield break;
         }
+        pendingReq = false;
+        m_numOfPendingRequest--;
+        loadAssetList.Remove(bundleName);
+        result("");
     }
 
     /// <summary>
