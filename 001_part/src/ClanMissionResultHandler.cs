@@ -46,8 +46,8 @@ public class ClanMissionResultHandler : MonoBehaviour {
 	}
 	
 	void OnBackKey() {
-		// Only the back key checks clickEnable here; the OK and retry handlers below do not, so
-		// repeated taps can start several transitions.
+		// The back key, OK and retry handlers all check clickEnable, so repeated taps start only
+		// one transition.
 		if(!clickEnable)
 			return;
 
@@ -129,6 +129,9 @@ public class ClanMissionResultHandler : MonoBehaviour {
 	//================================================================================
 	
 	public void OnOkButtonClicked() {
+		if(!clickEnable)
+			return;
+		clickEnable = false;
 
 		StartCoroutine(OkButtonEffect());
 	}
@@ -145,6 +148,9 @@ public class ClanMissionResultHandler : MonoBehaviour {
 	}
 	#region RetryButton
 	public void OnRetryButtonClicked() {
+		if(!clickEnable)
+			return;
+		clickEnable = false;
 
 		StartCoroutine(RetryButtonEffect());
 	}
