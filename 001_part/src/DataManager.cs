@@ -544,13 +544,6 @@ public class DataManager : MonoBehaviour
                 try
                 {
 
-                    // FileMode.Create overwrites any existing cache file. This file is what later
-                    // runs read through the checksum and version checks.
-                    FileStream file = new FileStream(DataManager.path + DataManager.tableFileName, FileMode.Create);
-                    answer.Serialize(file);
-                    file.Close();
-
-
                     // The answer is serialized into memory and read back, so mGameConstTable is
                     // its own object, separate from the network answer.
                     mGameConstTable = new gc_ls_game_const_table_ans();
@@ -559,6 +552,12 @@ public class DataManager : MonoBehaviour
                     buff.Seek(0, SeekOrigin.Begin);
                     mGameConstTable.Deserialize(buff);
                     buff.Close();
+
+                    // FileMode.Create overwrites any existing cache file. This file is what later
+                    // runs read through the checksum and version checks.
+                    FileStream file = new FileStream(DataManager.path + DataManager.tableFileName, FileMode.Create);
+                    answer.Serialize(file);
+                    file.Close();
                     // The version is stored only after the file was written and re-read without
                     // error. A failed write leaves the old version behind, so the next check fails
                     // again.
