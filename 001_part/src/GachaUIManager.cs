@@ -1040,6 +1040,7 @@ public class GachaUIManager : MonoBehaviour {
 		{
 			if (!mIsTutorialEnableKey)
 			{
+				mIsEnableKey = true;
 				return;
 			}
 			WrtSoundEffect.UISoundEffectPlayer.PlayClip(WrtSoundEffect.EffectName.PAY);
