@@ -736,7 +736,7 @@ public class GameOptionsUIManager : MonoBehaviour {
         else if (GameSettings.instance.viewMode == GameSettings.ViewMode.BEHIND_VIEW)
         {
             toggleBehind.value = true;
-            sensitivitySlider.value = GameSettings.instance.BehindArrowSensitivity;
+            sensitivitySlider.value = GameSettings.instance.controlMode == GameSettings.ControlMode.WHEEL ? GameSettings.instance.BehindWheelSensitivity : GameSettings.instance.BehindArrowSensitivity;
         }
 
         if (GameSettings.instance.flip == true)
