@@ -980,6 +980,8 @@ public class GameUIHandler : MonoBehaviour
 	/// </summary>
 	public void OnRetryRaceFinish(int popupType)
 	{
+		RemovePopupDelegate();
+
 		RequestRaceResult();
 	}
 
@@ -2569,9 +2571,9 @@ public class GameUIHandler : MonoBehaviour
 		}
 		else if(raceMode == RaceMode.Elimination)
 		{
-			// TotalPos is set to "/" plus the total, so this compares the place with that label
-			// text as a string.
-			if(TotalPos.GetComponent<UILabel>().text == racePos.ToString())
+			// TotalPos is set to "/" plus the total, so the place gets the same "/" in front
+			// before it is compared with that label text as a string.
+			if(TotalPos.GetComponent<UILabel>().text == "/" + racePos.ToString())
 			{
 				remainTimeText.color = Color.red;
 				remainTimeText.text = Localization.Localize("MIG_ELIMINATION_WARNING");
