@@ -263,7 +263,7 @@ public class GarageScrollList : MonoBehaviour
 
                 GameObject objCardInfo = scrollItem.transform.Find("UI-CardInfo").gameObject;
                 UISprite[] spBGs = new UISprite[3];
-                for(int j=0; j<2; j++) {
+                for(int j=0; j<3; j++) {
                     string bgName = string.Format("BG{0}", j);
                     spBGs[j] = scrollItem.transform.Find(bgName).GetComponent<UISprite>();
                     NGUITools.SetActive(spBGs[j].gameObject, false);
@@ -680,8 +680,8 @@ public class GarageScrollList : MonoBehaviour
 
     /// <summary>
     /// Redraws the over-limit pips for the first slot holding carNo's base or Ex car and returns
-    /// whether that slot can over-limit. Every slot scanned before the match, and all of them when
-    /// nothing matches, has its flag cleared. Counts are read for carNo itself, not for the slot's
+    /// whether that slot can over-limit. Only the matched slot has its flag recomputed; other slots
+    /// keep theirs. Counts are read for carNo itself, not for the slot's
     /// stored number.
     /// </summary>
     public bool ChangeOverLimitCount(short carNo)
@@ -702,9 +702,9 @@ public class GarageScrollList : MonoBehaviour
                 GameObject objCarInfo = scrollItem.transform.Find("UI-CarInfo").gameObject;
                 GameObject objOverLimit = objCarInfo.transform.Find("UI-OverLimit").gameObject;
                 CardListItemTrigger clItemTrigger = scrollItem.GetComponent<CardListItemTrigger>();
-                clItemTrigger.isEnableOverLimit = false;
 
                 if(carNoZero == clItemTrigger.selectedCarNo || carNoEx == clItemTrigger.selectedCarNo) {
+                    clItemTrigger.isEnableOverLimit = false;
                     // Once a base car is upgraded to its Ex form, the slot is renumbered to the Ex
                     // car so later lookups by the new number find it.
                     if(carNoZero == clItemTrigger.selectedCarNo && carNo == carNoEx) {
@@ -754,8 +754,7 @@ public class GarageScrollList : MonoBehaviour
                     }
 
                     ret = clItemTrigger.isEnableOverLimit;
-                    // Only the inner loop ends here; the outer loop keeps going and clears the
-                    // over-limit flag on every slot in later groups.
+                    // Only the inner loop ends here; the outer loop keeps scanning later groups.
                     break;
                 }
             }
