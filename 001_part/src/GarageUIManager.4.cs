@@ -862,6 +862,7 @@ public partial class GarageUIManager : MonoBehaviour
 			NGUITools.SetActive(cardItem, false);
 			DrawCarTypeIcon(spriteCompoundCardTypeIcon[0], spriteCompoundCardTypeIcon[1], null);
 			playerCardScrollList.ChangeItemCount(mSelectedCompoundCard, haveCardCount);
+			compoundCardNoArray[mSelectCardIndex] = 0;
 			
 			mSelectedCompoundCard = 0;
 		}
