@@ -335,7 +335,7 @@ public partial class GarageUIManager : MonoBehaviour
         if (mExpectLevel > maxLevel)
         {
             mExpectLevel = maxLevel;
-            tuningExp = garageDataManager.GetMinExpect(mExpectLevel);
+            tuningExp = garageDataManager.GetMinExpect(mExpectLevel) - curExp;
             expectExp = tuningExp + curExp;
         }
 
