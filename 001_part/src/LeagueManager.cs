@@ -224,9 +224,9 @@ public class LeagueManager
         {
             // Uses raw UtcNow, unlike the other timers here, which use the compensated time.
             DateTime loginUTCTime = System.DateTime.UtcNow;
-            DateTime tomorrowdate = loginUTCTime.AddDays(1);
+            DateTime tomorrowdate = loginUTCTime.Date.AddDays(1);
 
-            // Unix epoch in UTC. The result is the time exactly 24 hours from now, in epoch
+            // Unix epoch in UTC. The result is the next UTC midnight, in epoch
             // seconds.
             DateTime unixBaseTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             TimeSpan timeSpan = tomorrowdate.Subtract(unixBaseTime);
