@@ -448,6 +448,11 @@ public class MessageUIManager : MonoBehaviour
             messageDataManager.RemoveMessage(mSelectMessageNo);
             ShowMessageBox();
         }
+        else if (popupType == ApplicationConfig.POPUP_READALL_MESSAGE)
+        {
+            messageDataManager.messageInfoDic.Clear();
+            messageDataManager.RequestMessageBox();
+        }
 		
 		mIsEnableKey = true;
     }
