@@ -653,6 +653,8 @@ public class MissionResultHandler : MonoBehaviour {
 	{
 		if (result == 1) {
 			CloseMissionResultUI();
+		} else {
+			clickEnable = true;
 		}
 	}
 
