@@ -87,9 +87,9 @@ public class PracticeMapListScrollView : MonoBehaviour {
 		
 		GetComponent<UIGrid>().Reposition();
 		
-		// cnt/4 is integer division: up to 15 tracks (3 full rows plus a partial) give 3 or less
-		// and turn scrolling off, while 16 or more turn it on.
-		if(cnt/4 <= 3)
+		// (cnt+3)/4 rounds the row count up: up to 12 tracks (3 rows) give 3 or less
+		// and turn scrolling off, while 13 or more turn it on.
+		if((cnt+3)/4 <= 3)
 		{
 			transform.parent.GetComponent<UIScrollView>().enabled = false;
 			
