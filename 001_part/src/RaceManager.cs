@@ -331,7 +331,7 @@ public class RaceManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The random index is drawn from 0 to 9, because the upper bound of Next is exclusive. Names
+	/// The random index is drawn from 0 to Count - 1, because the upper bound of Next is exclusive. Names
 	/// already handed out this race are redrawn, so every computer car in one race gets a different
 	/// name.
 	/// </summary>
@@ -340,10 +340,10 @@ public class RaceManager : MonoBehaviour {
 		// A new Random is created on every call. Names are still unique within a race because of
 		// the used list, not because of the seed.
 		System.Random rand = new System.Random();
-		int random = rand.Next(0, 10);
+		int random = rand.Next(0, aiUserName.Count);
 		while(aiUserNameUsed.Contains(aiUserName[random]))
 		{
-			random = rand.Next(0, 10);
+			random = rand.Next(0, aiUserName.Count);
 		}
 		
 		aiUserNameUsed.Add(aiUserName[random]);
