@@ -227,10 +227,10 @@ public class Spawner: MonoBehaviour {
 		atlasMaterial = new Material(GameSettings.instance.carShader);
 		atlasMaterial.mainTexture = textureAtlas;
 		
-		// Color components are normally 0..1, so 128 saturates each channel.
-		atlasMaterial.SetColor("_Color", new Color(128, 128, 128));
-		atlasMaterial.SetColor("_SpecColor", new Color(128, 128, 128));
-		atlasMaterial.SetColor("_ReflectColor", new Color(0, 0, 0, 128));
+		// Color32 components are 0..255 and convert to the 0..1 range of Color.
+		atlasMaterial.SetColor("_Color", new Color32(128, 128, 128, 255));
+		atlasMaterial.SetColor("_SpecColor", new Color32(128, 128, 128, 255));
+		atlasMaterial.SetColor("_ReflectColor", new Color32(0, 0, 0, 128));
 		
 		float ambient = GameObject.Find("CarShader").GetComponent<CarShader>()._CustomAmbientLight;
 		float shiness = GameObject.Find("CarShader").GetComponent<CarShader>()._Shininess;
