@@ -393,6 +393,7 @@ public class UIClanDetail : MonoBehaviour {
 		else
 			desc = string.Format(Localization.Localize("ERROR_CODE"), resultCode);
 		
+		RemovePopupDelegate();
 		popupUIManager.pushSinglePopupBtn += OnOkBtn;
 		popupUIManager.pushPopupCloseBtn += OnOkBtn;
 		popupUIManager.OpenSinglePopup(title, desc, Localization.Localize("OK"), backMode);
