@@ -1114,8 +1114,10 @@ public class UICupMain : MonoBehaviour {
     /// screen to the no-selection state.
     /// </summary>
     private void ClassSelectedDeEffect () {
-        CupClassScrollItemManager sManager = m_goDummyClassTarget.GetComponent<CupClassScrollItemManager>();
-        sManager.m_spSelectedLine.gameObject.SetActive(false);
+        if (m_goDummyClassTarget != null) {
+            CupClassScrollItemManager sManager = m_goDummyClassTarget.GetComponent<CupClassScrollItemManager>();
+            sManager.m_spSelectedLine.gameObject.SetActive(false);
+        }
 
         CupManager.instance.SelectClassNo = -1;
         ExpertCupManager.instance.SelectClassNo = -1;
@@ -1402,7 +1404,7 @@ public class UICupMain : MonoBehaviour {
             enableClick = false;
             popupUIManager.OpenSinglePopup(Localization.Localize("CUI_TYPE_EXPERT"), Localization.Localize("CUI_POPUP_INVALID_CUP_NO"), Localization.Localize("OK"), PopupUIManager.PopupType.INVALID_CUP_DATA);
         } else {
-            
+            popupUIManager.OpenSinglePopup(Localization.Localize("ERROR_POPUP_TITLE"), string.Format(Localization.Localize("ERROR_CODE"), result), Localization.Localize("OK"));
         }
     }
 
