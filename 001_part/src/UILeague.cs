@@ -229,6 +229,7 @@ public partial class UILeague : MonoBehaviour
 
         // The back key is subscribed here only after a successful summary. LoadPanel removes it
         // before changing screens.
+        BackKeyEventHandler.instance.onBackKeyEvent -= BackEvent;
         BackKeyEventHandler.instance.onBackKeyEvent += BackEvent;
     }
 
@@ -1161,7 +1162,7 @@ public partial class UILeague : MonoBehaviour
 
         LeagueManager.instance.leagueWorldRankLocalDic.TryGetValue(trackUniqNo, out mybestWorldRank);
 
-        int myURanking = mybestWorldRank.GetPlayerRank();
+        int myURanking = mybestWorldRank == null ? 0 : mybestWorldRank.GetPlayerRank();
 
         if (myURanking != 0)
         {
@@ -1736,7 +1737,7 @@ public partial class UILeague : MonoBehaviour
                     m_goSeasonRewardListRank[i].transform.Find("Label_end").GetComponent<UILabel>().text = endRank.ToString();                                           // 끝 랭크
                     // The check mark goes on the row whose range contains the player's season
                     // rank.
-                    int myState = LeagueManager.instance.seasonLocal.GetPlayerRank();                                                                                    // 나의 랭크
+                    int myState = LeagueManager.instance.seasonLocal == null ? 0 : LeagueManager.instance.seasonLocal.GetPlayerRank();                                  // 나의 랭크
                     if (startRank <= myState && myState <= endRank)
                     {
                         m_goSeasonRewardListRank[i].transform.Find("Sprite_check").gameObject.SetActive(true);
