@@ -483,9 +483,9 @@ public partial class UILeagueAmateur : MonoBehaviour
 			}
 		}
 		
-		// With one or both tracks missing a record, the sum would look faster than a full run. So
-		// the tier is forced back to the no-reward value.
-		if(iNullCount == 1 || iNullCount == 2)
+		// With one or both tracks missing a record, or fewer than two entries, the sum would look
+		// faster than a full run. So the tier is forced back to the no-reward value.
+		if(iNullCount == 1 || iNullCount == 2 || raceTime.Count < 2)
 		{
 			multiiply = 5;
 		}
@@ -778,7 +778,7 @@ public partial class UILeagueAmateur : MonoBehaviour
 		tellalix.protocol.player_world_rank_table_info worldRankData_Top = new tellalix.protocol.player_world_rank_table_info();
 		
 		// If the key is missing, TryGetValue sets the out value to null, replacing the new
-		// instance made above. A later call on it would then throw.
+		// instance made above. A missing local entry counts as unranked below.
 		if(!LeagueManager.instance.leagueWorldRankTopDic.TryGetValue( trackUniqNo, out worldRankData_Top))
 		{
 		}
@@ -788,7 +788,7 @@ public partial class UILeagueAmateur : MonoBehaviour
 		{
 		}
 				
-		int iMyRank = worldRankData_Local.GetPlayerRank();
+		int iMyRank = worldRankData_Local != null ? worldRankData_Local.GetPlayerRank() : 0;
 		
 		// A rank of 0 is treated as unranked. Then only the "unranked" label is shown.
 		if(iMyRank != 0)
