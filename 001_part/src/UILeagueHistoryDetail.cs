@@ -125,7 +125,7 @@ public class UILeagueHistoryDetail : MonoBehaviour
         // This runs on both success and failure; SetRankSummary keeps loading textures after back
         // is enabled, so the player can leave early.
         clickEnable = true;
-        // On a later retry from OnOkBtn this line runs again and adds BackEvent a second time.
+        BackKeyEventHandler.instance.onBackKeyEvent -= BackEvent;
         BackKeyEventHandler.instance.onBackKeyEvent += BackEvent;
     }
 
@@ -144,7 +144,8 @@ public class UILeagueHistoryDetail : MonoBehaviour
     public void OnOkBtn(int popupType)
     {
         // Any popup button re-sends the same request, so each error popup works as a retry; the
-        // handler stays attached because RemovePopupDelegate is never called.
+        // handler is detached first so each error popup adds it only once.
+        RemovePopupDelegate();
         LeagueManager.instance.RequestLeagueHistoryDetailData(leagueNo, classNo, OnRankSummary);
     }
 
