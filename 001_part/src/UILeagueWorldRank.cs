@@ -73,13 +73,15 @@ public class UILeagueWorldRank : MonoBehaviour
 		
 		int selectTrackUniqNo = LeagueManager.instance.selectTrackUniqNo;
 		
-		// When TryGetValue misses it overwrites these with the default value. The fresh instances
-		// do not survive a track that has no cached entry.
+		// When TryGetValue misses it overwrites these with the default value, so a fresh instance
+		// is assigned again for a track that has no cached entry.
 		tellalix.protocol.player_world_rank_table_info topRankTableInfo = new tellalix.protocol.player_world_rank_table_info();
-		LeagueManager.instance.leagueWorldRankTopDic.TryGetValue(selectTrackUniqNo, out topRankTableInfo);
+		if (!LeagueManager.instance.leagueWorldRankTopDic.TryGetValue(selectTrackUniqNo, out topRankTableInfo))
+			topRankTableInfo = new tellalix.protocol.player_world_rank_table_info();
 		
 		tellalix.protocol.player_world_rank_table_info localRankTableInfo = new tellalix.protocol.player_world_rank_table_info();
-		LeagueManager.instance.leagueWorldRankLocalDic.TryGetValue(selectTrackUniqNo, out localRankTableInfo);
+		if (!LeagueManager.instance.leagueWorldRankLocalDic.TryGetValue(selectTrackUniqNo, out localRankTableInfo))
+			localRankTableInfo = new tellalix.protocol.player_world_rank_table_info();
 		
 		
 		topRankList.onListReady += OnListReady;
