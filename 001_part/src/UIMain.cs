@@ -1693,7 +1693,7 @@ public class UIMain : MonoBehaviour
 
 			// With an attendance reward, the starter pack is shown later through DailyRewardClose.
 			// Without one, it is shown right away.
-			if (dailyRewardCnt > 0)
+			if (dailyRewardCnt > 0 && reward != null)
 			{
 				InitDailyReward(dailyRewardCnt);
 
@@ -1716,7 +1716,7 @@ public class UIMain : MonoBehaviour
 			{
 				enableClick = true;	
 			}
-			else if(dailyRewardCnt <= 0)
+			else if(dailyRewardCnt <= 0 || reward == null)
 			{
 				ShowStarterPackForce();
 			}
