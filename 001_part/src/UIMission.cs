@@ -1182,6 +1182,10 @@ public class UIMission : MonoBehaviour {
 	
 	//Stage Area1 문양 클릭.
 	public void OnTransitionArea1To2 () {
+		if ( clickEnable == false )
+			return;
+
+		clickEnable = false;
 		StartCoroutine( TransitionEffect1To2() );
 	}
 
@@ -1199,10 +1203,15 @@ public class UIMission : MonoBehaviour {
 		}
 		DestroyCircle ();
 		TransitionArea2 ( tweenDuration );
+		clickEnable = true;
 	}
 	
 	//Stage Area2 문양 클릭.
 	public void OnTransitionArea2To1 () {
+		if ( clickEnable == false )
+			return;
+
+		clickEnable = false;
 		StartCoroutine( TransitionEffect2To1() );
 	}
 
@@ -1219,9 +1228,14 @@ public class UIMission : MonoBehaviour {
 		}
 		DestroyCircle ();
 		TransitionArea1 ( tweenDuration );
+		clickEnable = true;
 	}
 	
 	public void OnTransitionArea2To3 () {
+		if ( clickEnable == false )
+			return;
+
+		clickEnable = false;
 		StartCoroutine( TransitionEffect2To3() );
 	}
 
@@ -1238,11 +1252,16 @@ public class UIMission : MonoBehaviour {
 		}
 		DestroyCircle ();
 		TransitionArea3 ( tweenDuration );
+		clickEnable = true;
 	}
 	
 
 	
 	public void OnTransitionArea3To2 () {
+		if ( clickEnable == false )
+			return;
+
+		clickEnable = false;
 		StartCoroutine( TransitionEffect3To2() );
 	}
 
@@ -1258,9 +1277,14 @@ public class UIMission : MonoBehaviour {
 		}
 		DestroyCircle ();
 		TransitionArea2 ( tweenDuration );
+		clickEnable = true;
 	}
 	
 	public void OnTransitionArea3To4 () {
+		if ( clickEnable == false )
+			return;
+
+		clickEnable = false;
 		StartCoroutine( TransitionEffect3To4() );
 	}
 
@@ -1275,9 +1299,14 @@ public class UIMission : MonoBehaviour {
 		}
 		DestroyCircle ();
 		TransitionArea4 ( tweenDuration );
+		clickEnable = true;
 	}
 		
 	public void OnTransitionArea4To3 () {
+		if ( clickEnable == false )
+			return;
+
+		clickEnable = false;
 		StartCoroutine( TransitionEffect4To3() );
 	}
 
@@ -1291,6 +1320,7 @@ public class UIMission : MonoBehaviour {
 		}
 		DestroyCircle ();
 		TransitionArea3 ( tweenDuration );
+		clickEnable = true;
 	}
 	
 	// Area1 맵 연출.
