@@ -35,7 +35,7 @@ public class UIRealTimeNotificationManager : MonoBehaviour {
 	public static UIRealTimeNotificationManager instance {
 		get {
 			if (m_instace == null) {
-				m_instace = new UIRealTimeNotificationManager();
+				m_instace = (UIRealTimeNotificationManager)FindObjectOfType(typeof(UIRealTimeNotificationManager));
 			}
 
 			return m_instace;
