@@ -25,8 +25,8 @@ public class UIUserInfoPopupManager : MonoBehaviour
     int clanRank;
     player_crew_table_info crewTable;
     /// <summary>
-    /// Cleared when a request starts and set again once the popup opens or closes. A failed server
-    /// answer never sets it back, so later requests are ignored.
+    /// Cleared when a request starts and set again once the popup opens or closes, or when the
+    /// server answers with anything other than success.
     /// </summary>
     private bool clickEnable = true;
 
@@ -111,7 +111,7 @@ public class UIUserInfoPopupManager : MonoBehaviour
         sender.GetReq().SetPlayerNo(targetPlayerNo);
         sender.Send((ans) =>
         {
-            // Only SUCCESS fills the fields and opens the popup. Any other result does nothing.
+            // Only SUCCESS fills the fields and opens the popup. Any other result clears the loading indicator and frees clicks again.
             short result = ans.GetResult();
 
             if (result == ErrorCode.SUCCESS)
@@ -129,6 +129,8 @@ public class UIUserInfoPopupManager : MonoBehaviour
             }
             else
             {
+                LoadMenuManager.instance.DestroyBeforeMenu(string.Empty);
+                clickEnable = true;
             }
         });
     }
