@@ -270,8 +270,9 @@ namespace tellalix.protocol
 		/// </summary>
 		public String GetTextTable(Int16 key)
 		{
-			String ret = String.Empty;
-			textTable_.TryGetValue(key, out ret);
+			String ret;
+			if (!textTable_.TryGetValue(key, out ret))
+				ret = String.Empty;
 			return ret;
 		}
 
