@@ -208,7 +208,7 @@ namespace tellalix.protocol
 		public string GetTextTable(short key)
 		{
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if(!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 		public void SetTextTable(short key, string value)
