@@ -174,7 +174,7 @@ public class game_config_info : IObjectBase
 	{
 		// A missing key gives an empty string, the same as a stored empty string.
 		var result = string.Empty;
-		this.textTable_.TryGetValue(key, out result);
+		if (!this.textTable_.TryGetValue(key, out result)) result = string.Empty;
 		return result;
 	}
 	public void SetTextTable(Int16 key, String value)
