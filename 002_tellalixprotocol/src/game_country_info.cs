@@ -162,7 +162,7 @@ public class game_country_info : IObjectBase
 	{
 		// A missing key yields an empty string.
 		var result = string.Empty;
-		this.textTable_.TryGetValue(key, out result);
+		if (!this.textTable_.TryGetValue(key, out result)) result = string.Empty;
 		return result;
 	}
 	public void SetTextTable(Int16 key, String value)
