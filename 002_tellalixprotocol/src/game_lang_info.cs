@@ -118,7 +118,7 @@ public class game_lang_info : IObjectBase
 	{
 		// Missing keys read as an empty string.
 		var result = string.Empty;
-		this.textTable_.TryGetValue(key, out result);
+		if (!this.textTable_.TryGetValue(key, out result)) result = string.Empty;
 		return result;
 	}
 	public void SetTextTable(Int16 key, String value)
