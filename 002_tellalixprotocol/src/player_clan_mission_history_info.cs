@@ -259,7 +259,8 @@ namespace tellalix.protocol
 		public String GetTextTable(Int16 key)
 		{
 			String ret = String.Empty;
-			textTable_.TryGetValue(key, out ret);
+			if (!textTable_.TryGetValue(key, out ret))
+				ret = String.Empty;
 			return ret;
 		}
 
