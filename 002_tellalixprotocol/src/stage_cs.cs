@@ -894,7 +894,9 @@ namespace tellalix.protocol {
 		}
 		public string GetTextTable(Int16 key) {
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) {
+				value = string.Empty;
+			}
 			return value;
 		}
 		/// <summary>
