@@ -266,7 +266,10 @@ namespace tellalix
             public string GetTextTable(short key) 
             {
                 string value_temp = string.Empty;
-                textTable_.TryGetValue(key, out value_temp);
+                if (!textTable_.TryGetValue(key, out value_temp))
+                {
+                    value_temp = string.Empty;
+                }
                 return value_temp;
             }
             
