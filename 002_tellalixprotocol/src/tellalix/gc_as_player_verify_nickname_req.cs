@@ -268,8 +268,7 @@ namespace tellalix
             public string GetTextTable(short key) 
             {
                 string value_temp = string.Empty;
-                textTable_.TryGetValue(key, out value_temp);
-                return value_temp;
+                return textTable_.TryGetValue(key, out value_temp) ? value_temp : string.Empty;
             }
             
             /// <summary>
