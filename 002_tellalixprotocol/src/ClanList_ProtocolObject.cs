@@ -214,13 +214,12 @@ namespace tellalix.protocol
 		}
 
 		/// <summary>
-		/// TryGetValue sets value to null on a missing key, so a missing key returns null, not the
-		/// empty string.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(short key)
 		{
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 

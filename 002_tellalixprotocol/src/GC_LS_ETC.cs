@@ -187,13 +187,12 @@ public class gc_ls_player_login_req : IObjectBase
 			return textTable_.TryGetValue(key, out value);
 		}
 		/// <summary>
-		/// When the key is missing, TryGetValue sets the out value to null, so this returns null,
-		/// not the string.Empty it starts with.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(short key)
 		{
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 		/// <summary>
@@ -387,12 +386,12 @@ public class gc_ls_player_login_ans : IObjectBase
 			return textTable_.TryGetValue(key, out value);
 		}
 		/// <summary>
-		/// Returns null for a missing key, because TryGetValue overwrites the initial string.Empty.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(short key)
 		{
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 		public void SetTextTable(short key, string value)
@@ -561,12 +560,12 @@ public class gc_ls_player_logout_req : IObjectBase
 			return textTable_.TryGetValue(key, out value);
 		}
 		/// <summary>
-		/// A missing key yields null, not string.Empty.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(short key)
 		{
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 		public void SetTextTable(short key, string value)

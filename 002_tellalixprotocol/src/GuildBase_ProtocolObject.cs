@@ -220,12 +220,12 @@ namespace tellalix.protocol
 		}
 
 		/// <summary>
-		/// A missing key yields null, because TryGetValue overwrites the empty-string default.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(short key)
 		{
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 

@@ -218,13 +218,12 @@ namespace tellalix.protocol
 		}
 
 		/// <summary>
-		/// Returns null, not the empty string, when the key is absent, since TryGetValue resets
-		/// value.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(short key)
 		{
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 

@@ -353,7 +353,7 @@ public class game_gacha_info : IObjectBase
 	public string GetTextTable(short key)
 	{
 		string value = string.Empty;
-		textTable_.TryGetValue(key, out value);
+		if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 		return value;
 	}
 

@@ -658,13 +658,12 @@ namespace tellalix.protocol
         }
 
         /// <summary>
-        /// The initial empty string is overwritten by TryGetValue, so a missing key returns null,
-        /// not an empty string.
+        /// A missing key yields an empty string.
         /// </summary>
         public string GetTextTable(short key)
         {
             string value = string.Empty;
-            textTable_.TryGetValue(key, out value);
+            if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
             return value;
         }
 

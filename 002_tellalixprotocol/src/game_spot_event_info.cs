@@ -313,14 +313,13 @@ public class game_spot_event_info : IObjectBase
 	}
 
 	/// <summary>
-	/// A missing key yields null, not the empty string set above, because TryGetValue assigns its
-	/// default on a miss.
+	/// A missing key yields an empty string.
 	/// </summary>
 	public String GetTextTable(Int16 key)
 	{
 		String value = string.Empty;
 	
-		textTable_.TryGetValue(key, out value);
+		if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 
 		return value;
 	}

@@ -261,10 +261,9 @@ namespace tellalix.protocol
 
         public string GetTextTable(short key)
         {
-            // On a miss TryGetValue writes null, so a missing key returns null rather than the
-            // empty string.
+            // A missing key yields an empty string.
             string value = string.Empty;
-            textTable_.TryGetValue(key, out value);
+            if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
             return value;
         }
 

@@ -251,10 +251,9 @@ namespace tellalix.protocol
 
         public string GetTextTable(short key)
         {
-            // TryGetValue resets value to null on a miss, so this overload returns null for a
-            // missing key rather than the initial empty string.
+            // A missing key yields an empty string.
             string value = string.Empty;
-            textTable_.TryGetValue(key, out value);
+            if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
             return value;
         }
 

@@ -192,12 +192,11 @@ namespace tellalix.protocol {
 			return textTable_.TryGetValue(key, out value);
 		}
 		/// <summary>
-		/// On a missing key TryGetValue overwrites the string.Empty start value with null, so
-		/// callers get null, not an empty string.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(short key) {
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 		public void SetTextTable(short key, string value) {
@@ -888,11 +887,11 @@ namespace tellalix.protocol {
 			return textTable_.TryGetValue(key, out value);
 		}
 		/// <summary>
-		/// A missing key yields null, not string.Empty, because TryGetValue resets the out value.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(short key) {
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 		public void SetTextTable(short key, string value) {

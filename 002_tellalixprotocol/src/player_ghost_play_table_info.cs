@@ -244,10 +244,9 @@ namespace tellalix.protocol{
 
     public string GetTextTable(short key)
     {
-      // TryGetValue sets the out value to null when the key is missing, so this returns null, not
-      // the empty string it starts with.
+      // A missing key yields an empty string.
       string ret = string.Empty;
-      this.textTable_.TryGetValue(key, out ret);
+      if (!this.textTable_.TryGetValue(key, out ret)) ret = string.Empty;
       return ret;
     }
 

@@ -264,13 +264,12 @@ public class player_league_rank_info:   SpringCat.NET.Wave.IObjectBase
         return textTable_.TryGetValue(key, out value);
     }
     /// <summary>
-    /// TryGetValue sets the out value to null on a miss, so the string.Empty initial value is
-    /// overwritten and a missing key returns null.
+    /// A missing key yields an empty string.
     /// </summary>
     public string GetTextTable(short key)
     {
         string value = string.Empty; 
-        textTable_.TryGetValue(key, out value);
+        if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
         return value;
     } 
 	public  void SetTextTable(short key, string value)

@@ -254,13 +254,12 @@ public class gc_as_player_login_req: IObjectBase {
     }
 
     /// <summary>
-    /// TryGetValue overwrites the out value with null when the key is missing, so a missing key
-    /// returns null, not the empty string.
+    /// A missing key yields an empty string.
     /// </summary>
     public string GetTextTable(short key)
     {
         string value = string.Empty;
-        textTable_.TryGetValue(key, out value);
+        if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
         return value;
     }
 
@@ -520,13 +519,12 @@ public class gc_as_player_login_ans: IObjectBase {
     }
 
     /// <summary>
-    /// Returns null, not the empty string, for a missing key, because TryGetValue resets the out
-    /// value.
+    /// A missing key yields an empty string.
     /// </summary>
     public string GetTextTable(short key)
     {
         string value = string.Empty;
-        textTable_.TryGetValue(key, out value);
+        if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
         return value;
     }
 
@@ -755,7 +753,7 @@ public class gc_as_player_register_req: IObjectBase {
     public string GetTextTable(short key)
     {
         string value = string.Empty;
-        textTable_.TryGetValue(key, out value);
+        if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
         return value;
     }
 
@@ -1008,7 +1006,7 @@ public class gc_as_player_register_ans: IObjectBase {
     public string GetTextTable(short key)
     {
         string value = string.Empty;
-        textTable_.TryGetValue(key, out value);
+        if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
         return value;
     }
 

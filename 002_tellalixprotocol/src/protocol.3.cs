@@ -670,13 +670,12 @@ namespace tellalix.protocol
 		}
 		
 		/// <summary>
-		/// Returns string.Empty for a missing key, because TryGetValue sets its out value to null
-		/// on a miss and overwrites the initial value. Use the bool overload to detect absence.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(Int16 key)
 		{
 			string __a = string.Empty;
-			textTable_.TryGetValue(key, out __a);
+			if (!textTable_.TryGetValue(key, out __a)) __a = string.Empty;
 			return __a;
 		}
 
@@ -1028,13 +1027,12 @@ namespace tellalix.protocol
 		}
 		
 		/// <summary>
-		/// Returns string.Empty for a missing key, because TryGetValue sets its out value to null
-		/// on a miss and overwrites the initial value. Use the bool overload to detect absence.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(Int16 key)
 		{
 			string __a = string.Empty;
-			textTable_.TryGetValue(key, out __a);
+			if (!textTable_.TryGetValue(key, out __a)) __a = string.Empty;
 			return __a;
 		}
 

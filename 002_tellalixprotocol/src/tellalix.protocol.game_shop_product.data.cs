@@ -323,10 +323,9 @@ namespace tellalix.protocol
         /// <returns></returns>
         public string GetTextTable(Int16 key)
         {
-			// TryGetValue sets v to null when the key is absent, so a missing key returns null,
-			// not this initial value.
+			// A missing key yields an empty string.
 			string v = "";
-            textTable_.TryGetValue(key, out v);
+            if (!textTable_.TryGetValue(key, out v)) v = "";
             return v;
         }
 

@@ -217,13 +217,12 @@ namespace tellalix.protocol
 		}
 
 		/// <summary>
-		/// Returns null, not empty, for a missing key, because TryGetValue overwrites the initial
-		/// value with the default.
+		/// A missing key yields an empty string.
 		/// </summary>
 		public string GetTextTable(short key)
 		{
 			string value = string.Empty;
-			textTable_.TryGetValue(key, out value);
+			if (!textTable_.TryGetValue(key, out value)) value = string.Empty;
 			return value;
 		}
 

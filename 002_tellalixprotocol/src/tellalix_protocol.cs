@@ -192,12 +192,11 @@ namespace tellalix.protocol {
         }
         
         /// <summary>
-        /// On a miss, TryGetValue resets value to null. The string.Empty start value is therefore
-        /// never returned for an absent key.
+        /// A missing key yields an empty string.
         /// </summary>
         public string GetTextTable(short key) {
             string value = string.Empty;
-            this.textTable_.TryGetValue(key, out value);
+            if (!this.textTable_.TryGetValue(key, out value)) value = string.Empty;
             return value;
         }
         
@@ -549,12 +548,11 @@ namespace tellalix.protocol {
         }
         
         /// <summary>
-        /// Returns null for a missing key, because TryGetValue overwrites the empty-string start
-        /// value.
+        /// A missing key yields an empty string.
         /// </summary>
         public string GetTextTable(short key) {
             string value = string.Empty;
-            this.textTable_.TryGetValue(key, out value);
+            if (!this.textTable_.TryGetValue(key, out value)) value = string.Empty;
             return value;
         }
         
@@ -771,7 +769,7 @@ namespace tellalix.protocol {
         
         public string GetTextTable(short key) {
             string value = string.Empty;
-            this.textTable_.TryGetValue(key, out value);
+            if (!this.textTable_.TryGetValue(key, out value)) value = string.Empty;
             return value;
         }
         

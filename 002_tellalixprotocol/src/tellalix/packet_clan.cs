@@ -163,11 +163,11 @@ public class gc_ls_player_clan_invite_req : IObjectBase {
 	}
 
 	/// <summary>
-	/// TryGetValue overwrites out_ with null when the key is missing, so a missing key yields null.
+	/// A missing key yields an empty string.
 	/// </summary>
 	public System.String GetTextTable(System.Int16 key) {
 		var out_ = System.String.Empty;
-		textTable_.TryGetValue(key, out out_);
+		if (!textTable_.TryGetValue(key, out out_)) out_ = System.String.Empty;
 		return out_;
 	}
 
