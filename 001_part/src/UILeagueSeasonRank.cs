@@ -334,7 +334,7 @@ public class UILeagueSeasonRank : MonoBehaviour
 					
 					// A check mark goes on the tier whose inclusive range holds the current-season
 					// player rank. For example, rank 15 matches the range 11–20.
-					int rank = LeagueManager.instance.seasonLocal.GetPlayerRank();
+					int rank = LeagueManager.instance.seasonLocal == null ? 0 : LeagueManager.instance.seasonLocal.GetPlayerRank();
 					if (beginRank <= rank && rank <= endRank)
 					{
 						m_goSeasonRewardListRank[i].transform.Find("Sprite_check").gameObject.SetActive(true);
