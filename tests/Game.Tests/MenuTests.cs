@@ -94,6 +94,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheControlsTabShowsTheWheelsSensitivityInTheBehindView()
+		{
+			ToMainMenu();
+			OpenOptions();
+			Do("send toggleControl OnClick");
+			Shows("trControls/toggleTop  (x)");
+			Run("wait 0.3");
+			Do("send toggleBehind OnClick");
+			Do("input sensitivitySlider 0.8");
+			Do("send GameOptions OnClose");
+			Hides("GameOptions");
+			OpenOptions();
+			Do("send toggleSound OnClick");
+			Do("send toggleControl OnClick");
+			Shows("trControls/toggleBehind  (x)");
+			Assert.Contains("trControls/sensitivitySlider  {0.80}", Screen);
+		}
+
+		[Fact]
 		public void ANewNicknameIsCheckedAndBoughtWithGems()
 		{
 			ToMainMenu();
@@ -158,6 +177,8 @@ namespace Game.Tests
 			ClosePopup();
 			Do("send Message(Clone) MessageReadAll");
 			Shows("Label-Desc  \"All gifts received.\"");
+			Do("send Panel-Popup ClosePopupBtn");
+			Hides("Starter parts");
 			// what the Google Play helper keeps unlocked
 			IEnumerable<string> unlocked = (IEnumerable<string>)InGame("GooglePlayServiceHelper").GetField("unlocked", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 			Assert.Equal(new[] { "ACHIEVEMENT_ID_30012" }, unlocked);
