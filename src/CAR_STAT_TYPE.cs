@@ -1,6 +1,6 @@
 /// <summary>
 /// Keys of a car's level stats that the compound result shows: the speed, nitro, grip 1-3 and
-/// accel 1-3 keys that GarageUIManager-origin shows a car with. The numbers are tellalix.prop's.
+/// accel 1-3 keys that GarageUIManager.CarList shows a car with. The numbers are tellalix.prop's.
 /// </summary>
 public enum CAR_STAT_TYPE
 {

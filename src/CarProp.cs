@@ -1,5 +1,5 @@
 /// <summary>
-/// Keys of a player's car info that GarageUIManager.6 reads. The numbers are tellalix.prop's.
+/// Keys of a player's car info that GarageUIManager.EffectsAndRaceSetup reads. The numbers are tellalix.prop's.
 /// </summary>
 public enum CarProp
 {

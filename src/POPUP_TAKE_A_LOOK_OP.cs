@@ -1,5 +1,5 @@
 /// <summary>
-/// Popup ids of the race start errors in GarageUIManager.8. Popup ids from 1000 up keep clear of
+/// Popup ids of the race start errors in GarageUIManager.RaceInit. Popup ids from 1000 up keep clear of
 /// the plain numbers (0-65) that other screens pass and that PopupUIManager treats specially (2,
 /// 21, 34, 43, 52 hide the close button).
 /// </summary>

@@ -25,7 +25,7 @@ public enum RaceMode
 	StatTest,
 
 	/// <summary>
-	/// Track types that GarageUIManager.6 lists for a race as ints: 0 on-road, 1 on-road rain,
+	/// Track types that GarageUIManager.EffectsAndRaceSetup lists for a race as ints: 0 on-road, 1 on-road rain,
 	/// 2 off-road, 3 off-road rain, the order in which the garage matches them with a car's road
 	/// flags. They are never a race's mode.
 	/// </summary>

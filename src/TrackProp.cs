@@ -1,6 +1,6 @@
 /// <summary>
 /// Keys of the stage, mission, clan mission, cup, expert cup and league race infos that
-/// GarageUIManager.6 reads. The numbers are tellalix.prop's.
+/// GarageUIManager.EffectsAndRaceSetup reads. The numbers are tellalix.prop's.
 /// </summary>
 public enum TrackProp
 {

@@ -6,7 +6,7 @@ using SpringCat.NET.Wave;
 namespace tellalix.protocol
 {
 /// <summary>
-/// Request of player_cup_race_start (sent from GarageUIManager.7.cs). Fields go on the wire in the order declared.
+/// Request of player_cup_race_start (sent from GarageUIManager.RaceStart.cs). Fields go on the wire in the order declared.
 /// </summary>
 public class gc_ls_player_cup_race_start_req : IObjectBase
 {
@@ -126,7 +126,7 @@ public class gc_ls_player_cup_race_start_req : IObjectBase
 	}
 }
 /// <summary>
-/// Answer to gc_ls_player_cup_race_start_req (read in GarageUIManager.7.cs). Fields go on the wire in the order declared.
+/// Answer to gc_ls_player_cup_race_start_req (read in GarageUIManager.RaceStart.cs). Fields go on the wire in the order declared.
 /// </summary>
 public class gc_ls_player_cup_race_start_ans : IObjectBase
 {
