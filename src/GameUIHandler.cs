@@ -1509,12 +1509,12 @@ public class GameUIHandler : MonoBehaviour
 
 			if(ansResult == (int)ErrorCode.SUCCESS)
 			{
-				int remainChance 	= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_CLAN_MATCH_FINALRESULT);
+				int matchResult 	= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_CLAN_MATCH_FINALRESULT);
 				int oldMoney 		= DataManager.instance.playerCoin;
 				int newMoney 		= ans.GetMoneyInfo().GetPropTable((Int16)(tellalix.protocol.PLAYER_MONEY_PROP.PLAYER_MONEY_PROP_COIN));
 				DataManager.instance.UpdatePlayerMoneyInfo(ans.GetMoneyInfo().GetPropTable());
 					
-				ShowClanDefenceResult(oldMoney, newMoney, remainChance);
+				ShowClanDefenceResult(oldMoney, newMoney, matchResult);
 			}
 			else
 			{
@@ -1579,15 +1579,13 @@ public class GameUIHandler : MonoBehaviour
 
 			if(ansResult == (int)ErrorCode.SUCCESS)
 			{
-				int remainChance 	= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_CLAN_MATCH_FINALRESULT);
+				int matchResult 	= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_CLAN_MATCH_FINALRESULT);
 				int oldMoney 		= DataManager.instance.playerCoin;
 				int newMoney 		= ans.GetMoneyInfo().GetPropTable((Int16)(tellalix.protocol.PLAYER_MONEY_PROP.PLAYER_MONEY_PROP_COIN));
 				int rankOfRecord 	= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_RANK);
 				DataManager.instance.UpdatePlayerMoneyInfo(ans.GetMoneyInfo().GetPropTable());
 					
-				// Arguments are matched by position. remainChance goes into the parameter named
-				// result, and rankOfRecord goes into the one named remainChance.
-				ShowClanAttackResult(oldMoney, newMoney, remainChance, rankOfRecord);
+				ShowClanAttackResult(oldMoney, newMoney, matchResult, rankOfRecord);
 			}
 			else
 			{
@@ -1596,14 +1594,14 @@ public class GameUIHandler : MonoBehaviour
 		});
 	}
 	
-	private void ShowClanAttackResult(int oldMoney, int newMoney, int result, int remainChance)
+	private void ShowClanAttackResult(int oldMoney, int newMoney, int result, int rank)
 	{
 		GameObject content = resultGO.transform.Find("UI Root/Camera/Panel/ClanAttack(Clone)").gameObject;
 		content.SetActive(true);
 		
 		ClanAttackResultHandler attackResult = content.GetComponent<ClanAttackResultHandler>();
 		attackResult.SetResult(result, raceData.raceTime[0]._PlainValue * 1000, 
-				newMoney - oldMoney, remainChance);
+				newMoney - oldMoney, rank);
 	}
 	
 	/// <summary>
