@@ -45,12 +45,12 @@ public class CarCollectionUIManager : MonoBehaviour
 	
 	IEnumerator	LoadAtlas()
 	{
-		yield return StartCoroutine(LoadAtalsTexture(AtlasCollection, "DualGarageV2Atlas"));
+		yield return StartCoroutine(LoadAtlasTexture(AtlasCollection, "DualGarageV2Atlas"));
 		InitCarCollectionUIManager();
 		yield return null;
 	}
 	
-	IEnumerator LoadAtalsTexture (UIAtlas atlas, string fileName)
+	IEnumerator LoadAtlasTexture (UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName,  delegate(Texture2D texture)
 		 {

@@ -34,18 +34,18 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 	/// </summary>
 	void SetClassValues(int classNo, short cupNo, Dictionary<short, int> cup, int prizeType, int costType)
 	{
-		m_triger.classNum = classNo;
-		m_triger.cupNum = cupNo;
-		m_triger.classCost = cup.GetValueOrDefault(tellalix.prop.cup_cost);
-		m_triger.classCostType = costType;
-		m_triger.classRewardType = prizeType;
-		m_triger.classChance = cup.GetValueOrDefault(tellalix.prop.chance);
-		m_triger.remainChance = m_triger.classChance;	// a join gives them all; the summary tells a joined entry's
-		m_triger.classCloseTime = cup.GetValueOrDefault(tellalix.prop.close_time);
-		m_triger.limitCarGrade = cup.GetValueOrDefault(tellalix.prop.car_grade_limit);
-		m_triger.joinLimitLevel = cup.GetValueOrDefault(tellalix.prop.level_limit);
-		m_triger.retryItemType = cup.GetValueOrDefault(tellalix.prop.retry_item_no);
-		m_triger.retryItemCnt = cup.GetValueOrDefault(tellalix.prop.retry_item_count);
+		m_trigger.classNum = classNo;
+		m_trigger.cupNum = cupNo;
+		m_trigger.classCost = cup.GetValueOrDefault(tellalix.prop.cup_cost);
+		m_trigger.classCostType = costType;
+		m_trigger.classRewardType = prizeType;
+		m_trigger.classChance = cup.GetValueOrDefault(tellalix.prop.chance);
+		m_trigger.remainChance = m_trigger.classChance;	// a join gives them all; the summary tells a joined entry's
+		m_trigger.classCloseTime = cup.GetValueOrDefault(tellalix.prop.close_time);
+		m_trigger.limitCarGrade = cup.GetValueOrDefault(tellalix.prop.car_grade_limit);
+		m_trigger.joinLimitLevel = cup.GetValueOrDefault(tellalix.prop.level_limit);
+		m_trigger.retryItemType = cup.GetValueOrDefault(tellalix.prop.retry_item_no);
+		m_trigger.retryItemCnt = cup.GetValueOrDefault(tellalix.prop.retry_item_count);
 	}
 
 	/// <summary>
@@ -55,7 +55,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 	{
 		player_cup_rank_table_info rankTable;
 		bool joined = CupManager.instance.CupRankSummaryTable.GetRankSummaryTable((short)classNo, out rankTable) && HasPlayerRow(rankTable.GetRankTable().Values.Select(row => row.GetPropTable()));
-		ShowClassState(joined, () => SetJoinedInfo(classNo, m_triger.cupNum, rankTable));
+		ShowClassState(joined, () => SetJoinedInfo(classNo, m_trigger.cupNum, rankTable));
 	}
 
 	/// <summary>
@@ -65,7 +65,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 	{
 		player_expert_cup_rank_table_info rankTable;
 		bool joined = ExpertCupManager.instance.CupRankSummaryTable.GetRankSummaryTable((short)classNo, out rankTable) && HasPlayerRow(rankTable.GetRankTable().Values.Select(row => row.GetPropTable()));
-		ShowClassState(joined, () => SetExpertJoinedInfo(classNo, m_triger.cupNum, rankTable));
+		ShowClassState(joined, () => SetExpertJoinedInfo(classNo, m_trigger.cupNum, rankTable));
 	}
 
 	/// <summary>
@@ -76,7 +76,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		foreach (Dictionary<short, int> row in rows)
 		{
 			long playerNo = (long)(uint)row.GetValueOrDefault(tellalix.prop.player_no_high) << 32 | (uint)row.GetValueOrDefault(tellalix.prop.player_no_low);
-			if (playerNo == AuthConnector.playerID && row.GetValueOrDefault(tellalix.prop.cup_no) == m_triger.cupNum)
+			if (playerNo == AuthConnector.playerID && row.GetValueOrDefault(tellalix.prop.cup_no) == m_trigger.cupNum)
 			{
 				return true;
 			}
@@ -93,18 +93,18 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 	{
 		if (joined)
 		{
-			m_triger.state = CupClassScrollItemTriger.classState.JOINED;
+			m_trigger.state = CupClassScrollItemTrigger.classState.JOINED;
 			SetJoinedState();
 			showJoined();
 		}
-		else if (PlayerDataManager.instance.GetPlayerLevel() < m_triger.joinLimitLevel)
+		else if (PlayerDataManager.instance.GetPlayerLevel() < m_trigger.joinLimitLevel)
 		{
-			m_triger.state = CupClassScrollItemTriger.classState.LOCKED;
+			m_trigger.state = CupClassScrollItemTrigger.classState.LOCKED;
 			m_goLocked.SetActive(true);
 		}
 		else
 		{
-			m_triger.state = CupClassScrollItemTriger.classState.NOT_JOINED;
+			m_trigger.state = CupClassScrollItemTrigger.classState.NOT_JOINED;
 			m_goLocked.SetActive(false);
 		}
 
@@ -112,7 +112,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 
 		UIButtonMessage message = this.gameObject.GetComponent<UIButtonMessage>();
 		message.target = this.transform.parent.parent.parent.gameObject;
-		message.functionName = m_triger.state == CupClassScrollItemTriger.classState.LOCKED ? "OnLockedClassClicked" : "OnClassSelected";
+		message.functionName = m_trigger.state == CupClassScrollItemTrigger.classState.LOCKED ? "OnLockedClassClicked" : "OnClassSelected";
 
 		if (onItemReady != null)
 		{

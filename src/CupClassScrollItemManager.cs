@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using tellalix.protocol;
 
 /// <summary>
-/// Drives the visuals of one cup class entry; the sibling CupClassScrollItemTriger holds the class
+/// Drives the visuals of one cup class entry; the sibling CupClassScrollItemTrigger holds the class
 /// data it reads (cost, retry item, car grade, remaining chance).
 /// </summary>
 public partial class CupClassScrollItemManager : MonoBehaviour {
@@ -77,7 +77,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 	public WrtSoundEffect.UISoundEffectPlayer m_sePlayer;
 	
 	
-	private CupClassScrollItemTriger m_triger;
+	private CupClassScrollItemTrigger m_trigger;
 	
 	private int				m_closeTime;
 	
@@ -99,9 +99,9 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		m_lbDate.gameObject.SetActive(false);
 		m_trLockerPivot.enabled = false;
 		
-		// Must be on the same GameObject; nearly every Set method dereferences m_triger and would
+		// Must be on the same GameObject; nearly every Set method dereferences m_trigger and would
 		// throw without it.
-		m_triger = this.gameObject.GetComponent<CupClassScrollItemTriger>();
+		m_trigger = this.gameObject.GetComponent<CupClassScrollItemTrigger>();
 		
 		m_closeTime = 0;
 		
@@ -154,14 +154,14 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 	public IEnumerator SetCupInfo(int classNo, game_cup_class_info classInfo)
 	{
 		SetClassValues(classNo, classInfo);
-		int retryCost = m_triger.classCost;
-		int retryGem = m_triger.retryItemCnt;
+		int retryCost = m_trigger.classCost;
+		int retryGem = m_trigger.retryItemCnt;
 		
 		// In JPY mode a gem retry cost is shown as its yen value, converted from retryItemCnt
 		// rather than classCost.
 		if(Common.Util.IsUseJPYItem() == true)
 		{
-			if(m_triger.retryItemType == (int)tellalix.ITEM_TYPE.GEM)
+			if(m_trigger.retryItemType == (int)tellalix.ITEM_TYPE.GEM)
 			{
 				retryCost = Common.Util.GetJpyFromGem(retryGem);
 			}
@@ -195,7 +195,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		}
 		SetCarAttrib(classInfo.GetPropTable((short)476), classInfo.GetPropTable((short)182));
 
-		if (m_triger.retryItemType == (int)tellalix.ITEM_TYPE.GEM)
+		if (m_trigger.retryItemType == (int)tellalix.ITEM_TYPE.GEM)
 		{
 			m_spCostInfo.spriteName = "league_macha_ruby";
 		}
@@ -263,8 +263,8 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		}
 		else
 		{
-			m_spClass.color = CupManager.instance.GetClassBgColor(m_triger.limitCarGrade);
-			m_lbLimitLv.text = Common.TEXT_DETAIL.TEXT_CUP_CLASS_LEVEL_FORMAT.Replace("{GRADE}", m_triger.limitCarGrade.ToString());
+			m_spClass.color = CupManager.instance.GetClassBgColor(m_trigger.limitCarGrade);
+			m_lbLimitLv.text = Common.TEXT_DETAIL.TEXT_CUP_CLASS_LEVEL_FORMAT.Replace("{GRADE}", m_trigger.limitCarGrade.ToString());
 			m_spExpertMidBg.spriteName="";
 			m_spExpertBotBg.spriteName="";
 		}
@@ -353,12 +353,12 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 	public IEnumerator SetExpertCupInfo(int classNo, game_expert_cup_class_info classInfo)
 	{
 		SetClassValues(classNo, classInfo);
-		int retryCost = m_triger.classCost;
-		int retryGem = m_triger.retryItemCnt;
+		int retryCost = m_trigger.classCost;
+		int retryGem = m_trigger.retryItemCnt;
 		
 		if(Common.Util.IsUseJPYItem() == true)
 		{
-			if(m_triger.retryItemType == (int)tellalix.ITEM_TYPE.GEM)
+			if(m_trigger.retryItemType == (int)tellalix.ITEM_TYPE.GEM)
 			{
 				retryCost = Common.Util.GetJpyFromGem(retryGem);
 			}
@@ -389,7 +389,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		}
 		SetCarAttrib(classInfo.GetPropTable((short)476), classInfo.GetPropTable((short)182));
 
-		if (m_triger.retryItemType == (int)tellalix.ITEM_TYPE.GEM)
+		if (m_trigger.retryItemType == (int)tellalix.ITEM_TYPE.GEM)
 		{
 			m_spCostInfo.spriteName = "league_macha_ruby";
 		}
@@ -452,8 +452,8 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		}
 		else
 		{
-			m_spClass.color = CupManager.instance.GetClassBgColor(m_triger.limitCarGrade);
-			m_lbLimitLv.text = Common.TEXT_DETAIL.TEXT_CUP_CLASS_LEVEL_FORMAT.Replace("{GRADE}", m_triger.limitCarGrade.ToString());
+			m_spClass.color = CupManager.instance.GetClassBgColor(m_trigger.limitCarGrade);
+			m_lbLimitLv.text = Common.TEXT_DETAIL.TEXT_CUP_CLASS_LEVEL_FORMAT.Replace("{GRADE}", m_trigger.limitCarGrade.ToString());
 			m_spExpertMidBg.spriteName="";
 			m_spExpertBotBg.spriteName="";
 		}
@@ -750,7 +750,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		
 		// Car keys are grouped by thousands, so key 3012 counts as grade 3; only cars of the
 		// class's grade turn a mark on.
-		if (CupManager.instance.IsCarGradeLimitPassed(m_triger.limitCarGrade) == true) 
+		if (CupManager.instance.IsCarGradeLimitPassed(m_trigger.limitCarGrade) == true) 
 		{
 			foreach (var item in DataManager.instance.playerCarDictionary)
 			{
@@ -758,13 +758,13 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 				game_car_info gameCarInfo = GarageDataManager.instance.GetGameCarInfo((short)i);
 				
 				if (gameCarInfo.GetPropTable((short)val_left) == 1 &&
-					m_triger.limitCarGrade == (i / 1000))
+					m_trigger.limitCarGrade == (i / 1000))
 				{
 					m_spSuite_Left.gameObject.SetActive(true);
 				}
 				
 				if (gameCarInfo.GetPropTable((short)val_right) == 1 &&
-					m_triger.limitCarGrade == (i / 1000))
+					m_trigger.limitCarGrade == (i / 1000))
 				{
 					m_spSuite_Right.gameObject.SetActive(true);
 				}
@@ -816,9 +816,9 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		
 		// Retry appears only when no chances are left and both the cost and the reward are coins.
 		// In other cases with zero chances, the button keeps its earlier state.
-		if(m_triger.remainChance == 0)
+		if(m_trigger.remainChance == 0)
 		{
-			if(m_triger.classRewardType == (int)tellalix.ITEM_TYPE.COIN && m_triger.classCostType == (int)tellalix.ITEM_TYPE.COIN)
+			if(m_trigger.classRewardType == (int)tellalix.ITEM_TYPE.COIN && m_trigger.classCostType == (int)tellalix.ITEM_TYPE.COIN)
 			{
 				m_goRetryButton.SetActive(true);
 				var go = this.transform.parent.parent.parent.gameObject;
@@ -888,7 +888,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 			m_goRetryButton.SetActive(false);
 		}
 		
-		m_triger.remainChance = remainChance;
+		m_trigger.remainChance = remainChance;
 		
 		m_lbRemainCnt.text = remainChance.ToString();
 		

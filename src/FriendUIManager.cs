@@ -109,7 +109,7 @@ public class FriendUIManager : MonoBehaviour
   {      
     // The atlas texture must be in place before the data request, because the reward rows built
     // from the response use sprites from this atlas.
-    yield return StartCoroutine(LoadAtalsTexture(atlasFriends, "FriendAtlas"));
+    yield return StartCoroutine(LoadAtlasTexture(atlasFriends, "FriendAtlas"));
 
     InitInstance();
     friendDataManager.RequestInviteList();
@@ -117,7 +117,7 @@ public class FriendUIManager : MonoBehaviour
     yield return null;
 	}
 
-  private IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+  private IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
   {
     yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName,(texture) => {
       atlas.spriteMaterial.mainTexture = texture;

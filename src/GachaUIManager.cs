@@ -166,12 +166,12 @@ public class GachaUIManager : MonoBehaviour {
 	/// </summary>
 	IEnumerator LoadAtlas()
 	{
-		yield return StartCoroutine(LoadAtalsTexture(AtlasGacha, "GachaAtlas"));
+		yield return StartCoroutine(LoadAtlasTexture(AtlasGacha, "GachaAtlas"));
 		InitGachaUIManager();
 		yield return null;
 	}
 
-	IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName, (Texture2D texture) =>
             {

@@ -287,7 +287,7 @@ public partial class GarageUIManager : MonoBehaviour
 
 	IEnumerator LoadAtlas()
 	{
-		yield return StartCoroutine(LoadAtalsTexture(atlasGarageV2 , "DualGarageV2Atlas"));
+		yield return StartCoroutine(LoadAtlasTexture(atlasGarageV2 , "DualGarageV2Atlas"));
 
 		InitDualGarageUIManager();
 		yield return null;
@@ -295,7 +295,7 @@ public partial class GarageUIManager : MonoBehaviour
 
 	IEnumerator LoadResumeAtlas()
 	{
-		yield return StartCoroutine(LoadAtalsTexture(atlasGarageV2 , "DualGarageV2Atlas"));
+		yield return StartCoroutine(LoadAtlasTexture(atlasGarageV2 , "DualGarageV2Atlas"));
 		ResumeDetailView();
 		yield return null;
 	}
@@ -304,7 +304,7 @@ public partial class GarageUIManager : MonoBehaviour
 	/// A coroutine that swaps the loaded texture into the atlas material. Callers yield on it so
 	/// that nothing is drawn from the atlas before the texture is set.
 	/// </summary>
-	IEnumerator LoadAtalsTexture( UIAtlas atlas, string fileName)
+	IEnumerator LoadAtlasTexture( UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine( AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture" , fileName, (Texture2D texture) => 
 		                                                                          {

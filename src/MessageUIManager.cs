@@ -52,14 +52,14 @@ public class MessageUIManager : MonoBehaviour
 	{
 		// The atlas texture has to load before any sprite shows, so the server request waits for
 		// it.
-		yield return StartCoroutine(LoadAtalsTexture(atlasMessage, "MessageAtlas"));
+		yield return StartCoroutine(LoadAtlasTexture(atlasMessage, "MessageAtlas"));
 		
 		InitMessageManager();
 		
 		yield return null;
 	}
 	
-	IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture(
 			"UIAtlasTexture", fileName, (Texture2D texture) =>

@@ -55,12 +55,12 @@ public class UIBlueToothMain : MonoBehaviour {
 	{
 		// Init runs only after the atlas texture is assigned, so no menu widget is shown before
 		// its sprites can draw.
-		yield return StartCoroutine(LoadAtalsTexture(m_atPractice, "PracticeAtlas"));
+		yield return StartCoroutine(LoadAtlasTexture(m_atPractice, "PracticeAtlas"));
 		Init();
 		yield return null;
 	}
 
-	IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName, (texture) =>
 		{

@@ -28,7 +28,7 @@ public class UIClanAtlasLoader : MonoBehaviour {
 	}
 	
 	public IEnumerator LoadAtlas(OnComplete onComplete, UIAtlas atlas) {
-		yield return StartCoroutine(LoadAtalsTexture(atlas ));
+		yield return StartCoroutine(LoadAtlasTexture(atlas ));
 		onComplete();
 	}
 	
@@ -39,7 +39,7 @@ public class UIClanAtlasLoader : MonoBehaviour {
 		atlas.spriteMaterial.mainTexture = null;
 	}
 	
-	IEnumerator LoadAtalsTexture(UIAtlas atlas) {
+	IEnumerator LoadAtlasTexture(UIAtlas atlas) {
 		string atlasName = "UIClanAtlas";
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", atlasName, (texture) => { atlas.spriteMaterial.mainTexture = texture; } ));
 	}

@@ -64,7 +64,7 @@ public class UIClanMissionMain : MonoBehaviour
 
     IEnumerator LoadAtlas()
     {
-        yield return StartCoroutine(LoadAtalsTexture(atlasClanMissionAtlas, "ClanMissionAtlas"));
+        yield return StartCoroutine(LoadAtlasTexture(atlasClanMissionAtlas, "ClanMissionAtlas"));
 
         InitClanMissionUIManager();
 
@@ -73,7 +73,7 @@ public class UIClanMissionMain : MonoBehaviour
         yield return null;
     }
 
-    IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+    IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
     {
         yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName, (texture) =>
         {

@@ -158,7 +158,7 @@ public class UICupClassScrollManager : MonoBehaviour {
 			item.onItemReady += ItemReadyCheck;
 			StartCoroutine(item.SetHistoryInfo(cup.Value));
 
-            CupClassScrollItemTriger cupClassScrollItemTriger = go.GetComponent<CupClassScrollItemTriger>();
+            CupClassScrollItemTrigger cupClassScrollItemTriger = go.GetComponent<CupClassScrollItemTrigger>();
             // 1-based order in which history entries were listed.
             cupClassScrollItemTriger.historyNum = historyNum;
 
@@ -203,9 +203,9 @@ public class UICupClassScrollManager : MonoBehaviour {
         for (int i = 0; i < itemCnt; ++i)
         {
             GameObject go = transform.GetChild(i).gameObject;
-            CupClassScrollItemTriger itemTriger = go.GetComponent<CupClassScrollItemTriger>();
-            // Assumes every child has a CupClassScrollItemTriger.
-            if (itemTriger.state == CupClassScrollItemTriger.classState.JOINED)
+            CupClassScrollItemTrigger itemTriger = go.GetComponent<CupClassScrollItemTrigger>();
+            // Assumes every child has a CupClassScrollItemTrigger.
+            if (itemTriger.state == CupClassScrollItemTrigger.classState.JOINED)
             {
                 Vector3 itemPos = go.transform.localPosition;
                 itemPos.Set(itemPos.x, itemPos.y + 10, itemPos.z);

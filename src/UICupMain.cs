@@ -589,13 +589,13 @@ public class UICupMain : MonoBehaviour {
 
     private IEnumerator LoadAtlas() {
         // The atlas texture must be applied before InitInstance builds any UI that uses it.
-        yield return StartCoroutine(LoadAtalsTexture(atlasCup, "UICupAtlas"));
+        yield return StartCoroutine(LoadAtlasTexture(atlasCup, "UICupAtlas"));
 
         InitInstance();
         yield return null;
     }
 
-    private IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName) {
+    private IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName) {
 
         yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName, (texture) => {
             atlas.spriteMaterial.mainTexture = texture;
@@ -699,8 +699,8 @@ public class UICupMain : MonoBehaviour {
 
             for(int i = 0; i < itemCount; ++i) {
                 GameObject goTemp = goGrid.transform.GetChild(i).gameObject;
-                CupClassScrollItemTriger triger = goTemp.GetComponent<CupClassScrollItemTriger>();
-                if (triger.classNum == 1) {
+                CupClassScrollItemTrigger trigger = goTemp.GetComponent<CupClassScrollItemTrigger>();
+                if (trigger.classNum == 1) {
                     showT1ClosedPopup = false;
                 }
             }
@@ -721,11 +721,11 @@ public class UICupMain : MonoBehaviour {
             int itemCount = goGrid.transform.childCount;
             for (int i = 0; i < itemCount; ++i) {
                 GameObject goTemp = goGrid.transform.GetChild(i).gameObject;
-                CupClassScrollItemTriger triger = goTemp.GetComponent<CupClassScrollItemTriger>();
-                if (triger.classNum == CupManager.instance.SelectClassNo || triger.classNum == ExpertCupManager.instance.SelectClassNo) {
+                CupClassScrollItemTrigger trigger = goTemp.GetComponent<CupClassScrollItemTrigger>();
+                if (trigger.classNum == CupManager.instance.SelectClassNo || trigger.classNum == ExpertCupManager.instance.SelectClassNo) {
                     // A remembered class the player has not joined is treated as invalid cup data
                     // rather than showing the join prompt.
-                    if (triger.state == CupClassScrollItemTriger.classState.NOT_JOINED) {
+                    if (trigger.state == CupClassScrollItemTrigger.classState.NOT_JOINED) {
                         enableClick = false;
                         string title = string.Empty;
                         if (ExpertCupManager.instance.isExpertCup) {
@@ -968,14 +968,14 @@ public class UICupMain : MonoBehaviour {
     /// </summary>
     public void OnRightBtn(int popupType) {
         if (popupType == PopupUIManager.PopupType.JOIN_COUP_CLASS) {
-            CupClassScrollItemTriger triger = m_goDummyClassTarget.GetComponent<CupClassScrollItemTriger>();
-            int cost = triger.classCost;
-            if (triger.classCostType == (int)RewardSummaryInfo.ItemType.CUP_POINT
+            CupClassScrollItemTrigger trigger = m_goDummyClassTarget.GetComponent<CupClassScrollItemTrigger>();
+            int cost = trigger.classCost;
+            if (trigger.classCostType == (int)RewardSummaryInfo.ItemType.CUP_POINT
                 && cost > PlayerDataManager.instance.GetPlayerStar()) {
                 enableClick = false;
                 ClassSelectedDeEffect();
                 popupUIManager.OpenSinglePopup(Localization.Localize("POPUP_INSUFFICIENT_GEM_TITLE"), Localization.Localize("POPUP_INSUFFICIENT_GEM_DESC"), Localization.Localize("BTN_BUY_GEM"), PopupUIManager.PopupType.LACK_GEM);
-            } else if (triger.classCostType == (int)RewardSummaryInfo.ItemType.COIN
+            } else if (trigger.classCostType == (int)RewardSummaryInfo.ItemType.COIN
                 && cost > PlayerDataManager.instance.GetPlayerCoin()) {
                 enableClick = false;
                 ClassSelectedDeEffect();
@@ -990,11 +990,11 @@ public class UICupMain : MonoBehaviour {
         } else if (popupType == PopupUIManager.PopupType.RETRY_COUP_CLASS) {
             // Retry uses the detail clone, which got its values from the selected item through
             // CopyTriggerValue.
-            CupClassScrollItemTriger triger = m_goDummyClassClone.GetComponent<CupClassScrollItemTriger>();
+            CupClassScrollItemTrigger trigger = m_goDummyClassClone.GetComponent<CupClassScrollItemTrigger>();
             if (ExpertCupManager.instance.isExpertCup) {
-                ExpertCupManager.instance.RequestRetry(triger.classNum, triger.cupNum, triger.retryItemType, triger.retryItemCnt, UpdateChanceInfo);
+                ExpertCupManager.instance.RequestRetry(trigger.classNum, trigger.cupNum, trigger.retryItemType, trigger.retryItemCnt, UpdateChanceInfo);
             } else {
-                CupManager.instance.RequestRetry(triger.classNum, triger.cupNum, triger.retryItemType, triger.retryItemCnt, UpdateChanceInfo);
+                CupManager.instance.RequestRetry(trigger.classNum, trigger.cupNum, trigger.retryItemType, trigger.retryItemCnt, UpdateChanceInfo);
             }
         } else {//retry cancle
             enableClick = true;
@@ -1009,9 +1009,9 @@ public class UICupMain : MonoBehaviour {
         if (result == Common.ErrorCode.SUCCESS) {
             UISoundEffectPlayer.PlayClip(EffectName.PAY);
             RefreshPlayerInfo();
-            CupClassScrollItemTriger triger = m_goDummyClassTarget.GetComponent<CupClassScrollItemTriger>();
-            if (triger.state == CupClassScrollItemTriger.classState.NOT_JOINED) {
-                triger.state = CupClassScrollItemTriger.classState.JOINED;
+            CupClassScrollItemTrigger trigger = m_goDummyClassTarget.GetComponent<CupClassScrollItemTrigger>();
+            if (trigger.state == CupClassScrollItemTrigger.classState.NOT_JOINED) {
+                trigger.state = CupClassScrollItemTrigger.classState.JOINED;
                 CupClassScrollItemManager manager = m_goDummyClassTarget.GetComponent<CupClassScrollItemManager>();
                 manager.SetJoinedState();
             }
@@ -1047,7 +1047,7 @@ public class UICupMain : MonoBehaviour {
     }
 
     private void OnLockedClassClicked(GameObject target) {
-        CupClassScrollItemTriger triger = target.GetComponent<CupClassScrollItemTriger>();
+        CupClassScrollItemTrigger trigger = target.GetComponent<CupClassScrollItemTrigger>();
         enableClick = false;
         string title = String.Empty;
         if (ExpertCupManager.instance.isExpertCup) {
@@ -1055,7 +1055,7 @@ public class UICupMain : MonoBehaviour {
         } else {
             title = Localization.Localize("TITLE_CHALLENGE_CUP");
         }
-        popupUIManager.OpenSinglePopup(title, string.Format(Localization.Localize("CUI_POPUP_NOT_ENOUGH_USER_LV"), triger.joinLimitLevel), Localization.Localize("OK"), PopupUIManager.PopupType.UNLOCK_CLASS);
+        popupUIManager.OpenSinglePopup(title, string.Format(Localization.Localize("CUI_POPUP_NOT_ENOUGH_USER_LV"), trigger.joinLimitLevel), Localization.Localize("OK"), PopupUIManager.PopupType.UNLOCK_CLASS);
     }
 
     private void OnClassSelected(GameObject targetClass) {
@@ -1074,30 +1074,30 @@ public class UICupMain : MonoBehaviour {
     private void ClassSelectedAction(GameObject targetClass) {
         m_goDummyClassTarget = targetClass;
         ClassSelectedEffect();
-        CupClassScrollItemTriger triger = targetClass.GetComponent<CupClassScrollItemTriger>();
+        CupClassScrollItemTrigger trigger = targetClass.GetComponent<CupClassScrollItemTrigger>();
 
         if (ExpertCupManager.instance.isExpertCup) {
-            ExpertCupManager.instance.SelectClassNo = triger.classNum;
+            ExpertCupManager.instance.SelectClassNo = trigger.classNum;
         } else {
-            CupManager.instance.SelectClassNo = triger.classNum;
+            CupManager.instance.SelectClassNo = trigger.classNum;
 
-            if (!CupManager.instance.IsCarGradeLimitPassed(triger.limitCarGrade)) {
+            if (!CupManager.instance.IsCarGradeLimitPassed(trigger.limitCarGrade)) {
                 enableClick = false;
                 ClassSelectedDeEffect();
-                popupUIManager.OpenSinglePopup(Localization.Localize("TITLE_CHALLENGE_CUP"), string.Format(Localization.Localize("LABEL_EMPTY_CAR"), triger.limitCarGrade), Localization.Localize("OK"), PopupUIManager.PopupType.UNLOCK_CLASS);
+                popupUIManager.OpenSinglePopup(Localization.Localize("TITLE_CHALLENGE_CUP"), string.Format(Localization.Localize("LABEL_EMPTY_CAR"), trigger.limitCarGrade), Localization.Localize("OK"), PopupUIManager.PopupType.UNLOCK_CLASS);
                 return;
             }
         }
 
         // LOCKED does nothing here; locked items are handled by OnLockedClassClicked.
-        switch (triger.state) {
-            case CupClassScrollItemTriger.classState.LOCKED:
+        switch (trigger.state) {
+            case CupClassScrollItemTrigger.classState.LOCKED:
                 break;
-            case CupClassScrollItemTriger.classState.NOT_JOINED:
-                CheckAndJoin(triger);                
+            case CupClassScrollItemTrigger.classState.NOT_JOINED:
+                CheckAndJoin(trigger);                
                 break;
-            case CupClassScrollItemTriger.classState.JOINED:
-                CheckAndEnter(triger);
+            case CupClassScrollItemTrigger.classState.JOINED:
+                CheckAndEnter(trigger);
                 break;
             default:
                 break;
@@ -1142,8 +1142,8 @@ public class UICupMain : MonoBehaviour {
         return true;
     }
 
-    private void CheckAndEnter(CupClassScrollItemTriger triger) {
-        if (CheckCloseTime(triger.classCloseTime)) {
+    private void CheckAndEnter(CupClassScrollItemTrigger trigger) {
+        if (CheckCloseTime(trigger.classCloseTime)) {
             if (ExpertCupManager.instance.isExpertCup) {
                 ExpertCupManager.instance.RequestCupClassRank(ShowExpertCupDetail);
             } else {
@@ -1163,10 +1163,10 @@ public class UICupMain : MonoBehaviour {
             m_goDummyClassClone = NGUITools.AddChild(m_goDummyParent, m_goDummyClassTarget);
             CupClassScrollItemManager sManager = m_goDummyClassClone.GetComponent<CupClassScrollItemManager>();
             m_goDummyClassClone.SetActive(false);
-            CupClassScrollItemTriger triger = m_goDummyClassTarget.GetComponent<CupClassScrollItemTriger>();
-            CupClassScrollItemTriger cTriger = m_goDummyClassClone.GetComponent<CupClassScrollItemTriger>();
-            cTriger.CopyTriggerValue(triger);
-            sManager.SetSelectedState(triger.classCloseTime);
+            CupClassScrollItemTrigger trigger = m_goDummyClassTarget.GetComponent<CupClassScrollItemTrigger>();
+            CupClassScrollItemTrigger cTrigger = m_goDummyClassClone.GetComponent<CupClassScrollItemTrigger>();
+            cTrigger.CopyTriggerValue(trigger);
+            sManager.SetSelectedState(trigger.classCloseTime);
             
             m_goDummyClassClone.SetActive(true);
             
@@ -1218,10 +1218,10 @@ public class UICupMain : MonoBehaviour {
             m_goDummyClassClone = NGUITools.AddChild(m_goDummyParent, m_goDummyClassTarget);
             CupClassScrollItemManager sManager = m_goDummyClassClone.GetComponent<CupClassScrollItemManager>();
             m_goDummyClassClone.SetActive(false);
-            CupClassScrollItemTriger triger = m_goDummyClassTarget.GetComponent<CupClassScrollItemTriger>();
-            CupClassScrollItemTriger cTriger = m_goDummyClassClone.GetComponent<CupClassScrollItemTriger>();
-            cTriger.CopyTriggerValue(triger);
-            sManager.SetSelectedState(triger.classCloseTime);
+            CupClassScrollItemTrigger trigger = m_goDummyClassTarget.GetComponent<CupClassScrollItemTrigger>();
+            CupClassScrollItemTrigger cTrigger = m_goDummyClassClone.GetComponent<CupClassScrollItemTrigger>();
+            cTrigger.CopyTriggerValue(trigger);
+            sManager.SetSelectedState(trigger.classCloseTime);
 
             m_goDummyClassClone.SetActive(true);
 
@@ -1349,11 +1349,11 @@ public class UICupMain : MonoBehaviour {
         }
     }
 
-    private void CheckAndJoin(CupClassScrollItemTriger triger) {
-        if (CheckCloseTime(triger.classCloseTime)) {
-            int cost = triger.classCost;
+    private void CheckAndJoin(CupClassScrollItemTrigger trigger) {
+        if (CheckCloseTime(trigger.classCloseTime)) {
+            int cost = trigger.classCost;
             enableClick = false;
-            string costType = triger.classCostType == (int)RewardSummaryInfo.ItemType.CUP_POINT ? Localization.Localize("TROPHY") : Localization.Localize("COIN");
+            string costType = trigger.classCostType == (int)RewardSummaryInfo.ItemType.CUP_POINT ? Localization.Localize("TROPHY") : Localization.Localize("COIN");
             string desc = string.Empty;
             string title = string.Empty;
             if (ExpertCupManager.instance.isExpertCup) {
@@ -1361,7 +1361,7 @@ public class UICupMain : MonoBehaviour {
                 desc = string.Format(Localization.Localize("CUI_EXPERT_POPUP_JOIN_EXPLAIN"), costType, cost);
             } else {
                 title = Localization.Localize("TITLE_CHALLENGE_CUP");
-                desc = string.Format(Localization.Localize("CUI_POPUP_JOIN_EXPLAIN"), costType, cost, triger.limitCarGrade);
+                desc = string.Format(Localization.Localize("CUI_POPUP_JOIN_EXPLAIN"), costType, cost, trigger.limitCarGrade);
             }
             popupUIManager.OpenChoosePopup(title, desc, Localization.Localize("CANCEL"), Localization.Localize("OK"), PopupUIManager.PopupType.JOIN_COUP_CLASS);
         }
@@ -1372,16 +1372,16 @@ public class UICupMain : MonoBehaviour {
     /// made.
     /// </summary>
     private void OnRetryButtonClicked(GameObject do_not_use_this) {
-        CupClassScrollItemTriger triger = m_goDummyClassClone.GetComponent<CupClassScrollItemTriger>();
+        CupClassScrollItemTrigger trigger = m_goDummyClassClone.GetComponent<CupClassScrollItemTrigger>();
 
         int trophyCnt = PlayerDataManager.instance.GetPlayerStar();
 
         enableClick = false;
-        if (trophyCnt >= triger.retryItemCnt) {
-            string desc = string.Format(Localization.Localize("CUI_RETRY_DETAIL"), Localization.Localize("TROPHY"), triger.retryItemCnt.ToString(), triger.retryCnt.ToString());
+        if (trophyCnt >= trigger.retryItemCnt) {
+            string desc = string.Format(Localization.Localize("CUI_RETRY_DETAIL"), Localization.Localize("TROPHY"), trigger.retryItemCnt.ToString(), trigger.retryCnt.ToString());
             popupUIManager.OpenChoosePopup(Localization.Localize("CUI_RETRY_TITLE"), desc, Localization.Localize("CANCEL"), Localization.Localize("OK"), PopupUIManager.PopupType.RETRY_COUP_CLASS);
         } else {
-            string desc = string.Format(Localization.Localize("CUI_RETRY_NEED_TROPHY"), Localization.Localize("TROPHY"), triger.retryItemCnt.ToString());
+            string desc = string.Format(Localization.Localize("CUI_RETRY_NEED_TROPHY"), Localization.Localize("TROPHY"), trigger.retryItemCnt.ToString());
             // This popup has no type, so its OK button is handled as an unknown type by OnOkBtn
             // and leaves enableClick unchanged.
             popupUIManager.OpenSinglePopup(Localization.Localize("CUI_RETRY_TITLE"), desc, Localization.Localize("OK"));

@@ -98,12 +98,12 @@ public partial class UILeague : MonoBehaviour
     {
         // The atlas texture must be loaded before Start2 builds anything that uses atlasLeague
         // sprites.
-        yield return StartCoroutine(LoadAtalsTexture(atlasLeague, "UILeagueAtlas"));
+        yield return StartCoroutine(LoadAtlasTexture(atlasLeague, "UILeagueAtlas"));
         Start2();
         PartytrackPlugIn.SendEvent(Party.PartytrackData.Activity.FIRST_LEAGUE_MAIN_ENTER);
     }
 
-    IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName) 
+    IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName) 
     {
         yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName, (Texture2D texture) => {
             atlas.spriteMaterial.mainTexture = texture;

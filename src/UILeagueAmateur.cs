@@ -76,12 +76,12 @@ public partial class UILeagueAmateur : MonoBehaviour
 	{
 		// The atlas texture must be assigned before any sprite from atlasLeague is shown, so the
 		// summary request waits for it.
-		yield return StartCoroutine (LoadAtalsTexture (atlasLeague, "UILeagueAtlas"));
+		yield return StartCoroutine (LoadAtlasTexture (atlasLeague, "UILeagueAtlas"));
 		Start2 ();
 		PartytrackPlugIn.SendEvent(Party.PartytrackData.Activity.FIRST_LEAGUE_MAIN_ENTER);
 	}
 
-	private IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	private IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName, texture => {
 				atlas.spriteMaterial.mainTexture = texture;

@@ -47,11 +47,11 @@ public partial class UILeagueHistory : MonoBehaviour
     /// </summary>
     private IEnumerator LoadAtlas()
     {
-        yield return StartCoroutine(LoadAtalsTexture(atlasLeague, "UILeagueAtlas"));
+        yield return StartCoroutine(LoadAtlasTexture(atlasLeague, "UILeagueAtlas"));
         Start2();
     }
 
-    private IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+    private IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
     {
         yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName
                 , (Texture2D texture) =>

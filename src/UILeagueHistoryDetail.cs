@@ -55,11 +55,11 @@ public class UILeagueHistoryDetail : MonoBehaviour
 
     private IEnumerator LoadAtlas()
     {
-        yield return StartCoroutine(LoadAtalsTexture(atlasLeague, "UILeagueAtlas"));
+        yield return StartCoroutine(LoadAtlasTexture(atlasLeague, "UILeagueAtlas"));
         Start2();
     }
 
-    private IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+    private IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
     {
         yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName
                 , (Texture2D texture) =>

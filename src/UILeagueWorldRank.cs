@@ -156,7 +156,7 @@ public class UILeagueWorldRank : MonoBehaviour
 	
 	private IEnumerator LoadAtlas()
 	{
-		yield return StartCoroutine(LoadAtalsTexture(atlasLeagueWorldRank, 
+		yield return StartCoroutine(LoadAtlasTexture(atlasLeagueWorldRank, 
 													 "UILeagueWorldRank"
 						   							)
 					   				);	// 혹시 모를 적용 싱크 문제 방지
@@ -171,7 +171,7 @@ public class UILeagueWorldRank : MonoBehaviour
 		yield return null;
 	}
 	
-	private IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	private IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		// 번들에서 불러오기
 		yield return StartCoroutine(

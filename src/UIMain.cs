@@ -404,7 +404,7 @@ public class UIMain : MonoBehaviour
 	IEnumerator LoadAtlas()
 	{
 		// Assigns the loaded texture to the shared atlas material before any panel is turned on.
-		yield return StartCoroutine(LoadAtalsTexture(atlasMain, "MainAtlas"));
+		yield return StartCoroutine(LoadAtlasTexture(atlasMain, "MainAtlas"));
 		transform.Find("PanelBot").gameObject.SetActive(true);
 
 		// Friend invites and the collection button occupy the same slot, so only one of them is
@@ -428,7 +428,7 @@ public class UIMain : MonoBehaviour
 		yield return null;
 	}
 
-	IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName, delegate(Texture2D texture) {
 			atlas.spriteMaterial.mainTexture = texture;

@@ -120,11 +120,11 @@ public class UIMission : MonoBehaviour {
 	/// </summary>
 	private IEnumerator LoadAtlas()
 	{
-		yield return StartCoroutine( LoadAtalsTexture( atlasMission , "MissionAtlas"));
+		yield return StartCoroutine( LoadAtlasTexture( atlasMission , "MissionAtlas"));
 		StageManager.instance.RequestSpecialMissionTableInfo(OnRecieveSpecialMission);
 	}
 
-	private IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	private IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine( AssetBundleManager.instance.LoadAtlasTexture ( "UIAtlasTexture", fileName , (texture) => {
 			atlas.spriteMaterial.mainTexture = texture;

@@ -150,7 +150,7 @@ public class UIMissionStage : MonoBehaviour {
 	}
 	
 	IEnumerator LoadAtlas() {
-		yield return StartCoroutine(LoadAtalsTexture(atlasMission, "MissionAtlas"));
+		yield return StartCoroutine(LoadAtlasTexture(atlasMission, "MissionAtlas"));
 		
 		InitInstance();
 		m_goPanelMid.SetActive(true);
@@ -160,7 +160,7 @@ public class UIMissionStage : MonoBehaviour {
 		yield return null;
 	}
 	
-	IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName) {
+	IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName) {
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture", fileName, (texture) => {
 			atlas.spriteMaterial.mainTexture = texture;
 		}));

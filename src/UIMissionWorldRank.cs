@@ -134,7 +134,7 @@ public class UIMissionWorldRank : MonoBehaviour
 	private IEnumerator LoadAtlas()
 	{
 		// Reuses the league ranking atlas bundle, so both screens share one texture name.
-		yield return StartCoroutine(LoadAtalsTexture(atlasLeagueWorldRank, 
+		yield return StartCoroutine(LoadAtlasTexture(atlasLeagueWorldRank, 
 													 "UILeagueWorldRank"
 						   							)
 					   				);	// 혹시 모를 적용 싱크 문제 방지
@@ -149,7 +149,7 @@ public class UIMissionWorldRank : MonoBehaviour
 		yield return null;
 	}
 	
-	private IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	private IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		// 번들에서 불러오기
 		yield return StartCoroutine(

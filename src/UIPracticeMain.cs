@@ -61,14 +61,14 @@ public class UIPracticeMain : MonoBehaviour
 	#region private method
 	IEnumerator LoadAtlas()
 	{
-		yield return StartCoroutine(LoadAtalsTexture(m_atPracticeAtlas,"PracticeAtlas"));
+		yield return StartCoroutine(LoadAtlasTexture(m_atPracticeAtlas,"PracticeAtlas"));
 		
 		yield return StartCoroutine(Init());
 		
 		yield return null;
 	}
 	
-	IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture",fileName,
 		                                                                     (Texture2D texture) =>

@@ -152,14 +152,14 @@ public class UISpecialMissionMain : MonoBehaviour {
 	IEnumerator LoadAtlas()
 	{
 		// Waits for the texture load so InitInstance never runs against an atlas with no texture.
-		yield return StartCoroutine(LoadAtalsTexture(missionAtlas,"MissionAtlas"));
+		yield return StartCoroutine(LoadAtlasTexture(missionAtlas,"MissionAtlas"));
 
 		InitInstance();
 		
 		yield return null;
 	}
 
-	IEnumerator LoadAtalsTexture(UIAtlas atlas, string fileName)
+	IEnumerator LoadAtlasTexture(UIAtlas atlas, string fileName)
 	{
 		yield return StartCoroutine(AssetBundleManager.instance.LoadAtlasTexture("UIAtlasTexture",fileName,
 		                                                                     (Texture2D texture) =>

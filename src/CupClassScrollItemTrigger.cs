@@ -4,7 +4,7 @@ using UnityEngine;
 /// Per-entry class data read by CupClassScrollItemManager. It keeps no logic of its own apart from
 /// copying.
 /// </summary>
-public class CupClassScrollItemTriger : MonoBehaviour {
+public class CupClassScrollItemTrigger : MonoBehaviour {
 	
 	public enum classState { LOCKED, NOT_JOINED, JOINED };
 	
@@ -138,7 +138,7 @@ public class CupClassScrollItemTriger : MonoBehaviour {
 	/// Copies every field from target, including state and remainChance, so the clone shows the
 	/// same entry.
 	/// </summary>
-	public void CopyTriggerValue(CupClassScrollItemTriger target)
+	public void CopyTriggerValue(CupClassScrollItemTrigger target)
 	{
 		m_className = target.className;
 		m_classNum = target.classNum;	
