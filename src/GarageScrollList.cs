@@ -1217,7 +1217,7 @@ public class GarageScrollList : MonoBehaviour
                     // Rental cars carry their own car number (property 555), level (324) and
                     // over-limit data (325). Those values are used directly without the last-digit
                     // mapping.
-                    int carNo = pcrcInfo.GetPropTable(555);
+                    int carNo = pcrcInfo.GetPropTable((short)tellalix.util.PlayerClanRentCarInfoCode.CAR_NO);
 
                     toggle.group = 1;
                     clItemTrigger.userNo = keyList[dataIndex];

@@ -729,7 +729,7 @@ public partial class GarageUIManager : MonoBehaviour
 		labelRentUserLv.text = string.Format( "{0}", rentCar.GetPropTable( (short) 313 ) );
 		labelRentUser.text = string.Format( "{0}", rentCar.GetTextTable( (short) 403 ) );
 		
-		int carNo					= rentCar.GetPropTable((short) 555 );
+		int carNo					= rentCar.GetPropTable((short)tellalix.util.PlayerClanRentCarInfoCode.CAR_NO);
 		mSelectCarNo				= (short) carNo;
 		
 		int characterLevel			= rentCar.GetPropTable((short) 324 );

@@ -67,7 +67,7 @@ public partial class GarageUIManager : MonoBehaviour
                 // true.
                 if (item_info == null)
                     return;
-                int cost = item_info.GetPropTable(513);
+                int cost = item_info.GetPropTable((int)ShopItemProp.PURCHASE_PRICE);
                 if (mManagerStateInfo != null)
                     cost = (int)(cost - cost * (mManagerStateInfo.GetPropTable(707) / 10000f));
                 string item_title_key = string.Format("item_title_{0}", itemNo);
@@ -130,7 +130,7 @@ public partial class GarageUIManager : MonoBehaviour
         // mCost. The refund uses the same discounted price that was shown.
         if (count == 0)
         {
-            int cost = item_info.GetPropTable(513);
+            int cost = item_info.GetPropTable((int)ShopItemProp.PURCHASE_PRICE);
             if (mManagerStateInfo != null)
                 cost = (int)(cost - cost * (mManagerStateInfo.GetPropTable(707) / 10000f));
             mCost -= cost;
@@ -257,7 +257,7 @@ public partial class GarageUIManager : MonoBehaviour
             return;
         }
 
-        int cost = item_info.GetPropTable(513);
+        int cost = item_info.GetPropTable((int)ShopItemProp.PURCHASE_PRICE);
         if (mManagerStateInfo != null)
             cost = (int)(cost - cost * (mManagerStateInfo.GetPropTable(707) / 10000f));
 

@@ -1,5 +1,5 @@
 /// <summary>
-/// Key of a race item's shop info: its price (the key GarageUIManager.RaceStart reads as 513). The numbers
+/// Key of a race item's shop info: its price. The numbers
 /// are tellalix.prop's.
 /// </summary>
 public enum ShopItemProp

@@ -486,8 +486,8 @@ public class UIMain : MonoBehaviour
 			return;
 		}
 
-		// Popup id 54 comes back to OnRightBtn and OnLeftBtn.
-		popupUIManager.OpenChoosePopup(Localization.Localize("QUIT_TITLE"), Localization.Localize("QUIT_DESC"), Localization.Localize("CANCEL"), Localization.Localize("OK"), 54);
+		// The popup id comes back to OnRightBtn and OnLeftBtn.
+		popupUIManager.OpenChoosePopup(Localization.Localize("QUIT_TITLE"), Localization.Localize("QUIT_DESC"), Localization.Localize("CANCEL"), Localization.Localize("OK"), (int)eBugCode.QUIT_GAME);
 	}
 
 	/* Daily Reward */
@@ -2215,7 +2215,7 @@ public class UIMain : MonoBehaviour
 
 		if (LeagueManager.instance.LeagueProgress == (int)eLeagueStatus.BEBORE_AND_NOT_EMPTY)
 		{
-			popupUIManager.OpenChoosePopup(Localization.Localize("TITLE_LEAGUE"), Localization.Localize("MUI_LEAGUEJOIN_AMA"), Localization.Localize("CANCEL"), Localization.Localize("OK"), 57);
+			popupUIManager.OpenChoosePopup(Localization.Localize("TITLE_LEAGUE"), Localization.Localize("MUI_LEAGUEJOIN_AMA"), Localization.Localize("CANCEL"), Localization.Localize("OK"), (int)eBugCode.LEAGUE_ENTRY);
 			return;
 		}
 
@@ -2382,7 +2382,7 @@ public class UIMain : MonoBehaviour
 		}
 		enableClick = false;
 
-		popupUIManager.OpenChoosePopup(Localization.Localize("MAIN_ACCOUNT_LOGOUT_TITLE"), Localization.Localize("MAIN_ACCOUNT_LOGOUT"), Localization.Localize("CANCEL"), Localization.Localize("OK"), 55);
+		popupUIManager.OpenChoosePopup(Localization.Localize("MAIN_ACCOUNT_LOGOUT_TITLE"), Localization.Localize("MAIN_ACCOUNT_LOGOUT"), Localization.Localize("CANCEL"), Localization.Localize("OK"), (int)eBugCode.LOG_OUT);
 	}
 
 	private GameObject goOptions;

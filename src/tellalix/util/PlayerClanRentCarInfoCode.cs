@@ -1,7 +1,7 @@
 namespace tellalix.util
 {
 	/// <summary>
-	/// Key of a clan rent car info: the member's title car (GarageScrollList reads it as 555). The
+	/// Key of a clan rent car info: the member's title car. The
 	/// numbers are tellalix.prop's.
 	/// </summary>
 	public enum PlayerClanRentCarInfoCode
