@@ -37,9 +37,9 @@ public class ClanAttackResultHandler : MonoBehaviour {
 		m_lbGainCoinValue.text = gainCoinValue.ToString();
 		m_lbRank.text = rank.ToString();
 
-		m_goHeaderSuccess.SetActive(result == 1);
-		m_goHeaderFail.SetActive(result != 1);
-		WrtSoundEffect.UISoundEffectPlayer.PlayClip(result == 1 ? WrtSoundEffect.EffectName.SUCCESS_WIN : WrtSoundEffect.EffectName.FAIL_LOSE);
+		m_goHeaderSuccess.SetActive(result == ClanDef.eMatch_Result_Win);
+		m_goHeaderFail.SetActive(result != ClanDef.eMatch_Result_Win);
+		WrtSoundEffect.UISoundEffectPlayer.PlayClip(result == ClanDef.eMatch_Result_Win ? WrtSoundEffect.EffectName.SUCCESS_WIN : WrtSoundEffect.EffectName.FAIL_LOSE);
 
 		clickEnable = true;
 	}

@@ -50,9 +50,9 @@ public class ClanDefenceResultHandler : MonoBehaviour {
 	public void SetResult(int result, float raceTime, int gainCoinValue) {
 
 		m_lbRaceTime.text = Common.Util.RaceTimeToString((int)raceTime);
-		// Only result 1 counts as success; every other value shows the fail header and the retry
+		// Only a win counts as success; every other value shows the fail header and the retry
 		// button.
-		if( result == 1 ) {
+		if( result == ClanDef.eMatch_Result_Win ) {
 			mIsSuccess = true;
 			m_spRetryButton.gameObject.SetActive(false);
 		}

@@ -49,7 +49,7 @@ public class ClanMissionManager
 				int result = ans.GetResult();
 				// Only a result of 1 replaces the cached lists; on any other result the old lists
 				// stay and clanMissionPush is passed as 0.
-				if( result == 1 )
+				if( result == Common.ErrorCode.SUCCESS )
 				{
 					mClanMissionAvailableList = new game_clan_mission_summary_list_info(ans.GetAvailableListInfo());
 					mClanMissionDisableList = new game_clan_mission_summary_list_info(ans.GetDisableListInfo());
@@ -75,7 +75,7 @@ public class ClanMissionManager
 			( gc_ls_player_clan_mission_ans ans ) =>
 			{
 				int result = ans.GetResult();
-				if( result == 1 )
+				if( result == Common.ErrorCode.SUCCESS )
 				{
 					mClanMemberCount = ans.GetAnswerInfo().GetPropTable(15130);
 					mClanLoseCount = ans.GetAnswerInfo().GetPropTable(15152);
@@ -104,7 +104,7 @@ public class ClanMissionManager
 			( gc_ls_player_clan_mission_obtain_reward_ans ans ) =>
 			{
 				int result = ans.GetResult();
-				if( result == 1 )
+				if( result == Common.ErrorCode.SUCCESS )
 				{
 					rewardBadge = ans.GetAnswerInfo().GetPropTable( 374 );
 					clanMissionRewardTarget = ans.GetAnswerInfo().GetPropTable( 15143 );

@@ -512,7 +512,7 @@ public class ExpertCupManager : MonoBehaviour
 			
 			// A result of 1 is success. Only then are the achievement, remaining chances and money
 			// updated. OnComplete still runs for every result.
-			if( result == 1 )
+			if( result == Common.ErrorCode.SUCCESS )
 			{
 				// A TOTAL_COUNT above 0 is sent as an achievement ID, and 0 or less means there is
 				// nothing to report.
@@ -658,7 +658,7 @@ public class ExpertCupManager : MonoBehaviour
 			int result = ans.GetResult();	
 			int remain = 0;
 				
-			if( result == 1 )
+			if( result == Common.ErrorCode.SUCCESS )
 			{
 				remain = ans.GetAnswerInfo().GetPropTable(533);			
 				DataManager.instance.UpdatePlayerMoneyInfo( ans.GetMoneyInfo().GetPropTable() );				

@@ -170,7 +170,7 @@ public class GachaDataManager
     {
         int result = ans.GetResult();
 
-        if (result == 1)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             // This copy and the empty loops below read the table without changing anything; the
             // stored data comes only from the call after them.
@@ -234,7 +234,7 @@ public class GachaDataManager
         Dictionary<short, int> sequenceDic = new Dictionary<short, int>();
 
         //ガチャ実行成功
-        if (result == 1)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             //100レアメータ部分(例：SQ.3810)を抽出(ID:1000 ~ ID.9999)
             Dictionary<short, int> sequenceDicM = new Dictionary<short, int>(ans.GetAnswerInfo().GetPropTable());
@@ -313,7 +313,7 @@ public class GachaDataManager
     public void CarBuildResult(gc_ls_player_car_make_ans ans)
     {
         int result = ans.GetResult();
-        if (result == 1)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             // On result 1, the tutorial step, level, money, cars and cards are all taken from the
             // answer. Cars are merged into the existing table, but cards are cleared first so the
@@ -395,7 +395,7 @@ public class GachaDataManager
     public void OverLimitCarResultHandler(gc_ls_player_car_limit_ans ans)
     {
         int result = ans.GetResult();
-        if (result == 1)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             //アチーブメント用処理 オーバーリミッターの場合は所得する場合もあるので実行する
             int googleAchieveFlg = ans.GetAnswerInfo().GetPropTable(15235);
@@ -479,7 +479,7 @@ public class GachaDataManager
         {
             int result = answer.GetResult();
 
-            if (result == 1)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 if (mCoinShopInfoDic != null)
                 {
@@ -515,7 +515,7 @@ public class GachaDataManager
         sender.Send((answer) =>
                     {
                         int result = answer.GetResult();
-                        if (result == 1)
+                        if (result == Common.ErrorCode.SUCCESS)
                         {
                             if (mCoinShopInfoDic != null)
                             {

@@ -1321,7 +1321,7 @@ public class GachaUIManager : MonoBehaviour {
 			popupUIManager.OpenSinglePopup(string.Empty, Localization.Localize("MSG_POPUP_CARDBUY_EVENTEND"), Localization.Localize("OK"), 60);
 			return;
 		}
-		if (result == 1)
+		if (result == Common.ErrorCode.SUCCESS)
 		{
 			isOpenGoldCurtain = false;
 			mResultCardNo = cardNo;

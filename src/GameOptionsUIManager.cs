@@ -653,7 +653,7 @@ public class GameOptionsUIManager : MonoBehaviour {
         sender.Send((ans) =>
         {
             var result = ans.GetResult();
-            if (result == 1)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 // Any code not listed below falls through to "en".
                 AuthConnector.languageCode = ans.GetAnswerInfo().GetPropTable((short)121);
@@ -1061,7 +1061,7 @@ public class GameOptionsUIManager : MonoBehaviour {
             var ans = answer;
             var result = ans.GetResult();
 
-            if (result == 1)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 string pNickName = ans.GetTextTable((short)403);   //서버에서 다시 받아온 결과
                 // The platform hub gets the locally typed name, while the label and stored
@@ -1119,7 +1119,7 @@ public class GameOptionsUIManager : MonoBehaviour {
     {
         StartCoroutine(LobbyConnector.instance.Unregister((bool ret, short code) =>
         {
-            if (ret == true && code == 1)
+            if (ret == true && code == Common.ErrorCode.SUCCESS)
             {
                 RankData.DeleteAllFiles();
                 Party.PartytrackData.DeleteAllFiles();

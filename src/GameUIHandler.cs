@@ -1853,7 +1853,7 @@ public class GameUIHandler : MonoBehaviour
 	{
 		// Result 1 means the reload worked. Any other result starts the reload again, with no
 		// limit on tries, and the screen stays blocked until it works.
-		if(result == 1)
+		if(result == ErrorCode.SUCCESS)
 		{
 			RequestErrorHandler.instance.SetDisableScreen(false);
 			GameManager.isPlayLeague = false;

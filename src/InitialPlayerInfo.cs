@@ -139,7 +139,7 @@ public class InitialPlayerInfo : MonoBehaviour
                 {
                     // Success chains straight into player registration. The hub nickname is set
                     // after that call starts, not after it finishes.
-                    if (code == 1)
+                    if (code == Common.ErrorCode.SUCCESS)
                     {
                         RequestErrorHandler.instance.SetDisableScreen(false);
                         SetPlayerRegistor();

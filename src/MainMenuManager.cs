@@ -102,13 +102,13 @@ public class MainMenuManager : MonoBehaviour {
 	}
 
 	public void OnTutorialSkipComplete( int result ) {
-		if ( result == 1 ) {
+		if ( result == Common.ErrorCode.SUCCESS ) {
 			StartCoroutine(LoadUI("UIMission", "Mission"));			
 		}
 	}
 
 	public void OnStageInfo( int result ) {
-		if ( result == 1 ) {
+		if ( result == Common.ErrorCode.SUCCESS ) {
 			StageManager.instance.raceNo = 1;
 			GameManager.raceMode = GameManager.RaceMode.RACE_MISSION;
 			GameManager.isGarageMode = false;

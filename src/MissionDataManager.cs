@@ -44,7 +44,7 @@ public class MissionDataManager {
 		dataMan.RequestGameMissionData(
 			delegate(int ret)
 			{
-				if(ret == 1) {
+				if(ret == ErrorCode.SUCCESS) {
 					RefreshMissionTableDataInfo();
 				}
 				else {
@@ -57,7 +57,7 @@ public class MissionDataManager {
 
 	public void RefreshMissionTableDataInfo() {
 		dataMan.RequestMissionTableData(delegate(int ret) {
-		    if (ret == 1)
+		    if (ret == ErrorCode.SUCCESS)
 		    {
                 if (refreshMissionDataSuccess != null)
 		            refreshMissionDataSuccess();

@@ -609,7 +609,7 @@ public class MissionResultHandler : MonoBehaviour {
 	public void OnReloadLeagueData(int result)
 	{
 		// A result of 1 means success; anything else shows the error code.
-		if (result != 1) {
+		if (result != Common.ErrorCode.SUCCESS) {
 			ShowRaceErrorResult(result);
 			return;
 		}
@@ -651,7 +651,7 @@ public class MissionResultHandler : MonoBehaviour {
 
 	public void OnTutorialSkipComplete(int result)
 	{
-		if (result == 1) {
+		if (result == Common.ErrorCode.SUCCESS) {
 			CloseMissionResultUI();
 		} else {
 			clickEnable = true;

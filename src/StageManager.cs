@@ -351,7 +351,7 @@ public class StageManager
 		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
 		sender.Send( delegate( gc_ls_game_stage_reward_table_ans ans ) {		
 			int result = ans.GetResult();
-			if( result == 1 )
+			if( result == ErrorCode.SUCCESS )
 			{
  			    m_stage_reward_table = new game_stage_reward_table_info(ans.GetStageRewardInfo());
 			}
@@ -368,7 +368,7 @@ public class StageManager
 		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
 		sender.Send( delegate( gc_ls_player_stage_new_open_ans ans ) {		
 			int result = ans.GetResult();
-			if( result == 1 )
+			if( result == ErrorCode.SUCCESS )
 			{
 				m_player_stage_table = null;
 				m_player_stage_current_table = null;
@@ -390,7 +390,7 @@ public class StageManager
 		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
 		sender.Send( delegate( gc_ls_game_stage_race_table_ans ans ) {		
 			int result = ans.GetResult();
-			if( result == 1 )
+			if( result == ErrorCode.SUCCESS )
 			{
 				m_raceTable = null;
 				m_racePosTable = null;
@@ -429,7 +429,7 @@ public class StageManager
 		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
 		sender.Send( delegate( gc_ls_player_stage_race_world_rank_ans ans ) {
 			int result = ans.GetResult();
-			if( result == 1 )
+			if( result == ErrorCode.SUCCESS )
 			{
 				m_playerStageRaceWorldRankInfo = null;
 				m_playerStageRaceSurroundWorldRankInfo = null;
@@ -449,7 +449,7 @@ public class StageManager
         sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
         sender.Send( delegate( gc_ls_player_mission_race_world_rank_ans ans ) {
             int result = ans.GetResult();
-            if( result == 1 )
+            if( result == ErrorCode.SUCCESS )
             {
                 m_playerStageRaceWorldRankInfo = null;
                 m_playerStageRaceSurroundWorldRankInfo = null;
@@ -468,7 +468,7 @@ public class StageManager
 		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
 		sender.Send( delegate( gc_ls_player_mission_table_ans ans ) {
 			int result = ans.GetResult();
-			if( result == 1 )
+			if( result == ErrorCode.SUCCESS )
 			{
 				m_specialMissionTable = null;
 				m_specialMissionProgressTable = null;
@@ -535,7 +535,7 @@ public class StageManager
 		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
 		sender.Send( delegate( gc_ls_player_make_clan_mission_ans ans ) {
 			int result = ans.GetResult();
-			if (result == 1)
+			if (result == ErrorCode.SUCCESS)
 			{
 				clanMissionNo = ans.GetAnswerInfo().GetPropTable((short)619);
 				clanMissoinRemainSec = ans.GetAnswerInfo().GetPropTable((short)15141);
@@ -558,7 +558,7 @@ public class StageManager
 		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
 		sender.Send( delegate( gc_ls_player_stage_race_rest_ans ans ) {
 			int result = ans.GetResult();
-			if( result == 1 )
+			if( result == ErrorCode.SUCCESS )
 			{
 				// The current table is updated first and the stage table is then merged in; both
 				// come from the same answer.

@@ -58,7 +58,7 @@ public class UIClanDetail : MonoBehaviour {
 		sender.Send((ans)=>{
 			int result = ans.GetResult();
 			
-			if(result == 1)
+			if(result == Common.ErrorCode.SUCCESS)
 			{	
 				// The server's match result replaces the requested one and later chooses the
 				// message for a missing clan.

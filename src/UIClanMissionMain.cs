@@ -332,7 +332,7 @@ public class UIClanMissionMain : MonoBehaviour
     /// </summary>
     public void OnMissioinList(int result, int pushEnabled)
     {
-        if (result == 1)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             int recentMissionNo = 0;
             mIsCurPushOption = pushEnabled;
@@ -404,7 +404,7 @@ public class UIClanMissionMain : MonoBehaviour
     {
         mIsEnableKey = true;
 
-        if (result == 1)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             missionState = ClanMissionState.STATE_CLAN_MISSION_DETAIL;
 
@@ -627,7 +627,7 @@ public class UIClanMissionMain : MonoBehaviour
     /// </summary>
     public void OnRewardComplete(int result, int rewardBadge, int rewardTarget)
     {
-        if (result == 1)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             mRewardBadge = rewardBadge;
             mRewardTarget = rewardTarget;

@@ -163,7 +163,7 @@ public partial class UILeagueHistory : MonoBehaviour
     public void OnSummary(int result)
     {
         // A result of 1 is treated as success and goes on to build the list.
-        if (result == 1)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             StartCoroutine(SetSummary());
         }

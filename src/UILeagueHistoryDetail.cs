@@ -113,7 +113,7 @@ public class UILeagueHistoryDetail : MonoBehaviour
 
     public void OnRankSummary(int result)
     {
-        if (result == 1)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             StartCoroutine(SetRankSummary());
         }

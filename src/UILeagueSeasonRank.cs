@@ -286,7 +286,7 @@ public class UILeagueSeasonRank : MonoBehaviour
 		sender.Send(delegate (gc_ls_player_league_world_rank_ans ans)
 		{
 			int result = ans.GetResult();
-			if (result == 1)
+			if (result == Common.ErrorCode.SUCCESS)
 			{
 				// $서버에서 데이타를 받음.
 				lastTop = new player_world_rank_table_info(ans.GetTopRankInfo());
@@ -319,7 +319,7 @@ public class UILeagueSeasonRank : MonoBehaviour
 		sender.Send(delegate (gc_ls_game_league_season_rank_table_ans ans)
 		{
 			int result = ans.GetResult();
-			if (result == 1)
+			if (result == Common.ErrorCode.SUCCESS)
 			{
 				game_league_season_rank_reward_table_info seasonRankRewardInfo = ans.GetSeasonRankRewardTable();
 				

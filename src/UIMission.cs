@@ -1621,7 +1621,7 @@ public class UIMission : MonoBehaviour {
 	{
 		// Only a result of 1 counts as success. Any other value re-enables input and shows the
 		// code in an error popup.
-		if ( result != 1 )
+		if ( result != Common.ErrorCode.SUCCESS )
 		{
 			clickEnable = true;
 			ShowErrorResult( result, false );
@@ -1633,7 +1633,7 @@ public class UIMission : MonoBehaviour {
 
 	public void OnStageInfo( int result )
 	{
-		if ( result != 1 )
+		if ( result != Common.ErrorCode.SUCCESS )
 		{
 			clickEnable = true;
 			ShowErrorResult( result, false );

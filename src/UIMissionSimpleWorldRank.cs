@@ -82,7 +82,7 @@ public class UIMissionSimpleWorldRank : MonoBehaviour
 	/// </summary>
 	public void OnWorldRank(int result)
 	{
-		if (result == 1)
+		if (result == Common.ErrorCode.SUCCESS)
 		{
 			int myRank = StageManager.instance.playerStageWorldRankInfo.GetPlayerRank();
 			Dictionary<int, tellalix.protocol.player_world_rank_info> topRankTable = StageManager.instance.playerStageWorldRankInfo.GetRankTable();

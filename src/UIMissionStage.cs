@@ -749,7 +749,7 @@ public class UIMissionStage : MonoBehaviour {
 	}
 	
 	void OnWorldRank(int result) {
-		if(result == 1) {
+		if(result == Common.ErrorCode.SUCCESS) {
 			int playerRank = StageManager.instance.playerStageWorldRankInfo.GetPlayerRank();
 			if (playerRank == 0) {
 				m_lbWorldRankCnt.gameObject.SetActive(false);
@@ -1365,7 +1365,7 @@ public class UIMissionStage : MonoBehaviour {
 
 	void OnMakeClanMission(int result) {
 		// On a failed result no popup or screen load follows, and input stays locked.
-		if (result == 1) {
+		if (result == Common.ErrorCode.SUCCESS) {
 			if (StageManager.instance.clanMissionNo > 0) {
 				UISoundEffectPlayer.PlayClip(EffectName.CLAN_MISSION);
 				enableClick=false;
@@ -1567,7 +1567,7 @@ public class UIMissionStage : MonoBehaviour {
 	}
 	
 	public void OnRaceReset(int result) {
-		if (result == 1) {
+		if (result == Common.ErrorCode.SUCCESS) {
 			// A successful reset reloads this same screen to rebuild the rows; on failure input
 			// stays locked.
 			StartCoroutine(LoadUI("UIMission", "MissionStage"));
