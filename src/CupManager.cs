@@ -386,7 +386,7 @@ public class CupManager : MonoBehaviour
             var _answer = answer;
             int result = _answer.GetResult();
 
-            if (result == (int)Common.ErrorCode.SUCCESS)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 m_CupClassInfo = new game_cup_class_table_info(_answer.GetClassTableInfo());
                 m_CupSeasonInfo = new game_cup_season_info(_answer.GetCupSeasonInfo());
@@ -440,7 +440,7 @@ public class CupManager : MonoBehaviour
             var _answer = answer;
             int result = _answer.GetResult();
 
-            if (result == (int)Common.ErrorCode.SUCCESS)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 // ClassNo reflects the class the server returned, which can differ from
                 // SelectClassNo.
@@ -579,7 +579,7 @@ public class CupManager : MonoBehaviour
             var _ans = ans;
 
             int result = _ans.GetResult();
-            if (result == (int)Common.ErrorCode.SUCCESS)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 int achieveNo = _ans.GetAnswerInfo().GetPropTable(player_cup_join_info.player_cup_join_info_field.TI);
 
@@ -692,7 +692,7 @@ public class CupManager : MonoBehaviour
         int numOfRequest = 2;
         bool pendingReq = false;
 
-        int result = (int)Common.ErrorCode.SUCCESS;
+        int result = Common.ErrorCode.SUCCESS;
 
         System.Action<System.Action<int>>[] requestAction = new System.Action<System.Action<int>>[numOfRequest];
         requestAction[0] = RequestGameCup;
@@ -718,7 +718,7 @@ public class CupManager : MonoBehaviour
                 yield return new WaitForSeconds(0.1f);
             }
 
-            if (result != (int)Common.ErrorCode.SUCCESS)
+            if (result != Common.ErrorCode.SUCCESS)
             {
                 break;
             }
@@ -745,7 +745,7 @@ public class CupManager : MonoBehaviour
             int result = _ans.GetResult();
             int remainChance = 0;
 
-            if (result == (int)Common.ErrorCode.SUCCESS)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 // remainChance stays 0 on failure, and no cached state changes in that case.
                 remainChance = _ans.GetAnswerInfo().GetPropTable(player_cup_rank_info.player_cup_rank_info_field.RC);

@@ -84,7 +84,7 @@ public class FriendDataManager
 			(answer) =>
 			{
 				int statusCode = answer.GetResult();
-				if(statusCode == (int)Common.ErrorCode.SUCCESS)
+				if(statusCode == Common.ErrorCode.SUCCESS)
 				{
 					rewardPerInviteFriend = answer.GetAnswerInfo().GetPropTable(390);
 					// A reward of zero turns the invite feature off game-wide.
@@ -271,7 +271,7 @@ public class FriendDataManager
 			{
 				int statusCode = ans.GetResult();
 				
-				if(statusCode == (int)Common.ErrorCode.SUCCESS)
+				if(statusCode == Common.ErrorCode.SUCCESS)
 				{
 					int inviteCount = ans.GetAnswerInfo().GetPropTable(852);
 					int enableGiftCount = 0;

@@ -1311,12 +1311,12 @@ public class GachaUIManager : MonoBehaviour {
 	{
 		// Any draw result ends tutorial mode for this screen.
 		mIsGachaTutorial = false;
-		if (result == (int)Common.ErrorCode.GATCHA_CLOSED_BEFORE_START)
+		if (result == Common.ErrorCode.GATCHA_CLOSED_BEFORE_START)
 		{
 			popupUIManager.OpenSinglePopup(string.Empty, Localization.Localize("MSG_POPUP_CARDBUY_EVENTSTART"), Localization.Localize("OK"), 59);
 			return;
 		}
-		else if (result == (int)Common.ErrorCode.GATCHA_CLOSED_AFTER_GACHA)
+		else if (result == Common.ErrorCode.GATCHA_CLOSED_AFTER_GACHA)
 		{
 			popupUIManager.OpenSinglePopup(string.Empty, Localization.Localize("MSG_POPUP_CARDBUY_EVENTEND"), Localization.Localize("OK"), 60);
 			return;
@@ -2739,7 +2739,7 @@ public class GachaUIManager : MonoBehaviour {
 	/// </summary>
 	private void PurchaseCoinShopResult(int result, int cardNo)
 	{
-		if (result == (int)Common.ErrorCode.SUCCESS)
+		if (result == Common.ErrorCode.SUCCESS)
 		{
 			if(cardNo == gachaDataManager.isCoinShopNeedNewBtn)
 			{

@@ -1291,7 +1291,7 @@ public class GameUIHandler : MonoBehaviour
 			// runs. That way the result screen or an error popup can take input.
 			RequestErrorHandler.instance.SetDisableScreen(false);
 			
-			if(result == (int)ErrorCode.SUCCESS)
+			if(result == ErrorCode.SUCCESS)
 			{
 				Dictionary<Int16,Int32> answerDic = new Dictionary<Int16,Int32>(ans.GetAnswerInfo().GetPropTable());
 				int bonus = ans.GetAnswerInfo().GetPropTable( (Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_BONUS_COIN_PERCENTAGE );
@@ -1347,7 +1347,7 @@ public class GameUIHandler : MonoBehaviour
 				// matches the race time passed on to ShowCupRaceResult.
 				ShowCupRaceResult(oldMoney, newMoney, last_raced_time/1000f, result, oldLv, newLv, oldExp, newExp, change_rank_condition, rank_table);
 			}
-			else if(result == (int)ErrorCode.RESULT_INVALID_CUP_STARTED_TIME)
+			else if(result == ErrorCode.RESULT_INVALID_CUP_STARTED_TIME)
 			{
 				// The cup's time window has closed. The cup selection is cleared and the player is
 				// sent back to the main screen by way of the popup.
@@ -1403,7 +1403,7 @@ public class GameUIHandler : MonoBehaviour
 			int result = ans.GetResult();
 			RequestErrorHandler.instance.SetDisableScreen(false);
 			
-			if(result == (int)ErrorCode.SUCCESS)
+			if(result == ErrorCode.SUCCESS)
 			{
 				Dictionary<Int16,Int32> answerDic = new Dictionary<Int16,Int32>(ans.GetAnswerInfo().GetPropTable());
 				int bonus = ans.GetAnswerInfo().GetPropTable( (Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_BONUS_COIN_PERCENTAGE );
@@ -1452,7 +1452,7 @@ public class GameUIHandler : MonoBehaviour
 				
 				ShowExpertCupRaceResult(oldMoney, newMoney, last_raced_time/1000f, result, oldLv, newLv, oldExp, newExp, change_rank_condition, rank_table);
 			}
-			else if(result == (int)ErrorCode.RESULT_INVALID_CUP_STARTED_TIME)
+			else if(result == ErrorCode.RESULT_INVALID_CUP_STARTED_TIME)
 			{
 				GameManager.isPlayChallenge = false;
 				ExpertCupManager.instance.SelectClassNo = -1;
@@ -1507,7 +1507,7 @@ public class GameUIHandler : MonoBehaviour
 			int ansResult = ans.GetResult();
 			RequestErrorHandler.instance.SetDisableScreen(false);
 
-			if(ansResult == (int)ErrorCode.SUCCESS)
+			if(ansResult == ErrorCode.SUCCESS)
 			{
 				int matchResult 	= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_CLAN_MATCH_FINALRESULT);
 				int oldMoney 		= DataManager.instance.playerCoin;
@@ -1577,7 +1577,7 @@ public class GameUIHandler : MonoBehaviour
 			int ansResult = ans.GetResult();
 			RequestErrorHandler.instance.SetDisableScreen(false);
 
-			if(ansResult == (int)ErrorCode.SUCCESS)
+			if(ansResult == ErrorCode.SUCCESS)
 			{
 				int matchResult 	= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_CLAN_MATCH_FINALRESULT);
 				int oldMoney 		= DataManager.instance.playerCoin;
@@ -1647,7 +1647,7 @@ public class GameUIHandler : MonoBehaviour
 			int ansResult = ans.GetResult();
 			RequestErrorHandler.instance.SetDisableScreen(false);
 			
-			if(ansResult == (int)ErrorCode.SUCCESS)
+			if(ansResult == ErrorCode.SUCCESS)
 			{
 				int oldMoney = DataManager.instance.playerCoin;
 				int newMoney 		= ans.GetMoneyInfo().GetPropTable((Int16)(tellalix.protocol.PLAYER_MONEY_PROP.PLAYER_MONEY_PROP_COIN));
@@ -1802,7 +1802,7 @@ public class GameUIHandler : MonoBehaviour
 			int result = ans.GetResult();
 			RequestErrorHandler.instance.SetDisableScreen(false);
 			
-			if(result == (int)ErrorCode.SUCCESS)
+			if(result == ErrorCode.SUCCESS)
 			{
 				int achieveKey 			= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_ACHIEVE_REF_NO);
 				if(achieveKey > 0)
@@ -1834,7 +1834,7 @@ public class GameUIHandler : MonoBehaviour
 				}
 				ShowLeagueRaceResult(oldMoney, newMoney, oldCoupon, newCoupon, last_raced_time/1000f, change_rank_condition, race_rank_table, rank_table);
 			}
-			else if(result == (int)ErrorCode.RESULT_INVALID_LEAGUE_STARTED_TIME)
+			else if(result == ErrorCode.RESULT_INVALID_LEAGUE_STARTED_TIME)
 			{
 				// The league's start time is no longer valid. The league progress is updated and
 				// the league data is reloaded. When the reload finishes, OnReloadLeagueData ends
@@ -1929,7 +1929,7 @@ public class GameUIHandler : MonoBehaviour
 			int ansResult = ans.GetResult();
 			RequestErrorHandler.instance.SetDisableScreen(false);
 			
-			if(ansResult == (int)ErrorCode.SUCCESS)
+			if(ansResult == ErrorCode.SUCCESS)
 			{
 				int clearCode 				= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_CLAN_SUCCESS_RESULT);
 				int reward_coin 			= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_REWARD_COIN);
@@ -1990,7 +1990,7 @@ public class GameUIHandler : MonoBehaviour
 			int ansResult = ans.GetResult();
 			RequestErrorHandler.instance.SetDisableScreen(false);
 			
-			if(ansResult == (int)ErrorCode.SUCCESS)
+			if(ansResult == ErrorCode.SUCCESS)
 			{
 				int achieveKey 			= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_ACHIEVE_REF_NO);
 				if(achieveKey > 0)
@@ -2172,7 +2172,7 @@ public class GameUIHandler : MonoBehaviour
 			int ansResult = ans.GetResult();
 			RequestErrorHandler.instance.SetDisableScreen(false);
 			
-			if(ansResult == (int)ErrorCode.SUCCESS)
+			if(ansResult == ErrorCode.SUCCESS)
 			{
 				int achieveKey 			= ans.GetAnswerInfo().GetPropTable((Int16)tellalix.protocol.PLAYER_ANSWER_PROP.PLAYER_ANSWER_PROP_ACHIEVE_REF_NO);
 				if(achieveKey > 0)
@@ -2267,7 +2267,7 @@ public class GameUIHandler : MonoBehaviour
 				
 				ShowMissionRaceResult(needStageClearAnimation, oldLv, newLv, oldExp, newExp, oldCoin, newCoin, itemTypeSet, expCardValue);
 			}
-			else if(ansResult == (int)ErrorCode.RESULT_SPE_INVALID_MISSION_STATUS)
+			else if(ansResult == ErrorCode.RESULT_SPE_INVALID_MISSION_STATUS)
 			{
 				OpenSpecialMissionEnd();
 			}

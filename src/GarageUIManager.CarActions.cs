@@ -283,7 +283,7 @@ public partial class GarageUIManager : MonoBehaviour {
         string strTitle = string.Empty;
         string strDesc = string.Empty;
 
-        if( resultCode == (int)Common.ErrorCode.CODE_EMPTY_RENT_CAR) {
+        if( resultCode == Common.ErrorCode.CODE_EMPTY_RENT_CAR) {
             NGUITools.SetActive(this.panelRaceCar.gameObject, true);
             NGUITools.SetActive(this.btnTitleCar.gameObject, false);
 
@@ -294,8 +294,8 @@ public partial class GarageUIManager : MonoBehaviour {
             // The other branches leave input locked. The popups they open are expected to handle
             // it.
             this.mIsEnableKey = true;
-        }else if(resultCode == (int)Common.ErrorCode.FAIL_SIDEROLL_SESSION_END || 
-            resultCode == (int)Common.ErrorCode.FAIL_SIDEROLL_SESSION_GET_INFO) {
+        }else if(resultCode == Common.ErrorCode.FAIL_SIDEROLL_SESSION_END || 
+            resultCode == Common.ErrorCode.FAIL_SIDEROLL_SESSION_GET_INFO) {
             strTitle = Localization.Localize("ERROR_POPUP_TITLE");
             strDesc = Localization.Localize("COMISSION_POPUP_ENDMISSION");
             popupUIManager.OpenSinglePopup(strTitle, strDesc, Localization.Localize("OK"), PopupUIManager.PopupID.EndMission);

@@ -195,7 +195,7 @@ public partial class GarageUIManager : MonoBehaviour
 	/// </summary>
 	void ShowTuningTutorialComplete(int result)
 	{
-		if( result != (int)Common.ErrorCode.SUCCESS ){
+		if( result != Common.ErrorCode.SUCCESS ){
 			ShowErrorResult(result);
 			return;
 		}

@@ -550,7 +550,7 @@ public partial class GarageUIManager : MonoBehaviour
     /// </summary>
     public void OnReloadLeagueData(int result)
     {
-        if (result == (int)Common.ErrorCode.SUCCESS)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             TransitionManager.instance.TransitionRaceToMain();
             return;
@@ -564,7 +564,7 @@ public partial class GarageUIManager : MonoBehaviour
     /// </summary>
     public void OnReloadCupDataForRemainChance(int result)
     {
-        if (result == (int)Common.ErrorCode.SUCCESS)
+        if (result == Common.ErrorCode.SUCCESS)
         {
    
             return;

@@ -691,7 +691,7 @@ public partial class GarageUIManager : MonoBehaviour
         sender.Send(Answer =>
         {
             int result = Answer.GetResult();
-            if (result == (int)Common.ErrorCode.SUCCESS)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 #region Achievement
 
@@ -802,7 +802,7 @@ public partial class GarageUIManager : MonoBehaviour
         sender.Send(Answer =>
         {
             int result = Answer.GetResult();
-            if (result == (int)Common.ErrorCode.SUCCESS)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 #region Achievement
 
@@ -888,7 +888,7 @@ public partial class GarageUIManager : MonoBehaviour
         {
             gc_ls_player_league_race_start_ans ans = answer;
             int result = ans.GetResult();
-            if (result == (int)Common.ErrorCode.SUCCESS)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 #region Achievement
                 // The achievement is read from the answer using a request_info key. The cup races
@@ -980,7 +980,7 @@ public partial class GarageUIManager : MonoBehaviour
         {
             gc_ls_player_clan_match_defence_race_start_ans ans = answer;
             int result = ans.GetResult();
-            if (result == (int)Common.ErrorCode.SUCCESS)
+            if (result == Common.ErrorCode.SUCCESS)
             {
                 #region Achievement
                 int achivementCode = ans.GetAnswerInfo().GetPropTable((short)request_info.CLEAR_ACHIEVEMENT);

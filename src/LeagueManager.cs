@@ -814,7 +814,7 @@ public class LeagueManager
         req.Send( (gc_ls_player_league_all_race_rank_ans ans) =>
             {
                 int result = ans.GetResult();
-                if (result == (int)ErrorCode.SUCCESS)
+                if (result == ErrorCode.SUCCESS)
                 {
 
                     // Only the table itself is kept. The per-race values read below are not
@@ -896,7 +896,7 @@ public class LeagueManager
         req.Send( (gc_ls_player_league_race_rank_summary_v2_ans ans) =>
             {
                 int result = ans.GetResult();
-                if (result == (int)ErrorCode.SUCCESS)
+                if (result == ErrorCode.SUCCESS)
                 {
                     int serviceType = ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_service_type);
                     if (serviceType == eLeagueType.ELEAGUE_SERVICE_TYPE_LEAGUE)
@@ -1080,7 +1080,7 @@ public class LeagueManager
         req.Send((gc_ls_player_league_race_rank_summary_v2_ans ans) =>
         {
             int result = ans.GetResult();
-            if (result == (int)ErrorCode.SUCCESS)
+            if (result == ErrorCode.SUCCESS)
             {
 
                 int serviceType = ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_service_type);
@@ -1214,7 +1214,7 @@ public class LeagueManager
         {
             gc_ls_game_league_ans ans = answer;
             int result = ans.GetResult();
-            if (result == (int)ErrorCode.SUCCESS)
+            if (result == ErrorCode.SUCCESS)
             {
                 //메인 리그
                 if (m_leagueProgress == 1)
@@ -1263,7 +1263,7 @@ public class LeagueManager
         {
             gc_ls_player_league_history_summary_ans ans = answer;
             int result = ans.GetResult();
-            if (result == (int)ErrorCode.SUCCESS)
+            if (result == ErrorCode.SUCCESS)
             {
                 // The whole history dictionary is replaced. On failure the previous one is kept.
                 m_HistorySummaryDic = new Dictionary<short, player_league_history_summary_info>(ans.GetHistorySummaryTable().GetHistorySummaryTable());
@@ -1291,7 +1291,7 @@ public class LeagueManager
         req.Send( (gc_ls_game_league_reward_table_ans answer) =>
         {
             int result = answer.GetResult();
-            if (result == (int)ErrorCode.SUCCESS)
+            if (result == ErrorCode.SUCCESS)
             {
                 
                 m_ClassRewardTable = new tellalix.protocol.game_league_class_reward(answer.GetLeagueClassReward());
@@ -1326,7 +1326,7 @@ public class LeagueManager
         {
             gc_ls_player_league_history_rank_ans ans = answer;
             int result = ans.GetResult();
-            if (result == (int)ErrorCode.SUCCESS)
+            if (result == ErrorCode.SUCCESS)
             {
                 // Replaces the detail data for the last requested league and class only.
                 m_HistoryRankInfoDic = new Dictionary<short, player_league_history_rank_info>(ans.GetHistoryRankTable().GetHistoryRankTable());
@@ -1345,7 +1345,7 @@ public class LeagueManager
 	{
 		int numOfRequest = 2;
 		bool pendingReq = false;
-		int result = (int)ErrorCode.SUCCESS;
+		int result = ErrorCode.SUCCESS;
 
 		// Requests run in array order. The summary depends on the progress that the first request
 		// keeps, so the order matters.
@@ -1377,7 +1377,7 @@ public class LeagueManager
 			}
 
 			// A skipped request reports 1, which also stops the loop.
-			if( result != (int)ErrorCode.SUCCESS )
+			if( result != ErrorCode.SUCCESS )
 			{
 				break;
 			}
@@ -1394,7 +1394,7 @@ public class LeagueManager
     {
         int numOfRequest = 1;
         bool pendingReq = false;
-        int result = (int)ErrorCode.SUCCESS;
+        int result = ErrorCode.SUCCESS;
 
         System.Action<System.Action<int>>[] requestAction = new System.Action<System.Action<int>>[numOfRequest];
         requestAction[0] = RequestGameLeagueData;
@@ -1418,7 +1418,7 @@ public class LeagueManager
                 yield return new WaitForSeconds(0.1f);
             }
 
-            if (result != (int)ErrorCode.SUCCESS)
+            if (result != ErrorCode.SUCCESS)
             {
                 break;
             }

@@ -501,11 +501,11 @@ public class MessageUIManager : MonoBehaviour
     /// <param name="clanInfo">Clan info. result가 0이 아닌 경우 null</param>
     public void OnClanInviteMessage(int result, tellalix.protocol.clan_info clanInfo)
     {
-        if (result == (int)Common.ErrorCode.SUCCESS)
+        if (result == Common.ErrorCode.SUCCESS)
         {
             StartCoroutine(LoadClanInfo(clanInfo));
         }
-		else if(result == (int) Common.ErrorCode.CCN_JOIN_FAIL)
+		else if(result == Common.ErrorCode.CCN_JOIN_FAIL)
 		{
 			popupUIManager.OpenSinglePopup(Localization.Localize("CLAN_JOIN_FAIL_POPUP_TITLE"), 
 							Localization.Localize("CLAN_INVITEMESSAGE_JOINFAIL_DESC4"),

@@ -276,7 +276,7 @@ public class UIClanCreate : MonoBehaviour {
 	{
 		// Cached clan ranking data is reset before the member panel opens, so it reloads for the
 		// new clan.
-		if (result == (int)Common.ErrorCode.SUCCESS) {
+		if (result == Common.ErrorCode.SUCCESS) {
 			
 			RankData.instance.ResetClanData();
 			
@@ -285,15 +285,15 @@ public class UIClanCreate : MonoBehaviour {
 		} else {
 			string msg = null;
 			switch (result){
-				case (int)Common.ErrorCode.NICKNAME_ALREADY_USED:
+				case Common.ErrorCode.NICKNAME_ALREADY_USED:
 					msg = Localization.Localize("CLAN_CLANMAKING_FAIL_DESC1");
 				break;
 				
 				// A coin shortage leaves msg null, so the popup shows the generic error code.
-				case (int)Common.ErrorCode.COIN_SHORT:
+				case Common.ErrorCode.COIN_SHORT:
 					break;
 				
-				case (int)Common.ErrorCode.NICKNAME_FILTER_ERROR:
+				case Common.ErrorCode.NICKNAME_FILTER_ERROR:
 					msg = Localization.Localize("CLAN_INVITEMESSAGE_JOINFAIL_DESC5");
 					break;
 			}

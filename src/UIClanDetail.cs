@@ -364,7 +364,7 @@ public class UIClanDetail : MonoBehaviour {
 		trPanelTop.gameObject.SetActive(true);
 		trPanelBack.gameObject.SetActive(true);
 		
-		if( result == (int)Common.ErrorCode.SUCCESS ){
+		if( result == Common.ErrorCode.SUCCESS ){
 			StartCoroutine(SetMemberInfo());
 		} else {
 			// On failure the previous menu is also destroyed, so the error popup is not shown over
@@ -379,13 +379,13 @@ public class UIClanDetail : MonoBehaviour {
 		string desc = string.Empty;
 		int backMode = 0;
 		//구체적인 에러코드
-		if( resultCode == (int)Common.ErrorCode.SOLO_PLAYING_STATE )
+		if( resultCode == Common.ErrorCode.SOLO_PLAYING_STATE )
 		{
 			desc = Localization.Localize("CLAN_BAN_POPUP_DESC");
 			backMode = (int)PopupMessage.PopupType.DIALOG_MAIN;
 
 		}
-		else if( resultCode == (int)Common.ErrorCode.WRONG_CLAN_SEASON )
+		else if( resultCode == Common.ErrorCode.WRONG_CLAN_SEASON )
 		{
 			desc = Localization.Localize("CLAN_CLANBATTLE_PHASECHANGE2");
 			backMode = (int)PopupMessage.PopupType.DIALOG_CLANNER;

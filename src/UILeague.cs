@@ -166,7 +166,7 @@ public partial class UILeague : MonoBehaviour
     {
         // A season-end result is not shown as an error. League data is reloaded, and
         // OnReloadLeagueData then sends the player back to the main screen.
-        if(result == (int)ErrorCode.ERROR_LEAGUE_SEASON_END)
+        if(result == ErrorCode.ERROR_LEAGUE_SEASON_END)
         {
             StartCoroutine(LeagueManager.instance.ReloadLeagueDataInLeague(OnReloadLeagueData));
             return;
@@ -174,7 +174,7 @@ public partial class UILeague : MonoBehaviour
 
         // Any other failure opens a FIRST_NORMAL popup, whose OK goes to the main screen. The
         // loading flag is cleared so the waiting Show* coroutines stop polling.
-        if (result != (int)ErrorCode.SUCCESS)
+        if (result != ErrorCode.SUCCESS)
         {
             ShowErrorResult(result, true);
             LoadMenuManager.instance.DestroyBeforeMenu(atlasLeague.name);
@@ -1035,7 +1035,7 @@ public partial class UILeague : MonoBehaviour
 
     public void OnReloadLeagueData(int result)
     {
-        if(result != (int)ErrorCode.SUCCESS)
+        if(result != ErrorCode.SUCCESS)
         {
             ShowErrorResult(result, true);
             LoadMenuManager.instance.DestroyBeforeMenu(atlasLeague.name);
@@ -1428,7 +1428,7 @@ public partial class UILeague : MonoBehaviour
         // The loading screen is removed on success and on failure alike.
         LoadMenuManager.instance.DestroyBeforeMenu(atlasLeague.name);
 
-        if (result != (int)ErrorCode.SUCCESS)
+        if (result != ErrorCode.SUCCESS)
         {
             // A failure here uses a NORMAL popup, whose OK handler asks for the summary again.
             ShowErrorResult(result, false);
@@ -1722,7 +1722,7 @@ public partial class UILeague : MonoBehaviour
         netSender.Send((tellalix.protocol.gc_ls_game_league_season_rank_table_ans ans) =>
         {
             int result = ans.GetResult();
-            if(result == (int)ErrorCode.SUCCESS)
+            if(result == ErrorCode.SUCCESS)
             {
                 tellalix.protocol.game_league_season_rank_reward_table_info rankInfoTable = ans.GetSeasonRankRewardTable();    // 시즌보상 테이블
 

@@ -122,7 +122,7 @@ public partial class UILeagueAmateur : MonoBehaviour
 			return;
 		}
 
-		if(result != (int)Common.ErrorCode.SUCCESS)
+		if(result != Common.ErrorCode.SUCCESS)
 		{
 			ShowErrorResult(result, true);
 
@@ -727,7 +727,7 @@ public partial class UILeagueAmateur : MonoBehaviour
 
 	public void OnReloadLeagueData(int result)
 	{
-		if(result == (int)Common.ErrorCode.SUCCESS)
+		if(result == Common.ErrorCode.SUCCESS)
 		{
 			string strDescription = Localization.Localize("LUI_LEAGUE_END");
 			string message = Localization.Localize("TITLE_LEAGUE");

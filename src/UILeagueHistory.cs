@@ -167,7 +167,7 @@ public partial class UILeagueHistory : MonoBehaviour
         {
             StartCoroutine(SetSummary());
         }
-        else if (result == (int)Common.ErrorCode.ERROR_LEAGUE_SEASON_END)
+        else if (result == Common.ErrorCode.ERROR_LEAGUE_SEASON_END)
         {
             string alert = Localization.Localize("LUI_LEAGUE_END");
             string title = Localization.Localize("TITLE_LEAGUE");

@@ -803,7 +803,7 @@ public class UIMain : MonoBehaviour
 			RequestGetDailyQuestReward(delegate(int result)
 			{
 				enableClick = true;
-				if (result == (int)Common.ErrorCode.SUCCESS)
+				if (result == Common.ErrorCode.SUCCESS)
 				{
 					UISoundEffectPlayer.PlayClip(EffectName.REWARD);
 					GameObject stamp = m_goDailyQuestMainButton.transform.Find("Sprite_state_end").gameObject;
@@ -839,7 +839,7 @@ public class UIMain : MonoBehaviour
 			gc_ls_player_daily_mission_reward_ans ans = answer;
 			int result = ans.GetResult();
 
-			if (result == (int)Common.ErrorCode.SUCCESS)
+			if (result == Common.ErrorCode.SUCCESS)
 			{
 				// Updates money first, then the labels, then stores the new quest state from the
 				// answer.
@@ -987,7 +987,7 @@ public class UIMain : MonoBehaviour
 
 	void OnLeagueRaceRankSummary(int result)
 	{
-		if (result == (int)Common.ErrorCode.SUCCESS)
+		if (result == Common.ErrorCode.SUCCESS)
 		{
 			// League progress 0 shows the locked button. Otherwise the screen depends on the
 			// league phase: before/ready shows the indicator list without cars, running and
@@ -1100,7 +1100,7 @@ public class UIMain : MonoBehaviour
 		}
 		else
 		{
-			if (result == (int)Common.ErrorCode.RESULT_ERROR_LEAGUE_RACE_RANK_SUMMARY_INFO_EMPTY)
+			if (result == Common.ErrorCode.RESULT_ERROR_LEAGUE_RACE_RANK_SUMMARY_INFO_EMPTY)
 			{
 				// An empty summary reloads the league data and calls back into this method,
 				// retrying.
@@ -1450,7 +1450,7 @@ public class UIMain : MonoBehaviour
 			game_item_info intentDailyReward = null;
 			game_cup_no_table_info cupNoInfo = null;
 
-			if (result == (int)Common.ErrorCode.SUCCESS)
+			if (result == Common.ErrorCode.SUCCESS)
 			{
 				packType = ans.GetAnswerInfo().GetPropTable((short)eProp.MAIL_PACK_TYPE);
 				packRemainTime = ans.GetAnswerInfo().GetPropTable((short)eProp.MAIL_PACK_REMAIN_TIME);
@@ -1686,7 +1686,7 @@ public class UIMain : MonoBehaviour
 
 	void OnMainEventPolling(int dailyRewardCnt, game_item_info reward, int result)
 	{
-		if (result == (int)Common.ErrorCode.SUCCESS)
+		if (result == Common.ErrorCode.SUCCESS)
 		{
 			// 스타터팩 노출 및 만료 기간 Display
 			RefreshPackInfo();
@@ -2874,7 +2874,7 @@ public class UIMain : MonoBehaviour
 		{
 			int result = ans.GetResult();
 
-			if (result == (int)Common.ErrorCode.SUCCESS)
+			if (result == Common.ErrorCode.SUCCESS)
 			{
 				int clover = ans.GetAnswerInfo().GetPropTable((short)eProp.ITEM_NO_CLOVER);
 

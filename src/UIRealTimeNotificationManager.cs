@@ -93,7 +93,7 @@ public class UIRealTimeNotificationManager : MonoBehaviour {
 		if (!this.gameObject.activeSelf)
 			return;
 			
-		if (result == (int)Common.ErrorCode.SUCCESS) {
+		if (result == Common.ErrorCode.SUCCESS) {
 
 			tellalix.protocol.game_notice_info[] temp1 = m_noticeInfoList;
 			labelMessage = new GameObject[temp1.Length];
@@ -223,7 +223,7 @@ public class UIRealTimeNotificationManager : MonoBehaviour {
 				int result=ans.GetResult();
                 // Cleared before the result check so that a failed poll does not stop later ones.
                 isPending = false;
-                if (result == (int)Common.ErrorCode.SUCCESS) {
+                if (result == Common.ErrorCode.SUCCESS) {
 						
 					tellalix.protocol.game_notice_info_list infoList = 
 						new tellalix.protocol.game_notice_info_list(ans.GetNoticeInfoList());
