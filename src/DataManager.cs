@@ -1053,9 +1053,8 @@ public class DataManager : MonoBehaviour
 
         _sender.GetReq().GetRequestInfo().SetPropTable((short)request.opt, 1);
 
-        _sender.Send((gc_ls_player_crew_set_ans answer) =>
+        _sender.Send((gc_ls_player_crew_set_ans ans) =>
         {
-            var ans = answer;
 
             int _result = ans.GetResult();
             if (_result == Common.ErrorCode.SUCCESS)

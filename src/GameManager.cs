@@ -1255,9 +1255,8 @@ public class GameManager : MonoBehaviour, IInitialDialogController
         sender.GetReq().GetRequestInfo().SetPropTable( (short)PROPERTYTABLE.PLAYER_INVITE_FRIEND, invitedUser );
         sender.GetReq().GetRequestInfo().SetPropTable( (short)PROPERTYTABLE.REFERENCE_PLAYER_LEVEL_INFO, (short)INFO_LEVEL.LEVEL_1 );
 
-        sender.Send((answer) =>
+        sender.Send((ans) =>
 		{
-			gc_ls_player_info_ans ans = answer;
 
             int ret = ans.GetResult();
 
@@ -1562,9 +1561,8 @@ public class GameManager : MonoBehaviour, IInitialDialogController
 	private void Logout()
 	{
 		NetSender<gc_ls_player_logout_req, gc_ls_player_logout_ans>	sender = new NetSender<gc_ls_player_logout_req, gc_ls_player_logout_ans>();
-		sender.Send( (gc_ls_player_logout_ans answer) =>
+		sender.Send( (gc_ls_player_logout_ans ans) =>
 		{
-            gc_ls_player_logout_ans ans = answer;
 
             int ret = ans.GetResult();
 

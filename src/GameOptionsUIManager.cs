@@ -1056,9 +1056,8 @@ public class GameOptionsUIManager : MonoBehaviour {
         sender.GetReq().SetRequestInfo(requestInfo);
         sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
 
-        sender.Send((answer) =>
+        sender.Send((ans) =>
         {
-            var ans = answer;
             var result = ans.GetResult();
 
             if (result == Common.ErrorCode.SUCCESS)

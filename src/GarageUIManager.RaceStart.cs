@@ -884,9 +884,8 @@ public partial class GarageUIManager : MonoBehaviour
         sender.GetReq().SetGameItems(mRaceItemList.ToArray());
         sender.GetReq().GetRequestInfo().SetPropTable((short)request_info.RACE_MODE, 1);
 
-        sender.Send(answer =>
+        sender.Send(ans =>
         {
-            gc_ls_player_league_race_start_ans ans = answer;
             int result = ans.GetResult();
             if (result == Common.ErrorCode.SUCCESS)
             {
@@ -976,9 +975,8 @@ public partial class GarageUIManager : MonoBehaviour
         sender.GetReq().SetGameItems(mRaceItemList.ToArray());
         sender.GetReq().GetRequestInfo().SetPropTable((short)request_info.RACE_MODE, 1);
 
-        sender.Send(answer =>
+        sender.Send(ans =>
         {
-            gc_ls_player_clan_match_defence_race_start_ans ans = answer;
             int result = ans.GetResult();
             if (result == Common.ErrorCode.SUCCESS)
             {

@@ -1210,9 +1210,8 @@ public class LeagueManager
 
         req.GetReq().GetRequestInfo().SetPropTable((int)type_table_define.request_info_num_of_data, 1);
 
-        req.Send((gc_ls_game_league_ans answer) =>
+        req.Send((gc_ls_game_league_ans ans) =>
         {
-            gc_ls_game_league_ans ans = answer;
             int result = ans.GetResult();
             if (result == ErrorCode.SUCCESS)
             {
@@ -1259,9 +1258,8 @@ public class LeagueManager
         req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_league_no, m_leagueInfo.GetPropTable(type_table_define.game_league_info_league_no));
         req.GetReq().GetRequestInfo().SetPropTable((int)type_table_define.request_info_num_of_data, 1);
 
-        req.Send((gc_ls_player_league_history_summary_ans answer) =>
+        req.Send((gc_ls_player_league_history_summary_ans ans) =>
         {
-            gc_ls_player_league_history_summary_ans ans = answer;
             int result = ans.GetResult();
             if (result == ErrorCode.SUCCESS)
             {
@@ -1322,9 +1320,8 @@ public class LeagueManager
         req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_class_no, classNo);
         req.GetReq().GetRequestInfo().SetPropTable((int)type_table_define.request_info_num_of_data, 1);
 
-        req.Send((gc_ls_player_league_history_rank_ans answer) =>
+        req.Send((gc_ls_player_league_history_rank_ans ans) =>
         {
-            gc_ls_player_league_history_rank_ans ans = answer;
             int result = ans.GetResult();
             if (result == ErrorCode.SUCCESS)
             {

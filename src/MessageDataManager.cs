@@ -79,8 +79,7 @@ public class MessageDataManager
 		// The language sent is always Korean, regardless of the device setting.
 		sender.GetReq ().GetRequestInfo ().SetPropTable ((short)player_request_info_value_table.e_cur_lang, (Int32)(mst_language.MST_LANG_KOR));
 		
-		sender.Send ((answer) => {
-			gc_ls_player_message_box_ans ans = answer;
+		sender.Send ((ans) => {
 			Int32 result = ans.GetResult ();
 			if (result == (Int32)Common.ErrorCode.SUCCESS) {
 				// Copied into a new dictionary, replacing the whole local mailbox rather than
@@ -114,8 +113,7 @@ public class MessageDataManager
 		sender.GetReq ().SetRequestInfo (reqInfo);
 		sender.GetReq ().GetRequestInfo ().SetPropTable ((short)player_request_info_value_table.e_cur_lang, (Int32)(mst_language.MST_LANG_KOR));
 		
-		sender.Send ((answer) => {
-			gc_ls_player_message_box_read_ans ans = answer;
+		sender.Send ((ans) => {
 			Int32 result = ans.GetResult ();
 			if (result == (Int32)Common.ErrorCode.SUCCESS) {
                 // An action id of zero or less means no achievement is tied to this reward.
@@ -154,8 +152,7 @@ public class MessageDataManager
 		sender.GetReq ().SetRequestInfo (reqInfo);
 		sender.GetReq ().GetRequestInfo ().SetPropTable ((short)player_request_info_value_table.e_cur_lang, (Int32)(mst_language.MST_LANG_KOR));
 		
-		sender.Send ((answer) => {
-			gc_ls_player_message_box_all_read_ans ans = answer;
+		sender.Send ((ans) => {
 			Int32 result = ans.GetResult ();
 			if (result == (Int32)Common.ErrorCode.SUCCESS) {
                 // Same result handling as a single read, applied once for the whole batch.

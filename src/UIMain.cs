@@ -834,9 +834,8 @@ public class UIMain : MonoBehaviour
 		// CONVER_TYPE MINUS is sent the same way on every request in this file.
 		sender.GetReq().GetRequestInfo().SetPropTable((short)eProp.CONVER_TYPE, (int)eItemConver.ITEM_CONVER_MINUS);
 
-		sender.Send(delegate(gc_ls_player_daily_mission_reward_ans answer)
+		sender.Send(delegate(gc_ls_player_daily_mission_reward_ans ans)
 		{
-			gc_ls_player_daily_mission_reward_ans ans = answer;
 			int result = ans.GetResult();
 
 			if (result == Common.ErrorCode.SUCCESS)
@@ -1437,9 +1436,8 @@ public class UIMain : MonoBehaviour
 
 		sender.GetReq().GetRequestInfo().SetPropTable((short)eProp.CONVER_TYPE, (int)eItemConver.ITEM_CONVER_MINUS);
 
-		sender.Send(delegate(gc_ls_player_event_polling_ans answer)
+		sender.Send(delegate(gc_ls_player_event_polling_ans ans)
 		{
-			gc_ls_player_event_polling_ans ans = answer;
 			int result = ans.GetResult();
 			
 			int dailyRewardCnt = 0;
