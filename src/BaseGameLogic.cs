@@ -1730,11 +1730,11 @@ public class BaseGameLogic : MonoBehaviour
             foreach (KeyValuePair<short, player_league_race_rank_info> item in leagueRaceRankTable.GetLeagueRaceRankTable())
             {
                 int timeInGame = item.Value.GetPropTable((short)361);
-                uint uiserNoH = (uint)item.Value.GetPropTable((short)213);
-                uint uiserNoL = (uint)item.Value.GetPropTable((short)212);
+                uint userNoHigh = (uint)item.Value.GetPropTable((short)213);
+                uint userNoLow = (uint)item.Value.GetPropTable((short)212);
                 // Joins two 32-bit halves into one 64-bit user number. The low half goes through
                 // uint, so its top bit is not sign-extended over the high half.
-                long userno = ((long)uiserNoH << 32) | (long)uiserNoL;
+                long userno = ((long)userNoHigh << 32) | (long)userNoLow;
 
                 if (!Common.Util.IsEmptyRaceTime(timeInGame))
                 {
@@ -1756,9 +1756,9 @@ public class BaseGameLogic : MonoBehaviour
                 tellalix.protocol.player_expert_cup_class_rank_table_info expertCupRaceRankTable = raceData.expertCupRaceRankTable;
                 foreach (KeyValuePair<short, player_expert_cup_class_rank_info> item in expertCupRaceRankTable.GetRankTable())
                 {
-                    uint uiserNoH = (uint)item.Value.GetPropTable((short)213);
-                    uint uiserNoL = (uint)item.Value.GetPropTable((short)212);
-                    long userno = ((long)uiserNoH << 32) | (long)uiserNoL;
+                    uint userNoHigh = (uint)item.Value.GetPropTable((short)213);
+                    uint userNoLow = (uint)item.Value.GetPropTable((short)212);
+                    long userno = ((long)userNoHigh << 32) | (long)userNoLow;
                     int timeInGame = item.Value.GetPropTable((short)361);
                     if (!Common.Util.IsEmptyRaceTime(timeInGame))
                     {
@@ -1772,9 +1772,9 @@ public class BaseGameLogic : MonoBehaviour
                 tellalix.protocol.player_cup_class_rank_table_info cupRaceRankTable = raceData.cupRaceRankTable;
                 foreach (KeyValuePair<short, player_cup_class_rank_info> item in cupRaceRankTable.GetRankTable())
                 {
-                    uint uiserNoH = (uint)item.Value.GetPropTable((short)213);
-                    uint uiserNoL = (uint)item.Value.GetPropTable((short)212);
-                    long userno = ((long)uiserNoH << 32) | (long)uiserNoL;
+                    uint userNoHigh = (uint)item.Value.GetPropTable((short)213);
+                    uint userNoLow = (uint)item.Value.GetPropTable((short)212);
+                    long userno = ((long)userNoHigh << 32) | (long)userNoLow;
                     int timeInGame = item.Value.GetPropTable((short)361);
 
                     if (!Common.Util.IsEmptyRaceTime(timeInGame))

@@ -695,9 +695,9 @@ public partial class GarageUIManager : MonoBehaviour
             {
                 #region Achievement
 
-                int achivementCode = Answer.GetAnswerInfo().GetPropTable((short)answer_info.CLEAR_ACHIEVEMENT);
-                if (achivementCode > 0)
-                    GoogleAchieveManager.SendAchievement(achivementCode);
+                int achievementCode = Answer.GetAnswerInfo().GetPropTable((short)answer_info.CLEAR_ACHIEVEMENT);
+                if (achievementCode > 0)
+                    GoogleAchieveManager.SendAchievement(achievementCode);
 
                 #endregion
 
@@ -806,9 +806,9 @@ public partial class GarageUIManager : MonoBehaviour
             {
                 #region Achievement
 
-                int achivementCode = Answer.GetAnswerInfo().GetPropTable((short)answer_info.CLEAR_ACHIEVEMENT);
-                if (achivementCode > 0)
-                    GoogleAchieveManager.SendAchievement(achivementCode);
+                int achievementCode = Answer.GetAnswerInfo().GetPropTable((short)answer_info.CLEAR_ACHIEVEMENT);
+                if (achievementCode > 0)
+                    GoogleAchieveManager.SendAchievement(achievementCode);
 
                 #endregion
 
@@ -892,9 +892,9 @@ public partial class GarageUIManager : MonoBehaviour
                 #region Achievement
                 // The achievement is read from the answer using a request_info key. The cup races
                 // use answer_info for the same read.
-                int achivementCode = ans.GetAnswerInfo().GetPropTable((short)request_info.CLEAR_ACHIEVEMENT);
-                if (achivementCode > 0)
-                    GoogleAchieveManager.SendAchievement(achivementCode);
+                int achievementCode = ans.GetAnswerInfo().GetPropTable((short)request_info.CLEAR_ACHIEVEMENT);
+                if (achievementCode > 0)
+                    GoogleAchieveManager.SendAchievement(achievementCode);
 
                 #endregion
 
@@ -981,9 +981,9 @@ public partial class GarageUIManager : MonoBehaviour
             if (result == Common.ErrorCode.SUCCESS)
             {
                 #region Achievement
-                int achivementCode = ans.GetAnswerInfo().GetPropTable((short)request_info.CLEAR_ACHIEVEMENT);
-                if (achivementCode > 0)
-                    GoogleAchieveManager.SendAchievement(achivementCode);
+                int achievementCode = ans.GetAnswerInfo().GetPropTable((short)request_info.CLEAR_ACHIEVEMENT);
+                if (achievementCode > 0)
+                    GoogleAchieveManager.SendAchievement(achievementCode);
 
                 #endregion
 
