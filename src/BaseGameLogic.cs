@@ -1729,9 +1729,9 @@ public class BaseGameLogic : MonoBehaviour
             tellalix.protocol.player_league_race_rank_table_info leagueRaceRankTable = raceData.leagueRaceRankTable;
             foreach (KeyValuePair<short, player_league_race_rank_info> item in leagueRaceRankTable.GetLeagueRaceRankTable())
             {
-                int timeInGame = item.Value.GetPropTable((short)361);
-                uint userNoHigh = (uint)item.Value.GetPropTable((short)213);
-                uint userNoLow = (uint)item.Value.GetPropTable((short)212);
+                int timeInGame = item.Value.GetPropTable(tellalix.prop.race_time);
+                uint userNoHigh = (uint)item.Value.GetPropTable(tellalix.prop.player_no_high);
+                uint userNoLow = (uint)item.Value.GetPropTable(tellalix.prop.player_no_low);
                 // Joins two 32-bit halves into one 64-bit user number. The low half goes through
                 // uint, so its top bit is not sign-extended over the high half.
                 long userno = ((long)userNoHigh << 32) | (long)userNoLow;
@@ -1756,10 +1756,10 @@ public class BaseGameLogic : MonoBehaviour
                 tellalix.protocol.player_expert_cup_class_rank_table_info expertCupRaceRankTable = raceData.expertCupRaceRankTable;
                 foreach (KeyValuePair<short, player_expert_cup_class_rank_info> item in expertCupRaceRankTable.GetRankTable())
                 {
-                    uint userNoHigh = (uint)item.Value.GetPropTable((short)213);
-                    uint userNoLow = (uint)item.Value.GetPropTable((short)212);
+                    uint userNoHigh = (uint)item.Value.GetPropTable(tellalix.prop.player_no_high);
+                    uint userNoLow = (uint)item.Value.GetPropTable(tellalix.prop.player_no_low);
                     long userno = ((long)userNoHigh << 32) | (long)userNoLow;
-                    int timeInGame = item.Value.GetPropTable((short)361);
+                    int timeInGame = item.Value.GetPropTable(tellalix.prop.race_time);
                     if (!Common.Util.IsEmptyRaceTime(timeInGame))
                     {
                         Decimal avgLapTime = (Decimal)timeInGame / 1000 / totalLaps;
@@ -1772,10 +1772,10 @@ public class BaseGameLogic : MonoBehaviour
                 tellalix.protocol.player_cup_class_rank_table_info cupRaceRankTable = raceData.cupRaceRankTable;
                 foreach (KeyValuePair<short, player_cup_class_rank_info> item in cupRaceRankTable.GetRankTable())
                 {
-                    uint userNoHigh = (uint)item.Value.GetPropTable((short)213);
-                    uint userNoLow = (uint)item.Value.GetPropTable((short)212);
+                    uint userNoHigh = (uint)item.Value.GetPropTable(tellalix.prop.player_no_high);
+                    uint userNoLow = (uint)item.Value.GetPropTable(tellalix.prop.player_no_low);
                     long userno = ((long)userNoHigh << 32) | (long)userNoLow;
-                    int timeInGame = item.Value.GetPropTable((short)361);
+                    int timeInGame = item.Value.GetPropTable(tellalix.prop.race_time);
 
                     if (!Common.Util.IsEmptyRaceTime(timeInGame))
                     {

@@ -305,14 +305,14 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		{
 			// The cast to uint stops the low half from sign-extending into the high bits when the
 			// OR is applied.
-			uint idHigh = (uint)item.Value.GetPropTable((short)213);
-			uint idLow = (uint)item.Value.GetPropTable((short)212);
+			uint idHigh = (uint)item.Value.GetPropTable(tellalix.prop.player_no_high);
+			uint idLow = (uint)item.Value.GetPropTable(tellalix.prop.player_no_low);
 			long playerIdx = (long)idHigh << 32 | idLow;
 			if (playerIdx == AuthConnector.playerID)
 			{
 				remainChance = item.Value.GetPropTable((short)533);
 				myRank = item.Value.GetPropTable((short)434);
-				raceTime = item.Value.GetPropTable((short)361);
+				raceTime = item.Value.GetPropTable(tellalix.prop.race_time);
 				break;
 			}
 		}
@@ -331,7 +331,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 			foreach (KeyValuePair<short, player_cup_rank_info> item in playerCupRankTable.GetRankTable())
 			{
 				if (item.Key > myRank &&
-					Common.Util.IsEmptyRaceTime(item.Value.GetPropTable((short)361)) == false)
+					Common.Util.IsEmptyRaceTime(item.Value.GetPropTable(tellalix.prop.race_time)) == false)
 					rankDiff++;
 			}
 		}
@@ -490,14 +490,14 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		
 		foreach (KeyValuePair<short, player_expert_cup_rank_info> item in playerCupRankTable.GetRankTable())
 		{
-			uint idHigh = (uint)item.Value.GetPropTable((short)213);
-			uint idLow = (uint)item.Value.GetPropTable((short)212);
+			uint idHigh = (uint)item.Value.GetPropTable(tellalix.prop.player_no_high);
+			uint idLow = (uint)item.Value.GetPropTable(tellalix.prop.player_no_low);
 			long playerIdx = (long)idHigh << 32 | idLow;
 			if (playerIdx == AuthConnector.playerID)
 			{
 				remainChance = item.Value.GetPropTable((short)533);
 				myRank = item.Value.GetPropTable((short)434);
-				raceTime = item.Value.GetPropTable((short)361);
+				raceTime = item.Value.GetPropTable(tellalix.prop.race_time);
 				break;
 			}
 		}
@@ -512,7 +512,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 			foreach (KeyValuePair<short, player_expert_cup_rank_info> item in playerCupRankTable.GetRankTable())
 			{
 				if (item.Key > myRank &&
-					Common.Util.IsEmptyRaceTime(item.Value.GetPropTable((short)361)) == false)
+					Common.Util.IsEmptyRaceTime(item.Value.GetPropTable(tellalix.prop.race_time)) == false)
 					rankDiff++;
 			}
 		}
@@ -562,7 +562,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 	{
 		int classNo = history.GetPropTable((short)396);		
 		int rank = history.GetPropTable((short)434);		
-		int raceTime = history.GetPropTable((short)361);		
+		int raceTime = history.GetPropTable(tellalix.prop.race_time);		
 		int closeTime = history.GetPropTable((short)359);
 		Common.Util.SetTimeGap((long)history.GetPropTable((short)622));
 		int trackNo = history.GetPropTable((short)308);
