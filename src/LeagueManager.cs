@@ -763,20 +763,20 @@ public class LeagueManager
         foreach (var rank_info in m_league_rank_table.GetLeagueRankTable())
         {
             Int16 league_rank = rank_info.Key;
-            uint accountNoHigh = (uint)rank_info.Value.GetPropTable((short)type_table_define.player_league_rank_info_account_no_high);
-            uint accountNoLow = (uint)rank_info.Value.GetPropTable((short)type_table_define.player_league_rank_info_account_no_low);
+            uint accountNoHigh = (uint)rank_info.Value.GetPropTable(type_table_define.player_league_rank_info_account_no_high);
+            uint accountNoLow = (uint)rank_info.Value.GetPropTable(type_table_define.player_league_rank_info_account_no_low);
 
             // The high and low words are cast to uint before widening, so a low word with its top
             // bit set is not sign-extended into the high half. For example, high 1 and low 5 give
             // 4294967301.
             Int64 accountNo = ((Int64)accountNoHigh << 32) | (Int64)accountNoLow;
-            int record = rank_info.Value.GetPropTable((short)type_table_define.player_league_rank_info_race_time);
+            int record = rank_info.Value.GetPropTable(type_table_define.player_league_rank_info_race_time);
 
-            int point = rank_info.Value.GetPropTable((short)type_table_define.player_league_rank_info_point);
+            int point = rank_info.Value.GetPropTable(type_table_define.player_league_rank_info_point);
 
-            int classRating = rank_info.Value.GetPropTable((short)type_table_define.player_league_rank_info_class_rating);
-            string nickName = rank_info.Value.GetTextTable((short)type_table_define.player_league_rank_info_nickname);
-			string recordDate = rank_info.Value.GetTextTable((short)type_table_define.player_league_rank_info_race_date);
+            int classRating = rank_info.Value.GetPropTable(type_table_define.player_league_rank_info_class_rating);
+            string nickName = rank_info.Value.GetTextTable(type_table_define.player_league_rank_info_nickname);
+			string recordDate = rank_info.Value.GetTextTable(type_table_define.player_league_rank_info_race_date);
 
             // Only the row whose combined account number matches the logged-in player updates the
             // player's own rank, point, race time and class rating. If no row matches, the
@@ -808,7 +808,7 @@ public class LeagueManager
 
         req.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
         // m_leagueInfo has to be loaded before this call, because its league number is sent.
-        req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_league_no, m_leagueInfo.GetPropTable(type_table_define.game_league_info_league_no));
+        req.GetReq().GetRequestInfo().SetPropTable(type_table_define.request_info_league_no, m_leagueInfo.GetPropTable(type_table_define.game_league_info_league_no));
         req.GetReq().GetRequestInfo().SetPropTable((int)type_table_define.request_info_num_of_data, 1);
 
         req.Send( (gc_ls_player_league_all_race_rank_ans ans) =>
@@ -829,22 +829,22 @@ public class LeagueManager
                         {
                             int league_race = rank_race.Key;
 
-                            uint accountNoHigh = (uint)rank_race.Value.GetPropTable((short)type_table_define.player_league_race_rank_info_account_no_high);
-                            uint accountNoLow = (uint)rank_race.Value.GetPropTable((short)type_table_define.player_league_race_rank_info_account_no_low);
+                            uint accountNoHigh = (uint)rank_race.Value.GetPropTable(type_table_define.player_league_race_rank_info_account_no_high);
+                            uint accountNoLow = (uint)rank_race.Value.GetPropTable(type_table_define.player_league_race_rank_info_account_no_low);
 
                             Int64 accountNo = ((Int64)accountNoHigh << 32) | (Int64)accountNoLow;
 
-                            int money = rank_race.Value.GetPropTable((short)type_table_define.player_league_race_rank_info_money);
+                            int money = rank_race.Value.GetPropTable(type_table_define.player_league_race_rank_info_money);
                             
-                            int record = rank_race.Value.GetPropTable((short)type_table_define.player_league_race_rank_info_race_time);
+                            int record = rank_race.Value.GetPropTable(type_table_define.player_league_race_rank_info_race_time);
 
-                            int numOfRank = rank_race.Value.GetPropTable((short)type_table_define.player_league_race_rank_info_num_of_rank);
+                            int numOfRank = rank_race.Value.GetPropTable(type_table_define.player_league_race_rank_info_num_of_rank);
 
-                            int raceStatus = rank_race.Value.GetPropTable((short)type_table_define.player_league_race_rank_info_race_status);
+                            int raceStatus = rank_race.Value.GetPropTable(type_table_define.player_league_race_rank_info_race_status);
 
-                            string nickName = rank_race.Value.GetTextTable((short)type_table_define.player_league_race_rank_info_nickname);
+                            string nickName = rank_race.Value.GetTextTable(type_table_define.player_league_race_rank_info_nickname);
 
-                            string recordDate = rank_race.Value.GetTextTable((short)type_table_define.player_league_race_rank_info_race_date);
+                            string recordDate = rank_race.Value.GetTextTable(type_table_define.player_league_race_rank_info_race_date);
                             
                         }
                     }                   
@@ -878,17 +878,17 @@ public class LeagueManager
         m_ClassRewardTable = null;
 
         req.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
-        req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_need_class_reward, (int)1);
+        req.GetReq().GetRequestInfo().SetPropTable(type_table_define.request_info_need_class_reward, (int)1);
 
         // Progress 1 asks for a specific league number. Progress values 0, 2 and 3 ask for amateur
         // info instead.
         if (m_leagueProgress == 1)
         {
-            req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_league_no, m_leagueInfo.GetPropTable(type_table_define.game_league_info_league_no));
+            req.GetReq().GetRequestInfo().SetPropTable(type_table_define.request_info_league_no, m_leagueInfo.GetPropTable(type_table_define.game_league_info_league_no));
         }
         else if (m_leagueProgress == 2 || m_leagueProgress == 0 || m_leagueProgress == 3)
         {
-            req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_need_amateur_league_info, (int)1);
+            req.GetReq().GetRequestInfo().SetPropTable(type_table_define.request_info_need_amateur_league_info, (int)1);
         }
 
         req.GetReq().GetRequestInfo().SetPropTable((int)type_table_define.request_info_num_of_data, 1);
@@ -898,7 +898,7 @@ public class LeagueManager
                 int result = ans.GetResult();
                 if (result == ErrorCode.SUCCESS)
                 {
-                    int serviceType = ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_service_type);
+                    int serviceType = ans.GetAnswerInfo().GetPropTable(type_table_define.answer_info_service_type);
                     if (serviceType == eLeagueType.ELEAGUE_SERVICE_TYPE_LEAGUE)
                     {
                         // Being switched from amateur or progress 3 into the main league marks a
@@ -916,7 +916,7 @@ public class LeagueManager
 
                         m_leagueInfo = new game_league_info(ans.GetLeagueInfo());
                         
-                        mRemainDateTime = Util.TimestampToDateTime(m_leagueInfo.GetPropTable((short)type_table_define.game_league_info_close_date));
+                        mRemainDateTime = Util.TimestampToDateTime(m_leagueInfo.GetPropTable(type_table_define.game_league_info_close_date));
 
                         m_leagueRaceInfo = new Dictionary<Int16, game_league_race_info>(m_leagueInfo.GetRaceTableInfo().GetRaceTable());
 
@@ -937,7 +937,7 @@ public class LeagueManager
                     {
                         m_amateurLeagueInfo = new game_amateur_league_info(ans.GetAmateurLeagueInfo());
 
-                        mRemainDateTime = Util.TimestampToDateTime(m_amateurLeagueInfo.GetPropTable((short)type_table_define.game_league_info_close_date));
+                        mRemainDateTime = Util.TimestampToDateTime(m_amateurLeagueInfo.GetPropTable(type_table_define.game_league_info_close_date));
                         Common.Util.SetTimeGap(m_amateurLeagueInfo.GetPropTable(type_table_define.game_league_info_current_time));
 
                         m_leagueRaceInfo = new Dictionary<Int16, game_league_race_info>(m_amateurLeagueInfo.GetRaceTableInfo().GetRaceTable());
@@ -952,9 +952,9 @@ public class LeagueManager
                     m_classNo = ans.GetAnswerInfo().GetPropTable((int)type_table_define.answer_info_class_no);
 
                     // TryGetValue is used so an answer without a last class number does not throw.
-                    ans.GetAnswerInfo().GetPropTable().TryGetValue((short)type_table_define.answer_info_last_class_no, out m_lastClassNo);
+                    ans.GetAnswerInfo().GetPropTable().TryGetValue(type_table_define.answer_info_last_class_no, out m_lastClassNo);
                     
-                    m_RewardType = ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_daily_duty_type);
+                    m_RewardType = ans.GetAnswerInfo().GetPropTable(type_table_define.answer_info_daily_duty_type);
 
                     DataManager.instance.UpdatePlayerMoneyInfo(ans.GetMoneyInfo().GetPropTable());
                     DataManager.instance.UpdatePlayerCardInfoDic(ans.GetCardTableInfo().GetCardTable());
@@ -1051,7 +1051,7 @@ public class LeagueManager
     }
 
     // 이전에는 hub화면 로딩시에 사용하였으나 지금은
-    // 저장 데이터 파괴가 있고 난 이후에 ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_service_type) == eLeagueType.ELEAGUE_SERVICE_TYPE_NONE 일 경우에
+    // 저장 데이터 파괴가 있고 난 이후에 ans.GetAnswerInfo().GetPropTable(type_table_define.answer_info_service_type) == eLeagueType.ELEAGUE_SERVICE_TYPE_NONE 일 경우에
     // 수행됨
     public void RequestPlayerLeagueRaceRankSummary(Action<int> OnComplete)
     {
@@ -1067,11 +1067,11 @@ public class LeagueManager
 
         if (m_leagueProgress == 1)
         {
-            req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_league_no, m_leagueInfo.GetPropTable(type_table_define.game_league_info_league_no));
+            req.GetReq().GetRequestInfo().SetPropTable(type_table_define.request_info_league_no, m_leagueInfo.GetPropTable(type_table_define.game_league_info_league_no));
         }
         else if (m_leagueProgress == 2 || m_leagueProgress == 0)
         {
-            req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_need_amateur_league_info, (int)1);
+            req.GetReq().GetRequestInfo().SetPropTable(type_table_define.request_info_need_amateur_league_info, (int)1);
         }
 
         req.GetReq().GetRequestInfo().SetPropTable((int)type_table_define.request_info_num_of_data, 1);
@@ -1083,7 +1083,7 @@ public class LeagueManager
             if (result == ErrorCode.SUCCESS)
             {
 
-                int serviceType = ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_service_type);
+                int serviceType = ans.GetAnswerInfo().GetPropTable(type_table_define.answer_info_service_type);
 
                 //메인 리그
                 if (serviceType == eLeagueType.ELEAGUE_SERVICE_TYPE_LEAGUE
@@ -1092,7 +1092,7 @@ public class LeagueManager
                 {
                     m_leagueInfo = new game_league_info(ans.GetLeagueInfo());
 
-                    mRemainDateTime = Util.TimestampToDateTime(m_leagueInfo.GetPropTable((short)type_table_define.game_league_info_close_date));
+                    mRemainDateTime = Util.TimestampToDateTime(m_leagueInfo.GetPropTable(type_table_define.game_league_info_close_date));
 
                     m_leagueRaceInfo = new Dictionary<Int16, game_league_race_info>(m_leagueInfo.GetRaceTableInfo().GetRaceTable());
                     Common.Util.SetTimeGap(m_leagueInfo.GetPropTable(type_table_define.game_league_info_current_time));
@@ -1107,7 +1107,7 @@ public class LeagueManager
                 {
                     m_amateurLeagueInfo = new game_amateur_league_info(ans.GetAmateurLeagueInfo());
 
-                    mRemainDateTime = Util.TimestampToDateTime(m_amateurLeagueInfo.GetPropTable((short)type_table_define.game_league_info_close_date));
+                    mRemainDateTime = Util.TimestampToDateTime(m_amateurLeagueInfo.GetPropTable(type_table_define.game_league_info_close_date));
                     Common.Util.SetTimeGap(m_amateurLeagueInfo.GetPropTable(type_table_define.game_league_info_current_time));
 
                     m_leagueRaceInfo = new Dictionary<Int16, game_league_race_info>(m_amateurLeagueInfo.GetRaceTableInfo().GetRaceTable());
@@ -1120,12 +1120,12 @@ public class LeagueManager
                 m_leagueProgress = serviceType;
 
                 // 어느 리그인지
-                m_leagueGroupNo = ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_league_group_no);
+                m_leagueGroupNo = ans.GetAnswerInfo().GetPropTable(type_table_define.answer_info_league_group_no);
 
                 m_classNo = ans.GetAnswerInfo().GetPropTable((int)type_table_define.answer_info_class_no);
-                ans.GetAnswerInfo().GetPropTable().TryGetValue((short)type_table_define.answer_info_last_class_no, out m_lastClassNo);
+                ans.GetAnswerInfo().GetPropTable().TryGetValue(type_table_define.answer_info_last_class_no, out m_lastClassNo);
 
-                m_RewardType = ans.GetAnswerInfo().GetPropTable((short)type_table_define.answer_info_daily_duty_type);
+                m_RewardType = ans.GetAnswerInfo().GetPropTable(type_table_define.answer_info_daily_duty_type);
 
                 DataManager.instance.UpdatePlayerMoneyInfo(ans.GetMoneyInfo().GetPropTable());
                 DataManager.instance.UpdatePlayerCardInfoDic(ans.GetCardTableInfo().GetCardTable());
@@ -1220,7 +1220,7 @@ public class LeagueManager
                 {
                     m_leagueInfo = new game_league_info(ans.GetLeagueInfo());
 
-                    mRemainDateTime = Util.TimestampToDateTime(m_leagueInfo.GetPropTable((short)type_table_define.game_league_info_close_date));
+                    mRemainDateTime = Util.TimestampToDateTime(m_leagueInfo.GetPropTable(type_table_define.game_league_info_close_date));
 
                     m_leagueRaceInfo = new Dictionary<Int16, game_league_race_info>(m_leagueInfo.GetRaceTableInfo().GetRaceTable());
 
@@ -1233,7 +1233,7 @@ public class LeagueManager
                 {
                     m_amateurLeagueInfo = new game_amateur_league_info(ans.GetAmateurLeagueInfo());
 
-                    mRemainDateTime = Util.TimestampToDateTime(m_amateurLeagueInfo.GetPropTable((short)type_table_define.game_league_info_close_date));
+                    mRemainDateTime = Util.TimestampToDateTime(m_amateurLeagueInfo.GetPropTable(type_table_define.game_league_info_close_date));
                     
                     Common.Util.SetTimeGap(m_amateurLeagueInfo.GetPropTable(type_table_define.game_league_info_current_time));
 
@@ -1255,7 +1255,7 @@ public class LeagueManager
 
         req.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
         // Needs m_leagueInfo to be loaded, because its league number is sent.
-        req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_league_no, m_leagueInfo.GetPropTable(type_table_define.game_league_info_league_no));
+        req.GetReq().GetRequestInfo().SetPropTable(type_table_define.request_info_league_no, m_leagueInfo.GetPropTable(type_table_define.game_league_info_league_no));
         req.GetReq().GetRequestInfo().SetPropTable((int)type_table_define.request_info_num_of_data, 1);
 
         req.Send((gc_ls_player_league_history_summary_ans ans) =>
@@ -1316,8 +1316,8 @@ public class LeagueManager
 
         req.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
         // History is fetched for the given league and class, not for the stored ones.
-        req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_league_no, leagueNo);
-        req.GetReq().GetRequestInfo().SetPropTable((short)type_table_define.request_info_class_no, classNo);
+        req.GetReq().GetRequestInfo().SetPropTable(type_table_define.request_info_league_no, leagueNo);
+        req.GetReq().GetRequestInfo().SetPropTable(type_table_define.request_info_class_no, classNo);
         req.GetReq().GetRequestInfo().SetPropTable((int)type_table_define.request_info_num_of_data, 1);
 
         req.Send((gc_ls_player_league_history_rank_ans ans) =>
