@@ -42,7 +42,7 @@ public class ClanMissionManager
 		var sender = new NetSender<gc_ls_player_clan_mission_table_req, gc_ls_player_clan_mission_table_ans>();
 		sender.GetReq().SetMoneyInfo( PlayerDataManager.instance.Get_player_money_info() );
 		// Every request sets property 5 to 1 the same way as the other clan mission calls.
-		sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send(
 			( gc_ls_player_clan_mission_table_ans ans ) =>
 			{
@@ -70,7 +70,7 @@ public class ClanMissionManager
 		var sender = new NetSender<gc_ls_player_clan_mission_req, gc_ls_player_clan_mission_ans>();
 		sender.GetReq().SetMoneyInfo( PlayerDataManager.instance.Get_player_money_info() );
 		sender.GetReq().GetRequestInfo().SetPropTable(305, mSelectMissionNo);
-		sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send(
 			( gc_ls_player_clan_mission_ans ans ) =>
 			{
@@ -99,7 +99,7 @@ public class ClanMissionManager
 		sender.GetReq().GetRequestInfo().SetPropTable( 305, missionNo );
 		int rewardBadge = 0;
 		int clanMissionRewardTarget = 0;
-		sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send(
 			( gc_ls_player_clan_mission_obtain_reward_ans ans ) =>
 			{
@@ -121,7 +121,7 @@ public class ClanMissionManager
 		var sender = new NetSender<gc_ls_player_push_config_req, gc_ls_player_push_config_ans>();
 		sender.GetReq().SetMoneyInfo( PlayerDataManager.instance.Get_player_money_info() );
 		sender.GetReq().GetRequestInfo().SetPropTable ( 6, pushEnabled);
-		sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send(
 			( gc_ls_player_push_config_ans ans ) =>
 			{

@@ -618,7 +618,7 @@ public class ExpertCupManager : MonoBehaviour
 						  																						  tellalix.protocol.gc_ls_player_expert_cup_history_rank_summary_ans>();
 		
 		netSender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
-		netSender.GetReq().GetRequestInfo().SetPropTable(5 , 1);
+		netSender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		
 		netSender.Send((tellalix.protocol.gc_ls_player_expert_cup_history_rank_summary_ans ans) => {
 			
@@ -650,7 +650,7 @@ public class ExpertCupManager : MonoBehaviour
 		netSender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
 		
 		// add extra type
-		netSender.GetReq().GetRequestInfo().SetPropTable(5 , 1);
+		netSender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		
 		
 		netSender.Send((tellalix.protocol.gc_ls_player_expert_cup_retry_ans ans) => {

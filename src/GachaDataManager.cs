@@ -62,7 +62,7 @@ public class GachaDataManager
         sender.GetReq().SetRequestInfo(requestInfo);
         // Every request in this class sets key 5 to 1 on its request info after the info is
         // attached to the sender.
-        sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+        sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
         sender.Send((answer) =>
         {
             GachaListHandler(answer);
@@ -216,7 +216,7 @@ public class GachaDataManager
         NetSender<gc_ls_player_gacha_run_req, gc_ls_player_gacha_run_ans> sender = new NetSender<gc_ls_player_gacha_run_req, gc_ls_player_gacha_run_ans>();
         sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
         sender.GetReq().SetRequestInfo(requestInfo);
-        sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+        sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
         sender.Send((answer) =>
         {
             GachaResultHandler(answer);
@@ -303,7 +303,7 @@ public class GachaDataManager
 
         requestInfo.SetPropTable(652, cardNo);
         sender.GetReq().SetRequestInfo(requestInfo);
-        sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+        sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
         sender.Send((answer) =>
         {
             CarBuildResult(answer);
@@ -384,7 +384,7 @@ public class GachaDataManager
         sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
 
         sender.GetReq().SetRequestInfo(requestInfo);
-        sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+        sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
         sender.Send((answer) =>
         {
             OverLimitCarResultHandler(answer);
@@ -472,7 +472,7 @@ public class GachaDataManager
         NetSender<gc_ls_player_coin_shop_item_req, gc_ls_player_coin_shop_item_ans> sender = new NetSender<gc_ls_player_coin_shop_item_req, gc_ls_player_coin_shop_item_ans>();
         sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
         sender.GetReq().SetRequestInfo(requestInfo);
-        sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+        sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
         // The table is replaced only on result 1. On failure the previous table, or null, stays,
         // and OnComplete still gets the result.
         sender.Send((answer) =>
@@ -509,7 +509,7 @@ public class GachaDataManager
         requestInfo.SetPropTable(302, (int)cardNo);
         requestInfo.SetPropTable(366, cost);
         sender.GetReq().SetRequestInfo(requestInfo);
-        sender.GetReq().GetRequestInfo().SetPropTable(5, 1);
+        sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
         // On success, the shop table is replaced with the one in the answer and the new-badge flag
         // is recomputed. On failure the card number passed to OnComplete is 0.
         sender.Send((answer) =>

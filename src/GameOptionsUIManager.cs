@@ -648,7 +648,7 @@ public class GameOptionsUIManager : MonoBehaviour {
         // not the local value, becomes the current language.
         requestInfo.SetPropTable((short)121, currentLanguage);
         sender.GetReq().SetRequestInfo(requestInfo);
-        sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+        sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 
         sender.Send((ans) =>
         {
@@ -1054,7 +1054,7 @@ public class GameOptionsUIManager : MonoBehaviour {
         sender.GetReq().SetTextTable((short)403, nickNameText);   //요청할 닉네임
 
         sender.GetReq().SetRequestInfo(requestInfo);
-        sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+        sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 
         sender.Send((ans) =>
         {

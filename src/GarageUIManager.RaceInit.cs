@@ -47,7 +47,7 @@ public partial class GarageUIManager : MonoBehaviour
         req.GetReq().SetGameItems(mRaceItemList.ToArray());
         // Key 5 is set to 1 on the request info after SetRequestInfo has already run. Every start
         // method here does the same.
-        req.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+        req.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
         
         // On result 1 the answer is applied in this order: achievement, race server key, money,
         // coin display, car table, then the race coroutine. Result codes 23513 and 23510 get their
@@ -139,7 +139,7 @@ public partial class GarageUIManager : MonoBehaviour
         reqInfo.SetPropTable((short)411, manager.mSelectTrackUniqueNo);
         req.GetReq().SetRequestInfo(reqInfo);
         req.GetReq().SetGameItems(mRaceItemList.ToArray());
-        req.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+        req.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
         
         req.Send((answer) =>
         {
@@ -251,7 +251,7 @@ public partial class GarageUIManager : MonoBehaviour
             req.GetReq().SetRentPlayerNo(mSelectRentUserNo);
         }
 
-        req.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+        req.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 
         req.Send((answer) =>
         {
@@ -349,7 +349,7 @@ public partial class GarageUIManager : MonoBehaviour
 		{
 			req.GetReq().SetRentPlayerNo(mSelectRentUserNo);
 		}
-        req.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+        req.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 
 		req.Send((answer) =>
 		{
@@ -442,7 +442,7 @@ public partial class GarageUIManager : MonoBehaviour
             req.GetReq().SetRentPlayerNo(mSelectRentUserNo);
         }
 
-        req.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+        req.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 
         req.Send((answer) =>
         {

@@ -348,7 +348,7 @@ public class StageManager
 	public void RequestStageReward(Action<int> OnComplete)
 	{
 		NetSender<gc_ls_game_stage_reward_table_req, gc_ls_game_stage_reward_table_ans> sender = new NetSender<gc_ls_game_stage_reward_table_req, gc_ls_game_stage_reward_table_ans>();
-		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send( delegate( gc_ls_game_stage_reward_table_ans ans ) {		
 			int result = ans.GetResult();
 			if( result == ErrorCode.SUCCESS )
@@ -365,7 +365,7 @@ public class StageManager
 		sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
 		sender.GetReq().GetRequestInfo().SetPropTable((short)601, stage_no);
 		sender.GetReq().GetRequestInfo().SetPropTable((short)603, stage_type);
-		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send( delegate( gc_ls_player_stage_new_open_ans ans ) {		
 			int result = ans.GetResult();
 			if( result == ErrorCode.SUCCESS )
@@ -387,7 +387,7 @@ public class StageManager
 	{
 		NetSender<gc_ls_game_stage_race_table_req, gc_ls_game_stage_race_table_ans> sender = new NetSender<gc_ls_game_stage_race_table_req, gc_ls_game_stage_race_table_ans>();
 		sender.GetReq().GetRequestInfo().SetPropTable((short)601, stage_no);
-		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send( delegate( gc_ls_game_stage_race_table_ans ans ) {		
 			int result = ans.GetResult();
 			if( result == ErrorCode.SUCCESS )
@@ -426,7 +426,7 @@ public class StageManager
 		sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
 		sender.GetReq().GetRequestInfo().SetPropTable((short)601, stage_no);
 		sender.GetReq().GetRequestInfo().SetPropTable((short)307, race_no);
-		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send( delegate( gc_ls_player_stage_race_world_rank_ans ans ) {
 			int result = ans.GetResult();
 			if( result == ErrorCode.SUCCESS )
@@ -446,7 +446,7 @@ public class StageManager
         NetSender<gc_ls_player_mission_race_world_rank_req, gc_ls_player_mission_race_world_rank_ans> sender = new NetSender<gc_ls_player_mission_race_world_rank_req, gc_ls_player_mission_race_world_rank_ans>();
         sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
         sender.GetReq().GetRequestInfo().SetPropTable((short)305, stage_no);
-        sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+        sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
         sender.Send( delegate( gc_ls_player_mission_race_world_rank_ans ans ) {
             int result = ans.GetResult();
             if( result == ErrorCode.SUCCESS )
@@ -465,7 +465,7 @@ public class StageManager
 	{
 		NetSender<gc_ls_player_mission_table_req, gc_ls_player_mission_table_ans> sender = new NetSender<gc_ls_player_mission_table_req, gc_ls_player_mission_table_ans>();
 		sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
-		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send( delegate( gc_ls_player_mission_table_ans ans ) {
 			int result = ans.GetResult();
 			if( result == ErrorCode.SUCCESS )
@@ -532,7 +532,7 @@ public class StageManager
 		NetSender<gc_ls_player_make_clan_mission_req, gc_ls_player_make_clan_mission_ans> sender = new NetSender<gc_ls_player_make_clan_mission_req, gc_ls_player_make_clan_mission_ans>();
 		sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
 		sender.GetReq().GetRequestInfo().SetPropTable((short)618, clanMissionKey);
-		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send( delegate( gc_ls_player_make_clan_mission_ans ans ) {
 			int result = ans.GetResult();
 			if (result == ErrorCode.SUCCESS)
@@ -555,7 +555,7 @@ public class StageManager
 		// Sends the last ranked race found by UpdatePlayerStageCurrentTable, which is 0 when no
 		// race is ranked or all races are ranked.
 		sender.GetReq().GetRequestInfo().SetPropTable((short)307, m_curLastRankedRaceNo);
-		sender.GetReq().GetRequestInfo().SetPropTable((short)5, 1);
+		sender.GetReq().GetRequestInfo().SetPropTable((short)tellalix.util.RequestInfoCode.ENVIRONMENT, 1);
 		sender.Send( delegate( gc_ls_player_stage_race_rest_ans ans ) {
 			int result = ans.GetResult();
 			if( result == ErrorCode.SUCCESS )

@@ -1,8 +1,8 @@
 namespace tellalix.util
 {
 	/// <summary>
-	/// Request keys of the garage requests; ENVIRONMENT is key 5, which the other managers set to
-	/// 1 as a plain number. The numbers are tellalix.prop's.
+	/// Request keys of the requests; most requests set ENVIRONMENT to 1. The numbers are
+	/// tellalix.prop's.
 	/// </summary>
 	public enum RequestInfoCode
 	{
