@@ -667,14 +667,14 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		
 		if (road == 1)
 		{
-			if (weather == 1) // gb // suite_opencar = 472
+			if (weather == (int)WeatherMode.Sunny) // gb // suite_opencar = 472
 			{
 				val_left = 472;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info3";
 				
 				m_spRain.gameObject.SetActive(false);
 			}
-			else if (weather == 2) // rain // suite_wetcar = 474
+			else if (weather == (int)WeatherMode.Rainy) // rain // suite_wetcar = 474
 			{
 				val_left = 474;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info1";
@@ -694,14 +694,14 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		else if (road == 2)
 		{
 			
-			if (weather == 1) // gb // suite_opencar = 473
+			if (weather == (int)WeatherMode.Sunny) // gb // suite_opencar = 473
 			{
 				val_left = 473;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info2";
 				
 				m_spRain.gameObject.SetActive(false);
 			}
-			else if (weather == 2) // rain // suite_wetcar = 475
+			else if (weather == (int)WeatherMode.Rainy) // rain // suite_wetcar = 475
 			{
 				val_left = 475;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info0";
@@ -720,7 +720,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 		}
 		else if (road == 3)
 		{
-			if (weather == 1) // gb // suite_opencar = 472, 473
+			if (weather == (int)WeatherMode.Sunny) // gb // suite_opencar = 472, 473
 			{
 				val_left = 472;
 				val_right = 473;
@@ -729,7 +729,7 @@ public partial class CupClassScrollItemManager : MonoBehaviour {
 				
 				m_spRain.gameObject.SetActive(false);
 			}
-			else if (weather == 2) // rain // suite_wetcar = 474, 475
+			else if (weather == (int)WeatherMode.Rainy) // rain // suite_wetcar = 474, 475
 			{
 				val_left = 474;
 				val_right = 475;

@@ -241,12 +241,12 @@ public class UIBlueToothMain : MonoBehaviour {
 	
 		if (road == 1)
 		{
-			if (weather == 1)
+			if (weather == (int)WeatherMode.Sunny)
 			{
 				iSkillID1 = 472;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info3";
 			}
-			else if (weather == 2)
+			else if (weather == (int)WeatherMode.Rainy)
 			{
 				iSkillID1 = 474;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info1";
@@ -263,12 +263,12 @@ public class UIBlueToothMain : MonoBehaviour {
 		}
 		else if (road == 2)
 		{
-			if (weather == 1)
+			if (weather == (int)WeatherMode.Sunny)
 			{
 				iSkillID1 = 473;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info2";
 			}
-			else if (weather == 2)
+			else if (weather == (int)WeatherMode.Rainy)
 			{
 				iSkillID1 = 475;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info0";
@@ -285,14 +285,14 @@ public class UIBlueToothMain : MonoBehaviour {
 		}
 		else if (road == 3)
 		{
-			if (weather == 1)
+			if (weather == (int)WeatherMode.Sunny)
 			{
 				iSkillID1 = 472;
 				iSkillID2 = 473;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info3";
 				m_spTrackAttrib_Right.spriteName = "comm_trac_m_info2";
 			}
-			else if (weather == 2)
+			else if (weather == (int)WeatherMode.Rainy)
 			{
 				iSkillID1 = 474;
 				iSkillID2 = 475;

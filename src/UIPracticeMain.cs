@@ -342,12 +342,12 @@ public class UIPracticeMain : MonoBehaviour
 		
 		if(road == 1)
 		{
-			if(weather == 1)
+			if(weather == (int)WeatherMode.Sunny)
 			{
 				lane = (short)race_CarPropertyBackbone.CPK_MOD_ROAD_EASY;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info3";
 			}
-			else if(weather == 2)
+			else if(weather == (int)WeatherMode.Rainy)
 			{
 				lane = (short)race_CarPropertyBackbone.CPK_MOD_ROAD_EASY_ADD2;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info1";
@@ -363,12 +363,12 @@ public class UIPracticeMain : MonoBehaviour
 		}
 		else if(road == 2)
 		{
-			if(weather == 1)
+			if(weather == (int)WeatherMode.Sunny)
 			{
 				lane = (short)race_CarPropertyBackbone.CPK_MOD_EXTREME_EASY;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info2";
 			}
-			else if(weather == 2)
+			else if(weather == (int)WeatherMode.Rainy)
 			{
 				lane = (short)race_CarPropertyBackbone.CPK_MOD_EXTREME_EASY_ADD2;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info0";
@@ -384,14 +384,14 @@ public class UIPracticeMain : MonoBehaviour
 		}
 		else if(road == 3)
 		{
-			if(weather == 1)
+			if(weather == (int)WeatherMode.Sunny)
 			{
 				lane = (short)race_CarPropertyBackbone.CPK_MOD_ROAD_EASY;
 				curve = (short)race_CarPropertyBackbone.CPK_MOD_EXTREME_EASY;
 				m_spTrackAttrib_Left.spriteName = "comm_trac_m_info3";
 				m_spTrackAttrib_Right.spriteName = "comm_trac_m_info2";
 			}
-			else if(weather == 2)
+			else if(weather == (int)WeatherMode.Rainy)
 			{
 				lane = (short)race_CarPropertyBackbone.CPK_MOD_ROAD_EASY_ADD2;
 				curve = (short)race_CarPropertyBackbone.CPK_MOD_EXTREME_EASY_ADD2;
