@@ -469,12 +469,8 @@ public class AssetBundleManager : MonoBehaviour
                 }
                 yield break;
             }
-            m_numOfPendingRequest--;
-            loadAssetList.Remove(bundleName);
-            // A failed bundle fetch returns an empty string instead of text.
-            result("");
-            yield break;
         }
+        // A failed bundle fetch, or a bundle that is not listed, returns an empty string instead of text.
         pendingReq = false;
         m_numOfPendingRequest--;
         loadAssetList.Remove(bundleName);
