@@ -470,7 +470,8 @@ public class AssetBundleManager : MonoBehaviour
                 yield break;
             }
         }
-        // A failed bundle fetch, or a bundle that is not listed, returns an empty string instead of text.
+        // A failed bundle fetch, or a bundle that is not listed, returns an empty string instead of
+        // text.
         pendingReq = false;
         m_numOfPendingRequest--;
         loadAssetList.Remove(bundleName);

@@ -111,7 +111,8 @@ public class UIUserInfoPopupManager : MonoBehaviour
         sender.GetReq().SetPlayerNo(targetPlayerNo);
         sender.Send((ans) =>
         {
-            // Only SUCCESS fills the fields and opens the popup. Any other result clears the loading indicator and frees clicks again.
+            // Only SUCCESS fills the fields and opens the popup. Any other result clears the loading
+            // indicator and frees clicks again.
             short result = ans.GetResult();
 
             if (result == ErrorCode.SUCCESS)
