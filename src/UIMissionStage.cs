@@ -1209,9 +1209,9 @@ public class UIMissionStage : MonoBehaviour {
 		// for tutorial
 		if (DataManager.instance.tutorial != (int)GameManager.TUTORIAL.MISSION_FIRST_RACE) {
 			CancelInvoke("ShowRewardGage");
-			CancelInvoke("PlayCouponGageSound");
-			UISoundEffectPlayer.StopClip(EffectName.COUPON_LOOP);
 		}
+		CancelInvoke("PlayCouponGageSound");
+		UISoundEffectPlayer.StopClip(EffectName.COUPON_LOOP);
 		
 		m_lbRewardCouponCnt.text = string.Format("{0:n0}", totalRewardCount);
 
